@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DrawMessageSystemDepth : MonoBehaviour
+{
+    private void OnGUI()
+    {
+        GUI.depth = 5;
+        InGameGUI.Instance.DrawMessageSystem();
+    }
+}

@@ -1,0 +1,366 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using ObjectSerializable;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.IO;
+using JsonFx;
+using Ionic.Zip;
+
+public static class GameSerialization
+{
+    static string Ext;
+    static string CameraPos;
+    static string Quests;
+    static string Skeletons;
+    static string Buildings;
+    static string Products;
+    static string Techs;
+    static string Souvenir;
+    static string Workshop;
+    static string Artifacts;
+    static string Other;
+    static string Menu;
+    public static string _PatchUser;
+
+    public static void Dell()
+    {
+        File.Delete(CameraPos);
+        File.Delete(Quests);
+        File.Delete(Skeletons);
+        File.Delete(Buildings);
+        File.Delete(Products);
+        File.Delete(Techs);
+        File.Delete(Souvenir);
+        File.Delete(Workshop);
+        File.Delete(Artifacts);
+        File.Delete(Other);
+	File.Delete(Menu);
+    }
+
+    public static void PatchInst(string PatchUser)
+    {
+        Ext = ".sr";
+
+        CameraPos = PatchUser + @"\cameraPos" + Ext;
+        Quests = PatchUser + @"\quests" + Ext;
+        Skeletons = PatchUser + @"\characters" + Ext;
+        Buildings = PatchUser + @"\buildings" + Ext;
+        Products = PatchUser + @"\products" + Ext;
+        Techs = PatchUser + @"\technology" + Ext;
+        Souvenir = PatchUser + @"\souvenir" + Ext;
+        Workshop = PatchUser + @"\workshop" + Ext;
+        Artifacts = PatchUser + @"\artifacts" + Ext;
+        Other = PatchUser + @"\other" + Ext;
+        Menu = PatchUser + @"\menu" + Ext;
+        GameSettings._fileName = PatchUser + @"\settings" + Ext;
+
+        foreach (var b in Bonuses._bonuses)
+        {
+            b.amount = 0;
+        }
+
+        if (_PatchUser != PatchUser)
+        {
+            _PatchUser = PatchUser;
+            LoadMenu();
+
+            try
+            {
+                GameSettings._instance = new GameSettings();
+            }
+            catch { }
+        }
+        else
+        {
+            LoadMenu();
+        }
+    }
+
+    public static void LoadMenu()
+    {
+        IObjectSerializable obj = Load(Menu);
+        if (obj is SerializableMenu)
+        {
+            (obj as SerializableMenu).Apply();
+        }
+    }
+
+    public static void Save(string filename, IObjectSerializable objectSerializable)
+    {
+        Stream SaveFileStream = null;
+
+        try
+        {
+            SaveFileStream = new FileStream(filename,
+                FileMode.Create,
+                FileAccess.Write,
+                FileShare.Read);
+
+            System.Runtime.Serialization.IFormatter serializer = new BinaryFormatter();
+            serializer.Serialize(SaveFileStream, objectSerializable);
+        }
+        catch (Exception ex)
+        {
+            Debug.LogError(ex.ToString());
+        }
+        finally
+        {
+            if (SaveFileStream != null)
+            {
+                SaveFileStream.Close();
+            }
+        }
+    }
+    /// <summary>
+    /// Сохраняет все сериализиуемые объекты.
+    /// </summary>
+
+    public static void SaveAll()
+    {
+        Save(Buildings, new SerializableBuildingList(SystemVars.Instance.BuildingList));
+        Save(Products, new SerializableProducts(GameVars.Instance.products.GetProducts()));
+        Save(Techs, new SerializableTech(GameVars.Instance.technology.GetProducts()));
+        Save(Artifacts, new SerializableArtifacts(GameVars.Instance.artifacts.GetProducts()));
+        Save(Souvenir, new SerializableSouvenirs(GameVars.Instance.souvenirs.GetProducts()));
+        Save(Workshop, new SerializableWorkshop(GameVars.Instance.workshopProducts.GetProducts()));
+        Save(CameraPos, new SerializableVector3(GameObjectsDictionaryLinks.Links.cameraHolder.transform.position));
+        List<BaseCharacter> skel = new List<BaseCharacter>(SystemVars.Instance.CharacterList);
+        skel.AddRange(SystemVars.Instance.QuestCharacterList);
+        Save(Skeletons, new SerializableUnitList(skel));
+
+        Save(Quests, new SerializableQuestList(GameObjectsDictionaryLinks.Links.gameEventController.EventsList));
+        Save(Other, new SerializableOther());
+
+        Save(Menu, new SerializableMenu());
+    }
+    /// <summary>
+    /// Загружает все объекты. Все объекты аппливятся. начинает старт. включает все на сцене.
+    /// </summary>
+    public static void LoadAll()
+    {
+        Audio.On = false;
+
+        GameObjectsDictionary.start = true;
+        IObjectSerializable obj = Load(CameraPos);
+        if (obj is SerializableVector3)
+        {
+            GameObjectsDictionaryLinks.Links.cameraHolder.transform.position = (obj as SerializableVector3).ToVector();
+        }
+
+        obj = Load(Buildings);
+        if (obj is SerializableBuildingList)
+        {
+            var buildings = (obj as SerializableBuildingList).serializableBuildings;
+            List<SerializableBuilding> foundBuildings = new List<SerializableBuilding>(buildings);
+            List<BaseBuilding> toRemove = new List<BaseBuilding>(SystemVars.Instance.BuildingList);
+            foreach (var foundb in foundBuildings)
+            {
+                foreach (var b in toRemove)
+                {
+                    string b1 = (int)b.Type + b.Name + b.gameObject.transform.position.ToString();
+                    string b2 = foundb.type.ToString() + foundb.name + foundb.id.ToVector().ToString();
+                    if (b2 == b1)
+                    {
+                        foundb.ApplyTo(b);
+                        toRemove.Remove(b);
+                        buildings.Remove(foundb);
+                        break;
+                    }
+                }
+            }
+            foundBuildings = new List<SerializableBuilding>(buildings);
+            if (foundBuildings.Count > 0 && toRemove.Count > 0)
+            {
+                foreach (var foundb in foundBuildings)
+                {
+                    foreach (var b in toRemove)
+                    {
+                        if (foundb.id.ToVector() == b.gameObject.transform.position && b is RepairBuilding)
+                        {
+                            GameObject _newBuilding = (b as RepairBuilding).CompleteRepair();
+                            foundb.ApplyTo(_newBuilding.GetComponent<BaseBuilding>());
+
+                            Farm garden = _newBuilding.GetComponent<Farm>();
+                            if (garden != null)
+                            {
+                                foreach (var gardencell in garden.GetComponentsInChildren<GardenCell>())
+                                {
+                                    foreach (var gfb in foundBuildings)
+                                    {
+                                        if (gfb.name == gardencell.Name)
+                                        {
+                                            gfb.ApplyTo(gardencell);
+                                            if (garden.gardenCellTextures.ContainsKey(gardencell.Product.Type))
+                                            {
+                                                var tex = garden.gardenCellTextures[gardencell.Product.Type][gardencell.num];
+                                                gardencell.textureGo.renderer.material.mainTexture = tex;
+                                            }
+                                            toRemove.Remove(gardencell);
+                                            gfb.name = String.Empty;
+                                            break;
+                                        }
+                                    }
+                                }
+                            }
+
+                            toRemove.Remove(b);
+                            buildings.Remove(foundb);
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        obj = Load(Other);
+        if (obj is SerializableOther)
+        {
+            if ((obj as SerializableOther).ver != 1)
+            {
+                //Удаление с выходом
+                var files = System.IO.Directory.GetFiles(_PatchUser);
+                foreach (var item in files)
+                {
+                    System.IO.File.Delete(item);
+                }
+                System.IO.Directory.Delete(_PatchUser);
+                if (System.IO.Directory.GetDirectories(MenuGUI.AppData).Length == 0)
+                {
+                    MenuGUI._numMenu = 1;
+                }
+                else
+                {
+                    MenuGUI._numMenu = 2;
+                }
+
+                var str1 = _PatchUser.Replace(MenuGUI.AppData + @"\", string.Empty);
+                NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", str1), 0);
+
+                Application.LoadLevel(1);
+                MessageSystem.showMessages = true;
+                return;
+            }
+            (obj as SerializableOther).Apply();
+        }
+
+        obj = Load(Products);
+        if (obj is SerializableProducts)
+        {
+            GameVars.Instance.products.warehouseLvl = (obj as SerializableProducts).warehouseLvl;
+            GameVars.Instance.products.manageneratorLvl = (obj as SerializableProducts).manageneratorLvl;
+            GameVars.Instance.products.SetProducts((obj as SerializableProducts).products);
+        }
+        obj = Load(Workshop);
+        if (obj is SerializableWorkshop)
+        {
+            GameVars.Instance.workshopProducts.SetProducts((obj as SerializableWorkshop).products);
+        }
+        obj = Load(Souvenir);
+        if (obj is SerializableSouvenirs)
+        {
+            GameVars.Instance.souvenirs.SetProducts((obj as SerializableSouvenirs).products);
+        }
+        obj = Load(Techs);
+        if (obj is SerializableTech)
+        {
+            GameVars.Instance.technology.SetProducts((obj as SerializableTech).products);
+        }
+        obj = Load(Artifacts);
+        if (obj is SerializableArtifacts)
+        {
+            GameVars.Instance.artifacts.SetProducts((obj as SerializableArtifacts).products);
+        }
+        obj = Load(Quests);
+        if (obj is SerializableQuestList)
+        {
+            var quests = (obj as SerializableQuestList).serializableQ;
+            var eventsToUpdate = new List<GameEvent>(GameObjectsDictionaryLinks.Links.gameEventController.EventsList);
+            List<SerializableQuest> toRemove = new List<SerializableQuest>(quests);
+            foreach (var i in eventsToUpdate)
+            {
+                foreach (var s in toRemove)
+                {
+                    if (i.GUID == s.GUID)
+                    {
+                        s.ApplyTo(i);
+                        toRemove.Remove(s);
+                        break;
+                    }
+                }
+            }
+        }
+        Audio.On = true;
+    }
+
+    public static void LoadNext()
+    {
+        Audio.On = false;
+
+        var obj = Load(Skeletons);
+        if (obj is SerializableUnitList)
+        {
+            List<SerializableUnit> units = (obj as SerializableUnitList).serializableUnits;
+
+            foreach (var element in units)
+            {
+                GameObject go = null;
+
+                switch (element.type)
+                {
+                    case CharacterVars.CharTypes.GhostMan:
+                        go = GameObjectsDictionaryLinks.Links.CharactersVars.CharacterPrefabsMan[element.num];
+                        GameObjectsDictionaryLinks.Links.CharactersVars.CharacterPrefabsManFlag[element.num] = true;
+                        break;
+                    case CharacterVars.CharTypes.GhostWoman:
+                        go = GameObjectsDictionaryLinks.Links.CharactersVars.CharacterPrefabsWoman[element.num];
+                        GameObjectsDictionaryLinks.Links.CharactersVars.CharacterPrefabsWomanFlag[element.num] = true;
+                        break;
+                    default:
+                        break;
+                }
+                if (go != null)
+                {
+                    ICharacter obj_ = ICharacter.PSpawn(go, element.position.ToVector());
+                    if (obj_ is BaseCharacter)
+                    {
+                        (obj_ as BaseCharacter).AfterSpawnMain();
+                    }
+                    element.ApplyTo(obj_ as BaseCharacter);
+                }
+            }
+        }
+        Audio.On = true;
+    }
+
+    public static IObjectSerializable Load(string filename)
+    {
+        IObjectSerializable obj = null;
+
+        Stream SaveFileStream = null;
+
+        if (!File.Exists(filename))
+        {
+            return null;
+        }
+
+        try
+        {
+            SaveFileStream = new FileStream(filename,
+                                            FileMode.Open,
+                                            FileAccess.Read,
+                                            FileShare.Read);
+
+            System.Runtime.Serialization.IFormatter deserializer = new BinaryFormatter();
+            obj = (IObjectSerializable)deserializer.Deserialize(SaveFileStream);
+        }
+        finally
+        {
+            if (SaveFileStream != null)
+            {
+                SaveFileStream.Close();
+            }
+        }
+        return obj;
+    }
+}

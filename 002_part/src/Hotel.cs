@@ -1,0 +1,253 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Hotel : BaseBuilding
+{
+    public List<GameObject> guestsPrefabs;
+    public RandomInspector randomArrive = new RandomInspector(50, 70);
+    public RandomInspector randomLife = new RandomInspector(10, 15);
+    private Transform arrivalPoint;
+    public Transform guestWP;
+    public Transform entrancePoint;
+
+    public float _arriveTimer;
+    public float arriveTime;
+    public float _lifeTimeTimer;
+    
+    private List<Guest> _guests;
+    private List<Guest> _killguests;
+
+    private bool isReady;
+    private bool _dialog;
+
+    public Texture marktexture;
+
+    public Vector4 rectMarktexture;
+
+    public Vector4 rectProgressBar;
+    public GameObject targetProgressBar;
+
+    protected override void WorkingTimeElapsed(BaseCharacter bchar)
+    {
+
+    }
+
+    public override void SendCharacterToBase(BaseCharacter character, GameObject _base)
+    {
+
+    }
+
+    protected override void Start()
+    {
+        base.Start();
+        
+        _guests = new List<Guest>();
+        _killguests = new List<Guest>();
+
+        arriveTime = randomArrive.GetRandom;
+        _arriveTimer = 0f;        
+        arrivalPoint = GameObjectsDictionaryLinks.Links.DarkCabPos;
+    }
+
+    protected override void Update()
+    {
+        
+        if(_audio != null)
+        {
+            if(WorkersList.Count > 0)
+            {
+                
+                if(!_audio.isPlaying)
+                {
+                    _audio.Play();
+                }
+            }
+            else
+            {
+                _audio.Stop();
+            }
+        }
+
+        if (WorkersList.Count > 0)
+        {
+            BaseCharacter character = WorkersList[0];
+            if (character.hunger.hunger <= 0f)
+            {
+                List<ICharacter.BehaviourState> statelist = character.StateBehaviours;
+                foreach (ICharacter.BehaviourState state in statelist)
+                {
+                    if (state.Target != null)
+                    {
+                        BaseBuilding bb = state.Target.GetComponent<BaseBuilding>();
+                        if (bb != null)
+                        {
+                            bb.WorkedLeaved(character);
+                        }
+
+                    }
+                   
+                }
+
+                character.CrossfadeAnimation(CharacterVars.Animations.walkhunger);
+                character.GoToNearestFoodTable();
+
+            }
+        }
+
+        if (WorkersList.Count > 0 && !isReady)
+        {     
+            
+            if (_arriveTimer < arriveTime)
+            {
+                _arriveTimer += Time.deltaTime;
+            }
+            else
+            {
+                isReady = true;
+
+                if (!Finished.hoteltutorial)
+                {
+                    DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Assistant, LocalizationVars.Instance.localizationStory.GetString("ids_tutorialhotel3"), false));
+                    Finished.hoteltutorial = true;
+                }
+            }
+        }
+
+        foreach (BaseCharacter c in WorkersList)
+        {
+            if (!c.AnimationObject.animation.IsPlaying(CharacterVars.Animations.hotel.ToString()))
+            {
+                c.CrossfadeAnimation(CharacterVars.Animations.trade);
+            }
+        }
+    }
+
+    protected override void MouseClick()
+    {
+        if (isReady)
+        {            
+            GameVars.Instance.products.AddProduct(new Products.ProductItem(Product.Type, Product.Amount), gameObject.transform.position);
+            
+            arriveTime = randomArrive.GetRandom;
+            _arriveTimer = 0;
+            isReady = false;
+        }
+        else
+        {
+            base.MouseClick();
+            return;
+        }
+    }
+
+    protected override void OnGUI()
+    {
+        base.OnGUI();
+        Rect r1 = GameObjectToScreenPoint.GetRectangle(targetProgressBar);
+
+        if (WorkersList.Count > 0 && !isReady)
+        {
+            Rect r = UI.CalculateRect(rectProgressBar);
+            r.x = r.y = 0;
+            Rect bar = new Rect(r1.x + r1.width / 2 - r.width, r1.y - r.height, r.width, r.height);
+            PopupGUI.DrawProgressBar(bar, (int)((_arriveTimer / arriveTime) * 100.0f), 0, 100).Invoke();
+        }
+
+        if (isReady)
+        {
+            Rect rt = new Rect(0, 0, 70, 70);
+            Rect r = new Rect(r1.x + r1.width / 2 - rt.width, r1.y-rt.height, rt.width, rt.height);
+
+            GUI.DrawTexture(r, marktexture, ScaleMode.ScaleToFit);
+
+        }
+    }
+
+    public override bool WorkerArrived(BaseCharacter character)
+    {
+        if (base.WorkerArrived(character))
+        {
+            return true; 
+        }
+        
+        return false;
+    }
+
+    void Arrive()
+    {
+        if (_guests.Count < 5)
+        {
+            _lifeTimeTimer = randomLife.GetRandom;
+            int n = Random.Range(1, 3);
+
+            StartCoroutine(SpawnGuests(n));
+
+
+        }
+    }
+
+    IEnumerator SpawnGuests(int count)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            GameObject pref = guestsPrefabs[Random.Range(0, guestsPrefabs.Count)];
+
+            Guest sc = (Guest)ICharacter.SpawnQuest(pref, arrivalPoint.position);
+            _killguests.Add(sc);
+
+            sc.UpdateSpeed();
+
+            sc.SetStateList(new List<ICharacter.BehaviourState>
+                                    {
+                                        new ICharacter.BehaviourState(typeof (Walk), null, guestWP.position),
+                                        new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(RegretGuest)),
+                                        new ICharacter.BehaviourState(typeof (Walk), null, entrancePoint.position),
+                                        new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(delegate()
+                                                                                                                            {
+                                                                                                                                sc.gameObject.ChangeLayer(11);
+                                                                                                                            }))
+                                    }
+                );
+
+            _guests.Add(sc);
+            
+            yield return new WaitForSeconds(1);
+        }
+    }
+
+    void Leave()
+    {
+        List<ICharacter.BehaviourState> states = new List<ICharacter.BehaviourState>
+                                                     {
+                                                             new ICharacter.BehaviourState(typeof (Walk), null, guestWP.position),
+                                                             new ICharacter.BehaviourState(typeof (Walk), null, arrivalPoint.position),                                                             
+                                                     };
+
+        for (int i = 0; i < _guests.Count; i++)
+        {
+            Guest guest = _guests[i];
+            guest.gameObject.ChangeLayer(0);
+            
+            List<ICharacter.BehaviourState> tmp = new List<ICharacter.BehaviourState>(states);
+            tmp.Add(new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(delegate
+                                                                                                     {
+                                                                                                         Debug.Log("guest leaved: "+i+guest.GetInstanceID());
+
+                                                                                                         Destroy(guest.gameObject);
+                                                                                                     })));
+
+            guest.SetStateList(tmp);
+        }
+        _guests.Clear();
+        _arriveTimer = randomArrive.GetRandom;
+        GameVars.Instance.products.AddProduct(new Products.ProductItem(Product.Type, Product.Amount), gameObject.transform.position);
+    }
+
+    void RegretGuest()
+    {
+        foreach (BaseCharacter c in WorkersList)
+        {
+            c.CrossfadeAnimation(CharacterVars.Animations.hotel);
+        }
+    }
+}

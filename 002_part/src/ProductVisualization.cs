@@ -1,0 +1,62 @@
+/*
+ * Shows queued product-gain labels one at a time. Add enqueues each item with its world position
+ * and starts one coroutine on the shared links component unless one is running. The coroutine
+ * spawns a label prefab per queued item, 0.6 seconds apart, and clears the running flag once the
+ * queue is empty.
+ */
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class ProductVisualization
+{
+    private static bool _invoking;
+    private static Queue<KeyValuePair<Products.ProductItem, Vector3>> _visualizations = new Queue<KeyValuePair<Products.ProductItem, Vector3>>();
+    private static MonoBehaviour _mono;
+
+    public static void Add(List<Products.ProductItem> product, Vector3 point)
+    {
+        foreach (var item in product)
+        {
+            Add(item, point);
+        }
+    }
+
+    public static void Add(Products.ProductItem product, Vector3 point)
+    {
+        _visualizations.Enqueue(new KeyValuePair<Products.ProductItem, Vector3>(product, point));
+
+        // _invoking ensures a single coroutine; items added while it runs are picked up by its
+        // loop instead of starting another.
+        if (!_invoking)
+        {
+            _invoking = true;
+
+            if (_mono == null)
+            {
+                // The coroutine host is the scene's links component, taken on first use and kept.
+                _mono = GameObjectsDictionaryLinks.Links;
+            }
+
+            _mono.StartCoroutine(InvokeMethod());
+        }
+    }
+
+    private static IEnumerator InvokeMethod()
+    {
+        while(_visualizations.Count > 0)
+        {
+            var kv = _visualizations.Dequeue();
+            // The label spawns at the queued point with the prefab's own rotation and is filled in
+            // right away through Init.
+            var go = (GameObject) Object.Instantiate(GameObjectsDictionaryLinks.Links.addProductPrefab, kv.Value, GameObjectsDictionaryLinks.Links.addProductPrefab.transform.rotation);
+
+            var sc = go.GetComponent<AddProductVisualization>();
+            sc.Init(kv.Key);
+
+            yield return new WaitForSeconds(0.6f);
+        }
+
+        _invoking = false;
+    }
+}

@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using Game.Events;
+using UnityEngine;
+
+public class QuestEvent_BuildHouse5 : IQuestEvent
+{
+    private List<object> args;
+    private bool _dialog;
+    
+    public List<object> ArgsEvent()
+    {
+        return null;
+    }
+
+    public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+    {
+    }
+
+
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        if (!_dialog)
+        {
+            _dialog = true;
+            eGameEvent.arrowPointGameObject = new List<GameObject> { eGameEvent.objectsForEvent[0] };
+            buildingMenu.buildOpen = 2;
+            buildingMenu.positionOpen = 4;
+        }
+        else if (eGameEvent.objectsForEvent[0] == null)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    public bool PostComplete()
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,63 @@
+using System.Collections.Generic;
+using Game.Events;
+
+public class QuestEvent_CircusUpgrade3 : IQuestEvent
+{
+    private List<object> args;
+    const int QuestNeedLvl = 2;
+    private int _questQuestLvl;
+    private bool _dialog;
+    
+    public List<object> ArgsEvent()
+    {
+        args = new List<object>();
+        args.Add(_questQuestLvl);
+        return args;
+    }
+
+    public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+    {
+        _questQuestLvl = (int)inputArgs[0];
+    }
+
+    
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        if (!_dialog)
+        {
+            _dialog = true;
+            GameVars.Instance.BuildLevelupEvent += BuildLevelupEvent;
+            
+            foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
+            {
+                if (sysBuild.buildingId == BaseBuilding.BuildingId.circus)
+                {
+                    _questQuestLvl = sysBuild.BuildingLevel;
+                }
+            }
+            buildingMenu.buildOpen = 1;
+            buildingMenu.positionOpen = 6;
+        }
+
+        if (_questQuestLvl >= QuestNeedLvl)
+        {
+            GameVars.Instance.BuildLevelupEvent -= BuildLevelupEvent;
+            Finished.PartyAvailable.Add(Theatre.PartyType.Party3);
+            return true;
+        }
+
+        return false;
+    }
+    private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
+    {
+        if (buildingId == BaseBuilding.BuildingId.circus)
+        {
+            _questQuestLvl = lvl;
+        }
+    }
+
+    public bool PostComplete()
+    {
+        throw new System.NotImplementedException();
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Object = System.Object;
+
+public class QuestEvent_FindConrad : IQuestEvent {
+    private List<Object> args;
+    private bool _started;
+
+    public List<Object> ArgsEvent() {
+        return null;
+    }
+
+    public void startArgsEvent(List<Object> inputArgs, GameEvent eGameEvent) {}
+    
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        var objectsForEvent = eGameEvent.objectsForEvent;
+
+        if (!_started)
+        {
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
+            _started = true;
+        }
+
+        if (eGameEvent.objectsForEvent[0] == null)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    public bool PostComplete() {
+        throw new NotImplementedException();
+    }
+}

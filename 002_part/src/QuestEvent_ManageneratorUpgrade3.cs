@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using Game.Events;
+
+public class QuestEvent_ManageneratorUpgrade3 : IQuestEvent
+{
+    private List<object> args;
+    const int QuestNeedLvl = 2;
+    private int _questQuestLvl;
+    private bool _dialog;
+    
+    public List<object> ArgsEvent()
+    {
+        args = new List<object>();
+        args.Add(_questQuestLvl);
+        return args;
+    }
+
+    public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+    {
+        _questQuestLvl = (int)inputArgs[0];
+    }
+   
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        if (!_dialog)
+        {
+            _dialog = true;
+            GameVars.Instance.BuildLevelupEvent += BuildLevelupEvent;
+
+            foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
+            {
+                if (sysBuild.buildingId == BaseBuilding.BuildingId.managenerator)
+                {
+                    _questQuestLvl = sysBuild.BuildingLevel;
+                }
+            }
+            buildingMenu.buildOpen = 1;
+            buildingMenu.positionOpen = 3;
+        }
+
+        if (_questQuestLvl >= QuestNeedLvl)
+        {
+            GameVars.Instance.BuildLevelupEvent -= BuildLevelupEvent;
+            return true;
+        }
+
+        return false;
+    }
+
+    public bool PostComplete()
+    {
+        throw new System.NotImplementedException();
+    }
+    private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
+    {
+        if (buildingId == BaseBuilding.BuildingId.managenerator)
+        {
+            _questQuestLvl = lvl;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System.Collections.Generic;
+
+using UnityEngine;
+
+using BuildingId = BaseBuilding.BuildingId;
+
+[Quest(QuestsId.Sawmill1Upgrade2)]
+public partial class QuestEvent_Sawmill1upgrade2 : IQuestEvent
+{
+    private const int UpgradeCount = 1;
+
+    private const int QuestNeedLvl = 1;
+
+    private List<object> args;
+
+    //-------------------------------
+
+    private bool _dialog = false;
+
+    private Dictionary<BuildingId, int> _dic = new Dictionary<BuildingId, int>
+                                               {
+                                                   { BuildingId.sawmill1, 0 }, 
+                                                   { BuildingId.sawmill2, 0 }
+                                               };
+
+    public List<object> ArgsEvent()
+    {
+        return null;
+    }
+
+    public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+    {
+    }
+
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        if (!this._dialog)
+        {
+            this._dialog = true;
+            GameVars.Instance.BuildLevelupEvent += this.BuildLevelupEvent;
+
+            foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
+            {
+                if (this._dic.ContainsKey(building.buildingId))
+                {
+                    this._dic[building.buildingId] = building.BuildingLevel;
+                }
+            }
+
+            buildingMenu.buildOpen = 1;
+            buildingMenu.positionOpen = 12;
+        }
+
+        int countOfBuildingsLevelup = 0;
+
+        foreach (int needLvlUp in this._dic.Values)
+        {
+            if (needLvlUp >= QuestEvent_Sawmill1upgrade2.QuestNeedLvl)
+            {
+                countOfBuildingsLevelup++;
+            }
+        }
+
+        eGameEvent.comment = string.Format(
+                LocalizationVars.Instance.localizationStory.GetString("ids_upgrade3house2comment"),
+                        countOfBuildingsLevelup,
+                        QuestEvent_Sawmill1upgrade2.UpgradeCount);
+
+        if (countOfBuildingsLevelup >= QuestEvent_Sawmill1upgrade2.UpgradeCount)
+        {
+            GameVars.Instance.BuildLevelupEvent -= this.BuildLevelupEvent;
+            return true;
+        }
+
+        return false;
+    }
+
+    private void BuildLevelupEvent(BuildingId buildingId, int lvl)
+    {
+        if (this._dic.ContainsKey(buildingId))
+        {
+            this._dic[buildingId] = lvl;
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class QuestEvent_Upgrade1Farm1 : IQuestEvent
+{
+	private const int UpgradeCount = 1;
+	private const int QuestNeedLvl = 1;
+	private List<object> args;
+	private bool _dialog;
+	private Dictionary<BaseBuilding.BuildingId, int> _dic = new Dictionary<BaseBuilding.BuildingId, int>() {{BaseBuilding.BuildingId.farm1, 0},
+		{BaseBuilding.BuildingId.farm2, 0}
+    };
+
+	public List<object> ArgsEvent()
+	{
+		return (null);
+	}
+
+	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+	{
+	}
+
+	public bool StartEvent(GameEvent eGameEvent)
+	{
+		if (!_dialog)
+		{
+			_dialog = true;
+			GameVars.Instance.BuildLevelupEvent += new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
+
+			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
+			{
+				if (_dic.ContainsKey(building.buildingId))
+					_dic[building.buildingId] = building.BuildingLevel;
+			}
+
+			buildingMenu.buildOpen = 1;
+			buildingMenu.positionOpen = 10;
+		}
+
+		int lvlUpCounter = 0;
+
+		foreach (int counter in _dic.Values)
+		{
+			if (counter >= QuestNeedLvl)
+				lvlUpCounter++;
+		}
+
+        if (lvlUpCounter >= UpgradeCount)
+		{
+			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
+			DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Assistant, LocalizationVars.Instance.localizationStory.GetString("ids_tutorialfarmupgrade"), false, true));
+			return (true);
+		}
+
+		return (false);
+	}
+
+	public bool PostComplete()
+	{
+		throw new NotImplementedException();
+	}
+
+	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
+	{
+		if (_dic.ContainsKey(buildingId))
+			_dic[buildingId] = lvl;
+	}
+}

@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using Game.Events;
+
+public class QuestEvent_WarehouseUpgrade3 : IQuestEvent
+{
+    private List<object> args;
+    const int QuestNeedLvl = 2;
+    private int _questQuestLvl;
+    private bool _dialog;
+    
+    public List<object> ArgsEvent()
+    {
+        args = new List<object>();
+        args.Add(_questQuestLvl);
+        return args;
+    }
+
+    public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+    {
+        _questQuestLvl = (int)inputArgs[0];
+    }
+
+
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        if (!_dialog)
+        {
+            _dialog = true;
+            buildingMenu.buildOpen = 1;
+            buildingMenu.positionOpen = 7;
+        }
+
+        foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
+        {
+                if ((sysBuild.buildingId ==
+                    (BaseBuilding.BuildingId)((int)BaseBuilding.BuildingType.Warehouse))
+                    && (sysBuild.Type == BaseBuilding.BuildingType.Warehouse))
+                    {
+                    _questQuestLvl = sysBuild.BuildingLevel;
+                }
+        }
+
+        if (_questQuestLvl >= QuestNeedLvl)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    public bool PostComplete()
+    {
+        throw new System.NotImplementedException();
+    }
+}

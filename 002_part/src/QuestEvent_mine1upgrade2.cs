@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using Game.Events;
+
+public class QuestEvent_mine1upgrade2 : IQuestEvent
+{
+    private List<object> args;
+    const int UpgradeCount = 1;
+    const int QuestNeedLvl = 1;
+
+    private Dictionary<BaseBuilding.BuildingId, int> _dic = new Dictionary<BaseBuilding.BuildingId, int>()
+    {
+        { BaseBuilding.BuildingId.mine1, 0 },
+        { BaseBuilding.BuildingId.mine2, 0 },
+        
+
+    };
+
+    
+    private bool _dialog;
+    public List<object> ArgsEvent()
+    {
+        return null;
+    }
+
+    public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
+    {
+        
+    }
+
+
+    public bool StartEvent(GameEvent eGameEvent)
+    {
+        if (!_dialog)
+        {
+            _dialog = true;
+    
+            GameVars.Instance.BuildLevelupEvent += BuildLevelupEvent;
+
+            foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
+            {
+                if (_dic.ContainsKey(sysBuild.buildingId))
+                {
+                    _dic[sysBuild.buildingId] = sysBuild.BuildingLevel;
+                }
+            }
+            buildingMenu.buildOpen = 1;
+            buildingMenu.positionOpen = 13;
+        }
+        int count = 0;
+        foreach (var value in _dic.Values)
+        {
+            if (value >= QuestNeedLvl)
+            {
+                count++;
+            }
+        }
+        eGameEvent.comment = string.Format(LocalizationVars.Instance.localizationStory.GetString("ids_upgrade5house3comment"), count, UpgradeCount);
+
+        if (count >= UpgradeCount)
+        {
+            GameVars.Instance.BuildLevelupEvent -= BuildLevelupEvent;
+            return true;
+        }
+
+        return false;
+    }
+
+    public bool PostComplete()
+    {
+        throw new System.NotImplementedException();
+    }
+    private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
+    {
+        if (_dic.ContainsKey(buildingId))
+        {
+            _dic[buildingId] = lvl;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SaveObject : MonoBehaviour
+{
+    public List<GameObject> game;
+}
