@@ -9,8 +9,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Pathfinding;
-using Others.Entities;
-using Others.ItemBuilders.MobArrayUtils;
 
 // Note this line, if it is left out, the script won't know that the class 'Path' is the 'Path' class
 // Path is a class used by the seeker class and is what is returned when a path has completed.

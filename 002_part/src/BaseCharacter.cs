@@ -13,6 +13,8 @@ public abstract class BaseCharacter : ICharacter
 
   public MeshRenderer shadow;
   public AudioSource audioSource;
+  public MeshRenderer GUI_Texture;
+  public Camera faceCamera;
 
   public string Name;
   public string Comment;

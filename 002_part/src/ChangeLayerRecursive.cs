@@ -6,7 +6,22 @@
 using UnityEngine;
 
 public class ChangeLayerRecursive {
+	public enum Layers
+	{
+		Default = 0,
+		PopupCutscene = 9,
+		Dialog = 11
+	}
+
 	 public ChangeLayerRecursive() : base() {
+	}
+
+	public static void ChangeLayer(GameObject root, Layers layer) {
+		ChangeLayer(root, (int)layer);
+	}
+
+	public static void ChangeLayer(GameObject root, Layers layer, bool shouldRescan) {
+		ChangeLayer(root, (int)layer, shouldRescan);
 	}
 	
 	public static void  ChangeLayer(GameObject root, int layer) {

@@ -1,4 +1,3 @@
-using next;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -150,10 +149,10 @@ public class DialogGUI : MonoBehaviour
 					text = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close");
 					if (!GamePause.isPause)
 						GamePause.Pause (false);
-					Texture texture = Resources.Load(DialogStructure.dialogList[0].picPath) as Texture;
-					if (texture != null)
+					Texture picTexture = Resources.Load(DialogStructure.dialogList[0].picPath) as Texture;
+					if (picTexture != null)
 					{
-						GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), texture);
+						GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), picTexture);
 					}
 				}
 				rect2 = UI.CalculateRect(this.closeRect, dialogRect);

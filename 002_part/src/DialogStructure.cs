@@ -51,11 +51,11 @@ public class DialogStructure
 
 	public static bool hideGUI;
 
-	public DialogStructure(DialogStructure.Characters character, string text, bool isLeft)
+	public DialogStructure(DialogStructure.Characters character, string text, bool buttonWait)
 	{
 		this.character = character;
 		this.text = text;
-		this.isLeft = isLeft;
+		this.isLeft = buttonWait;
 	}
 
 	public DialogStructure(DialogStructure.Characters character, string text, bool isLeft, bool isTutorial)
@@ -100,13 +100,13 @@ public class DialogStructure
 		this.block = block;
 	}
 
-	public DialogStructure(bool block, DialogStructure.Characters character, string text, bool isLeft, bool isTutorial, string picPath)
+	public DialogStructure(bool block, DialogStructure.Characters character, string text, bool buttonWait, bool onlyDesktop, string openScreen)
 	{
 		this.character = character;
 		this.text = text;
-		this.isLeft = isLeft;
-		this.isTutorial = isTutorial;
-		this.picPath = picPath;
+		this.isLeft = buttonWait;
+		this.isTutorial = onlyDesktop;
+		this.picPath = openScreen;
 		this.block = block;
 	}
 

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ObjectSerializable;
+using static ObjectSerializable;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
-using JsonFx;
-using Ionic.Zip;
 
 public static class GameSerialization
 {

@@ -13,6 +13,7 @@ using UnityEngine;
 using Object = UnityEngine.Object;
 
 public class GameVars {
+    public enum Layers { Default = 0, OverlayObjects = 9, MutualObjects = 16 }
     public delegate void PartyEventHandler( Theatre.PartyType partyType );
     public delegate void ProductGetEventHandler( object product, int count );
     public delegate void BuildLevelupEventHandler( BaseBuilding.BuildingId buildingId, int lvl );

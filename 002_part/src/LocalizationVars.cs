@@ -7,10 +7,10 @@ using UnityEngine;
 
 public class LocalizationVars
 {
-	public readonly Localization localizationStrings;
-	public readonly Localization localizationNames;
-	public readonly Localization localizationStory;
-	public readonly Localization localizationAchievement;
+	public readonly DllLocalization.Localization localizationStrings;
+	public readonly DllLocalization.Localization localizationNames;
+	public readonly DllLocalization.Localization localizationStory;
+	public readonly DllLocalization.Localization localizationAchievement;
 	private string XmlPath = string.Empty;
 
 	public static LocalizationVars _instance;
@@ -25,9 +25,9 @@ public class LocalizationVars
 		// Application.dataPath depends on the platform, so the file has to ship inside the game's
 		// data folder.
 		XmlPath = Application.dataPath + "/xml/Localization.xml";
-		localizationStrings = new Localization(XmlPath, "strings");
-		localizationStory = new Localization(XmlPath, "story");
-		localizationNames = new Localization(XmlPath, "names");
-		localizationAchievement = new Localization(XmlPath, "achievement");
+		localizationStrings = new DllLocalization.Localization(XmlPath, "strings");
+		localizationStory = new DllLocalization.Localization(XmlPath, "story");
+		localizationNames = new DllLocalization.Localization(XmlPath, "names");
+		localizationAchievement = new DllLocalization.Localization(XmlPath, "achievement");
 	}
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Products;
-using Souvenir;
+using ProductItem = Products.ProductItem;
+using static Souvenir;
 using UnityEngine;
 
 public class OrderBuilding_SouvenirShop : BaseBuilding

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
-using Products;
+using ProductItem = Products.ProductItem;
 
 public class OrderBuilding_Workshop : BaseBuilding
 {

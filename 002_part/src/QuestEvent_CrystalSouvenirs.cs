@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Events;
 using UnityEngine;
 
 public class QuestEvent_CrystalSouvenirs : IQuestEvent

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Events;
 
 public class QuestEvent_GatherCrystals : IQuestEvent
 {
@@ -43,7 +42,7 @@ public class QuestEvent_GatherCrystals : IQuestEvent
 
     private void OnProductGetEvent(object product, int count)
     {
-        if (product is Products.ProductTypes && (Products.ProductTypes)product == Products.ProductTypes.Cristal)
+        if (product is Products.ProductTypes && (Products.ProductTypes)product == Products.ProductTypes.Crystals)
         {
             _questProductAvailable += UnityEngine.Mathf.Max(0, count);
             _questProductAvailable = UnityEngine.Mathf.Max(0, _questProductAvailable);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Events;
 
 public class QuestEvent_HotelUpgrade3 : IQuestEvent
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Events;
 
 public class QuestEvent_HousesUpgrade3 : IQuestEvent
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Technology;
+using TechnologyType = Technology.TechnologyType;
 
 [Quest(QuestsId.LearnBridge)]
 public partial class QuestEvent_LearnBridge : IQuestEvent

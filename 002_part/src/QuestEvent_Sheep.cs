@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Game.Dialogs;
-using Game.Events;
 using UnityEngine;
 
 public class QuestEvent_Sheep : IQuestEvent

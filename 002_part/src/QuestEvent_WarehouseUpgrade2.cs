@@ -35,7 +35,7 @@ public partial class QuestEvent_WarehouseUpgrade2 : IQuestEvent
 
             foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
             {
-                if (building.buildingId == BuildingId.store)
+                if (building.buildingId == BuildingId.warehouse)
                 {
                     this.questQuestLvl = building.BuildingLevel;
                 }
@@ -57,7 +57,7 @@ public partial class QuestEvent_WarehouseUpgrade2 : IQuestEvent
 
     private void BuildLevelupEvent(BuildingId buildingId, int lvl)
     {
-        if (buildingId == BuildingId.store)
+        if (buildingId == BuildingId.warehouse)
         {
             this.questQuestLvl = lvl;
         }

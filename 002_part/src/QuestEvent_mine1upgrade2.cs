@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Game.Events;
 
 public class QuestEvent_mine1upgrade2 : IQuestEvent
 {

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using Pathfinding;
 using UnityEngine;
-using Products;
+using ProductItem = Products.ProductItem;
 
 public class RepairBuilding : BaseBuilding
 {

@@ -10,9 +10,7 @@ using UnityEngine;
 
 public class Skeleton : BaseCharacter
 {
-    public MeshRenderer GUI_Texture;
     public RenderTexture faceRenderTexture;
-    public Camera faceCamera;
 
     public PictureAnimation happyIcon;
     public PictureAnimation sadIcon;

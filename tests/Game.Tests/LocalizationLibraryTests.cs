@@ -1,9 +1,12 @@
 using System;
 using System.IO;
-using DllLocalization;
 using Xunit;
 
-// L1: the localization library.
+namespace Game.Tests
+{
+using DllLocalization;
+
+// L1: the localization library (inside a namespace: the game's own global Localization would hide it).
 public class LocalizationLibraryTests : IDisposable
 {
 	private readonly string _file = Path.GetTempFileName();
@@ -58,4 +61,5 @@ public class LocalizationLibraryTests : IDisposable
 		Assert.Empty(loc.GetDictionary());
 		Assert.Equal("strings:a", loc.GetString("a"));
 	}
+}
 }

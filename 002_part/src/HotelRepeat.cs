@@ -1,0 +1,4 @@
+public static class HotelRepeat
+{
+    public static bool isQuestOn;
+}

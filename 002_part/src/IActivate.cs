@@ -1,0 +1,4 @@
+public interface IActivate
+{
+    void ActivateObject();
+}

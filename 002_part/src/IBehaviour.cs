@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface IBehaviour
+{
+    bool DoAction(GameObject target, object args);
+}

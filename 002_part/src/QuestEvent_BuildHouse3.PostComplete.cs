@@ -1,0 +1,7 @@
+public partial class QuestEvent_BuildHouse3
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

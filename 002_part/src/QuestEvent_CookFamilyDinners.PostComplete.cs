@@ -1,0 +1,7 @@
+public partial class QuestEvent_CookFamilyDinners
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

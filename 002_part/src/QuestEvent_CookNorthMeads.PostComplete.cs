@@ -1,0 +1,7 @@
+public partial class QuestEvent_CookNorthMeads
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_Gather30Wood
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

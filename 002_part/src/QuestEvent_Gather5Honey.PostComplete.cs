@@ -1,0 +1,7 @@
+public partial class QuestEvent_Gather5Honey
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_HelpMermaid
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_KitchenUpgrade2
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

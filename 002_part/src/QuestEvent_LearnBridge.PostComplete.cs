@@ -1,0 +1,7 @@
+public partial class QuestEvent_LearnBridge
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

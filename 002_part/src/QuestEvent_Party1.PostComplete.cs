@@ -1,0 +1,7 @@
+public partial class QuestEvent_Party1
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_RepairGolem
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_Sawmill1upgrade2
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_Xplode
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

@@ -1,0 +1,7 @@
+public partial class QuestEvent_buildSouvenirShop
+{
+    public bool PostComplete()
+    {
+        return true;
+    }
+}

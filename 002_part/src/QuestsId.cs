@@ -1,0 +1,22 @@
+public enum QuestsId
+{
+    BuildHouse3,
+    BuildMine1,
+    BuildSawmill2,
+    CookFamilyDinners,
+    CookNorthMeads,
+    Gather10Ore,
+    Gather30Wood,
+    Gather5Honey,
+    HelpMermaid,
+    House1Upgrade2,
+    KitchenUpgrade2,
+    LaboratoryUpgrade2,
+    LearnBridge,
+    Party1,
+    RepairGolem,
+    Sawmill1Upgrade2,
+    WarehouseUpgrade2,
+    Xplode,
+    buildSouvenirShop
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class StoneObjectClick : MonoBehaviour
+{
+    public void OnMouseUp()
+    {
+        Audio.Play(Audio.Type.strike);
+    }
+}

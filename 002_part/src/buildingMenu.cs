@@ -1,0 +1,9 @@
+/// <summary>
+/// The build menu's pointer for the quest on hand: the tab (1 to 4) the menu opens on and the
+/// slot (1 on, in the tab's order) it marks; 0 marks nothing.
+/// </summary>
+public static class buildingMenu
+{
+	public static int buildOpen;
+	public static int positionOpen;
+}
