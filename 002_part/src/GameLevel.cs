@@ -421,7 +421,7 @@ public static class GameLevel
 		building.workAnimation = work;
 		building.changeTextureGo = building.changeTextureGoRenderer.gameObject;
 		building.ProductCountTextures = new List<Texture>();
-		for (int i = 0; i <= maximum; i++)
+		for (int i = 0; i < maximum; i++)
 			building.ProductCountTextures.Add(LevelParts.Tex(name + "Stock" + (maximum - i)));
 		return building;
 	}
@@ -551,7 +551,6 @@ public static class GameLevel
 		var animation = model.AddComponent<Animation>();
 		foreach (var clip in clips)
 			animation.AddClip(clip, clip.name);
-		animation.clip = clips[0];
 
 		var skeleton = go.AddComponent<Skeleton>();
 		skeleton.Character = go;
@@ -646,9 +645,12 @@ public static class GameLevel
 			};
 			for (int level = 0; level < 3; level++)
 			{
+				// The manager puts a copy 300 lower and 300 further than the prefab (the fountain at its
+				// place): the prefab lies that much toward the camera, which shows it where the copy goes.
 				var look = LevelParts.Prefab(kind + "" + (level + 1));
-				look.transform.position = Ground(430f + 60f * (int)kind, 200f);
+				look.transform.position = Ground(400f + 70f * (int)kind, 215f) + new Vector3(0f, 300f, -300f);
 				LevelParts.Look(look);
+				LevelParts.Box(look, new Vector3(40f, 60f, 40f), new Vector3(0f, 30f, 0f));
 				decoration.ObjLevels.Add(new SquareUpgradeManager.DecorObjectsList.ObjTypes { type = new List<GameObject> { look } });
 				item.costPerLevel.Add(BuildLevel(Products.ProductTypes.Wood, 20 * (level + 1), Products.ProductTypes.Gold, 20 * (level + 1)));
 			}
@@ -680,6 +682,8 @@ public static class GameLevel
 		inGame.lockTexture = LevelParts.Tex("lock");
 		inGame.texMessage = LevelParts.Tex("message");
 		inGame.rectMessage = new Vector4(2f, 6f, 1f, 16f);
+		// The previous and next buttons on either side of the portrait, as high as it is.
+		inGame.perctCharButtons = new Vector4(18.3f, 1.76f, 7.25f, 3f);
 		inGame.groundMask = LevelParts.Mask(GroundLayer);
 		inGame.infoView = infoView;
 		inGame.buildingsGUI.windowTexture = LevelParts.Tex("buildingsWindow");
@@ -711,8 +715,9 @@ public static class GameLevel
 
 		var dialog = LevelParts.Add<DialogGUI>("DialogGUI", gui.transform);
 		dialog.textholderTexture = LevelParts.Tex("dialogText");
-		dialog.dialogTextRectPercentage = new Vector4(2f, 2f, 0.8f, 1.2f);
-		dialog.closeRect = new Vector4(2f, 1.1f, 2.5f, 8f);
+		// The text in the lower half (the text holder), the close button under it.
+		dialog.dialogTextRectPercentage = new Vector4(2f, 0.72f, 0.8f, 1.3f);
+		dialog.closeRect = new Vector4(2f, 1.06f, 2.5f, 10f);
 		dialog.characterPortraits = new List<DialogStructure.CharacterTexture>();
 		foreach (DialogStructure.Characters speaker in Enum.GetValues(typeof(DialogStructure.Characters)))
 			dialog.characterPortraits.Add(new DialogStructure.CharacterTexture { character = speaker, texture = LevelParts.Tex("portrait" + speaker) });

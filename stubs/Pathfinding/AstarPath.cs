@@ -15,6 +15,7 @@ public class AstarPath : MonoBehaviour
 	void Awake()
 	{
 		active = this;
+		Scan();
 	}
 
 	// Rebuilds every graph from the colliders, then tells the listeners.

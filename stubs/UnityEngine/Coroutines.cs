@@ -22,14 +22,13 @@ namespace UnityEngine
 
 	public sealed class Coroutine : YieldInstruction
 	{
-		internal enum Wait { NextFrame, Seconds, FixedUpdate, Nested }
+		internal enum Wait { NextFrame, Seconds, FixedUpdate }
 
 		internal MonoBehaviour m_Owner;
 		internal IEnumerator m_Routine;
 		internal bool m_Done;
 		internal Wait m_Wait;
 		internal float m_ResumeAt;
-		internal Coroutine m_Nested;
 		internal int m_LastFrame;
 		internal int m_LastFixedStep;
 
@@ -72,7 +71,6 @@ namespace UnityEngine
 			c.m_LastFrame = Time.frameCount;
 			c.m_LastFixedStep = s_FixedStep;
 			object current = c.m_Routine.Current;
-			c.m_Nested = null;
 			if (current is WaitForSeconds)
 			{
 				c.m_Wait = Coroutine.Wait.Seconds;
@@ -80,16 +78,6 @@ namespace UnityEngine
 			}
 			else if (current is WaitForFixedUpdate)
 				c.m_Wait = Coroutine.Wait.FixedUpdate;
-			else if (current is Coroutine)
-			{
-				c.m_Wait = Coroutine.Wait.Nested;
-				c.m_Nested = (Coroutine)current;
-			}
-			else if (current is IEnumerator)
-			{
-				c.m_Wait = Coroutine.Wait.Nested;
-				c.m_Nested = Start(c.m_Owner, (IEnumerator)current);
-			}
 			else
 				c.m_Wait = Coroutine.Wait.NextFrame;
 		}
@@ -107,7 +95,7 @@ namespace UnityEngine
 			return !o.m_Destroyed && o.m_GameObject != null && o.m_GameObject.IsActiveInHierarchy;
 		}
 
-		// After Update: coroutines waiting for the next frame, for their seconds, or for a nested one.
+		// After Update: coroutines waiting for the next frame or for their seconds.
 		internal static void RunFrame()
 		{
 			foreach (Coroutine c in s_Active.ToArray())
@@ -122,9 +110,6 @@ namespace UnityEngine
 						break;
 					case Coroutine.Wait.Seconds:
 						if (Time.time >= c.m_ResumeAt) Step(c);
-						break;
-					case Coroutine.Wait.Nested:
-						if (c.m_Nested == null || c.m_Nested.m_Done) Step(c);
 						break;
 				}
 			}

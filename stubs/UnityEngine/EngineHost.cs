@@ -233,6 +233,7 @@ namespace UnityEngine
 			Random.Reset();
 			Screen.Reset();
 			Input.Reset();
+			GUI.Reset();
 		}
 
 		internal static void ProcessDestroyQueue()

@@ -196,6 +196,15 @@ namespace UnityEngine
 			GUILayout.EndFrame();
 		}
 
+		// For EngineHost.Reset: no control is held, focused or remembered from an earlier world.
+		internal static void Reset()
+		{
+			s_Drawn = new List<Control>();
+			s_LastFrame = new List<Control>();
+			s_Hot = null;
+			s_Focus = null;
+		}
+
 		// One line per control of the last completed frame, in drawing order.
 		internal static IEnumerable<string> DescribeControls()
 		{

@@ -55,13 +55,17 @@ public sealed class GameLevelFixture : IDisposable
 		EngineHost.RunFrame();
 	}
 
+	// Without MONO_IOMAP the players' folders are siblings named "<AppData>\<name>": they go too.
 	public void Dispose()
 	{
 		EngineHost.Reset();
 		if (Directory.Exists(AppData))
 			Directory.Delete(AppData, true);
-		if (Directory.Exists(Profile))
-			Directory.Delete(Profile, true);
+		foreach (string dir in Directory.GetDirectories(Path.GetDirectoryName(AppData)))
+		{
+			if (Path.GetFileName(dir).StartsWith(Path.GetFileName(AppData) + "\\"))
+				Directory.Delete(dir, true);
+		}
 	}
 
 	// Every static field of the game's classes back to what a new process starts with: defaults,
