@@ -513,7 +513,7 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
             workingTimeLapsed += Time.deltaTime *Mathf.Min(3, _workingTimeMultiplyer)*magicWorkSpeedUp;
             if (workingTimeLapsed >= WorkingTime)
             {
-                BaseCharacter baseChar = WorkersList[UnityEngine.Random.Range(0, WorkersList.Count - 1)];
+                BaseCharacter baseChar = WorkersList[UnityEngine.Random.Range(0, WorkersList.Count)];
                 WorkingTimeElapsed(baseChar);
                 workingTimeLapsed = 0f;
             }

@@ -240,7 +240,9 @@ public class BuildingsGUI
 			}
 		}
 
-		int marked = buildingMenu.buildOpen == _buildTab + 1 ? buildingMenu.positionOpen - 1 : -1;
+		// The quest's slot: an item's slot is its index in the tab (index % 100, the items being
+		// numbered tab * 100 + slot).
+		int marked = buildingMenu.buildOpen == _buildTab + 1 ? items.FindIndex(item => item.index % 100 == buildingMenu.positionOpen) : -1;
 		int clicked = DrawGrid(Part(window, perctItems), items.Count, columns, (r, i) => DrawBuildItem(r, items[i], active[i], i == marked));
 		GUI.EndGroup();
 

@@ -53,7 +53,7 @@ public class Achievements  {
         achievementsDictionary = new Dictionary<AchievementType, Achievement>();
         foreach (AchievementType item in Enum.GetValues(typeof(AchievementType)) ) //заполнение словаря объектов достижений
 	    {		 
-            achievementsDictionary.Add(item, new Achievement());
+            achievementsDictionary.Add(item, new Achievement { type = item });
 	    }
     }
 }

@@ -18,6 +18,7 @@ public class CharacterGui : MonoBehaviour
 
 	public static bool flag;
 	private static readonly List<Characters> _queue = new List<Characters>();
+	private static CharacterGui _instance;
 
 	public List<CharacterCard> cards;
 	public Texture backGround;
@@ -36,6 +37,9 @@ public class CharacterGui : MonoBehaviour
 
 	public static void Draw(Characters character)
 	{
+		// A level without its own card object gets one, with plain styles and no pictures.
+		if (_instance == null)
+			new GameObject("CharacterGui").AddComponent<CharacterGui>();
 		if (!_queue.Contains(character))
 			_queue.Add(character);
 		flag = true;
@@ -43,6 +47,7 @@ public class CharacterGui : MonoBehaviour
 
 	private void Awake()
 	{
+		_instance = this;
 		// A new level starts with no card left over from the last one.
 		_queue.Clear();
 		flag = false;

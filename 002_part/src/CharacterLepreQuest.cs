@@ -67,6 +67,7 @@ public class CharacterLepreQuest : MonoBehaviour
             else
             {
                 GameObjectsDictionaryLinks.Links.StartCoroutine(CallWave());
+                Alarm.On();
 
                 _currentTime = time;
 
@@ -117,7 +118,7 @@ public class CharacterLepreQuest : MonoBehaviour
                 {
                     Vector3 pos = spawnPos[posNum].transform.position;
 
-                    switch (UnityEngine.Random.Range(0, 2))
+                    switch (UnityEngine.Random.Range(0, 3))
                     {
                         case 0:
                             enemiePrefab = GameObjectsDictionaryLinks.Links.EnemiesVars.FlyingPigPrefab;
@@ -142,8 +143,6 @@ public class CharacterLepreQuest : MonoBehaviour
             }
 
             yield return new WaitForSeconds(3.0f);
-
-            i++;
         }
 
         CallWaveFlag = true;

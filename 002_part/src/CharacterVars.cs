@@ -35,7 +35,7 @@ public class CharacterVars
     else if (_names.ContainsKey(type) && _names[type].Count > 0)
     {
       var arr = _names[type];
-      var neededChar = UnityEngine.Random.Range(0, arr.Count - 1);
+      var neededChar = UnityEngine.Random.Range(0, arr.Count);
       return arr["ids_" + type.ToString().ToLower() + neededChar];
     }
     UnityEngine.Debug.LogError(" :: No " + type + "'s names!");

@@ -63,7 +63,7 @@ public class FlyingPig : BaseEnemy
             {
                 productsStealed = GameVars.Instance.products.TakeProducts(WalkthroughCost, myTransform.position);
                 productsStealedCount++;
-                if (AnimationIsPlaying("walkfull"))
+                if (!AnimationIsPlaying("walkfull"))
                     CrossfadeAnimation("walkfull");
 
                 Timer = 0;

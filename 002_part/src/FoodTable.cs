@@ -19,6 +19,8 @@ public class FoodTable : BaseBuilding
     {
         base.Start();
         Type = BuildingType.FoodTable;
+        if (!SystemVars.Instance.FoodTableList.Contains(this))
+            SystemVars.Instance.FoodTableList.Add(this);
         workHungerMultiply = 0f;
         workTiredMultiply = 0f;
         workersMaximum = 1000;

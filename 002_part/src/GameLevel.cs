@@ -10,7 +10,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-public static class GameLevel
+public static partial class GameLevel
 {
 	public const int PauseLayer = 5;
 	public const int GroundLayer = 8;
@@ -40,8 +40,11 @@ public static class GameLevel
 		BuildCamera(links, ground);
 		BuildTown(links);
 		BuildCharacters(links);
+		BuildEnemies(links);
 		BuildPrefabs(links);
 		BuildDecorations(links);
+		BuildTownSites(links);
+		BuildWorkshops(links);
 		BuildGUI(links);
 		BuildQuests(links);
 
@@ -367,11 +370,11 @@ public static class GameLevel
 
 		links.buildingMenuItems = new List<BuildMenuItems.BuildingMenuItem>
 		{
-			Upgrade(0, warehouse, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)),
-			Upgrade(1, house1, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
-			Upgrade(2, house2, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
-			Upgrade(3, sawmill, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Ore, 10), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 30, Technology.TechnologyType.Woodcutting2lvl)),
-			Upgrade(4, mine, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Gold, 40, Technology.TechnologyType.Mining2lvl))
+			Upgrade(301, warehouse, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)),
+			Upgrade(201, house1, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
+			Upgrade(206, house2, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
+			Upgrade(12, sawmill, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Ore, 10), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 30, Technology.TechnologyType.Woodcutting2lvl)),
+			Upgrade(14, mine, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Gold, 40, Technology.TechnologyType.Mining2lvl))
 		};
 	}
 
@@ -386,6 +389,7 @@ public static class GameLevel
 		LevelParts.Box(go, size, new Vector3(0f, size.y / 2f, 0f));
 		var model = LevelParts.Model("model", go.transform, Vector3.zero);
 		model.layer = BuildingLayer;
+		Glow(go);
 
 		var building = go.AddComponent<T>();
 		building.Name = name;
@@ -436,7 +440,8 @@ public static class GameLevel
 
 	/// <summary>
 	/// A build-menu item that levels up a building of the scene; the entry for level 0 (building it)
-	/// is unused, since it stands already.
+	/// is unused, since it stands already. The index is the slot the quests point at (buildingMenu)
+	/// in the first tab, 200 or 300 plus the slot in the second or third.
 	/// </summary>
 	private static BuildMenuItems.BuildingMenuItem Upgrade(int index, BaseBuilding building, BuildMenuItems.LevelCost level1, BuildMenuItems.LevelCost level2)
 	{
@@ -450,7 +455,7 @@ public static class GameLevel
 			show = true,
 			icon = LevelParts.Tex("build" + building.Name),
 			index = index,
-			menuType = BuildMenuItems.MenuType.First
+			menuType = (BuildMenuItems.MenuType)Mathf.Max(0, index / 100 - 1)
 		};
 	}
 
@@ -723,7 +728,8 @@ public static class GameLevel
 			dialog.characterPortraits.Add(new DialogStructure.CharacterTexture { character = speaker, texture = LevelParts.Tex("portrait" + speaker) });
 
 		var cursor = LevelParts.Add<Cursor>("Cursor", gui.transform);
-		cursor.buildingsLayerMask = LevelParts.Mask(0, BuildingLayer, CharacterLayer, (int)GameVars.Layers.MutualObjects);
+		// Layer 23 is where a hidden bonus puts itself.
+		cursor.buildingsLayerMask = LevelParts.Mask(0, BuildingLayer, CharacterLayer, (int)GameVars.Layers.MutualObjects, 23);
 		cursor.cursors = new List<Cursor.CursorData>();
 		foreach (Cursor.CursorType type in Enum.GetValues(typeof(Cursor.CursorType)))
 			cursor.cursors.Add(new Cursor.CursorData { type = type, path = "cursor" + type, activePath = "cursor" + type + "Active", texture = LevelParts.Tex("cursor" + type), textureActive = LevelParts.Tex("cursor" + type + "Active") });
@@ -770,7 +776,7 @@ public static class GameLevel
 		controller.backMainTexture = LevelParts.Tex("questBack");
 		controller.preCompleteTexture = LevelParts.Tex("questPreComplete");
 		controller.newQuestTexture = LevelParts.Tex("questNew");
-		controller.EventsList = new List<GameEvent>();
+		BuildQuestList(links, controller);
 		links.gameEventController = controller;
 	}
 }

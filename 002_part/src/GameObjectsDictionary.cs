@@ -206,6 +206,8 @@ public class GameObjectsDictionary : MonoBehaviour
 
 
         var objects = FindObjectsOfType(typeof(BaseBuilding)) as BaseBuilding[];
+        SystemVars.Instance = new SystemVars();
+        GameVars.Instance = null;
         SystemVars.Instance.BuildingList = new List<BaseBuilding>();
         SystemVars.Instance.WarehouseList = new List<WarehouseBuilding>();
         if (objects != null)

@@ -65,7 +65,7 @@ public class LootBuilding : BaseBuilding
 
                 WorkedLeaved(c);
             }
-            Destroy(gameObject);
+            Destroy();
         }
     }
 

@@ -97,5 +97,6 @@ public class Managenerator : BaseBuilding
 
     protected override void BuildingLevelUp()
     {
+        GameVars.Instance.products.manageneratorLvl = BuildingLevel;
     }
 }

@@ -216,7 +216,8 @@ public class OrderBuilding_TradePost : BaseBuilding
 
         GUI.enabled = true;
 
-        TooltipGUI.tooltipString.buildings = GUI.tooltip;
+        if (BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Trade))
+            TooltipGUI.tooltipString.buildings = GUI.tooltip;
     }
 
     private void DrawRightBlock(float w, float h)

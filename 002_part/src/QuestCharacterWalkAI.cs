@@ -71,7 +71,7 @@ public class QuestCharacterWalkAI : MonoBehaviour
             Debug.LogError("couldn't found nearest node");
         }
 
-        Node nextStep = possibleNodes[Random.Range(0, possibleNodes.Count - 1)];
+        Node nextStep = possibleNodes[Random.Range(0, possibleNodes.Count)];
 
         //Start a new path to the targetPosition, call the the OnPathComplete function
         //when the path has been calculated (which may take a few frames depending on the complexity)

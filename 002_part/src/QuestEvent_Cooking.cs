@@ -60,11 +60,11 @@ public class QuestEvent_Cooking : IQuestEvent
 
     void InstanceOnProductGetEvent(object product, int count)
     {
-        if (product is Products.ProductItem)
+        if (product is Products.ProductTypes)
         {
-            var productType = (product as Products.ProductItem);
+            var productType = (Products.ProductTypes) product;
 
-            if (productType.Type == Products.ProductTypes.PurplePeek)
+            if (productType == Products.ProductTypes.PurplePeek)
                 _curCount += count;
         }
     }

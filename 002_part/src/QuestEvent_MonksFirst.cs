@@ -31,6 +31,7 @@ public class QuestEvent_MonksFirst : IQuestEvent
 
             eGameEvent.arrowPointGameObject = new List<GameObject>();
             GameObjectsDictionaryLinks.Links.StartCoroutine(CallWave(eGameEvent));
+            Alarm.On();
 
             DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Assistant,
                 LocalizationVars.Instance.localizationStory.GetString(eGameEvent.beginQuestDialog), buttonWait: false));
@@ -60,7 +61,7 @@ public class QuestEvent_MonksFirst : IQuestEvent
     {
         var spawnPos = new List<Transform>(GameObjectsDictionaryLinks.Links.EnemiesVars.UnknownSpawnPos);
 
-        for (i = 0; i < _unknownCount; i++)
+        for (i = 0; i < _unknownCount;)
         {
             for (var posNum = 0; posNum < spawnPos.Count && i < _unknownCount; posNum++)
             {

@@ -31,8 +31,7 @@ public class QuestEvent_WarehouseUpgrade3 : IQuestEvent
 
         foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
         {
-                if ((sysBuild.buildingId ==
-                    (BaseBuilding.BuildingId)((int)BaseBuilding.BuildingType.Warehouse))
+                if ((sysBuild.buildingId == BaseBuilding.BuildingId.warehouse)
                     && (sysBuild.Type == BaseBuilding.BuildingType.Warehouse))
                     {
                     _questQuestLvl = sysBuild.BuildingLevel;

@@ -36,6 +36,7 @@ public partial class QuestEvent_House1upgrade2 : IQuestEvent
         if (!this._dialog)
         {
             this._dialog = true;
+            InGameGUI.activeObjects[1] = true;
             GameVars.Instance.BuildLevelupEvent += this.BuildLevelupEvent;
 
             foreach (BaseBuilding building in SystemVars.Instance.BuildingList)

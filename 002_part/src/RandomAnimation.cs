@@ -19,7 +19,7 @@ public class RandomAnimation : MonoBehaviour
     void Update()
     {
         if(!animationObject.animation.isPlaying)
-            animationObject.animation.CrossFade(AnimationRun[Random.Range(0, AnimationRun.Count-1)]);
+            animationObject.animation.CrossFade(AnimationRun[Random.Range(0, AnimationRun.Count)]);
     }
 
     public void MouseOver()

@@ -12,6 +12,7 @@ public class TutorialCast : IQuestEvent {
 
     public bool StartEvent(GameEvent eGameEvent) {
         DialogStructure.hideGUI = true;
+        InGameGUI.activeObjects[7] = true;
         return true;
     }
 

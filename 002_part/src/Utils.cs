@@ -284,5 +284,7 @@ public class Utils {
             }
 
         }
+        if (SwitchCompleteEvent != null)
+            SwitchCompleteEvent();
     }
 }

@@ -6,8 +6,9 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	// Components are copied field by field. References to objects inside the copied hierarchy go to the copies;
-	// lists, arrays and [Serializable] plain objects are copied by value; other references are shared.
+	// Components are copied field by field, a script's serialized fields only (as Unity's serializer copies them).
+	// References to objects inside the copied hierarchy go to the copies; lists, arrays and [Serializable] plain
+	// objects are copied by value; other references are shared.
 	// The engine's own components (declared in this assembly) get their collections and helper objects copied too.
 	internal sealed class Cloner
 	{
@@ -92,6 +93,8 @@ namespace UnityEngine
 				bool engine = t.Assembly == typeof(Object).Assembly;
 				foreach (FieldInfo f in t.GetFields(Fields))
 				{
+					// a script's field that Unity does not serialize keeps what the copy's constructor gave it
+					if (!engine && !Serialization.IsSerializedField(f, true)) continue;
 					f.SetValue(to, Copy(f.GetValue(from), engine));
 				}
 			}
@@ -155,7 +158,8 @@ namespace UnityEngine
 		{
 			for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
-					f.SetValue(to, Copy(f.GetValue(from), engine));
+					if (engine || Serialization.IsSerializedField(f, true))
+						f.SetValue(to, Copy(f.GetValue(from), engine));
 		}
 
 		static object NewInstance(Type t)

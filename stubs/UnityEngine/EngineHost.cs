@@ -335,7 +335,8 @@ namespace UnityEngine
 
 		// The console: one command a line; after each, the lines the log got meanwhile.
 		//   frames N | wait S | mouse X Y | click X Y | down X Y | up X Y | key NAME | type TEXT | screen | quit
-		// Input commands run the frames they need: mouse, down, up and type one, click and key two.
+		//   focus on|off (the window gains or loses the focus) | fullscreen on|off (the window is switched)
+		// Input commands run the frames they need: mouse, down, up, type, focus and fullscreen one, click and key two.
 		public static void Run(TextReader input, TextWriter output)
 		{
 			if (Application.s_LoadedLevel < 0 && s_Levels.Count > 0)
@@ -418,6 +419,14 @@ namespace UnityEngine
 					break;
 				case "screen":
 					WriteScreen(output);
+					break;
+				case "focus":
+					Focus(rest != "off");
+					RunFrame();
+					break;
+				case "fullscreen":
+					Screen.fullScreen = rest != "off";
+					RunFrame();
 					break;
 				case "quit":
 					DoQuit();

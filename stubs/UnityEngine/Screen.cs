@@ -19,6 +19,9 @@ namespace UnityEngine
 
 		static int s_Width = DefaultWidth;
 		static int s_Height = DefaultHeight;
+		// The display's size: the window's size changes with SetResolution, the display's does not.
+		static int s_DisplayWidth = DefaultWidth;
+		static int s_DisplayHeight = DefaultHeight;
 		static bool s_FullScreen;
 		static bool s_ShowCursor = true;
 
@@ -38,9 +41,9 @@ namespace UnityEngine
 			set { s_ShowCursor = value; }
 		}
 
-		public static Resolution currentResolution { get { return Make(s_Width, s_Height); } }
+		public static Resolution currentResolution { get { return Make(s_DisplayWidth, s_DisplayHeight); } }
 
-		// The display's modes: the usual ones up to the current size, and the current one.
+		// The display's modes: the usual ones up to the display's size, and that one.
 		public static Resolution[] resolutions
 		{
 			get
@@ -50,19 +53,19 @@ namespace UnityEngine
 				bool current = false;
 				for (int i = 0; i < modes.GetLength(0); i++)
 				{
-					if (modes[i, 0] > s_Width || modes[i, 1] > s_Height)
+					if (modes[i, 0] > s_DisplayWidth || modes[i, 1] > s_DisplayHeight)
 					{
-						if (modes[i, 0] >= s_Width && modes[i, 1] >= s_Height && !current)
+						if (modes[i, 0] >= s_DisplayWidth && modes[i, 1] >= s_DisplayHeight && !current)
 						{
-							list.Add(Make(s_Width, s_Height));
+							list.Add(Make(s_DisplayWidth, s_DisplayHeight));
 							current = true;
 						}
 						continue;
 					}
-					if (modes[i, 0] == s_Width && modes[i, 1] == s_Height) current = true;
+					if (modes[i, 0] == s_DisplayWidth && modes[i, 1] == s_DisplayHeight) current = true;
 					list.Add(Make(modes[i, 0], modes[i, 1]));
 				}
-				if (!current) list.Add(Make(s_Width, s_Height));
+				if (!current) list.Add(Make(s_DisplayWidth, s_DisplayHeight));
 				return list.ToArray();
 			}
 		}
@@ -85,14 +88,14 @@ namespace UnityEngine
 
 		internal static void Set(int w, int h)
 		{
-			s_Width = w;
-			s_Height = h;
+			s_Width = s_DisplayWidth = w;
+			s_Height = s_DisplayHeight = h;
 		}
 
 		internal static void Reset()
 		{
-			s_Width = DefaultWidth;
-			s_Height = DefaultHeight;
+			s_Width = s_DisplayWidth = DefaultWidth;
+			s_Height = s_DisplayHeight = DefaultHeight;
 			s_FullScreen = false;
 			s_ShowCursor = true;
 		}

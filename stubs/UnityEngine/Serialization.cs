@@ -36,6 +36,22 @@ namespace UnityEngine
 			return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
 		}
 
+		// With ofSerializableType, also only a field of a type Unity serializes (no dictionary, delegate, interface ...).
+		internal static bool IsSerializedField(FieldInfo f, bool ofSerializableType)
+		{
+			return IsSerializedField(f) && (!ofSerializableType || IsSerializableType(f.FieldType));
+		}
+
+		internal static bool IsSerializableType(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)) return true;
+			if (t.IsArray) return t.GetArrayRank() == 1 && IsSerializableType(t.GetElementType());
+			if (IsList(t)) return IsSerializableType(t.GetGenericArguments()[0]);
+			if (t.Assembly == typeof(Object).Assembly) return !typeof(Delegate).IsAssignableFrom(t);
+			if (t.IsValueType) return t.IsSerializable && !t.IsGenericType && t.Assembly != typeof(object).Assembly;
+			return IsSerializablePlainClass(t);
+		}
+
 		internal static IEnumerable<FieldInfo> AllFields(Type type)
 		{
 			for (Type t = type; t != null && !IsEngineBase(t); t = t.BaseType)

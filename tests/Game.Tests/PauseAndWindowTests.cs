@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// G3 the pause menu, G15 the error log, G16 the window's focus and full screen.
+public class PauseAndWindowTests
+{
+	static string Text(string ids)
+	{
+		return LocalizationVars.Instance.localizationStrings.GetFirstCapitalString(ids);
+	}
+
+	static string Menu
+	{
+		get { return LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper(); }
+	}
+
+	[Fact]
+	public void PauseStopsTimeAndItsMenuOpensTheSettingsAndAsksBeforeTheMainMenu()
+	{
+		using (GameLevelFixture.Game())
+		{
+			EngineHost.RunSeconds(6f);
+			Transform ghost = SystemVars.Instance.CharacterList[0].transform;
+			Controls.Click("Button", Menu);
+			Assert.True(GamePause.isPause);
+			Vector3 at = ghost.position;
+			float time = Time.time;
+			EngineHost.RunSeconds(2f);
+			Assert.True(Time.time - time < 0.01f);
+			Assert.True(Vector3.Distance(at, ghost.position) < 0.1f);
+
+			Controls.Click("Button", Text("ids_menuSettings"));
+			EngineHost.RunFrame();
+			Controls.Click("Button", Text("ids_menuOk"));
+			EngineHost.RunFrame();
+			Controls.Click("Button", Text("ids_menuMain"));
+			EngineHost.RunFrame();
+			Controls.Click("Button", UI.LocalizationString("ids_no"));
+			Assert.Equal(2, Application.loadedLevel);
+			Assert.True(GamePause.isPause);
+
+			EngineHost.RunFrame();
+			Controls.Click("Button", Text("ids_menuResume"));
+			Assert.False(GamePause.isPause);
+			EngineHost.RunSeconds(1f);
+			Assert.True(Vector3.Distance(at, ghost.position) > 10f);
+		}
+	}
+
+	// Fails in its first three frames.
+	sealed class Failing : MonoBehaviour
+	{
+		int frames;
+
+		void Update()
+		{
+			if (++frames <= 3)
+				throw new InvalidOperationException("broken part");
+		}
+	}
+
+	[Fact]
+	public void ErrorsAndExceptionsGoToTheLogWithRepeatsFolded()
+	{
+		string config = Path.Combine(Path.GetTempPath(), "game-log-" + Guid.NewGuid().ToString("N"));
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", config);
+		try
+		{
+			using (GameLevelFixture.Game())
+			{
+				// As Program.Main: the folder, then the log.
+				string folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\DalvetraEntertainment\Prinelin\TheHappyHereafter";
+				Directory.CreateDirectory(folder);
+				LoggingSystem.Enable();
+				Debug.Log("only a note");
+				GameObject part = new GameObject("FailingPart");
+				part.AddComponent<Failing>();
+				EngineHost.RunFrames(4);
+				// A different entry writes the count of the repeats before it; the quit writes the last count.
+				Debug.LogError("another fault");
+				Debug.LogError("another fault");
+				Application.Quit();
+				EngineHost.RunFrame();
+
+				string log = File.ReadAllText(folder + @"\errorsLog.txt");
+				Assert.Single(Regex.Matches(log, "Exception :: InvalidOperationException: broken part"));
+				Assert.Contains("last +2", log);
+				Assert.Single(Regex.Matches(log, "Error :: another fault"));
+				Assert.EndsWith("last +1\n", log);
+				Assert.DoesNotContain("only a note", log);
+			}
+		}
+		finally
+		{
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", null);
+			if (Directory.Exists(config))
+				Directory.Delete(config, true);
+		}
+	}
+
+	[Fact]
+	public void LosingTheFocusPausesAndFullScreenFollowsTheWindow()
+	{
+		using (GameLevelFixture game = GameLevelFixture.Game())
+		{
+			EngineHost.Focus(false);
+			EngineHost.RunFrame();
+			Assert.False(WinAPI.isFocus);
+			Assert.True(GamePause.isPause);
+			Assert.True(Controls.Find("Button", Text("ids_menuResume")).HasValue);
+			EngineHost.Focus(true);
+			Assert.True(WinAPI.isFocus);
+
+			// The window leaves full screen: the setting follows and is saved.
+			Assert.True(GameSettings.Instance.fullScreen);
+			Screen.fullScreen = false;
+			EngineHost.RunSeconds(1f);
+			Assert.False(GameSettings.Instance.fullScreen);
+			Assert.False(new GameSettings().fullScreen);
+		}
+	}
+}
