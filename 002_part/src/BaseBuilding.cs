@@ -626,7 +626,10 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
         Vector3 pos = _mouseDown - Input.mousePosition;
         if (Mathf.Abs(pos.x) < 10 && Mathf.Abs(pos.y) < 10 && Mathf.Abs(pos.z) < 10)
         {
-            MouseClick();
+            if (GameVars.Instance.isGodHand)
+                GameVars.Instance.selectedMagic.Cast(this);
+            else
+                MouseClick();
         }
     }
 

@@ -102,7 +102,9 @@ public class Building : BaseBuilding
                     }
                 }
 
-                Destroy();
+                // The carrier of the last load leaves once its way to the warehouse is found.
+                if (WorkersList.Count == 0)
+                    Destroy();
                 return;
             }
 

@@ -81,7 +81,8 @@ public class CharacterLepreQuest : MonoBehaviour
         }
         else
         {
-            EnemiesList.Remove(null);
+            // Killed thieves are destroyed objects, equal to null only by Unity's ==.
+            EnemiesList.RemoveAll(e => e == null);
         }
     }
 

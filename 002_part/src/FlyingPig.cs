@@ -70,7 +70,10 @@ public class FlyingPig : BaseEnemy
             }
 
             if (target == spawnPos)
+            {
+                SystemVars.Instance.EnemiesList.Remove(this);
                 Destroy(gameObject);
+            }
         }
 
         if (productsStealedCount == 3)

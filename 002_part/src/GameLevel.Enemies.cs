@@ -32,7 +32,7 @@ public static partial class GameLevel
 
 		var monk = Walker<Spider>("Monk", BaseEnemy.EnemyType.Unknown, 2, death, "walk", "die");
 		monk.WalkthroughCost = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Gold, 10), new Products.ProductItem(Products.ProductTypes.Wood, 10) };
-		monk.Loot = new List<Loot> { EnemyLoot(Products.ProductTypes.Gold, 5, 100f), EnemyLoot(Products.ProductTypes.Crystals, 1, 30f) };
+		monk.Loot = new List<Loot> { EnemyLoot(Products.ProductTypes.Ore, 5, 100f), EnemyLoot(Products.ProductTypes.Crystals, 1, 30f) };
 		vars.UnknownPrefab = monk.gameObject;
 
 		var knight = Walker<Knight>("Knight", BaseEnemy.EnemyType.Knight, 3, death, "walk", "walk0", "runwithbag", "die");
@@ -94,7 +94,9 @@ public static partial class GameLevel
 		controller.center = new Vector3(0f, 35f, 0f);
 		enemy.gameObject.AddComponent<Rigidbody>();
 		enemy.gameObject.AddComponent<Seeker>();
-		enemy.gameObject.AddComponent<AStarAI>().speed = 5000f;
+		var ai = enemy.gameObject.AddComponent<AStarAI>();
+		ai.speed = 5000f;
+		ai.nextWaypointDistance = NodeSize / 2f;
 		return enemy;
 	}
 

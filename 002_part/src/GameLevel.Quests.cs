@@ -36,6 +36,7 @@ public static partial class GameLevel
 		list[list.Count - 1].objectsForEvent.Add(QuestSite(links, BaseBuilding.BuildingId.house3));
 		list.Add(Tutorial("TutorialHunger"));
 		list.Add(Quest("QuestEvent_LearnBridge", Achievements.AchievementType.AchTech, Reward(Products.ProductTypes.Gold, 60)));
+		list.Add(Quest("QuestEvent_WarehouseUpgrade3", Achievements.AchievementType.None, Reward(Products.ProductTypes.Wood, 60), Reward(Products.ProductTypes.Ore, 30)));
 		list.Add(Quest("QuestEvent_Cooking", Achievements.AchievementType.AchCook, Reward(Products.ProductTypes.Gold, 60), Reward(Products.ProductTypes.Food, 20)));
 		list.Add(Quest("QuestEvent_WoodSouvenirs", Achievements.AchievementType.AchSvnr, Reward(Products.ProductTypes.Gold, 80)));
 		list.Add(Tutorial("TutorialCast"));
@@ -50,6 +51,8 @@ public static partial class GameLevel
 		list.Add(Quest("QuestEvent_Party1", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 50)));
 		int party = list.Count - 1;
 
+		// The hotel's guests ask for a party again and again from the first party on, beside the
+		// quests that follow it.
 		var hotel = Quest("QuestEventRep_Party", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 0));
 		hotel.hotelQuest = true;
 		hotel.timeoutDurationElapsed = 60f;
@@ -100,7 +103,7 @@ public static partial class GameLevel
 			if (list[i].eventDependence.Count == 0)
 				list[i].eventDependence.Add(i - 1);
 		}
-		controller.EventsList = list;
+		controller.EventsList = list; foreach (var q in list) q.showInGUI = false;
 
 		var esper = LevelParts.Model("Esper", parent.transform, Ground(1450f, 120f));
 		LevelParts.Box(esper, new Vector3(40f, 80f, 40f), new Vector3(0f, 40f, 0f));
@@ -108,16 +111,16 @@ public static partial class GameLevel
 		esper.AddComponent<ExtrasensoryAltar>().timeToShowExtrasensoryMan = 10f;
 		esper.AddComponent<Extrasensory>();
 
-		// The mummy's cat runs off from the tomb as the game starts.
-		var cat = LevelParts.Model("Cat", parent.transform, Ground(1100f, 700f));
+		// The mummy's cat runs off from her tomb as the game starts.
+		var cat = LevelParts.Model("Cat", parent.transform, Ground(1200f, -20f));
 		var catController = cat.AddComponent<CharacterController>();
 		catController.height = 20f;
 		catController.radius = 10f;
 		catController.center = new Vector3(0f, 10f, 0f);
 		cat.AddComponent<Seeker>();
 		var catWalk = cat.AddComponent<AStarAI>();
-		catWalk.speed = 6000f;
-		catWalk.targetPosition = Ground(1480f, 160f);
+		catWalk.speed = 7500f;
+		catWalk.targetPosition = Ground(1480f, 700f);
 		cat.AddComponent<Cat>();
 	}
 
@@ -193,7 +196,7 @@ public static partial class GameLevel
 		go.AddComponent<Leprechaun>().animationObject = model;
 		var quest = go.AddComponent<CharacterLepreQuest>();
 		quest.HP = 3;
-		quest.time = 8f;
+		quest.time = 15f;
 		return go;
 	}
 

@@ -36,7 +36,7 @@ public static partial class GameLevel
 			Products.ProductTypes.Wood, 5, new List<int> { 7, 10 }, 20, 2f, CharacterVars.Animations.saws);
 		sawmill.WorkingTimePerLevel = new List<float> { 10f, 8f, 6f };
 		sawmill.levelUpTime = new List<float> { 20f, 40f };
-		items.Add(Site(sites, sawmill, 9, new List<BuildMenuItems.LevelCost>
+		items.Add(Site(sites, sawmill, 109, new List<BuildMenuItems.LevelCost>
 		{
 			BuildLevel(Products.ProductTypes.Wood, 20, Products.ProductTypes.Gold, 20),
 			BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Ore, 10),
@@ -47,7 +47,7 @@ public static partial class GameLevel
 			Products.ProductTypes.Ore, 3, new List<int> { 5, 7 }, 15, 3f, CharacterVars.Animations.hack);
 		mine.WorkingTimePerLevel = new List<float> { 12f, 10f, 8f };
 		mine.levelUpTime = new List<float> { 20f, 40f };
-		items.Add(Site(sites, mine, 13, new List<BuildMenuItems.LevelCost>
+		items.Add(Site(sites, mine, 113, new List<BuildMenuItems.LevelCost>
 		{
 			BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20),
 			BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 20),

@@ -373,8 +373,8 @@ public static partial class GameLevel
 			Upgrade(301, warehouse, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)),
 			Upgrade(201, house1, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
 			Upgrade(206, house2, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
-			Upgrade(12, sawmill, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Ore, 10), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 30, Technology.TechnologyType.Woodcutting2lvl)),
-			Upgrade(14, mine, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Gold, 40, Technology.TechnologyType.Mining2lvl))
+			Upgrade(112, sawmill, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Ore, 10), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 30, Technology.TechnologyType.Woodcutting2lvl)),
+			Upgrade(114, mine, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Gold, 40, Technology.TechnologyType.Mining2lvl))
 		};
 	}
 
@@ -440,8 +440,8 @@ public static partial class GameLevel
 
 	/// <summary>
 	/// A build-menu item that levels up a building of the scene; the entry for level 0 (building it)
-	/// is unused, since it stands already. The index is the slot the quests point at (buildingMenu)
-	/// in the first tab, 200 or 300 plus the slot in the second or third.
+	/// is unused, since it stands already. The index is the tab (1 to 3) times 100 plus the slot the
+	/// quests point at (buildingMenu).
 	/// </summary>
 	private static BuildMenuItems.BuildingMenuItem Upgrade(int index, BaseBuilding building, BuildMenuItems.LevelCost level1, BuildMenuItems.LevelCost level2)
 	{
@@ -551,6 +551,8 @@ public static partial class GameLevel
 		go.AddComponent<Seeker>();
 		var ai = go.AddComponent<AStarAI>();
 		ai.speed = 5000f;
+		// A waypoint is reached within half a node: a panicking ghost (five times as fast) moves 10 a step.
+		ai.nextWaypointDistance = NodeSize / 2f;
 
 		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
 		var animation = model.AddComponent<Animation>();

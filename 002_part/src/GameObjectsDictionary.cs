@@ -206,6 +206,7 @@ public class GameObjectsDictionary : MonoBehaviour
 
 
         var objects = FindObjectsOfType(typeof(BaseBuilding)) as BaseBuilding[];
+        // The registries and the game state are static and outlive a level load: each load starts them afresh.
         SystemVars.Instance = new SystemVars();
         GameVars.Instance = null;
         SystemVars.Instance.BuildingList = new List<BaseBuilding>();

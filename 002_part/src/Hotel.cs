@@ -105,6 +105,7 @@ public class Hotel : BaseBuilding
             else
             {
                 isReady = true;
+                Arrive();
 
                 if (!Finished.hoteltutorial)
                 {
@@ -112,6 +113,13 @@ public class Hotel : BaseBuilding
                     Finished.hoteltutorial = true;
                 }
             }
+        }
+
+        if (_guests.Count > 0)
+        {
+            _lifeTimeTimer -= Time.deltaTime;
+            if (_lifeTimeTimer <= 0)
+                Leave();
         }
 
         foreach (BaseCharacter c in WorkersList)

@@ -31,7 +31,7 @@ public class Panic : ABehaviour
       return;
     }
 
-    _curRemainingDistance = _aStarAI.CalcRemainingDistance(_character.transform.position, _aStarAI.path);
+    _curRemainingDistance = _aStarAI.CalcRemainingDistance(_character.transform.position, _aStarAI.currentWaypoint);
     if (_curRemainingDistance <= 0.0f)
     {
       _aStarAI.Stop();

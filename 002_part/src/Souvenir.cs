@@ -91,7 +91,7 @@ public class Souvenir
 				MessageSystem.AddMessage(UI.LocalizationString("ids_notenough") + GetLocalizationString(item));
 				this._souvenirItemDic[item] = GameVars.Instance.products.GetProductMaximum();
 		  }
-		  GameVars.Instance.InvokeProductGetEvent(item, 1);
+		  GameVars.Instance.InvokeProductGetEvent(item, count);
 	 }
 	 public void SetProducts(Dictionary<int, int> products)
 	 {

@@ -61,6 +61,17 @@ public class Seeker : MonoBehaviour
 		p.path = nodes;
 		foreach (Node node in nodes)
 			p.vectorPath.Add(node.position);
+		// As the library's default start-end modifier (ClosestOnNode) does: the first and last points
+		// are the start and end points clamped onto their nodes.
+		p.vectorPath[0] = ClosestOnNode(start, p.startPoint);
+		p.vectorPath[p.vectorPath.Count - 1] = ClosestOnNode(end, p.endPoint);
 		p.CompleteState = PathCompleteState.Complete;
+	}
+
+	static Vector3 ClosestOnNode(Node node, Vector3 point)
+	{
+		Vector3 c = node.position;
+		float half = node.graph.nodeSize * 0.5f;
+		return new Vector3(Mathf.Clamp(point.x, c.x - half, c.x + half), c.y, Mathf.Clamp(point.z, c.z - half, c.z + half));
 	}
 }

@@ -155,7 +155,7 @@ namespace UnityEngine
 				if (!mb.HasMessage("OnGUI") || !mb.IsRunning) continue;
 				mb.StartIfNeeded();
 				if (!mb.IsRunning) continue;
-				GUI.BeginOnGUI();
+				GUI.BeginOnGUI(mb.GetInstanceID());
 				mb.SendMessageByName("OnGUI");
 			}
 			GUI.EndFrame();

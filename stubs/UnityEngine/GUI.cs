@@ -41,6 +41,9 @@ namespace UnityEngine
 		private static bool s_Enabled = true;
 		private static int s_Depth;
 		private static string s_Tooltip = string.Empty;
+		// As Unity's control ids: the script whose OnGUI runs, and the count of its clickable controls.
+		private static int s_Owner;
+		private static int s_Sequence;
 
 		private static Event s_Event;
 		private static EventType s_FrameType = EventType.Repaint;
@@ -165,9 +168,16 @@ namespace UnityEngine
 			BeginOnGUI();
 		}
 
+		internal static void BeginOnGUI(int owner)
+		{
+			s_Owner = owner;
+			BeginOnGUI();
+		}
+
 		// The state each OnGUI call starts from: default skin, colour, enabled, depth 0, no group, no tooltip.
 		internal static void BeginOnGUI()
 		{
+			s_Sequence = 0;
 			s_Skin = null;
 			s_Color = Color.white;
 			s_Enabled = true;
@@ -433,6 +443,7 @@ namespace UnityEngine
 		// Records a control; null when it lies wholly outside the visible area (then it is not drawn).
 		internal static Control Draw(string kind, Rect position, GUIContent content, bool interactive)
 		{
+			int id = interactive ? ++s_Sequence : 0;
 			Clip clip = s_Clips.Count > 0 ? s_Clips[s_Clips.Count - 1] : new Clip { visible = new Rect(0f, 0f, Screen.width, Screen.height) };
 			Rect screen = new Rect(position.x + clip.origin.x, position.y + clip.origin.y, position.width, position.height);
 			Rect visible = Intersect(screen, clip.visible);
@@ -440,7 +451,10 @@ namespace UnityEngine
 				return null;
 			Control c = new Control();
 			c.kind = kind;
-			c.key = string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3} {4}", kind, screen.x, screen.y, screen.width, screen.height);
+			// A clickable control keeps its id while it moves, as in Unity, where the id follows the order of the calls.
+			c.key = interactive
+				? string.Format(CultureInfo.InvariantCulture, "{0} {1} {2}", s_Owner, kind, id)
+				: string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3} {4}", kind, screen.x, screen.y, screen.width, screen.height);
 			c.screen = screen;
 			c.visible = visible;
 			c.text = content.text ?? string.Empty;

@@ -1,47 +1,257 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// C1-C6: the ghosts (arrival, drag, wandering, paths, the god hand) and the enemies the quests
+// bring, in the game level as a player meets them.
 public class CharacterTests
 {
-	readonly ITestOutputHelper output;
-
-	public CharacterTests(ITestOutputHelper output)
+	static List<BaseCharacter> Ghosts
 	{
-		this.output = output;
+		get { return SystemVars.Instance.CharacterList; }
 	}
 
-	static Vector2 OnScreen(Vector3 world)
+	static int Count(Products.ProductTypes type)
 	{
-		Vector3 p = Camera.main.WorldToScreenPoint(world);
-		return new Vector2(p.x, Screen.height - p.y);
+		return GameVars.Instance.products.GetProductCount(type);
+	}
+
+	// A click on the object where the screen shows it.
+	static void ClickOn(GameObject go)
+	{
+		HudTests.Click(go.GetRectangle());
+	}
+
+	// On the screen and not under the HUD.
+	static bool Visible(GameObject go)
+	{
+		Vector2 c = go.GetRectangle().center;
+		return c.x > 0f && c.x < Screen.width && c.y > 0f && c.y < Screen.height && !InGameGUI.NoActive.Any(r => r.Contains(c));
+	}
+
+	static Vector3 Town
+	{
+		get { return GameObjectsDictionaryLinks.Links.TownCenter.GetComponent<TownCenterBuilding>().Center.position; }
 	}
 
 	[Fact]
-	public void Explore()
+	public void C1_AGameSavedWhileTheCabIsOnItsWayGetsItsGhostsOnceAtLoad()
+	{
+		string saved = Path.Combine(Path.GetTempPath(), "game-tests-save-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(saved);
+		try
+		{
+			using (GameLevelFixture game = GameLevelFixture.Game())
+			{
+				EngineHost.RunSeconds(1f);
+				GameSerialization.SaveAll();
+				foreach (string file in Directory.GetFiles(game.Profile))
+					File.Copy(file, Path.Combine(saved, Path.GetFileName(file)));
+			}
+			using (GameLevelFixture game = new GameLevelFixture())
+			{
+				Directory.CreateDirectory(game.Profile);
+				foreach (string file in Directory.GetFiles(saved))
+					File.Copy(file, game.Profile + "\\" + Path.GetFileName(file));
+				game.LoadGame();
+				Assert.Empty(Ghosts);
+
+				EngineHost.RunSeconds(6f);
+				Assert.Equal(3, Ghosts.Count);
+				Dictionary<string, string> names = LocalizationVars.Instance.localizationNames.GetDictionary();
+				foreach (BaseCharacter ghost in Ghosts)
+				{
+					Assert.Contains(ghost.Name, names.Values);
+					Assert.Equal(typeof(Walk), ghost.CurrentState.BehavioutType);
+				}
+				EngineHost.RunSeconds(10f);
+				Assert.Equal(3, Ghosts.Count);
+				Assert.All(Ghosts, g => Assert.True(Vector3.Distance(g.transform.position, Town) < 300f, g.Name + " is not in the town"));
+			}
+		}
+		finally
+		{
+			Directory.Delete(saved, true);
+		}
+	}
+
+	[Fact]
+	public void C2_AGhostPickedUpGoesToWorkWhereItIsDroppedOrResumes()
 	{
 		using (GameLevelFixture.Game())
 		{
-			EngineHost.RunSeconds(7f);
-			var seen = new HashSet<string>();
-			Application.RegisterLogCallback((c, st, t) => { if (seen.Add(c)) output.WriteLine("LOG " + t + " " + c + " " + st); });
+			EngineHost.RunSeconds(8f);
+			GameObject sawmill = GameObject.Find("Sawmill");
+			BaseCharacter worker = Ghosts[0];
+			ClickOn(worker.gameObject);
+			Assert.True(SystemVars.Instance.isCharacterDrag);
+			Assert.Equal(typeof(Dragable), worker.CurrentState.BehavioutType);
+			ClickOn(sawmill);
+			Assert.False(SystemVars.Instance.isCharacterDrag);
+			Assert.Equal(typeof(Work), worker.CurrentState.BehavioutType);
+			Assert.Same(sawmill, worker.CurrentState.Target);
+
+			// The one in the panel, by its portrait, dropped on open ground: it goes on as before.
+			Rect face = HudTests.Find("DrawTexture", null, "image \"characterFace\"").Value;
+			EngineHost.Click(face.xMax + 10f, face.center.y);
+			BaseCharacter other = GameVars.Instance.selectedBaseCharacter;
+			Assert.NotSame(worker, other);
+			List<ICharacter.BehaviourState> before = new List<ICharacter.BehaviourState>(other.StateBehaviours);
+			HudTests.Click(face);
+			Assert.Equal(typeof(Dragable), other.CurrentState.BehavioutType);
+			EngineHost.SetMouse(600f, 560f);
+			EngineHost.RunFrame();
+			EngineHost.Click(600f, 560f);
+			Assert.False(SystemVars.Instance.isCharacterDrag);
+			Assert.Equal(typeof(WaitTime), other.CurrentState.BehavioutType);
+			Assert.Equal(before, other.StateBehaviours.Skip(1).ToList());
+			EngineHost.RunSeconds(2.5f);
+			Assert.Equal(before[0].BehavioutType, other.CurrentState.BehavioutType);
+			Assert.Contains(worker, sawmill.GetComponent<BaseBuilding>().WorkersList);
+			Assert.True(worker.AnimationIsPlaying(CharacterVars.Animations.saws.ToString()));
+		}
+	}
+
+	[Fact]
+	public void C3_IdleGhostsWanderNearTheTownCentre()
+	{
+		using (GameLevelFixture.Game())
+		{
+			EngineHost.RunSeconds(12f);
+			Dictionary<BaseCharacter, HashSet<System.Type>> states = Ghosts.ToDictionary(g => g, g => new HashSet<System.Type>());
+			Dictionary<BaseCharacter, Vector3> start = Ghosts.ToDictionary(g => g, g => g.transform.position);
+			Dictionary<BaseCharacter, float> farthest = Ghosts.ToDictionary(g => g, g => 0f);
+			for (int i = 0; i < 60; i++)
+			{
+				EngineHost.RunSeconds(0.5f);
+				foreach (BaseCharacter ghost in Ghosts)
+				{
+					states[ghost].Add(ghost.CurrentState.BehavioutType);
+					Assert.True(Vector3.Distance(ghost.transform.position, Town) < 300f, ghost.Name + " went off");
+					farthest[ghost] = Mathf.Max(farthest[ghost], Vector3.Distance(ghost.transform.position, start[ghost]));
+				}
+			}
+			foreach (BaseCharacter ghost in Ghosts)
+			{
+				Assert.Contains(typeof(Idle), states[ghost]);
+				Assert.Contains(typeof(IdleWalk), states[ghost]);
+				Assert.True(farthest[ghost] > 100f, ghost.Name + " stood still");
+			}
+		}
+	}
+
+	[Fact]
+	public void C4_AGhostWalksAroundABuildingInItsWay()
+	{
+		using (GameLevelFixture.Game())
+		{
+			EngineHost.RunSeconds(8f);
+			BaseCharacter ghost = Ghosts[0];
+			Bounds warehouse = GameObject.Find("Warehouse").collider.bounds;
+			Vector3 from = warehouse.center + new Vector3(-warehouse.extents.x - 40f, 0f, 0f);
+			Vector3 to = warehouse.center + new Vector3(warehouse.extents.x + 40f, 0f, 0f);
+			from.y = to.y = 0f;
+			ghost.transform.position = from;
+			ghost.SetStateList(new List<ICharacter.BehaviourState> { new ICharacter.BehaviourState(typeof(Walk), null, to) });
+
+			AStarAI ai = ghost.GetComponent<AStarAI>();
+			float walked = 0f;
+			Vector3 last = ghost.transform.position;
+			for (int i = 0; i < 300 && ghost.CurrentState.BehavioutType == typeof(Walk); i++)
+			{
+				EngineHost.RunFrame();
+				Vector3 p = ghost.transform.position;
+				Assert.False(p.x > warehouse.min.x && p.x < warehouse.max.x && p.z > warehouse.min.z && p.z < warehouse.max.z, "through the warehouse at " + p);
+				walked += Vector3.Distance(p, last);
+				last = p;
+			}
+			Assert.NotEqual(typeof(Walk), ghost.CurrentState.BehavioutType);
+			Assert.True(Vector3.Distance(ghost.transform.position, to) <= ai.nextWaypointDistance + 1f, "stopped at " + ghost.transform.position);
+			Assert.True(walked > Vector3.Distance(from, to) + 50f, "walked " + walked);
+		}
+	}
+
+	[Fact]
+	public void C5_TheGodHandOnAGhostSpendsManaFillsItsHungerAndMakesItHappy()
+	{
+		using (GameLevelFixture.Game())
+		{
+			EngineHost.RunSeconds(8f);
+			new TutorialCast().StartEvent(null);
+			EngineHost.RunFrame();
+			HudTests.ClickButton(null, "image \"godHandOff\"");
+			Assert.True(GameVars.Instance.isGodHand);
+
+			BaseCharacter ghost = Ghosts[0];
+			Assert.True(ghost.hunger.hunger < 100f);
+			Assert.False(ghost.happiness.isHappy);
+			int mana = Count(Products.ProductTypes.Mana);
+			ClickOn(ghost.gameObject);
+			Assert.Equal(mana - ghost.happinessMagicManaCost, Count(Products.ProductTypes.Mana));
+			Assert.True(ghost.hunger.hunger > 99.9f);
+			Assert.True(ghost.happiness.isHappy);
+			Assert.False(SystemVars.Instance.isCharacterDrag);
+		}
+	}
+
+	[Fact]
+	public void C6_AWaveRaisesTheAlarmStealsAndFallsToClicksAndThePigStealsThrice()
+	{
+		using (GameLevelFixture.Game())
+		{
+			EngineHost.RunSeconds(8f);
 			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 50));
 			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 50));
-			var monks = GameObjectsDictionaryLinks.Links.gameEventController.EventsList.First(e => e.Script.name == "QuestEvent_MonksFirst");
-			monks.InvokeEvent();
-			for (int s = 0; s < 6; s++)
+
+			// The monks' quest starts its wave: the ghosts run and hide in the houses.
+			GameObjectsDictionaryLinks.Links.gameEventController.EventsList.First(q => q.Script.name == "QuestEvent_MonksFirst").InvokeEvent();
+			Assert.NotEmpty(SystemVars.Instance.EnemiesList);
+			Assert.All(Ghosts, g => Assert.Equal(typeof(Panic), g.CurrentState.BehavioutType));
+			// The monks' card, then the assistant's word.
+			EngineHost.RunFrame();
+			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"));
+			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"));
+			EngineHost.RunSeconds(2f);
+			Assert.All(Ghosts, g => Assert.Equal(11, g.gameObject.layer));
+
+			// The first monks reach the town and steal.
+			EngineHost.RunSeconds(10f);
+			Assert.True(Count(Products.ProductTypes.Wood) < 50);
+			Assert.True(Count(Products.ProductTypes.Gold) < 50);
+
+			// Every monk falls to clicks (two each) and leaves his loot; then the ghosts come out.
+			HashSet<BaseEnemy> wave = new HashSet<BaseEnemy>();
+			int ore = Count(Products.ProductTypes.Ore);
+			for (int i = 0; i < 300 && SystemVars.Instance.EnemiesList.Count > 0; i++)
 			{
-				EngineHost.RunSeconds(1f);
-				string line = s + ": enemies " + SystemVars.Instance.EnemiesList.Count + " wood " + GameVars.Instance.products.GetProductCount(Products.ProductTypes.Wood)
-					+ " gold " + GameVars.Instance.products.GetProductCount(Products.ProductTypes.Gold);
-				foreach (var c in SystemVars.Instance.CharacterList)
-					line += " | " + c.Name + " " + c.CurrentState.BehavioutType.Name + " L" + c.gameObject.layer + " " + OnScreen(c.transform.position) + " mv " + c.GetComponent<AStarAI>().isMoving + " en " + c.GetComponent<AStarAI>().enabled + " wp " + c.GetComponent<AStarAI>().currentWaypoint + "/" + (c.GetComponent<AStarAI>().path == null ? -1 : c.GetComponent<AStarAI>().path.vectorPath.Count) + " tgt " + OnScreen(c.GetComponent<AStarAI>().targetPosition) + " sp " + c.GetComponent<AStarAI>().speed;
-				foreach (var e in SystemVars.Instance.EnemiesList)
-					line += " || " + (e == null ? "null" : e.name + " " + e.CurrentState.BehavioutType + " " + OnScreen(e.transform.position));
-				output.WriteLine(line);
+				wave.UnionWith(SystemVars.Instance.EnemiesList);
+				BaseEnemy monk = SystemVars.Instance.EnemiesList.FirstOrDefault(e => e.HP > 0 && e.CurrentState.BehavioutType == typeof(Walk) && Visible(e.gameObject));
+				if (monk == null)
+					EngineHost.RunSeconds(0.5f);
+				else
+					ClickOn(monk.gameObject);
 			}
+			int killed = wave.Count(e => e.HP <= 0);
+			Assert.True(killed >= 3, killed + " of " + wave.Count + " killed");
+			Assert.Equal(ore + 5 * killed, Count(Products.ProductTypes.Ore));
+			Assert.Empty(SystemVars.Instance.EnemiesList);
+			EngineHost.RunFrame();
+			Assert.All(Ghosts, g => Assert.Equal(10, g.gameObject.layer));
+			Assert.DoesNotContain(Ghosts, g => g.CurrentState.BehavioutType == typeof(Panic));
+
+			// A flying pig of a leprechaun's wave takes wood three times, the third time full, and flies off.
+			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 20));
+			int wood = Count(Products.ProductTypes.Wood);
+			GameObjectsDictionary.cEnemies vars = GameObjectsDictionaryLinks.Links.EnemiesVars;
+			FlyingPig pig = (FlyingPig)ICharacter.SpawnEnemy(vars.FlyingPigPrefab, vars.KnightSpawnPos[0].position);
+			EngineHost.RunSeconds(14f);
+			Assert.Equal(wood - 3 * pig.WalkthroughCost[0].Amount, Count(Products.ProductTypes.Wood));
+			Assert.True(pig.AnimationIsPlaying("walkfull"));
+			EngineHost.RunSeconds(10f);
+			Assert.True(pig == null);
+			Assert.Empty(SystemVars.Instance.EnemiesList);
 		}
 	}
 }

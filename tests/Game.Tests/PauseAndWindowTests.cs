@@ -7,16 +7,6 @@ using Xunit;
 // G3 the pause menu, G15 the error log, G16 the window's focus and full screen.
 public class PauseAndWindowTests
 {
-	static string Text(string ids)
-	{
-		return LocalizationVars.Instance.localizationStrings.GetFirstCapitalString(ids);
-	}
-
-	static string Menu
-	{
-		get { return LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper(); }
-	}
-
 	[Fact]
 	public void PauseStopsTimeAndItsMenuOpensTheSettingsAndAsksBeforeTheMainMenu()
 	{
@@ -24,7 +14,7 @@ public class PauseAndWindowTests
 		{
 			EngineHost.RunSeconds(6f);
 			Transform ghost = SystemVars.Instance.CharacterList[0].transform;
-			Controls.Click("Button", Menu);
+			Controls.Click("Button", Controls.Menu);
 			Assert.True(GamePause.isPause);
 			Vector3 at = ghost.position;
 			float time = Time.time;
@@ -32,18 +22,18 @@ public class PauseAndWindowTests
 			Assert.True(Time.time - time < 0.01f);
 			Assert.True(Vector3.Distance(at, ghost.position) < 0.1f);
 
-			Controls.Click("Button", Text("ids_menuSettings"));
+			Controls.Click("Button", Controls.Text("ids_menuSettings"));
 			EngineHost.RunFrame();
-			Controls.Click("Button", Text("ids_menuOk"));
+			Controls.Click("Button", Controls.Text("ids_menuOk"));
 			EngineHost.RunFrame();
-			Controls.Click("Button", Text("ids_menuMain"));
+			Controls.Click("Button", Controls.Text("ids_menuMain"));
 			EngineHost.RunFrame();
 			Controls.Click("Button", UI.LocalizationString("ids_no"));
 			Assert.Equal(2, Application.loadedLevel);
 			Assert.True(GamePause.isPause);
 
 			EngineHost.RunFrame();
-			Controls.Click("Button", Text("ids_menuResume"));
+			Controls.Click("Button", Controls.Text("ids_menuResume"));
 			Assert.False(GamePause.isPause);
 			EngineHost.RunSeconds(1f);
 			Assert.True(Vector3.Distance(at, ghost.position) > 10f);
@@ -110,7 +100,7 @@ public class PauseAndWindowTests
 			EngineHost.RunFrame();
 			Assert.False(WinAPI.isFocus);
 			Assert.True(GamePause.isPause);
-			Assert.True(Controls.Find("Button", Text("ids_menuResume")).HasValue);
+			Assert.True(Controls.Find("Button", Controls.Text("ids_menuResume")).HasValue);
 			EngineHost.Focus(true);
 			Assert.True(WinAPI.isFocus);
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -35,7 +34,7 @@ public class PersistenceTests
 			Assert.True(File.Exists(products));
 
 			// Main menu, answered yes, saves; the player chosen again gets the same game.
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper());
+			Controls.Click("Button", Controls.Menu);
 			Vector3 camera = GameObjectsDictionaryLinks.Links.cameraHolder.transform.position;
 			List<BaseCharacter> characters = Characters();
 			string[] names = characters.Select(c => c.Name).ToArray();
@@ -44,13 +43,12 @@ public class PersistenceTests
 			int wood = vars.products.GetProductCount(Products.ProductTypes.Wood);
 			int population = vars.population;
 			string[] quests = Quests();
-			Assert.Equal("", string.Join(" | ", GameObjectsDictionaryLinks.Links.gameEventController.EventsList.Select(e => e.name + " " + e.isOn + e.isComplete + e.showInGUI)));
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_menuMain"));
+			Controls.Click("Button", Controls.Text("ids_menuMain"));
 			EngineHost.RunFrame();
 			Controls.Click("Button", UI.LocalizationString("ids_yes"));
 			Assert.Equal(1, Application.loadedLevel);
 			EngineHost.RunFrame();
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_play"));
+			Controls.Click("Button", Controls.Text("ids_play"));
 			Assert.Equal(2, Application.loadedLevel);
 			EngineHost.RunFrames(2);
 
@@ -72,13 +70,13 @@ public class PersistenceTests
 			Assert.Equal(quests, Quests());
 
 			// A save that cannot be read: the player is deleted and the menu says so.
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper());
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_menuMain"));
+			Controls.Click("Button", Controls.Menu);
+			Controls.Click("Button", Controls.Text("ids_menuMain"));
 			EngineHost.RunFrame();
 			Controls.Click("Button", UI.LocalizationString("ids_yes"));
 			EngineHost.RunFrame();
 			File.WriteAllText(products, "not a save");
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_play"));
+			Controls.Click("Button", Controls.Text("ids_play"));
 			EngineHost.RunFrame();
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.False(Directory.Exists(game.Profile));
@@ -89,11 +87,12 @@ public class PersistenceTests
 	[Fact]
 	public void SettingsChangeSaveOnOkRestoreOnCancelAndLoadAtTheNextStart()
 	{
-		string ok = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_menuOk");
 		byte[] saved;
 		using (GameLevelFixture game = GameLevelFixture.Game())
 		{
-			OpenSettings();
+			Controls.Click("Button", Controls.Menu);
+			Controls.Click("Button", Controls.Text("ids_menuSettings"));
+			EngineHost.RunFrame();
 			// Music slider to its left end, quality one step down, full screen off; OK.
 			Rect music = Controls.All("HorizontalSlider")[0];
 			EngineHost.Click(music.x + 1f, music.y + music.height / 2f);
@@ -101,7 +100,7 @@ public class PersistenceTests
 			EngineHost.Click(quality.x + quality.height / 2f, quality.y + quality.height / 2f);
 			Rect fullScreen = Controls.All("Toggle")[0];
 			EngineHost.Click(fullScreen.center.x, fullScreen.center.y);
-			Controls.Click("Button", ok);
+			Controls.Click("Button", Controls.Text("ids_menuOk"));
 			Assert.Equal(0f, GameSettings.Instance.sMusic);
 			Assert.Equal(4, QualitySettings.GetQualityLevel());
 			Assert.False(Screen.fullScreen);
@@ -109,12 +108,12 @@ public class PersistenceTests
 
 			// Cancel puts back what OK saved.
 			EngineHost.RunFrame();
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_menuSettings"));
+			Controls.Click("Button", Controls.Text("ids_menuSettings"));
 			EngineHost.RunFrame();
 			music = Controls.All("HorizontalSlider")[0];
 			EngineHost.Click(music.xMax - 1f, music.y + music.height / 2f);
 			Assert.Equal(1f, GameSettings.Instance.sMusic);
-			Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_menuCancel"));
+			Controls.Click("Button", Controls.Text("ids_menuCancel"));
 			Assert.Equal(0f, GameSettings.Instance.sMusic);
 			saved = File.ReadAllBytes(game.Profile + @"\settings.sr");
 		}
@@ -131,18 +130,10 @@ public class PersistenceTests
 		}
 	}
 
-	// The pause menu's Settings.
-	static void OpenSettings()
-	{
-		Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper());
-		Controls.Click("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_menuSettings"));
-		EngineHost.RunFrame();
-	}
-
-	// The quests begun or done.
+	// The quests shown, begun or done.
 	static string[] Quests()
 	{
-		return GameObjectsDictionaryLinks.Links.gameEventController.EventsList.Where(e => e.isOn || e.isComplete).Select(e => e.name + (e.isComplete ? " done" : " on")).ToArray();
+		return GameObjectsDictionaryLinks.Links.gameEventController.EventsList.Where(e => e.showInGUI || e.isOn || e.isComplete).Select(e => e.name + " " + e.showInGUI + " " + e.isOn + " " + e.isPreComplete + " " + e.isComplete).ToArray();
 	}
 
 	// The characters by name, then from left to right.
@@ -155,6 +146,17 @@ public class PersistenceTests
 // The last frame's GUI controls, as the host's screen command lists them.
 static class Controls
 {
+	// The HUD's button that opens the pause menu.
+	public static string Menu
+	{
+		get { return LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper(); }
+	}
+
+	public static string Text(string ids)
+	{
+		return LocalizationVars.Instance.localizationStrings.GetFirstCapitalString(ids);
+	}
+
 	static readonly Regex Line = new Regex("^(\\w+) \\[(-?\\d+) (-?\\d+) (-?\\d+) (-?\\d+)\\] \"(.*?)\"");
 
 	// The rects of the controls of that kind (and text, unless null), in the order drawn.

@@ -1,0 +1,178 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+// Dialogs (G10), comics (G11), the gallery (G12), the cheat panel (G13) and achievements (G14).
+public class StoryScreensTests
+{
+	static string Close
+	{
+		get { return LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"); }
+	}
+
+	[Fact]
+	public void DialogsShowTheSpeakerAndCloseByButtonOrTimeAndTutorialsWait()
+	{
+		using (GameLevelFixture.Game())
+		{
+			DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Golem, "first words", true));
+			DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Golem, "second words", true));
+			EngineHost.RunFrame();
+			Assert.NotNull(HudTests.Find("DrawTexture", null, "image \"portraitGolem\""));
+			Assert.NotNull(HudTests.Find("Label", "first words"));
+			HudTests.ClickButton(Close);
+			EngineHost.RunFrame();
+			Assert.NotNull(HudTests.Find("Label", "second words"));
+			EngineHost.RunSeconds(6.1f);
+			Assert.Empty(DialogStructure.dialogList);
+
+			// A tutorial pauses the game and waits for Close.
+			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 10));
+			Assert.True(new QuestEvent_ResTutorial().StartEvent(null));
+			EngineHost.RunFrames(300);
+			Assert.True(GamePause.isPause);
+			Assert.NotNull(HudTests.Find("Label", LocalizationVars.Instance.localizationStory.GetString("ids_resoursetutorial")));
+			HudTests.ClickButton(Close);
+			Assert.False(GamePause.isPause);
+			Assert.Empty(DialogStructure.dialogList);
+		}
+	}
+
+	[Fact]
+	public void QuestPlaysAComicPictureByPictureUntilClosed()
+	{
+		using (GameLevelFixture.Game())
+		{
+			GameEvent quest = new GameEvent();
+			quest.objectsForEvent.Add(new GameObject("trapeze"));
+			Assert.True(new QuestEvent_Xplode().StartEvent(quest));
+			Assert.True(Comics.isPlay);
+			Assert.True(GamePause.isPause);
+			List<Comics.DataPicture> pictures = ((Comics)Object.FindObjectOfType(typeof(Comics))).ListComics[1].picture;
+
+			// The first picture fades in at full screen and holds; a click lets it go to its panel.
+			EngineHost.RunFrames(60);
+			Assert.True(pictures[0].color.a >= 1f);
+			Assert.Equal(0f, pictures[1].color.a, 2);
+			Assert.NotNull(HudTests.Find("DrawTexture", null, "image \"comic2_1\""));
+			EngineHost.Click(512f, 300f);
+			EngineHost.RunFrames(110);
+			Assert.Equal(pictures[0].rectMin, pictures[0].rectCurrent);
+			Assert.True(pictures[1].color.a > 0f);
+
+			HudTests.ClickButton(Close);
+			Assert.False(Comics.isPlay);
+			Assert.False(GamePause.isPause);
+		}
+	}
+
+	// A hidden bonus of the town (0 a scroll, 1 a statue), uncovered.
+	static GameObject HiddenBonus(int kind, float x, float y)
+	{
+		GameObject go = new GameObject("bonus" + kind);
+		go.active = false;
+		go.transform.position = GameLevel.Ground(x, y);
+		LevelParts.Box(go, new Vector3(40f, 40f, 40f), new Vector3(0f, 20f, 0f)).enabled = false;
+		go.AddComponent<HiddenBonus>().NumBonus = kind;
+		go.active = true;
+		EngineHost.RunFrame();
+		go.GetComponent<HiddenBonus>().ActivateObject();
+		return go;
+	}
+
+	[Fact]
+	public void GalleryRevealsWhatTheBonusesFoundUnlock()
+	{
+		using (GameLevelFixture.Game())
+		{
+			HudTests.Click(HiddenBonus(0, 560f, 500f).GetRectangle());
+			EngineHost.RunFrame();
+			HudTests.ClickButton(Close);
+			HudTests.Click(HiddenBonus(1, 800f, 480f).GetRectangle());
+			EngineHost.RunFrame();
+			HudTests.ClickButton(Close);
+			Assert.Equal(1, Bonuses._bonuses[0].amount);
+			Assert.Equal(1, Bonuses._bonuses[1].amount);
+
+			// Back to the main menu, as the pause menu does it: one picture, one character shows.
+			GameSerialization.SaveAll();
+			Application.LoadLevel(1);
+			EngineHost.RunFrames(2);
+			Gallery gallery = (Gallery)Object.FindObjectOfType(typeof(Gallery));
+			Assert.True(gallery.picture[0].active);
+			Assert.False(gallery.picture[1].active);
+			Assert.False(gallery.characters[0].question.active);
+			Assert.True(gallery.characters[0].obj.active);
+			Assert.True(gallery.characters[1].question.active);
+			Assert.False(gallery.characters[1].obj.active);
+		}
+	}
+
+	static void PressC()
+	{
+		EngineHost.Press(KeyCode.C);
+		EngineHost.RunFrame();
+		EngineHost.Release(KeyCode.C);
+		EngineHost.RunFrames(2);
+	}
+
+	[Fact]
+	public void CheatPanelOpensOnCOnlyWhereTheGameEnablesIt()
+	{
+		using (GameLevelFixture game = GameLevelFixture.Game())
+		{
+			PressC();
+			Assert.Null(HudTests.Find("Button", "Open all menu btns"));
+
+			Cheating._enable = true;
+			game.LoadGame();
+			PressC();
+			HudTests.ClickButton("Open all menu btns");
+			Assert.DoesNotContain(false, InGameGUI.activeObjects);
+			PressC();
+			Assert.Null(HudTests.Find("Button", "Open all menu btns"));
+		}
+	}
+
+	// The quest's button slides out under the pointer; then it takes the click.
+	static void OpenQuest()
+	{
+		Rect button = HudTests.Find("Button", null, "image \"questFace\"").Value;
+		EngineHost.SetMouse(button.center.x, button.center.y);
+		EngineHost.RunFrames(5);
+		HudTests.ClickButton(null, "image \"questFace\"");
+	}
+
+	[Fact]
+	public void CompletingAQuestGrantsItsOwnAchievement()
+	{
+		using (GameLevelFixture.Game())
+		{
+			GameEvent quest = new GameEvent();
+			quest.Script = new GameObject("TutorialCast");
+			quest.description = "ids_qTutorialCast";
+			quest.showInGUI = true;
+			quest.iconFaceTexture = LevelParts.Tex("questFace");
+			quest.rewardProducts = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Gold, 10) };
+			quest.arrowPointGameObject = new List<GameObject>();
+			quest.achievementType = Achievements.AchievementType.AchCast;
+			GameObjectsDictionaryLinks.Links.gameEventController.EventsList.Add(quest);
+			EngineHost.RunFrames(2);
+
+			// The player accepts it, it is done at once; then completes it.
+			OpenQuest();
+			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_questAccept"));
+			EngineHost.RunFrames(2);
+			OpenQuest();
+			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_questComplete"));
+			Assert.True(quest.isComplete);
+
+			Dictionary<Achievements.AchievementType, Achievement> achievements = GameVars.Instance.achievements.achievementsDictionary;
+			Assert.True(achievements[Achievements.AchievementType.AchCast].isComplete);
+			Assert.False(achievements[Achievements.AchievementType.AchBld].isComplete);
+			Assert.Equal("Magician", achievements[Achievements.AchievementType.AchCast].name);
+			Assert.Equal("Cast a spell with the god hand", achievements[Achievements.AchievementType.AchCast].description);
+			Assert.Equal("Builder", achievements[Achievements.AchievementType.AchBld].name);
+		}
+	}
+}

@@ -1,0 +1,287 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The town's buildings and economy (B1-B5, B16, B17, B20, B21) in the game level as the start
+// builds it: the build menu clicked, ghosts picked up and dropped on buildings, the pointer moved.
+public class TownTests
+{
+	static Products Stock
+	{
+		get { return GameVars.Instance.products; }
+	}
+
+	static void Give(Products.ProductTypes type, int amount)
+	{
+		Stock.AddProduct(new Products.ProductItem(type, amount));
+	}
+
+	// The last control the last frame drew whose line (as the host's screen command lists it:
+	// kind [x y w h] "text" ...) starts with kind and holds part.
+	static string Line(string kind, string part)
+	{
+		MethodInfo describe = typeof(GUI).GetMethod("DescribeControls", BindingFlags.Static | BindingFlags.NonPublic);
+		return ((IEnumerable<string>)describe.Invoke(null, null)).LastOrDefault(l => l.StartsWith(kind + " [") && l.Contains(part));
+	}
+
+	static Rect? Find(string kind, string part)
+	{
+		string line = Line(kind, part);
+		if (line == null)
+			return null;
+		float[] r = line.Substring(line.IndexOf('[') + 1, line.IndexOf(']') - line.IndexOf('[') - 1).Split(' ').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+		return new Rect(r[0], r[1], r[2], r[3]);
+	}
+
+	static void ClickButton(string part)
+	{
+		Rect? r = Find("Button", part);
+		Assert.True(r.HasValue, "no button " + part);
+		EngineHost.Click(r.Value.center.x, r.Value.center.y);
+	}
+
+	static string Quoted(string ids)
+	{
+		return "\"" + UI.LocalizationString(ids) + "\"";
+	}
+
+	static void ClickOn(GameObject go)
+	{
+		Rect r = go.GetRectangle();
+		EngineHost.Click(r.center.x, r.center.y);
+	}
+
+	// A player catches the ghost while it stands (and the camera, after the last clicks) and drops
+	// it on the building.
+	static void SendToWork(BaseCharacter ghost, GameObject building)
+	{
+		EngineHost.RunSeconds(1f);
+		for (int i = 0; i < 300 && ghost.CurrentState.BehavioutType != typeof(Idle); i++)
+			EngineHost.RunFrame();
+		ClickOn(ghost.gameObject);
+		Assert.True(DragCharacter.flagMouse, ghost.Name + " not caught");
+		EngineHost.RunFrames(2);
+		ClickOn(building);
+	}
+
+	// The ghosts the dark cab brings, once in the town.
+	static List<BaseCharacter> Ghosts()
+	{
+		EngineHost.RunSeconds(12f);
+		return SystemVars.Instance.CharacterList;
+	}
+
+	// The arrow key held until the camera stops at its limit.
+	static void Look(KeyCode arrow)
+	{
+		EngineHost.Press(arrow);
+		EngineHost.RunSeconds(1f);
+		EngineHost.Release(arrow);
+		EngineHost.RunSeconds(1f);
+	}
+
+	[Fact]
+	public void B1_TheBuildMenuBuysASiteThatWorkersPayInStagesAndBuild()
+	{
+		using (GameLevelFixture.Game())
+		{
+			List<BaseCharacter> ghosts = Ghosts();
+			GameObject site = GameObject.Find("House3Site");
+			GameEvent houseQuest = new GameEvent();
+			houseQuest.objectsForEvent.Add(site);
+			Assert.False(InGameGUI.activeObjects[1]);
+			new QuestEvent_House1upgrade2().StartEvent(new GameEvent());
+			Assert.True(InGameGUI.activeObjects[1]);
+			EngineHost.RunFrame();
+			ClickButton(Quoted("ids_close"));
+			QuestEvent_BuildHouse3 build = new QuestEvent_BuildHouse3();
+			build.StartEvent(houseQuest);
+			Give(Products.ProductTypes.Wood, 20);
+			Give(Products.ProductTypes.Gold, 10);
+			Give(Products.ProductTypes.Ore, 5);
+			EngineHost.RunFrame();
+
+			// The menu opens on the houses' tab, its second item (house 3) marked; buying it
+			// brings the site into the town.
+			ClickButton("image \"buttonBuild\"");
+			EngineHost.RunFrame();
+			Rect item = Find("Button", Quoted("ids_buildhouse3")).Value;
+			Assert.True(item.Contains(Find("DrawTexture", "image \"buildingMark\"").Value.center));
+			ClickButton(Quoted("ids_buildhouse3"));
+			Assert.Equal(9, site.layer);
+			Assert.Equal(10, Stock.GetProductCount(Products.ProductTypes.Wood));
+			ClickButton(Quoted("ids_close"));
+
+			// Two ghosts pay the first half of the cost and wait for the rest.
+			Look(KeyCode.UpArrow);
+			SendToWork(ghosts[0], site);
+			SendToWork(ghosts[1], site);
+			EngineHost.RunSeconds(20f);
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Ore));
+			Assert.True(site != null);
+			Assert.False(build.StartEvent(houseQuest));
+
+			Give(Products.ProductTypes.Wood, 10);
+			Give(Products.ProductTypes.Ore, 5);
+			EngineHost.RunSeconds(20f);
+			Assert.True(site == null);
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			House house = SystemVars.Instance.HouseList.Single(h => h.buildingId == BaseBuilding.BuildingId.house3);
+			Assert.Equal(9, house.gameObject.layer);
+			Assert.True(build.StartEvent(houseQuest));
+		}
+	}
+
+	[Fact]
+	public void B2_UpgradesLevelUpAfterTheirTimersWithTheirEffects()
+	{
+		using (GameLevelFixture.Game())
+		{
+			InGameGUI.activeObjects[1] = true;
+			Give(Products.ProductTypes.Wood, 70);
+			Give(Products.ProductTypes.Gold, 60);
+			Give(Products.ProductTypes.Ore, 75);
+			Give(Products.ProductTypes.Crystals, 12);
+			EngineHost.RunFrame();
+			ClickButton("image \"buttonBuild\"");
+			EngineHost.RunFrame();
+			// The mana generator's site, bought and then built (as a save that holds it built).
+			ClickButton(Quoted("ids_buildmanagenerator"));
+			GameObject.Find("ManageneratorSite").GetComponent<RepairBuilding>().CompleteRepair();
+			EngineHost.RunFrame();
+			ClickButton(Quoted("ids_buildmanagenerator"));
+			ClickButton(Quoted("ids_buildtab2"));
+			ClickButton(Quoted("ids_buildhouse1"));
+			ClickButton(Quoted("ids_buildtab3"));
+			ClickButton(Quoted("ids_buildwarehouse"));
+			ClickButton(Quoted("ids_close"));
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Ore));
+
+			EngineHost.RunSeconds(10f);
+			Assert.Equal(6, GameVars.Instance.population);
+			Assert.Equal(100, Stock.GetProductMaximum(Products.ProductTypes.Wood));
+			Assert.Equal(300, Stock.GetProductMaximum(Products.ProductTypes.Mana));
+			EngineHost.RunSeconds(11f);
+			Assert.Equal(7, GameVars.Instance.population);
+			Assert.Equal(300, Stock.GetProductMaximum(Products.ProductTypes.Wood));
+			Assert.Equal(600, Stock.GetProductMaximum(Products.ProductTypes.Mana));
+		}
+	}
+
+	[Fact]
+	public void B3_WorkersEarnAndCarryToTheWarehouseUpToTheCapAndTreesRunOut()
+	{
+		using (GameLevelFixture.Game())
+		{
+			List<BaseCharacter> ghosts = Ghosts();
+			GameObject tree = GameObject.Find("Tree1");
+			Give(Products.ProductTypes.Wood, 80);
+			SendToWork(ghosts[0], tree);
+			SendToWork(ghosts[1], GameObject.Find("Sawmill"));
+			EngineHost.RunSeconds(20f);
+			Assert.InRange(Stock.GetProductCount(Products.ProductTypes.Wood), 82, 99);
+
+			EngineHost.RunSeconds(60f);
+			Assert.Equal(100, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Assert.Contains(UI.LocalizationString("ids_notenough") + Products.GetLocalizationString(Products.ProductTypes.Wood), MessageSystem.Messages);
+			// The tree ran out; its worker brought the last load and is free.
+			Assert.True(tree == null);
+			Assert.False(ghosts[0].IsBusy);
+		}
+	}
+
+	[Fact]
+	public void B4_TheWarehouseWindowShowsTheStock()
+	{
+		using (GameLevelFixture.Game())
+		{
+			Give(Products.ProductTypes.Wood, 30);
+			Give(Products.ProductTypes.Food, 5);
+			GameVars.Instance.souvenirs.AddItem(Souvenir.SouvenirItem.Wood, 2);
+			new QuestEvent_ResTutorial().StartEvent(null);
+			EngineHost.RunFrame();
+			ClickButton(Quoted("ids_close"));
+
+			ClickButton("image \"buttonWarehouse\"");
+			EngineHost.RunFrame();
+			Assert.NotNull(Find("Label", "\"" + Products.GetLocalizationString(Products.ProductTypes.Wood) + "\\n30 / 100\""));
+			Assert.NotNull(Find("Label", "\"" + Products.GetLocalizationString(Products.ProductTypes.Food) + "\\n5 / 100\""));
+			Assert.NotNull(Find("Label", "\"" + Souvenir.GetLocalizationString(Souvenir.SouvenirItem.Wood) + "\\n2 / 100\""));
+			Assert.Null(Find("Label", Products.GetLocalizationString(Products.ProductTypes.Ore) + "\\n"));
+			ClickButton(Quoted("ids_close"));
+			Assert.False(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Warehouse));
+		}
+	}
+
+	[Fact]
+	public void B5_HungryIdleGhostsEatAtTheFoodTableOrFetchFood()
+	{
+		using (GameLevelFixture.Game())
+		{
+			List<BaseCharacter> ghosts = Ghosts();
+			Give(Products.ProductTypes.Food, 5);
+			ghosts[0].hunger.hunger = 0f;
+			EngineHost.RunSeconds(20f);
+			Assert.True(ghosts[0].hunger.hunger > 90f);
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Food));
+
+			// With no food the next one waits at the table, then fetches some from the berry bush
+			// and eats it.
+			GameObject bush = GameObject.Find("BerryBush");
+			ghosts[1].hunger.hunger = 0f;
+			int frames = 0;
+			for (; frames < 900 && ghosts[1].CurrentState.Target != bush; frames++)
+				EngineHost.RunFrame();
+			Assert.True(frames < 900, "no one went to the berry bush");
+			Assert.Equal(typeof(Work), ghosts[1].CurrentState.BehavioutType);
+			EngineHost.RunSeconds(25f);
+			Assert.True(ghosts[1].hunger.hunger > 0f);
+		}
+	}
+
+	// A site built, as a save that holds it built brings it back.
+	static void Built(string site)
+	{
+		GameObject go = GameObject.Find(site);
+		ChangeLayerRecursive.ChangeLayer(go, 9);
+		go.GetComponent<RepairBuilding>().CompleteRepair();
+		EngineHost.RunFrame();
+	}
+
+	// Whether the trade post's window lets the player put a ghost in the order: its button lies
+	// over the population's block.
+	static bool GhostsOffered()
+	{
+		EngineHost.RunFrame();
+		Rect block = Find("Label", "tooltip \"" + LocalizationVars.Instance.localizationStrings.GetString("ids_ProductPopulation") + "\\n").Value;
+		string at = string.Format(CultureInfo.InvariantCulture, "[{0} {1} {2} {3}] \"\"", block.x, block.y, block.width, block.height);
+		return Line("Button", at).Contains(" enabled ");
+	}
+
+	[Fact]
+	public void B16_HousesGivePopulationThatLimitsGhostPurchases()
+	{
+		using (GameLevelFixture.Game())
+		{
+			Ghosts();
+			Assert.Equal(6, GameVars.Instance.population);
+			Built("TradePostSite");
+			ClickButton("image \"buttonTrade\"");
+			Assert.True(GhostsOffered());
+
+			// Three more ghosts fill the houses: none can be bought until a new house stands.
+			GameObjectsDictionaryLinks.Links.DarkCabScript.CharsOrder(3);
+			EngineHost.RunSeconds(8f);
+			Assert.Equal(6, SystemVars.Instance.CharacterList.Count);
+			Assert.False(GhostsOffered());
+			Built("House3Site");
+			Assert.Equal(9, GameVars.Instance.population);
+			Assert.True(GhostsOffered());
+		}
+	}
+}
