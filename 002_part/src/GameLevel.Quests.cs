@@ -103,7 +103,7 @@ public static partial class GameLevel
 			if (list[i].eventDependence.Count == 0)
 				list[i].eventDependence.Add(i - 1);
 		}
-		controller.EventsList = list; foreach (var q in list) q.showInGUI = false;
+		controller.EventsList = list;
 
 		var esper = LevelParts.Model("Esper", parent.transform, Ground(1450f, 120f));
 		LevelParts.Box(esper, new Vector3(40f, 80f, 40f), new Vector3(0f, 40f, 0f));

@@ -221,7 +221,8 @@ public class CharacterTests
 			Assert.True(Count(Products.ProductTypes.Wood) < 50);
 			Assert.True(Count(Products.ProductTypes.Gold) < 50);
 
-			// Every monk falls to clicks (two each) and leaves his loot; then the ghosts come out.
+			// The monks in sight fall to clicks (two each) and leave their loot; when the last is gone the
+			// ghosts come out.
 			HashSet<BaseEnemy> wave = new HashSet<BaseEnemy>();
 			int ore = Count(Products.ProductTypes.Ore);
 			for (int i = 0; i < 300 && SystemVars.Instance.EnemiesList.Count > 0; i++)
@@ -241,7 +242,7 @@ public class CharacterTests
 			Assert.All(Ghosts, g => Assert.Equal(10, g.gameObject.layer));
 			Assert.DoesNotContain(Ghosts, g => g.CurrentState.BehavioutType == typeof(Panic));
 
-			// A flying pig of a leprechaun's wave takes wood three times, the third time full, and flies off.
+			// A flying pig (a leprechaun's wave brings them) takes wood three times, flies off full and is gone.
 			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 20));
 			int wood = Count(Products.ProductTypes.Wood);
 			GameObjectsDictionary.cEnemies vars = GameObjectsDictionaryLinks.Links.EnemiesVars;

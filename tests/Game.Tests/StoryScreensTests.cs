@@ -134,15 +134,6 @@ public class StoryScreensTests
 		}
 	}
 
-	// The quest's button slides out under the pointer; then it takes the click.
-	static void OpenQuest()
-	{
-		Rect button = HudTests.Find("Button", null, "image \"questFace\"").Value;
-		EngineHost.SetMouse(button.center.x, button.center.y);
-		EngineHost.RunFrames(5);
-		HudTests.ClickButton(null, "image \"questFace\"");
-	}
-
 	[Fact]
 	public void CompletingAQuestGrantsItsOwnAchievement()
 	{
@@ -150,7 +141,6 @@ public class StoryScreensTests
 		{
 			GameEvent quest = new GameEvent();
 			quest.Script = new GameObject("TutorialCast");
-			quest.description = "ids_qTutorialCast";
 			quest.showInGUI = true;
 			quest.iconFaceTexture = LevelParts.Tex("questFace");
 			quest.rewardProducts = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Gold, 10) };
@@ -160,10 +150,10 @@ public class StoryScreensTests
 			EngineHost.RunFrames(2);
 
 			// The player accepts it, it is done at once; then completes it.
-			OpenQuest();
+			HudTests.ClickButton(null, "image \"questFace\"");
 			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_questAccept"));
 			EngineHost.RunFrames(2);
-			OpenQuest();
+			HudTests.ClickButton(null, "image \"questFace\"");
 			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_questComplete"));
 			Assert.True(quest.isComplete);
 

@@ -116,6 +116,7 @@ public class WorkshopTests
 	{
 		using (GameLevelFixture.Game())
 		{
+			// Upgraded, as its build-menu item does: two more beds and a second crop.
 			Farm farm = GameObject.Find("Farm").GetComponent<Farm>();
 			farm.LevelUp();
 			List<BaseCharacter> ghosts = Ghosts();

@@ -1,0 +1,381 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+
+// C7 quests, C8 tutorials and C9 quest creatures: the level's quest list, as GameEventController
+// runs it and a player opens, accepts and completes the quests.
+public class QuestTests
+{
+	static List<GameEvent> Quests
+	{
+		get { return GameObjectsDictionaryLinks.Links.gameEventController.EventsList; }
+	}
+
+	static int Count(Products.ProductTypes type)
+	{
+		return GameVars.Instance.products.GetProductCount(type);
+	}
+
+	// The quest of that class, after every quest before it is done and its delay has run.
+	static GameEvent Reach(string script)
+	{
+		int index = Quests.FindIndex(q => q.Script.name == script);
+		for (int i = 0; i < index; i++)
+			Quests[i].isComplete = true;
+		EngineHost.RunSeconds(3f);
+		Assert.Contains(Quests[index], GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+		return Quests[index];
+	}
+
+	// The player points at the quest's button, opens it and takes the window's button (accept or
+	// complete).
+	static void Open(GameEvent quest, string button)
+	{
+		Rect r = Find("Button", "questIcon" + quest.Script.name).Value;
+		EngineHost.SetMouse(r.x + 30f, r.center.y);
+		EngineHost.RunFrames(4);
+		r = Find("Button", "questIcon" + quest.Script.name).Value;
+		EngineHost.Click(r.center.x, r.center.y);
+		Rect? take = Find("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString(button));
+		Assert.True(take.HasValue, "no " + button + " in the window of " + quest.Script.name);
+		EngineHost.Click(take.Value.center.x, take.Value.center.y);
+	}
+
+	static readonly Regex Line = new Regex("^(\\w+) \\[(-?\\d+) (-?\\d+) (-?\\d+) (-?\\d+)\\] \"(.*?)\"(.*)$");
+
+	// The last control of that kind whose text or rest of line holds what.
+	static Rect? Find(string kind, string what)
+	{
+		MethodInfo describe = typeof(GUI).GetMethod("DescribeControls", BindingFlags.Static | BindingFlags.NonPublic);
+		Rect? found = null;
+		foreach (string line in (IEnumerable<string>)describe.Invoke(null, null))
+		{
+			Match m = Line.Match(line);
+			if (m.Success && m.Groups[1].Value == kind && (m.Groups[6].Value == what || m.Groups[7].Value.Contains("\"" + what + "\"")))
+				found = new Rect(Num(m, 2), Num(m, 3), Num(m, 4), Num(m, 5));
+		}
+		return found;
+	}
+
+	static float Num(Match m, int group)
+	{
+		return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
+	}
+
+	// Closes the dialogs, character cards and comics on the screen, as the player does.
+	static void CloseDialogs()
+	{
+		for (int i = 0; i < 20 && (DialogStructure.dialogList.Count > 0 || CharacterGui.flag || Comics.isPlay); i++)
+		{
+			Rect? close = Find("Button", "Close");
+			EngineHost.Click(close.HasValue ? close.Value.center.x : 512f, close.HasValue ? close.Value.center.y : 384f);
+		}
+	}
+
+	// Moves the camera with the arrow keys until the object is well inside the screen, then
+	// points at it and clicks it.
+	static void ClickObject(GameObject go)
+	{
+		foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.DownArrow })
+		{
+			if (go == null || !Outside(go, key))
+				continue;
+			for (int i = 0; i < 100 && go != null && Outside(go, key); i++)
+			{
+				EngineHost.Press(key);
+				EngineHost.RunFrame();
+			}
+			EngineHost.Release(key);
+			EngineHost.RunFrames(10);
+		}
+		if (go == null)
+			return;
+		Vector3 p = Camera.main.WorldToScreenPoint(go.collider.bounds.center);
+		EngineHost.SetMouse(p.x, Screen.height - p.y);
+		EngineHost.RunFrames(2);
+		p = Camera.main.WorldToScreenPoint(go.collider.bounds.center);
+		EngineHost.Click(p.x, Screen.height - p.y);
+	}
+
+	// Whether the object lies past the screen's margin on the side the key moves toward.
+	static bool Outside(GameObject go, KeyCode key)
+	{
+		Vector3 p = Camera.main.WorldToScreenPoint(go.collider.bounds.center);
+		switch (key)
+		{
+			case KeyCode.RightArrow: return p.x > Screen.width - 150f;
+			case KeyCode.LeftArrow: return p.x < 150f;
+			case KeyCode.UpArrow: return p.y > Screen.height - 150f;
+			default: return p.y < 200f;
+		}
+	}
+
+	// Accepts the quest, meets its goal, takes the reward: the reward is paid only once the goal is met.
+	static void Play(string script, System.Action goal, Products.ProductTypes type, int reward)
+	{
+		GameEvent quest = Reach(script);
+		Open(quest, "ids_questAccept");
+		EngineHost.RunFrames(2);
+		CloseDialogs();
+		Assert.False(quest.isPreComplete, script + " is done before its goal");
+		goal();
+		EngineHost.RunFrames(2);
+		Assert.True(quest.isPreComplete, script + " missed its goal");
+		CloseDialogs();
+		GameVars.Instance.products.RemoveProduct(new Products.ProductItem(type, Count(type)));
+		Open(quest, "ids_questComplete");
+		CloseDialogs();
+		Assert.True(quest.isComplete, script);
+		Assert.Equal(reward, Count(type));
+	}
+
+	[Fact]
+	public void EachKindOfQuestCountsItsGoalAndPaysItsReward()
+	{
+		using (GameLevelFixture.Game())
+		{
+			Play("QuestEvent_GatherWood2", () => GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 15)), Products.ProductTypes.Gold, 50);
+			Play("QuestEvent_House1upgrade2", () =>
+			{
+				SystemVars.Instance.BuildingList.Find(b => b.buildingId == BaseBuilding.BuildingId.house2).LevelUp();
+				EngineHost.RunSeconds(16f);
+			}, Products.ProductTypes.Gold, 50);
+			GameObject site = Quests.Find(q => q.Script.name == "QuestEvent_BuildHouse3").objectsForEvent[0];
+			Play("QuestEvent_BuildHouse3", () =>
+			{
+				Assert.Equal(site, ((QuestObjectArrow)Object.FindObjectOfType(typeof(QuestObjectArrow))).target);
+				site.GetComponent<RepairBuilding>().CompleteRepair();
+			}, Products.ProductTypes.Gold, 40);
+			Assert.Null(Object.FindObjectOfType(typeof(QuestObjectArrow)));
+			Play("QuestEvent_LearnBridge", () => GameVars.Instance.technology.LearnTechnology(Technology.TechnologyType.Bridgebuilding), Products.ProductTypes.Gold, 60);
+			Play("QuestEvent_WarehouseUpgrade3", () =>
+			{
+				BaseBuilding warehouse = GameObjectsDictionaryLinks.Links.TownCenter.transform.parent.Find("Warehouse").GetComponent<BaseBuilding>();
+				warehouse.LevelUp();
+				EngineHost.RunSeconds(21f);
+				warehouse.LevelUp();
+				EngineHost.RunSeconds(41f);
+			}, Products.ProductTypes.Ore, 30);
+			Play("QuestEvent_Cooking", () =>
+			{
+				for (int i = 0; i < 3; i++)
+					GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.PurplePeek, 1));
+			}, Products.ProductTypes.Gold, 60);
+			Play("QuestEvent_WoodSouvenirs", () =>
+			{
+				for (int i = 0; i < 3; i++)
+					GameVars.Instance.souvenirs.AddItem(Souvenir.SouvenirItem.Wood, 1);
+			}, Products.ProductTypes.Gold, 80);
+			Assert.Equal(0, GameVars.Instance.souvenirs.GetItemCount(Souvenir.SouvenirItem.Wood));
+			Play("QuestEvent_Party1", () => GameVars.Instance.InvokePartyEvent(Theatre.PartyType.Party1), Products.ProductTypes.Gold, 50);
+
+			// The hotel quest wants a party of its kind, pays by the kind, then comes back for another.
+			GameEvent hotel = Quests.Find(q => q.hotelQuest);
+			EngineHost.RunSeconds(60f);
+			Open(hotel, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			GameVars.Instance.InvokePartyEvent(Theatre.PartyType.Party1);
+			EngineHost.RunFrames(2);
+			GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Gold, Count(Products.ProductTypes.Gold)));
+			Open(hotel, "ids_questComplete");
+			Assert.Equal(10, Count(Products.ProductTypes.Gold));
+			Assert.False(hotel.isComplete || hotel.isOn);
+			Assert.NotEqual(Theatre.PartyType.Party1, hotel.commentIds._typeParty);
+			EngineHost.RunSeconds(60f);
+			Assert.Contains(hotel, GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+		}
+	}
+
+	[Fact]
+	public void TheFirstQuestsComeInTurnAndTheTutorialsTeach()
+	{
+		using (GameLevelFixture.Game())
+		{
+			Assert.Empty(GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+			EngineHost.RunSeconds(3f);
+			GameEvent lesson = Quests[0];
+			Assert.Equal(new[] { lesson }, GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+
+			// A tutorial taken shows its lesson with its picture, the game paused until it is closed.
+			Open(lesson, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			Assert.True(lesson.isComplete);
+			Assert.True(GamePause.isPause);
+			Assert.Equal(LocalizationVars.Instance.localizationStory.GetString("ids_tutorialquest"), DialogStructure.dialogList[0].text);
+			Assert.Equal("screens/arrow", DialogStructure.dialogList[0].picPath);
+			CloseDialogs();
+			Assert.False(GamePause.isPause);
+
+			// The next one waits for it, then its delay.
+			GameEvent work = Quests[1];
+			Assert.DoesNotContain(work, GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+			EngineHost.RunSeconds(3f);
+			Assert.Contains(work, GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+
+			// The warehouse lesson comes once there is gold or food, and unlocks its button.
+			GameEvent warehouse = Reach("QuestEvent_ResTutorial");
+			Open(warehouse, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			Assert.False(warehouse.isComplete);
+			Assert.False(InGameGUI.activeObjects[0]);
+			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 10));
+			EngineHost.RunFrames(2);
+			Assert.True(warehouse.isComplete);
+			Assert.True(InGameGUI.activeObjects[0]);
+		}
+	}
+
+	[Fact]
+	public void TheQuestCreaturesComeAliveWithTheirQuests()
+	{
+		using (GameLevelFixture.Game())
+		{
+			// The mummy's cat runs off at the start; the extrasensory waits unseen at his altar.
+			GameObject runaway = GameObject.Find("Cat");
+			Vector3 catStart = runaway.transform.position;
+			GameObject esper = GameObject.Find("Esper");
+			EngineHost.RunSeconds(2f);
+			Assert.True(Vector3.Distance(catStart, runaway.transform.position) > 100f);
+			EngineHost.RunSeconds(8f);
+			Assert.True(runaway == null);
+			Assert.Equal(11, esper.layer);
+
+			// The god-hand tutorial unlocks the god hand; with it on, a click on the mermaid spends
+			// the quest's mana and sends her to her place.
+			Open(Reach("TutorialCast"), "ids_questAccept");
+			EngineHost.RunFrames(2);
+			Assert.True(InGameGUI.activeObjects[7]);
+			CloseDialogs();
+			GameEvent help = Reach("QuestEvent_HelpMermaid");
+			Open(help, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			Rect godHand = Find("Button", "godHandOff").Value;
+			EngineHost.Click(godHand.center.x, godHand.center.y);
+			GameObject mermaid = help.objectsForEvent[0];
+			ClickObject(mermaid);
+			EngineHost.RunFrames(2);
+			Assert.Equal(200, Count(Products.ProductTypes.Mana));
+			Assert.Equal(help.objectsForEvent[1].transform.position, mermaid.transform.position);
+			Assert.True(help.isPreComplete);
+			Rect godHandOn = Find("Button", "godHandOn").Value;
+			EngineHost.Click(godHandOn.center.x, godHandOn.center.y);
+
+			// The sheep shows with her quest; the first click tells of her gold, the next ones need
+			// the fake gold learned, then she goes home.
+			GameEvent flutter = Reach("QuestEvent_Sheep");
+			GameObject sheep = flutter.objectsForEvent[0];
+			GameObject home = flutter.objectsForEvent[1];
+			Vector3 homePlace = home.transform.position;
+			Open(flutter, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			Assert.Equal(0, sheep.layer);
+			ClickObject(sheep);
+			Assert.Equal(LocalizationVars.Instance.localizationStory.GetString("ids_sheepgold"), DialogStructure.dialogList[0].text);
+			CloseDialogs();
+			ClickObject(sheep);
+			EngineHost.RunFrames(2);
+			Assert.False(flutter.isPreComplete);
+			GameVars.Instance.artifacts.GetArtifact(Artifacts.ArtifactTypes.FakeGold);
+			ClickObject(sheep);
+			EngineHost.RunFrames(2);
+			Assert.True(flutter.isPreComplete);
+			Assert.Equal(homePlace, sheep.transform.position);
+			Assert.True(home == null);
+			CloseDialogs();
+
+			// The golem stands up when his quest is taken, then walks about his area (tag 1 nodes).
+			GameEvent repair = Reach("QuestEvent_RepairGolem");
+			GameObject golem = repair.objectsForEvent[1];
+			Open(repair, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			Assert.True(repair.isPreComplete);
+			EngineHost.RunSeconds(3f);
+			QuestCharacterWalkAI walk = golem.GetComponent<QuestCharacterWalkAI>();
+			Assert.NotNull(walk);
+			Vector3 start = golem.transform.position;
+			EngineHost.RunSeconds(3f);
+			Assert.True(Vector3.Distance(start, golem.transform.position) > 20f, "the golem does not walk");
+			Assert.NotEmpty(walk.possibleNodes);
+			Assert.All(walk.possibleNodes, n => Assert.Equal(1, n.tags));
+
+			// The extrasensory shows at his altar while the cat's quest waits and runs; the cat found,
+			// he goes.
+			GameEvent cat = Reach("QuestEvent_FindCat");
+			EngineHost.RunFrames(2);
+			Assert.Equal(0, esper.layer);
+			Open(cat, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			GameVars.Instance.artifacts.GetArtifact(Artifacts.ArtifactTypes.NephriteCat);
+			EngineHost.RunFrames(2);
+			Open(cat, "ids_questComplete");
+			EngineHost.RunFrames(2);
+			Assert.Equal(11, esper.layer);
+		}
+	}
+
+	// The names the waves give their enemies count up from _0, one a spawned enemy.
+	static void AssertCountedUp(List<GameObject> wave)
+	{
+		for (int i = 0; i < wave.Count; i++)
+			Assert.EndsWith("_" + i, wave[i].name);
+	}
+
+	static void Kill(List<GameObject> wave)
+	{
+		foreach (GameObject enemy in wave)
+		{
+			for (int i = 0; i < 10 && enemy != null && enemy.GetComponent<BaseEnemy>().HP > 0; i++)
+				ClickObject(enemy);
+		}
+		EngineHost.RunSeconds(1.5f);
+	}
+
+	[Fact]
+	public void TheMonksAndTheLeprechaunBringTheirWaves()
+	{
+		using (GameLevelFixture.Game())
+		{
+			GameEvent monks = Reach("QuestEvent_MonksFirst");
+			Open(monks, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			EngineHost.RunSeconds(15f);
+			List<GameObject> wave = new List<GameObject>(monks.arrowPointGameObject);
+			Assert.InRange(wave.Count, 6, 9);
+			AssertCountedUp(wave);
+			Assert.False(monks.isPreComplete);
+			Kill(wave);
+			Assert.True(monks.isPreComplete);
+			Assert.True(Finished.monks);
+			Open(monks, "ids_questComplete");
+
+			// The leprechaun calls five thieves (pigs, monks, knights) when not chased off in time,
+			// hides while they are about, and goes for good after three clicks.
+			GameEvent lepra = Reach("QuestEvent_Lepra");
+			Open(lepra, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			GameObject leprechaun = lepra.arrowPointGameObject[0];
+			EngineHost.RunSeconds(22f);
+			Assert.Equal(11, leprechaun.layer);
+			List<GameObject> thieves = lepra.arrowPointGameObject.GetRange(1, lepra.arrowPointGameObject.Count - 1);
+			Assert.Equal(5, thieves.Count);
+			AssertCountedUp(thieves);
+			Assert.Contains(thieves, t => t.GetComponent<Knight>() != null);
+			Kill(thieves);
+			Assert.Equal(GameLevel.CharacterLayer, leprechaun.layer);
+			for (int i = 0; i < 3; i++)
+				ClickObject(leprechaun);
+			EngineHost.RunFrames(2);
+			Assert.True(leprechaun == null);
+			Assert.True(lepra.isPreComplete);
+		}
+	}
+}
