@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static partial class GameLevel
 {
-	public const int SiteLayer = 17;
+	private const int SiteLayer = 17;
 
 	private static void BuildTownSites(GameObjectsDictionary links)
 	{
@@ -151,7 +151,7 @@ public static partial class GameLevel
 	}
 
 	/// <summary>
-	/// Berry bushes by the town: where the food table sends the hungry when the warehouse has no food.
+	/// A berry bush by the town: where the food table sends the hungry when the warehouse has no food.
 	/// </summary>
 	private static void BuildFoodSource()
 	{

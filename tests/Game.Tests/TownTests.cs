@@ -92,6 +92,8 @@ public class TownTests
 			GameObject site = GameObject.Find("House3Site");
 			GameEvent houseQuest = new GameEvent();
 			houseQuest.objectsForEvent.Add(site);
+			// The quest that brings in the build menu unlocks its button (its lesson closed); the
+			// house quest marks its slot.
 			Assert.False(InGameGUI.activeObjects[1]);
 			new QuestEvent_House1upgrade2().StartEvent(new GameEvent());
 			Assert.True(InGameGUI.activeObjects[1]);
@@ -282,6 +284,114 @@ public class TownTests
 			Built("House3Site");
 			Assert.Equal(9, GameVars.Instance.population);
 			Assert.True(GhostsOffered());
+		}
+	}
+
+	[Fact]
+	public void B17_TheDecorationMenuBuildsOnTheSquareAndLanternsSwitchOnAClick()
+	{
+		using (GameLevelFixture.Game())
+		{
+			InGameGUI.activeObjects[1] = true;
+			Give(Products.ProductTypes.Wood, 20);
+			Give(Products.ProductTypes.Gold, 20);
+			EngineHost.RunFrame();
+			ClickButton("image \"buttonBuild\"");
+			ClickButton(Quoted("ids_buildtab4"));
+			ClickButton(Quoted("ids_buildlanterns"));
+			ClickButton(Quoted("ids_close"));
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Decorations lanterns = (Decorations)Object.FindObjectOfType(typeof(Decorations));
+			Assert.Equal(SquareUpgradeManager.Square.transform, lanterns.transform.parent);
+
+			GameObject lamp = lanterns.laternLight[0];
+			EngineHost.RunSeconds(1f);
+			ClickOn(lamp);
+			Assert.False(lamp.renderer.enabled);
+			Assert.True(lanterns.laternLight[1].renderer.enabled);
+			ClickOn(lamp);
+			Assert.True(lamp.renderer.enabled);
+		}
+	}
+
+	[Fact]
+	public void B20_ClearingTheBlockageWakesTheZoneBehindIt()
+	{
+		using (GameLevelFixture.Game())
+		{
+			List<BaseCharacter> ghosts = Ghosts();
+			GameObject blockage = GameObject.Find("Blockage");
+			Transform zone = GameObject.Find("Zone").transform;
+			Collider tree = zone.Find("ZoneTree1").collider;
+			Collider scroll = zone.Find("HiddenScroll").collider;
+			GameObject light = zone.Find("ZoneLantern/Light").gameObject;
+			Assert.False(tree.enabled || scroll.enabled || light.active);
+
+			// Workers clear the blockage as they build a site, paying its wood in two stages.
+			Give(Products.ProductTypes.Wood, 10);
+			Look(KeyCode.RightArrow);
+			SendToWork(ghosts[0], blockage);
+			SendToWork(ghosts[1], blockage);
+			EngineHost.RunSeconds(30f);
+			Assert.True(blockage == null);
+			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			EngineHost.RunFrame();
+			Assert.True(tree.enabled && scroll.enabled && light.active);
+		}
+	}
+
+	[Fact]
+	public void B21_LabelsRiseOverBuildingsAndWhatThePointerIsOverLightsUp()
+	{
+		using (GameLevelFixture.Game())
+		{
+			List<BaseCharacter> ghosts = Ghosts();
+			Give(Products.ProductTypes.Food, 5);
+			ghosts[1].hunger.hunger = 0f;
+			SendToWork(ghosts[0], GameObject.Find("Tree1"));
+
+			// "+2 Wood" rises over the warehouse when the wood comes in, "-1 Food" where a ghost eats.
+			GameObject warehouse = GameObject.Find("Warehouse");
+			var labels = new Dictionary<string, Vector3>();
+			AddProductVisualization rising = null;
+			float from = 0f;
+			for (int i = 0; i < 900 && (labels.Count < 2 || rising == null); i++)
+			{
+				EngineHost.RunFrame();
+				foreach (AddProductVisualization label in Object.FindObjectsOfType(typeof(AddProductVisualization)))
+				{
+					if (!labels.ContainsKey(label.textMesh.text.Trim()))
+						labels[label.textMesh.text.Trim()] = label.transform.position;
+					if (rising == null && label.textMesh.text.StartsWith("+"))
+					{
+						rising = label;
+						from = label.transform.position.y;
+					}
+				}
+			}
+			string wood = Products.GetLocalizationString(Products.ProductTypes.Wood);
+			string food = Products.GetLocalizationString(Products.ProductTypes.Food);
+			Assert.True(labels.ContainsKey("+2 " + wood), string.Join(", ", labels.Keys));
+			Assert.True(labels.ContainsKey("-1 " + food), string.Join(", ", labels.Keys));
+			Assert.True(Vector3.Distance(warehouse.transform.position, labels["+2 " + wood]) < 600f);
+			EngineHost.RunFrames(10);
+			Assert.True(rising.transform.position.y > from);
+
+			// The light over a building and a decoration fade in under the pointer.
+			Rect r = warehouse.GetRectangle();
+			LightPulsing glow = warehouse.GetComponent<LightPulsing>();
+			EngineHost.SetMouse(r.center.x, r.center.y);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(0f, glow.ligthningMaterialOver.GetFloat("_Alpha"));
+			Give(Products.ProductTypes.Wood, 20);
+			Give(Products.ProductTypes.Gold, 20);
+			GameObjectsDictionaryLinks.Links.decorationMenuItems[0].Build();
+			BrightnesChange bright = (BrightnesChange)Object.FindObjectOfType(typeof(BrightnesChange));
+			r = bright.gameObject.GetRectangle();
+			EngineHost.SetMouse(r.center.x, r.center.y + r.height / 4);
+			EngineHost.RunSeconds(1.5f);
+			Assert.Equal(1f, bright.mats[0].GetFloat("_Brightnes"));
+			Assert.Equal(1f, glow.ligthningMaterialOver.GetFloat("_Alpha"));
 		}
 	}
 }
