@@ -159,13 +159,13 @@ public class BuildingsGUI
 
 		GUI.depth = 20;
 		GUI.enabled = !GamePause.isPause;
-		OrderTopClass current = topList.Find(top => top.active) ?? topList[0];
+		OrderTopClass current = topList.Find(top => top.active);
 		bool close;
 		Rect window = BeginWindow(rect, current.name + " " + new string('★', buildingLevel), out close);
 
 		int? tab = DrawTabs(window, topList.Count, i => topList[i].name, i => topList[i].texture, i => topList[i].enabled, i => topList[i].active);
 
-		int add = DrawGrid(Part(window, perctOrderItems), inItems.Count, cols, (r, i) => DrawOrderItem(r, inItems[i]));
+		int add = DrawGrid(UI.Part(window, perctOrderItems), inItems.Count, cols, (r, i) => DrawOrderItem(r, inItems[i]));
 		if (add >= 0)
 		{
 			order.clicked = true;
@@ -173,8 +173,8 @@ public class BuildingsGUI
 			order.index = add;
 		}
 
-		UI.Label(Part(window, perctQueueLabel), UI.LocalizationString("ids_queue"), textStyle, 1.5f);
-		Rect queue = Part(window, perctQueue);
+		UI.Label(UI.Part(window, perctQueueLabel), UI.LocalizationString("ids_queue"), textStyle, 1.5f);
+		Rect queue = UI.Part(window, perctQueue);
 		Rect cell = new Rect(queue.x, queue.y, queue.height, queue.height);
 		for (int i = 0; i < outItems.Count; i++)
 		{
@@ -187,7 +187,7 @@ public class BuildingsGUI
 			cell.x += cell.width;
 		}
 		if (outItems.Count > 0)
-			PopupGUI.DrawProgressBar(Part(window, perctProgress), (int)(progressBar * 100), 0, 100)();
+			PopupGUI.DrawProgressBar(UI.Part(window, perctProgress), (int)(progressBar * 100), 0, 100)();
 
 		GUI.EndGroup();
 
@@ -243,7 +243,7 @@ public class BuildingsGUI
 		// The quest's slot: an item's slot is its index in the tab (index % 100, the items being
 		// numbered tab * 100 + slot).
 		int marked = buildingMenu.buildOpen == _buildTab + 1 ? items.FindIndex(item => item.index % 100 == buildingMenu.positionOpen) : -1;
-		int clicked = DrawGrid(Part(window, perctItems), items.Count, columns, (r, i) => DrawBuildItem(r, items[i], active[i], i == marked));
+		int clicked = DrawGrid(UI.Part(window, perctItems), items.Count, columns, (r, i) => DrawBuildItem(r, items[i], active[i], i == marked));
 		GUI.EndGroup();
 
 		if (clicked >= 0)
@@ -303,7 +303,7 @@ public class BuildingsGUI
 				stock.Add(new GUIContent(Souvenir.GetLocalizationString(item) + "\n" + count + " / " + products.GetProductMaximum(), GameVars.Instance.souvenirs.getTexture(item)));
 		}
 
-		DrawGrid(Part(window, perctItems), stock.Count, columns, (r, i) =>
+		DrawGrid(UI.Part(window, perctItems), stock.Count, columns, (r, i) =>
 		{
 			GUI.DrawTexture(r, itemTexture);
 			GUI.DrawTexture(new Rect(r.x, r.y, r.width, r.height * 0.55f), stock[i].image, ScaleMode.ScaleToFit);
@@ -319,34 +319,30 @@ public class BuildingsGUI
 
 	private void DrawFarm()
 	{
-		if (_farm == null && SystemVars.Instance.farmList.Count > 0)
+		if (_farm == null)
 			_farm = SystemVars.Instance.farmList[0];
+		Farm farm = _farm;
 
 		bool close;
 		Rect window = BeginWindow(windowRect, UI.LocalizationString("ids_farm"), out close);
-		if (_farm != null)
+		int crops = Mathf.Min(farm.availableProducts.Count, farm.BuildingLevel + 1);
+		int current = farm.GardenCellDic.Keys.First().productIndex;
+		bool enabled = GUI.enabled;
+		int chosen = DrawGrid(UI.Part(window, perctItems), crops, columns, (r, i) =>
 		{
-			Farm farm = _farm;
-			int crops = Mathf.Min(farm.availableProducts.Count, farm.BuildingLevel + 1);
-			GardenCell first = farm.GardenCellDic.Keys.FirstOrDefault();
-			int current = first != null ? first.productIndex : -1;
-			bool enabled = GUI.enabled;
-			int chosen = DrawGrid(Part(window, perctItems), crops, columns, (r, i) =>
+			Products.ProductTypes type = farm.availableProducts[i].Type;
+			GUI.enabled = enabled && i != current;
+			bool click = GUI.Button(r, new GUIContent(Products.GetLocalizationString(type), GameVars.Instance.products.getTexture(type),
+				UI.LocalizationString("ids_product" + type + "tooltip")), itemStyle);
+			GUI.enabled = enabled;
+			return click;
+		});
+		if (chosen >= 0)
+		{
+			foreach (GardenCell cell in farm.GardenCellDic.Keys)
 			{
-				Products.ProductTypes type = farm.availableProducts[i].Type;
-				GUI.enabled = enabled && i != current;
-				bool click = GUI.Button(r, new GUIContent(Products.GetLocalizationString(type), GameVars.Instance.products.getTexture(type),
-					UI.LocalizationString("ids_product" + type + "tooltip")), itemStyle);
-				GUI.enabled = enabled;
-				return click;
-			});
-			if (chosen >= 0)
-			{
-				foreach (GardenCell cell in farm.GardenCellDic.Keys)
-				{
-					for (int n = 0; n < farm.availableProducts.Count && cell.productIndex != chosen; n++)
-						cell.SwitchProduct();
-				}
+				for (int n = 0; n < farm.availableProducts.Count && cell.productIndex != chosen; n++)
+					cell.SwitchProduct();
 			}
 		}
 		GUI.EndGroup();
@@ -366,8 +362,8 @@ public class BuildingsGUI
 		GUI.DrawTexture(window, windowTexture);
 		GUI.BeginGroup(window);
 
-		UI.Label(Part(window, perctTitle), title, titleStyle, titleRatio);
-		Rect closeRect = Part(window, perctClose);
+		UI.Label(UI.Part(window, perctTitle), title, titleStyle, titleRatio);
+		Rect closeRect = UI.Part(window, perctClose);
 		closeStyle.fontSize = (int)(closeRect.height / 2);
 		close = GUI.Button(closeRect, UI.LocalizationString("ids_close"), closeStyle);
 		return window;
@@ -379,7 +375,7 @@ public class BuildingsGUI
 	private int? DrawTabs(Rect window, int count, Func<int, string> name, Func<int, Texture> texture, Func<int, bool> tabEnabled, Func<int, bool> active)
 	{
 		int? clicked = null;
-		Rect tab = Part(window, perctTabs);
+		Rect tab = UI.Part(window, perctTabs);
 		tab.width /= Mathf.Max(1, count);
 		tabStyle.fontSize = (int)(tab.height / 2);
 		bool enabled = GUI.enabled;
@@ -418,17 +414,12 @@ public class BuildingsGUI
 		return clicked;
 	}
 
-	private static Rect Part(Rect window, Vector4 part)
-	{
-		return new Rect(window.width * part.x, window.height * part.y, window.width * part.z, window.height * part.w);
-	}
-
 	private static Farm FarmUnderPointer()
 	{
 		Vector2 pointer = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
 		foreach (Farm farm in SystemVars.Instance.farmList)
 		{
-			if (farm != null && farm.gameObject.GetRectangle().Contains(pointer))
+			if (farm.gameObject.GetRectangle().Contains(pointer))
 				return farm;
 		}
 		return null;

@@ -18,7 +18,6 @@ public class CharacterGui : MonoBehaviour
 
 	public static bool flag;
 	private static readonly List<Characters> _queue = new List<Characters>();
-	private static CharacterGui _instance;
 
 	public List<CharacterCard> cards;
 	public Texture backGround;
@@ -37,9 +36,6 @@ public class CharacterGui : MonoBehaviour
 
 	public static void Draw(Characters character)
 	{
-		// A level without its own card object gets one, with plain styles and no pictures.
-		if (_instance == null)
-			new GameObject("CharacterGui").AddComponent<CharacterGui>();
 		if (!_queue.Contains(character))
 			_queue.Add(character);
 		flag = true;
@@ -47,7 +43,6 @@ public class CharacterGui : MonoBehaviour
 
 	private void Awake()
 	{
-		_instance = this;
 		// A new level starts with no card left over from the last one.
 		_queue.Clear();
 		flag = false;
@@ -64,17 +59,15 @@ public class CharacterGui : MonoBehaviour
 		GUI.DrawTexture(card, backGround);
 		GUI.BeginGroup(card);
 
-		CharacterCard data = cards.Find(c => c.character == character);
-		if (data != null)
-			GUI.DrawTexture(Part(card, rectPicture), data.texture, ScaleMode.ScaleToFit);
+		GUI.DrawTexture(UI.Part(card, rectPicture), cards.Find(c => c.character == character).texture, ScaleMode.ScaleToFit);
 
-		UI.Label(Part(card, rectName), UI.LocalizationString("ids_character" + character), nameStyle, nameRatio);
+		UI.Label(UI.Part(card, rectName), UI.LocalizationString("ids_character" + character), nameStyle, nameRatio);
 
-		Rect text = Part(card, rectText);
+		Rect text = UI.Part(card, rectText);
 		textStyle.fontSize = Mathf.RoundToInt(text.width / textRatio);
 		GUI.Label(text, UI.LocalizationString("ids_character" + character + "info"), textStyle);
 
-		Rect close = Part(card, rectClose);
+		Rect close = UI.Part(card, rectClose);
 		closeStyle.fontSize = (int)(close.height / 2);
 		if (GUI.Button(close, UI.LocalizationString("ids_close"), closeStyle))
 		{
@@ -82,10 +75,5 @@ public class CharacterGui : MonoBehaviour
 			flag = _queue.Count > 0;
 		}
 		GUI.EndGroup();
-	}
-
-	private static Rect Part(Rect card, Vector4 part)
-	{
-		return new Rect(card.width * part.x, card.height * part.y, card.width * part.z, card.height * part.w);
 	}
 }

@@ -3,21 +3,11 @@ using UnityEngine;
 
 public class Fade : MonoBehaviour
 {
-    private static Fade _use;
-
-    public static Fade use
-    {
-        get
-        {
-            if (_use == null)
-                _use = new GameObject("Fade").AddComponent<Fade>();
-            return _use;
-        }
-    }
+    public static Fade use;
 
     void Awake()
     {
-        _use = this;
+        use = this;
     }
 
     /// <summary>

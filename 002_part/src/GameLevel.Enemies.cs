@@ -4,6 +4,7 @@
  * leprechaun's thieves from its right edge; the walkers make for the warehouse or the town centre,
  * the pigs fly in high over the warehouse from three corners.
  */
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,20 +23,16 @@ public static partial class GameLevel
 		vars.FlyingPigSpawnPos = Places(places, "PigSpawn", PigHeight, new Vector2(-250f, 900f), new Vector2(1450f, 900f), new Vector2(1450f, -300f));
 		vars.FlyingPigTargetPos = Places(places, "PigTarget", PigHeight, new Vector2(300f, 270f))[0];
 
-		var death = LevelParts.Prefab("EnemyDeath");
-		death.transform.rotation = Quaternion.Euler(CameraPitch, 0f, 0f);
-		death.AddComponent<ParticleSystemRenderer>();
-		var burst = death.AddComponent<ParticleSystem>();
-		burst.loop = false;
-		burst.duration = 1f;
-		death.AddComponent<ParticleDel>();
+		var death = Burst("EnemyDeath");
 
-		var monk = Walker<Spider>("Monk", BaseEnemy.EnemyType.Unknown, 2, death, "walk", "die");
+		var monk = Enemy<Spider>("Monk", BaseEnemy.EnemyType.Unknown, 2, death, "walk", "die");
+		Walking(monk.gameObject);
 		monk.WalkthroughCost = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Gold, 10), new Products.ProductItem(Products.ProductTypes.Wood, 10) };
 		monk.Loot = new List<Loot> { EnemyLoot(Products.ProductTypes.Ore, 5, 100f), EnemyLoot(Products.ProductTypes.Crystals, 1, 30f) };
 		vars.UnknownPrefab = monk.gameObject;
 
-		var knight = Walker<Knight>("Knight", BaseEnemy.EnemyType.Knight, 3, death, "walk", "walk0", "runwithbag", "die");
+		var knight = Enemy<Knight>("Knight", BaseEnemy.EnemyType.Knight, 3, death, "walk", "walk0", "runwithbag", "die");
+		Walking(knight.gameObject);
 		knight.WalkthroughCost = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Gold, 20) };
 		knight.Loot = new List<Loot> { EnemyLoot(Products.ProductTypes.Gold, 20, 100f), EnemyLoot(Products.ProductTypes.Ore, 5, 100f) };
 		knight.bag = LevelParts.Model("Bag", knight.AnimationObject.transform, new Vector3(0f, 40f, -15f));
@@ -65,38 +62,11 @@ public static partial class GameLevel
 	/// </summary>
 	private static T Enemy<T>(string name, BaseEnemy.EnemyType type, int hp, GameObject death, params string[] clips) where T : BaseEnemy
 	{
-		var go = LevelParts.Prefab(name);
-		go.layer = CharacterLayer;
-		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
-		var animation = model.AddComponent<Animation>();
-		foreach (string clip in clips)
-			animation.AddClip(Clip(clip, clip == "die" ? 1f : 1.2f, clip == "die" ? WrapMode.Once : WrapMode.Loop), clip);
-
-		var enemy = go.AddComponent<T>();
-		enemy.Character = go;
-		enemy.AnimationObject = model;
+		var enemy = Character<T>(name, Array.ConvertAll(clips, clip => Clip(clip, clip == "die" ? 1f : 1.2f, clip == "die" ? WrapMode.Once : WrapMode.Loop)));
 		enemy.Name = name;
 		enemy.enemyType = type;
 		enemy.HP = hp;
 		enemy.particle = death;
-		return enemy;
-	}
-
-	/// <summary>
-	/// An enemy that walks the pathfinder's paths, as the ghosts do.
-	/// </summary>
-	private static T Walker<T>(string name, BaseEnemy.EnemyType type, int hp, GameObject death, params string[] clips) where T : BaseEnemy
-	{
-		var enemy = Enemy<T>(name, type, hp, death, clips);
-		var controller = enemy.gameObject.AddComponent<CharacterController>();
-		controller.height = 70f;
-		controller.radius = 15f;
-		controller.center = new Vector3(0f, 35f, 0f);
-		enemy.gameObject.AddComponent<Rigidbody>();
-		enemy.gameObject.AddComponent<Seeker>();
-		var ai = enemy.gameObject.AddComponent<AStarAI>();
-		ai.speed = 5000f;
-		ai.nextWaypointDistance = NodeSize / 2f;
 		return enemy;
 	}
 

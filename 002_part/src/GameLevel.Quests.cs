@@ -33,7 +33,7 @@ public static partial class GameLevel
 		list.Add(Tutorial("QuestEvent_ResTutorial"));
 		list.Add(Quest("QuestEvent_House1upgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 50)));
 		list.Add(Quest("QuestEvent_BuildHouse3", Achievements.AchievementType.AchBld, Reward(Products.ProductTypes.Gold, 40), Reward(Products.ProductTypes.Wood, 20)));
-		list[list.Count - 1].objectsForEvent.Add(QuestSite(links, BaseBuilding.BuildingId.house3));
+		list[list.Count - 1].objectsForEvent.Add(links.buildingMenuItems.Find(item => item.objectToBuild != null && item.completeBuildingId == BaseBuilding.BuildingId.house3).objectToBuild.gameObject);
 		list.Add(Tutorial("TutorialHunger"));
 		list.Add(Quest("QuestEvent_LearnBridge", Achievements.AchievementType.AchTech, Reward(Products.ProductTypes.Gold, 60)));
 		list.Add(Quest("QuestEvent_WarehouseUpgrade3", Achievements.AchievementType.None, Reward(Products.ProductTypes.Wood, 60), Reward(Products.ProductTypes.Ore, 30)));
@@ -167,23 +167,6 @@ public static partial class GameLevel
 	}
 
 	/// <summary>
-	/// The build-menu site that becomes the building with the id.
-	/// </summary>
-	private static GameObject QuestSite(GameObjectsDictionary links, BaseBuilding.BuildingId id)
-	{
-		foreach (var item in links.buildingMenuItems)
-		{
-			if (item.objectToBuild == null)
-				continue;
-			var complete = item.objectToBuild.CompleteBuilding == null ? null : item.objectToBuild.CompleteBuilding.GetComponentInChildren<BaseBuilding>();
-			if (item.completeBuildingId == id || (complete != null && complete.buildingId == id))
-				return item.objectToBuild.gameObject;
-		}
-		Debug.LogError("No building site for " + id);
-		return null;
-	}
-
-	/// <summary>
 	/// The leprechaun the quest brings: click him before he calls a wave of thieves.
 	/// </summary>
 	private static GameObject LeprechaunPrefab()
@@ -191,9 +174,7 @@ public static partial class GameLevel
 		var go = LevelParts.Prefab("Leprechaun");
 		go.layer = CharacterLayer;
 		LevelParts.Box(go, new Vector3(40f, 60f, 40f), new Vector3(0f, 30f, 0f));
-		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
-		model.AddComponent<Animation>().AddClip(Clip("idle", 2f, WrapMode.Loop), "idle");
-		go.AddComponent<Leprechaun>().animationObject = model;
+		go.AddComponent<Leprechaun>().animationObject = Animated(go, Clip("idle", 2f, WrapMode.Loop));
 		var quest = go.AddComponent<CharacterLepreQuest>();
 		quest.HP = 3;
 		quest.time = 15f;
@@ -209,12 +190,7 @@ public static partial class GameLevel
 		LevelParts.Box(go, new Vector3(80f, 100f, 80f), new Vector3(0f, 50f, 0f));
 		go.AddComponent<ClickableObject>();
 		go.AddComponent<Seeker>();
-		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
-		var animation = model.AddComponent<Animation>();
-		animation.AddClip(Clip("standup", 2f, WrapMode.Once), "standup");
-		animation.AddClip(Clip("idle", 2f, WrapMode.Loop), "idle");
-		animation.AddClip(Clip("walk", 1.2f, WrapMode.Loop), "walk");
-		go.AddComponent<GolemReviving>().animationObject = model;
+		go.AddComponent<GolemReviving>().animationObject = Animated(go, Clip("standup", 2f, WrapMode.Once), Clip("idle", 2f, WrapMode.Loop), Clip("walk", 1.2f, WrapMode.Loop));
 		return go;
 	}
 

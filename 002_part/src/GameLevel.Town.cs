@@ -33,9 +33,7 @@ public static partial class GameLevel
 		}
 
 		var sawmill = MakeResource<Building>(prefabs, "Sawmill2", "sawmill2", BaseBuilding.BuildingId.sawmill2, -160f, 220f, new Vector3(150f, 100f, 100f), 2,
-			Products.ProductTypes.Wood, 5, new List<int> { 7, 10 }, 20, 2f, CharacterVars.Animations.saws);
-		sawmill.WorkingTimePerLevel = new List<float> { 10f, 8f, 6f };
-		sawmill.levelUpTime = new List<float> { 20f, 40f };
+			Products.ProductTypes.Wood, 5, new List<int> { 7, 10 }, 20, 2f, CharacterVars.Animations.saws, 10f, 8f, 6f);
 		items.Add(Site(sites, sawmill, 109, new List<BuildMenuItems.LevelCost>
 		{
 			BuildLevel(Products.ProductTypes.Wood, 20, Products.ProductTypes.Gold, 20),
@@ -44,9 +42,7 @@ public static partial class GameLevel
 		}, 30f, 3, new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 15)));
 
 		var mine = MakeResource<Building>(prefabs, "Mine2", "mine2", BaseBuilding.BuildingId.mine2, -150f, 560f, new Vector3(130f, 110f, 100f), 2,
-			Products.ProductTypes.Ore, 3, new List<int> { 5, 7 }, 15, 3f, CharacterVars.Animations.hack);
-		mine.WorkingTimePerLevel = new List<float> { 12f, 10f, 8f };
-		mine.levelUpTime = new List<float> { 20f, 40f };
+			Products.ProductTypes.Ore, 3, new List<int> { 5, 7 }, 15, 3f, CharacterVars.Animations.hack, 12f, 10f, 8f);
 		items.Add(Site(sites, mine, 113, new List<BuildMenuItems.LevelCost>
 		{
 			BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20),
@@ -56,7 +52,6 @@ public static partial class GameLevel
 
 		// A second warehouse for the storage tab, after the upgrade of the first.
 		var storehouse = MakeBuilding<WarehouseBuilding>(prefabs, "Storehouse", "storehouse", BaseBuilding.BuildingId.warehouse, BaseBuilding.BuildingType.Warehouse, 450f, -10f, new Vector3(150f, 110f, 110f), 2);
-		storehouse.levelUpTime = new List<float> { 20f, 40f };
 		items.Add(Site(sites, storehouse, 302, new List<BuildMenuItems.LevelCost>
 		{
 			BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30),
@@ -98,18 +93,9 @@ public static partial class GameLevel
 			site.workWaypoints.Add(LevelParts.Make(point.name, go.transform, point.localPosition).transform);
 		ChangeLayerRecursive.ChangeLayer(go, SiteLayer, false);
 
-		return new BuildMenuItems.BuildingMenuItem
-		{
-			name = complete.Name,
-			comment = string.Empty,
-			objectToBuild = site,
-			completeBuildingId = complete.buildingId,
-			costPerLevel = levels,
-			show = true,
-			icon = LevelParts.Tex("build" + complete.Name),
-			index = index,
-			menuType = (BuildMenuItems.MenuType)Mathf.Max(0, index / 100 - 1)
-		};
+		var item = MenuItem(complete, index, levels);
+		item.objectToBuild = site;
+		return item;
 	}
 
 	/// <summary>
@@ -133,9 +119,7 @@ public static partial class GameLevel
 		for (int i = 0; i < trees.Length; i++)
 		{
 			var tree = MakeResource<Treee>(zone, "ZoneTree" + (i + 1), "tree", BaseBuilding.BuildingId.warehouse, trees[i].x, trees[i].y, new Vector3(60f, 130f, 60f), 1,
-				Products.ProductTypes.Wood, 3, new List<int>(), 15, 0f, CharacterVars.Animations.chop);
-			tree.WorkingTimePerLevel = new List<float> { 5f };
-			tree.WorkingTime = 5f;
+				Products.ProductTypes.Wood, 3, new List<int>(), 15, 0f, CharacterVars.Animations.chop, 5f);
 			tree.collider.enabled = false;
 		}
 
@@ -157,9 +141,7 @@ public static partial class GameLevel
 	{
 		var town = GameObject.Find("Town");
 		var bush = MakeResource<Building>(town, "BerryBush", "berrybush", BaseBuilding.BuildingId.warehouse, 20f, 250f, new Vector3(60f, 50f, 60f), 1,
-			Products.ProductTypes.Food, 2, new List<int>(), 10, 3f, CharacterVars.Animations.gather);
-		bush.WorkingTimePerLevel = new List<float> { 5f };
-		bush.WorkingTime = 5f;
+			Products.ProductTypes.Food, 2, new List<int>(), 10, 3f, CharacterVars.Animations.gather, 5f);
 		GameObject.Find("FoodTable").GetComponent<FoodTable>().foodSources = new List<BaseBuilding> { bush };
 	}
 

@@ -87,7 +87,6 @@ public static partial class GameLevel
 	/// </summary>
 	private static BuildMenuItems.BuildingMenuItem WorkshopSite(GameObject sites, BaseBuilding building, int index, Products.ProductTypes first, int firstAmount, Products.ProductTypes second, int secondAmount, Technology.TechnologyType tech)
 	{
-		building.levelUpTime = new List<float> { 20f, 40f };
 		var levels = new List<BuildMenuItems.LevelCost>
 		{
 			BuildLevel(first, firstAmount, second, secondAmount),
@@ -106,8 +105,6 @@ public static partial class GameLevel
 		var farm = MakeBuilding<Farm>(parent, "Farm", "farm1", BaseBuilding.BuildingId.farm1, BaseBuilding.BuildingType.Farm, 300f, 650f, new Vector3(100f, 80f, 80f), 1);
 		farm.WorkingTimePerLevel = new List<float> { 8f, 7f, 6f };
 		farm.WorkingTime = 8f;
-		farm.levelUpTime = new List<float> { 20f, 40f };
-		farm.waitAnimation = CharacterVars.Animations.idle;
 		farm.availableProducts = new List<Products.ProductItem>
 		{
 			new Products.ProductItem(Products.ProductTypes.Food, 3),
@@ -234,26 +231,9 @@ public static partial class GameLevel
 
 	private static GameObject Guest(string name)
 	{
-		var go = LevelParts.Prefab(name);
-		go.layer = CharacterLayer;
-		var controller = go.AddComponent<CharacterController>();
-		controller.height = 70f;
-		controller.radius = 15f;
-		controller.center = new Vector3(0f, 35f, 0f);
-		go.AddComponent<Rigidbody>();
-		go.AddComponent<Seeker>();
-		go.AddComponent<AStarAI>().speed = 5000f;
-
-		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
-		var animation = model.AddComponent<Animation>();
-		foreach (string clip in new[] { "idle", "walk" })
-			animation.AddClip(Clip(clip, 1.2f, WrapMode.Loop), clip);
-		animation.AddClip(Clip("spawn", 1.5f, WrapMode.Once), "spawn");
-
-		var guest = go.AddComponent<Guest>();
-		guest.Character = go;
-		guest.AnimationObject = model;
+		var guest = Character<Guest>(name, Clip("idle", 1.2f, WrapMode.Loop), Clip("walk", 1.2f, WrapMode.Loop), Clip("spawn", 1.5f, WrapMode.Once));
+		Walking(guest.gameObject);
 		guest.CharacterType = CharacterVars.CharTypes.QuestSkelet;
-		return go;
+		return guest.gameObject;
 	}
 }

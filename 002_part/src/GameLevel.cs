@@ -341,13 +341,10 @@ public static partial class GameLevel
 		for (int i = 0; i < trees.Length; i++)
 		{
 			var tree = MakeResource<Treee>(town, "Tree" + (i + 1), "tree", BaseBuilding.BuildingId.warehouse, trees[i].x, trees[i].y, new Vector3(60f, 130f, 60f), 1,
-				Products.ProductTypes.Wood, 2, new List<int>(), 10, 0f, CharacterVars.Animations.chop);
-			tree.WorkingTimePerLevel = new List<float> { 5f };
-			tree.WorkingTime = 5f;
+				Products.ProductTypes.Wood, 2, new List<int>(), 10, 0f, CharacterVars.Animations.chop, 5f);
 		}
 
 		var warehouse = MakeBuilding<WarehouseBuilding>(town, "Warehouse", "warehouse", BaseBuilding.BuildingId.warehouse, BaseBuilding.BuildingType.Warehouse, 300f, 270f, new Vector3(150f, 110f, 110f), 2);
-		warehouse.levelUpTime = new List<float> { 20f, 40f };
 
 		var house1 = MakeBuilding<House>(town, "House1", "house1", BaseBuilding.BuildingId.house1, BaseBuilding.BuildingType.House, 210f, 460f, new Vector3(110f, 100f, 90f), 1);
 		house1.levelUpTime = new List<float> { 15f, 30f };
@@ -355,17 +352,11 @@ public static partial class GameLevel
 		house2.levelUpTime = new List<float> { 15f, 30f };
 
 		var sawmill = MakeResource<Building>(town, "Sawmill", "sawmill1", BaseBuilding.BuildingId.sawmill1, 770f, 220f, new Vector3(150f, 100f, 100f), 2,
-			Products.ProductTypes.Wood, 5, new List<int> { 7, 10 }, 20, 2f, CharacterVars.Animations.saws);
-		sawmill.WorkingTimePerLevel = new List<float> { 10f, 8f, 6f };
-		sawmill.WorkingTime = 10f;
-		sawmill.levelUpTime = new List<float> { 20f, 40f };
+			Products.ProductTypes.Wood, 5, new List<int> { 7, 10 }, 20, 2f, CharacterVars.Animations.saws, 10f, 8f, 6f);
 		sawmill.artifactItem = Artifacts.ArtifactTypes.WoodmanAxe;
 
 		var mine = MakeResource<Building>(town, "Mine", "mine1", BaseBuilding.BuildingId.mine1, 900f, 340f, new Vector3(130f, 110f, 100f), 2,
-			Products.ProductTypes.Ore, 3, new List<int> { 5, 7 }, 15, 3f, CharacterVars.Animations.hack);
-		mine.WorkingTimePerLevel = new List<float> { 12f, 10f, 8f };
-		mine.WorkingTime = 12f;
-		mine.levelUpTime = new List<float> { 20f, 40f };
+			Products.ProductTypes.Ore, 3, new List<int> { 5, 7 }, 15, 3f, CharacterVars.Animations.hack, 12f, 10f, 8f);
 		mine.artifactItem = Artifacts.ArtifactTypes.MinerHelmet;
 
 		links.buildingMenuItems = new List<BuildMenuItems.BuildingMenuItem>
@@ -399,6 +390,7 @@ public static partial class GameLevel
 		building.BuildingLevelTextures = LevelTextures(name, 3);
 		building.WorkingTimePerLevel = new List<float> { 10f, 8f, 6f };
 		building.WorkingTime = 10f;
+		building.levelUpTime = new List<float> { 20f, 40f };
 		building.waitAnimation = CharacterVars.Animations.idle;
 		building.workWaypoints = new List<Transform>();
 		for (int i = 0; i < workPoints; i++)
@@ -412,12 +404,15 @@ public static partial class GameLevel
 
 	/// <summary>
 	/// A building that gives a product: a stock of MaximumProductCount that grows back one every
-	/// regeneration seconds (never, for 0: a tree runs out), one look a unit of stock.
+	/// regeneration seconds (never, for 0: a tree runs out), one look a unit of stock; the work takes
+	/// the working time of its level.
 	/// </summary>
 	private static T MakeResource<T>(GameObject town, string objectName, string name, BaseBuilding.BuildingId id, float x, float y, Vector3 size, int workPoints,
-		Products.ProductTypes product, int amount, List<int> perLevel, int maximum, float regeneration, CharacterVars.Animations work) where T : Building
+		Products.ProductTypes product, int amount, List<int> perLevel, int maximum, float regeneration, CharacterVars.Animations work, params float[] workingTimes) where T : Building
 	{
 		var building = MakeBuilding<T>(town, objectName, name, id, BaseBuilding.BuildingType.Mine, x, y, size, workPoints);
+		building.WorkingTimePerLevel = new List<float>(workingTimes);
+		building.WorkingTime = workingTimes[0];
 		building.Product = new Products.ProductItem(product, amount);
 		building.ProductPerLevel = perLevel;
 		building.MaximumProductCount = maximum;
@@ -445,13 +440,19 @@ public static partial class GameLevel
 	/// </summary>
 	private static BuildMenuItems.BuildingMenuItem Upgrade(int index, BaseBuilding building, BuildMenuItems.LevelCost level1, BuildMenuItems.LevelCost level2)
 	{
+		var item = MenuItem(building, index, new List<BuildMenuItems.LevelCost> { BuildLevel(Products.ProductTypes.Wood, 0, Products.ProductTypes.Gold, 0), level1, level2 });
+		item.baseBuilding = building;
+		return item;
+	}
+
+	private static BuildMenuItems.BuildingMenuItem MenuItem(BaseBuilding building, int index, List<BuildMenuItems.LevelCost> levels)
+	{
 		return new BuildMenuItems.BuildingMenuItem
 		{
 			name = building.Name,
 			comment = string.Empty,
-			baseBuilding = building,
 			completeBuildingId = building.buildingId,
-			costPerLevel = new List<BuildMenuItems.LevelCost> { BuildLevel(Products.ProductTypes.Wood, 0, Products.ProductTypes.Gold, 0), level1, level2 },
+			costPerLevel = levels,
 			show = true,
 			icon = LevelParts.Tex("build" + building.Name),
 			index = index,
@@ -533,35 +534,18 @@ public static partial class GameLevel
 	}
 
 	/// <summary>
-	/// A ghost: the controller, rigidbody, seeker and AStarAI that move it, and its children: the
-	/// animated model with the products it carries and its tools, the face camera for the HUD
-	/// portrait, the HUD mark, the shadow and the happy and hungry icons.
+	/// A ghost: what moves it, its animated model with the products it carries and its tools, and
+	/// its children: the face camera for the HUD portrait, the HUD mark, the shadow and the happy and
+	/// hungry icons.
 	/// </summary>
 	private static GameObject Ghost(string name, CharacterVars.CharTypes type, List<AnimationClip> clips, RenderTexture faceTexture)
 	{
-		var go = LevelParts.Prefab(name);
-		go.layer = CharacterLayer;
-		var controller = go.AddComponent<CharacterController>();
-		controller.height = 70f;
-		controller.radius = 15f;
-		controller.center = new Vector3(0f, 35f, 0f);
-		go.AddComponent<Rigidbody>();
+		var skeleton = Character<Skeleton>(name, clips.ToArray());
+		var go = skeleton.gameObject;
+		var model = skeleton.AnimationObject;
+		Walking(go);
 		var audio = go.AddComponent<AudioSource>();
 		audio.playOnAwake = false;
-		go.AddComponent<Seeker>();
-		var ai = go.AddComponent<AStarAI>();
-		ai.speed = 5000f;
-		// A waypoint is reached within half a node: a panicking ghost (five times as fast) moves 10 a step.
-		ai.nextWaypointDistance = NodeSize / 2f;
-
-		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
-		var animation = model.AddComponent<Animation>();
-		foreach (var clip in clips)
-			animation.AddClip(clip, clip.name);
-
-		var skeleton = go.AddComponent<Skeleton>();
-		skeleton.Character = go;
-		skeleton.AnimationObject = model;
 		skeleton.CharacterType = type;
 		skeleton.audioSource = audio;
 		skeleton.hungerVars = new BaseCharacter.HungerV { hungerFullTime = 240f, workHungerMultiply = 1f, fullHungerProductCount = new Products.ProductItem(Products.ProductTypes.Food, 5) };
@@ -591,6 +575,57 @@ public static partial class GameLevel
 		skeleton.shadow = LevelParts.Model("Shadow", go.transform, Vector3.zero).GetComponent<MeshRenderer>();
 		skeleton.happyIcon = Icon("HappyIcon", go.transform);
 		skeleton.sadIcon = Icon("SadIcon", go.transform);
+		return go;
+	}
+
+	/// <summary>
+	/// A character prefab on layer 10: its script, and its model child with the clips.
+	/// </summary>
+	private static T Character<T>(string name, params AnimationClip[] clips) where T : ICharacter
+	{
+		var go = LevelParts.Prefab(name);
+		go.layer = CharacterLayer;
+		var character = go.AddComponent<T>();
+		character.Character = go;
+		character.AnimationObject = Animated(go, clips);
+		return character;
+	}
+
+	private static GameObject Animated(GameObject go, params AnimationClip[] clips)
+	{
+		var model = LevelParts.Model("AnimationObject", go.transform, Vector3.zero);
+		var animation = model.AddComponent<Animation>();
+		foreach (var clip in clips)
+			animation.AddClip(clip, clip.name);
+		return model;
+	}
+
+	/// <summary>
+	/// What moves a character along the pathfinder's paths: the controller, rigidbody, seeker and
+	/// AStarAI.
+	/// </summary>
+	private static void Walking(GameObject go)
+	{
+		var controller = go.AddComponent<CharacterController>();
+		controller.height = 70f;
+		controller.radius = 15f;
+		controller.center = new Vector3(0f, 35f, 0f);
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<Seeker>();
+		var ai = go.AddComponent<AStarAI>();
+		ai.speed = 5000f;
+		// A waypoint is reached within half a node: a panicking ghost (five times as fast) moves 10 a step.
+		ai.nextWaypointDistance = NodeSize / 2f;
+	}
+
+	/// <summary>
+	/// A particle prefab that plays once and then removes itself.
+	/// </summary>
+	private static GameObject Burst(string name)
+	{
+		var go = EngineHost.MakePrefab(LevelParts.Particle(name, null).gameObject);
+		go.transform.rotation = Quaternion.Euler(CameraPitch, 0f, 0f);
+		go.AddComponent<ParticleDel>();
 		return go;
 	}
 
@@ -735,12 +770,7 @@ public static partial class GameLevel
 		cursor.cursors = new List<Cursor.CursorData>();
 		foreach (Cursor.CursorType type in Enum.GetValues(typeof(Cursor.CursorType)))
 			cursor.cursors.Add(new Cursor.CursorData { type = type, path = "cursor" + type, activePath = "cursor" + type + "Active", texture = LevelParts.Tex("cursor" + type), textureActive = LevelParts.Tex("cursor" + type + "Active") });
-		var particle = LevelParts.Prefab("MagicParticle");
-		particle.transform.rotation = Quaternion.Euler(CameraPitch, 0f, 0f);
-		particle.AddComponent<ParticleSystemRenderer>();
-		particle.AddComponent<ParticleSystem>();
-		particle.AddComponent<ParticleDel>();
-		cursor.particle = particle;
+		cursor.particle = Burst("MagicParticle");
 
 		var comics = LevelParts.Add<Comics>("Comics", gui.transform);
 		comics.backgroundTex = LevelParts.Tex("comicsBack");

@@ -3,27 +3,12 @@ using UnityEngine;
 public static class GameObjectToScreenPoint
 {
     /// <summary>
-    /// The object's bounds (its collider, else its renderers) as seen by the main camera, in GUI
-    /// coordinates (origin top left), widened by offset on every side.
+    /// The bounds of the object's collider as seen by the main camera, in GUI coordinates (origin
+    /// top left), widened by offset on every side.
     /// </summary>
     public static Rect GetRectangle(this GameObject go, float offset = 0)
     {
-        Bounds bounds = new Bounds(go.transform.position, Vector3.zero);
-        if (go.collider != null)
-        {
-            bounds = go.collider.bounds;
-        }
-        else
-        {
-            Renderer[] renderers = go.GetComponentsInChildren<Renderer>();
-            if (renderers.Length > 0)
-            {
-                bounds = renderers[0].bounds;
-                foreach (Renderer r in renderers)
-                    bounds.Encapsulate(r.bounds);
-            }
-        }
-
+        Bounds bounds = go.collider.bounds;
         Camera cam = Camera.main;
         Vector3 c = bounds.center;
         Vector3 e = bounds.size * 0.5f;

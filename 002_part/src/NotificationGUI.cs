@@ -61,11 +61,11 @@ public class NotificationGUI : MonoBehaviour
 		Rect bgRect = rectBackGround.CalculateRect();
 		GUI.DrawTexture(bgRect, backGround);
 		GUI.BeginGroup(bgRect);
-		Rect textRect = new Rect(bgRect.width * rectText.x, bgRect.height * rectText.y, bgRect.width * rectText.z, bgRect.height * rectText.w);
+		Rect textRect = UI.Part(bgRect, rectText);
 		textStyle.fontSize = (int)(textRect.height / 4);
 		GUI.Label(textRect, notice.text, textStyle);
 
-		Rect buttonRect = new Rect(bgRect.width * rectButton.x, bgRect.height * rectButton.y, bgRect.width * rectButton.z, bgRect.height * rectButton.w);
+		Rect buttonRect = UI.Part(bgRect, rectButton);
 		buttonStyle.fontSize = (int)(buttonRect.height / 2);
 		if (notice.type == 0)
 		{

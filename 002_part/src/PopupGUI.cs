@@ -5,7 +5,6 @@ public static class PopupGUI
 {
 	public static GUIStyle windowStyle = new GUIStyle();
 	public static GUIStyle closeStyle = new GUIStyle();
-	public static Texture windowTexture;
 	// Screen rect of the centre popup (UI.CalculateRect), and inside it the content and the close button.
 	public static Vector4 windowRect = new Vector4(2f, 2f, 1.1f, 1.3f);
 	public static Vector4 contentRect = new Vector4(0.05f, 0.05f, 0.9f, 0.78f);
@@ -41,7 +40,6 @@ public static class PopupGUI
 	{
 		Rect r = windowRect.CalculateRect();
 		GUI.Box(r, string.Empty, windowStyle);
-		GUI.DrawTexture(r, windowTexture);
 
 		GUILayout.BeginArea(new Rect(r.x + r.width * contentRect.x, r.y + r.height * contentRect.y, r.width * contentRect.z, r.height * contentRect.w));
 		content();

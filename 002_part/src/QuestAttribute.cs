@@ -5,8 +5,5 @@ public class QuestAttribute : Attribute
 {
     public QuestAttribute(QuestsId id)
     {
-        Id = id;
     }
-
-    public QuestsId Id { get; private set; }
 }

@@ -30,6 +30,15 @@ public static class UI
 		return new Rect(parent.width / rect.x - parent.height / rect.z / 2, parent.height / rect.y - parent.height / rect.w / 2, parent.height / rect.z, parent.height / rect.w);
 	}
 
+	/// <summary>
+	/// The part (x, y, width, height as fractions of rect's size) of rect, local to it as inside
+	/// GUI.BeginGroup(rect).
+	/// </summary>
+	public static Rect Part(Rect rect, Vector4 part)
+	{
+		return new Rect(rect.width * part.x, rect.height * part.y, rect.width * part.z, rect.height * part.w);
+	}
+
 	public static void BeginGroup(Rect rect)
 	{
 		GUI.BeginGroup(rect);

@@ -15,22 +15,16 @@ public class AstarPath : MonoBehaviour
 	void Awake()
 	{
 		active = this;
-		Scan();
+		ScanWithGUI();
 	}
 
-	// Rebuilds every graph from the colliders, then tells the listeners.
-	public void Scan()
+	// Rebuilds every graph from the colliders, then tells the listeners (no progress display to show).
+	public void ScanWithGUI()
 	{
 		foreach (NavGraph graph in graphs)
 			graph.Scan();
 		if (ScanCompleteEvent != null)
 			ScanCompleteEvent();
-	}
-
-	// The game's rescan after buildings change; there is no progress display to show.
-	public void ScanWithGUI()
-	{
-		Scan();
 	}
 
 	public NNInfo GetNearest(Vector3 position)

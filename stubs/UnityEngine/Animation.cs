@@ -17,108 +17,44 @@ namespace UnityEngine
 
 	public class AnimationClip : Object
 	{
-		float m_Length;
-		WrapMode m_WrapMode = WrapMode.Default;
-
-		public AnimationClip()
-		{
-		}
-
 		// Seconds; set by whoever builds the clip (there are no curves here).
-		public float length
-		{
-			get { return m_Length; }
-			set { m_Length = value; }
-		}
+		public float length { get; set; }
 
-		public WrapMode wrapMode
-		{
-			get { return m_WrapMode; }
-			set { m_WrapMode = value; }
-		}
+		public WrapMode wrapMode { get; set; }
 	}
 
 	[Serializable]
 	public class AnimationState
 	{
-		string m_Name;
 		AnimationClip m_Clip;
-		float m_Time;
-		float m_Speed = 1f;
-		WrapMode m_WrapMode;
-		bool m_Enabled;
-
-		public AnimationState()
-		{
-		}
 
 		internal AnimationState(AnimationClip clip, string name)
 		{
 			m_Clip = clip;
-			m_Name = name;
-			m_WrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
+			this.name = name;
+			wrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
 		}
 
-		public string name
-		{
-			get { return m_Name; }
-			set { m_Name = value; }
-		}
+		public string name { get; private set; }
 
-		public AnimationClip clip
-		{
-			get { return m_Clip; }
-		}
+		public float time { get; set; }
 
-		public float time
-		{
-			get { return m_Time; }
-			set { m_Time = value; }
-		}
-
-		public float speed
-		{
-			get { return m_Speed; }
-			set { m_Speed = value; }
-		}
+		public float speed { get; set; } = 1f;
 
 		public float length
 		{
 			get { return m_Clip != null ? m_Clip.length : 0f; }
 		}
 
-		public WrapMode wrapMode
-		{
-			get { return m_WrapMode; }
-			set { m_WrapMode = value; }
-		}
+		public WrapMode wrapMode { get; set; }
 
 		// True while the state plays.
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
+		public bool enabled { get; set; }
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
 		List<AnimationState> m_States = new List<AnimationState>();
-		AnimationClip m_Clip;
-		WrapMode m_WrapMode = WrapMode.Default;
-
-		// The default clip, played by Play().
-		public AnimationClip clip
-		{
-			get { return m_Clip; }
-			set { m_Clip = value; }
-		}
-
-		public WrapMode wrapMode
-		{
-			get { return m_WrapMode; }
-			set { m_WrapMode = value; }
-		}
 
 		public AnimationState this[string name]
 		{
@@ -144,16 +80,6 @@ namespace UnityEngine
 			m_States.Add(new AnimationState(clip, newName));
 		}
 
-		public bool Play()
-		{
-			if (m_Clip == null)
-				return false;
-			foreach (AnimationState s in m_States)
-				if (s.clip == m_Clip)
-					return Play(s.name);
-			return false;
-		}
-
 		// Starts the clip (from the beginning unless it already plays) and stops the others.
 		public bool Play(string animation)
 		{
@@ -177,21 +103,9 @@ namespace UnityEngine
 			Play(animation);
 		}
 
-		public void CrossFade(string animation, float fadeLength)
-		{
-			Play(animation);
-		}
-
 		public void Stop()
 		{
 			foreach (AnimationState s in m_States)
-				StopState(s);
-		}
-
-		public void Stop(string name)
-		{
-			AnimationState s = Find(name);
-			if (s != null)
 				StopState(s);
 		}
 
@@ -227,7 +141,7 @@ namespace UnityEngine
 				if (!s.enabled)
 					continue;
 				s.time += dt * s.speed;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : m_WrapMode;
+				WrapMode mode = s.wrapMode;
 				if (mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever)
 					continue;
 				if ((s.speed >= 0f && s.time >= s.length) || (s.speed < 0f && s.time <= 0f))
@@ -240,11 +154,7 @@ namespace UnityEngine
 		{
 			Animation[] all = (Animation[])FindObjectsOfType(typeof(Animation));
 			foreach (Animation a in all)
-			{
-				if (a == null || !a.enabled || !a.gameObject.IsActiveInHierarchy)
-					continue;
-				a.Advance(dt);
-			}
+				if (a.enabled) a.Advance(dt);
 		}
 	}
 }

@@ -20,7 +20,6 @@ namespace UnityEngine
 
 		internal static LogCallback s_LogCallback;
 		internal static int s_LoadedLevel = -1;
-		internal static string s_LoadedLevelName = "";
 
 		// The Data folder beside the running program.
 		public static string dataPath
@@ -36,8 +35,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 
 		public static int loadedLevel { get { return s_LoadedLevel; } }
-
-		public static string loadedLevelName { get { return s_LoadedLevelName; } }
 
 		// At the end of the frame every object is destroyed and the level is built.
 		public static void LoadLevel(int index) { EngineHost.RequestLoadLevel(index); }

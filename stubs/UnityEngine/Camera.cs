@@ -5,10 +5,6 @@ namespace UnityEngine
 	{
 		const float NearClip = 0.3f;
 
-		bool m_Orthographic;
-		float m_OrthographicSize = 5f;
-		RenderTexture m_TargetTexture;
-
 		public static Camera main
 		{
 			get
@@ -16,7 +12,7 @@ namespace UnityEngine
 				Camera[] all = (Camera[])FindObjectsOfType(typeof(Camera));
 				foreach (Camera c in all)
 				{
-					if (c != null && c.enabled && c.gameObject.IsActiveInHierarchy && c.gameObject.tag == "MainCamera")
+					if (c.enabled && c.gameObject.tag == "MainCamera")
 						return c;
 				}
 				return null;
@@ -28,32 +24,20 @@ namespace UnityEngine
 			get { return main; }
 		}
 
-		public bool orthographic
-		{
-			get { return m_Orthographic; }
-			set { m_Orthographic = value; }
-		}
+		public bool orthographic { get; set; }
 
-		public float orthographicSize
-		{
-			get { return m_OrthographicSize; }
-			set { m_OrthographicSize = value; }
-		}
+		public float orthographicSize { get; set; } = 5f;
 
-		public RenderTexture targetTexture
-		{
-			get { return m_TargetTexture; }
-			set { m_TargetTexture = value; }
-		}
+		public RenderTexture targetTexture { get; set; }
 
 		public float pixelWidth
 		{
-			get { return m_TargetTexture != null ? m_TargetTexture.width : Screen.width; }
+			get { return targetTexture != null ? targetTexture.width : Screen.width; }
 		}
 
 		public float pixelHeight
 		{
-			get { return m_TargetTexture != null ? m_TargetTexture.height : Screen.height; }
+			get { return targetTexture != null ? targetTexture.height : Screen.height; }
 		}
 
 		public float aspect
@@ -70,7 +54,7 @@ namespace UnityEngine
 		// x, y in pixels from the bottom left; z the distance along the camera's forward.
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
-			float halfH = m_OrthographicSize;
+			float halfH = orthographicSize;
 			float halfW = halfH * aspect;
 			float u = (position.x / pixelWidth * 2f - 1f) * halfW;
 			float v = (position.y / pixelHeight * 2f - 1f) * halfH;
@@ -85,7 +69,7 @@ namespace UnityEngine
 			float u = Vector3.Dot(d, t.right);
 			float v = Vector3.Dot(d, t.up);
 			float z = Vector3.Dot(d, t.forward);
-			float halfH = m_OrthographicSize;
+			float halfH = orthographicSize;
 			float halfW = halfH * aspect;
 			return new Vector3((u / halfW + 1f) * 0.5f * pixelWidth, (v / halfH + 1f) * 0.5f * pixelHeight, z);
 		}

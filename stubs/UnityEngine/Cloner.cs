@@ -16,7 +16,7 @@ namespace UnityEngine
 
 		readonly Dictionary<object, object> m_Map = new Dictionary<object, object>(ReferenceComparer.Instance);
 
-		internal static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
+		internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			if ((object)original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject go = original as GameObject;
@@ -32,11 +32,8 @@ namespace UnityEngine
 			Cloner cloner = new Cloner();
 			GameObject root = cloner.CloneHierarchy(go);
 			root.name = go.name + "(Clone)";
-			if (place)
-			{
-				root.transform.position = position;
-				root.transform.rotation = rotation;
-			}
+			root.transform.position = position;
+			root.transform.rotation = rotation;
 			List<GameObject> subtree = new List<GameObject>();
 			root.CollectSubtree(subtree, true);
 			foreach (GameObject g in subtree)

@@ -3,13 +3,7 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		bool m_Enabled = true;
-
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
+		public bool enabled { get; set; } = true;
 
 		// World-space axis-aligned box; each collider kind says how it is shaped.
 		public virtual Bounds bounds
@@ -20,12 +14,12 @@ namespace UnityEngine
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
 		{
 			hitInfo = new RaycastHit();
-			if (!m_Enabled || !gameObject.IsActiveInHierarchy)
+			if (!enabled || !gameObject.IsActiveInHierarchy)
 				return false;
 			float t;
 			if (!Physics.RayHitsBox(ray, bounds, distance, out t))
 				return false;
-			hitInfo = new RaycastHit(this, ray.origin + ray.direction.normalized * t, t);
+			hitInfo = new RaycastHit(this, ray.origin + ray.direction.normalized * t);
 			return true;
 		}
 

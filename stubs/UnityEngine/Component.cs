@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: the base of the components attached to a game object.
-using System;
-
 namespace UnityEngine
 {
 	public partial class Component : Object
@@ -11,11 +9,7 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.m_Transform; } }
 
-		public string tag
-		{
-			get { return m_GameObject.tag; }
-			set { m_GameObject.tag = value; }
-		}
+		public string tag { get { return m_GameObject.tag; } }
 
 		internal override string GetNameInternal() { return m_GameObject == null ? base.GetNameInternal() : m_GameObject.name; }
 
@@ -26,7 +20,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }

@@ -48,9 +48,6 @@ namespace UnityEngine
 
 		internal static void RequestQuit() { s_QuitRequested = true; }
 
-		// True once the application has quit (Application.Quit at the end of a frame, or the console's quit).
-		public static bool HasQuit { get { return s_Quit; } }
-
 		internal static void QueueDestroy(Object obj)
 		{
 			if (!s_DestroyQueue.Contains(obj)) s_DestroyQueue.Add(obj);
@@ -71,7 +68,6 @@ namespace UnityEngine
 			if (level == null) throw new ArgumentException("No level " + index + " is registered.");
 			DestroyEverything();
 			Application.s_LoadedLevel = level.index;
-			Application.s_LoadedLevelName = level.name;
 			s_Loading = true;
 			try
 			{
@@ -124,17 +120,17 @@ namespace UnityEngine
 			if (s_Quit) return;
 			Input.BeginFrame();
 			Time.s_FrameCount++;
-			Time.s_DeltaTime = Time.FrameStep * Time.s_TimeScale;
+			Time.s_DeltaTime = Time.FrameStep * Time.timeScale;
 			Time.s_Time += Time.s_DeltaTime;
 
-			while (Time.s_FixedDeltaTime > 0f && Time.s_FixedTime + Time.s_FixedDeltaTime <= Time.s_Time)
+			while (Time.s_FixedTime + Time.FixedStep <= Time.s_Time)
 			{
-				Time.s_FixedTime += Time.s_FixedDeltaTime;
+				Time.s_FixedTime += Time.FixedStep;
 				Time.s_InFixedStep = true;
 				try
 				{
 					SendToAll("FixedUpdate");
-					Physics.Simulate(Time.s_FixedDeltaTime);
+					Physics.Simulate(Time.FixedStep);
 					Coroutines.RunFixed();
 				}
 				finally
@@ -201,8 +197,6 @@ namespace UnityEngine
 		// The characters reach Input.inputString in the next frame.
 		public static void Type(string text) { Input.Type(text); }
 
-		public static void SetScreen(int width, int height) { Screen.Set(width, height); }
-
 		// The window gains or loses the focus: OnApplicationFocus(bool) to every running script.
 		public static void Focus(bool focused)
 		{
@@ -226,7 +220,6 @@ namespace UnityEngine
 			s_Quit = false;
 			s_Loading = false;
 			Application.s_LoadedLevel = -1;
-			Application.s_LoadedLevelName = "";
 			Application.s_LogCallback = null;
 			Debug.s_Lines.Clear();
 			Time.Reset();

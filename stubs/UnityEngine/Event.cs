@@ -12,10 +12,6 @@ namespace UnityEngine
 
 		public int button { get; set; }
 
-		public KeyCode keyCode { get; set; }
-
-		public char character { get; set; }
-
 		public void Use()
 		{
 			type = EventType.Used;

@@ -37,10 +37,6 @@ namespace UnityEngine
 
 		private static GUISkin s_Skin;
 		private static GUISkin s_DefaultSkin;
-		private static Color s_Color = Color.white;
-		private static bool s_Enabled = true;
-		private static int s_Depth;
-		private static string s_Tooltip = string.Empty;
 		// As Unity's control ids: the script whose OnGUI runs, and the count of its clickable controls.
 		private static int s_Owner;
 		private static int s_Sequence;
@@ -57,24 +53,12 @@ namespace UnityEngine
 		private static int s_LastFrameTextFields;
 		private static int s_TextFields;
 
-		public static bool enabled
-		{
-			get { return s_Enabled; }
-			set { s_Enabled = value; }
-		}
+		public static bool enabled { get; set; } = true;
 
-		public static Color color
-		{
-			get { return s_Color; }
-			set { s_Color = value; }
-		}
+		public static Color color { get; set; } = Color.white;
 
 		// Lower is on top: a click goes to the controls of the lowest depth under the pointer.
-		public static int depth
-		{
-			get { return s_Depth; }
-			set { s_Depth = value; }
-		}
+		public static int depth { get; set; }
 
 		public static GUISkin skin
 		{
@@ -90,11 +74,7 @@ namespace UnityEngine
 		}
 
 		// The tooltip of the control under the pointer, once that control has been drawn.
-		public static string tooltip
-		{
-			get { return s_Tooltip; }
-			set { s_Tooltip = value; }
-		}
+		public static string tooltip { get; private set; } = string.Empty;
 
 		// The host calls this before the OnGUI calls of a frame: the frame's input becomes Event.current.
 		internal static void BeginFrame()
@@ -123,20 +103,6 @@ namespace UnityEngine
 				{
 					e.type = EventType.MouseUp;
 					e.button = b;
-				}
-			}
-			if (e.type == EventType.Repaint)
-			{
-				KeyCode key;
-				if (FindKeyDown(out key))
-				{
-					e.type = EventType.KeyDown;
-					e.keyCode = key;
-				}
-				if (s_Typed.Length > 0)
-				{
-					e.type = EventType.KeyDown;
-					e.character = s_Typed[0];
 				}
 			}
 			s_Event = e;
@@ -179,10 +145,10 @@ namespace UnityEngine
 		{
 			s_Sequence = 0;
 			s_Skin = null;
-			s_Color = Color.white;
-			s_Enabled = true;
-			s_Depth = 0;
-			s_Tooltip = string.Empty;
+			color = Color.white;
+			enabled = true;
+			depth = 0;
+			tooltip = string.Empty;
 			s_Clips.Clear();
 			s_Clips.Add(new Clip { origin = new Vector2(0f, 0f), visible = new Rect(0f, 0f, Screen.width, Screen.height) });
 			if (s_Event != null)
@@ -394,7 +360,7 @@ namespace UnityEngine
 			{
 				float thumbWidth = Math.Min(thumb.fixedWidth, c.screen.width);
 				float track = c.screen.width - thumbWidth;
-				float t = track > 0f ? Clamp01((s_Mouse.x - c.screen.x - thumbWidth / 2f) / track) : 0f;
+				float t = track > 0f ? Mathf.Clamp01((s_Mouse.x - c.screen.x - thumbWidth / 2f) / track) : 0f;
 				value = leftValue + t * (rightValue - leftValue);
 			}
 			if (c != null)
@@ -432,8 +398,6 @@ namespace UnityEngine
 				s_Typed = string.Empty;
 				s_Focus = c.key;
 				c.text = text;
-				if (s_Event != null && s_Event.type == EventType.KeyDown)
-					s_Event.Use();
 			}
 			if (s_Focus == c.key)
 				c.state = "focused";
@@ -460,12 +424,12 @@ namespace UnityEngine
 			c.text = content.text ?? string.Empty;
 			c.image = content.image != null ? content.image.name : null;
 			c.tooltip = content.tooltip;
-			c.enabled = s_Enabled;
+			c.enabled = enabled;
 			c.interactive = interactive;
-			c.depth = s_Depth;
+			c.depth = depth;
 			s_Drawn.Add(c);
 			if (!string.IsNullOrEmpty(content.tooltip) && visible.Contains(s_Mouse))
-				s_Tooltip = content.tooltip;
+				tooltip = content.tooltip;
 			return c;
 		}
 
@@ -507,7 +471,7 @@ namespace UnityEngine
 				float track = vertical ? c.screen.height : c.screen.width;
 				float thumb = track * visibleSize / totalSize;
 				float pointer = vertical ? s_Mouse.y - c.screen.y : s_Mouse.x - c.screen.x;
-				float t = track > thumb ? Clamp01((pointer - thumb / 2f) / (track - thumb)) : 0f;
+				float t = track > thumb ? Mathf.Clamp01((pointer - thumb / 2f) / (track - thumb)) : 0f;
 				value = t * (totalSize - visibleSize);
 			}
 			if (c != null)
@@ -563,29 +527,9 @@ namespace UnityEngine
 			return r;
 		}
 
-		private static float Clamp01(float value)
-		{
-			return value < 0f ? 0f : (value > 1f ? 1f : value);
-		}
-
 		private static string Escape(string text)
 		{
 			return text.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\r", "").Replace("\n", "\\n");
-		}
-
-		// The first key pressed this frame, if any.
-		private static bool FindKeyDown(out KeyCode key)
-		{
-			foreach (KeyCode k in Enum.GetValues(typeof(KeyCode)))
-			{
-				if (Input.GetKeyDown(k))
-				{
-					key = k;
-					return true;
-				}
-			}
-			key = default(KeyCode);
-			return false;
 		}
 	}
 }

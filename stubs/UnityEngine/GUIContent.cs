@@ -6,72 +6,31 @@ namespace UnityEngine
 	[Serializable]
 	public class GUIContent
 	{
-		private string m_Text = string.Empty;
-		private Texture m_Image;
-		private string m_Tooltip = string.Empty;
+		public GUIContent() : this(string.Empty, null, string.Empty) { }
 
-		public GUIContent()
-		{
-		}
+		public GUIContent(string text) : this(text, null, string.Empty) { }
 
-		public GUIContent(string text)
-		{
-			m_Text = text;
-		}
+		public GUIContent(Texture image) : this(string.Empty, image, string.Empty) { }
 
-		public GUIContent(Texture image)
-		{
-			m_Image = image;
-		}
+		public GUIContent(string text, Texture image) : this(text, image, string.Empty) { }
 
-		public GUIContent(string text, Texture image)
-		{
-			m_Text = text;
-			m_Image = image;
-		}
+		public GUIContent(string text, string tooltip) : this(text, null, tooltip) { }
 
-		public GUIContent(string text, string tooltip)
-		{
-			m_Text = text;
-			m_Tooltip = tooltip;
-		}
+		public GUIContent(Texture image, string tooltip) : this(string.Empty, image, tooltip) { }
 
-		public GUIContent(Texture image, string tooltip)
-		{
-			m_Image = image;
-			m_Tooltip = tooltip;
-		}
+		public GUIContent(GUIContent src) : this(src.text, src.image, src.tooltip) { }
 
 		public GUIContent(string text, Texture image, string tooltip)
 		{
-			m_Text = text;
-			m_Image = image;
-			m_Tooltip = tooltip;
+			this.text = text;
+			this.image = image;
+			this.tooltip = tooltip;
 		}
 
-		public GUIContent(GUIContent src)
-		{
-			m_Text = src.m_Text;
-			m_Image = src.m_Image;
-			m_Tooltip = src.m_Tooltip;
-		}
+		public string text { get; set; }
 
-		public string text
-		{
-			get { return m_Text; }
-			set { m_Text = value; }
-		}
+		public Texture image { get; set; }
 
-		public Texture image
-		{
-			get { return m_Image; }
-			set { m_Image = value; }
-		}
-
-		public string tooltip
-		{
-			get { return m_Tooltip; }
-			set { m_Tooltip = value; }
-		}
+		public string tooltip { get; set; }
 	}
 }

@@ -56,12 +56,7 @@ namespace UnityEngine
 		public static void BeginArea(Rect screenRect)
 		{
 			GUI.BeginGroup(screenRect);
-			Group g = new Group();
-			g.vertical = true;
-			g.area = true;
-			g.width = screenRect.width;
-			g.height = screenRect.height;
-			s_Groups.Add(g);
+			PushArea(screenRect.width, screenRect.height);
 		}
 
 		public static void EndArea()
@@ -136,42 +131,37 @@ namespace UnityEngine
 		{
 			GUIStyle style = GUI.skin.label;
 			GUIContent content = new GUIContent(text);
-			GUI.Label(GetRect(style.CalcSize(content), style.stretchWidth, options), content, style);
+			GUI.Label(GetRect(style.CalcSize(content).y, options), content, style);
 		}
 
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
 			GUIStyle style = GUI.skin.button;
 			GUIContent content = new GUIContent(text);
-			return GUI.DoButton(GetRect(style.CalcSize(content), style.stretchWidth, options), content);
+			return GUI.DoButton(GetRect(style.CalcSize(content).y, options), content);
 		}
 
 		public static string TextField(string text, params GUILayoutOption[] options)
 		{
 			GUIStyle style = GUI.skin.textField;
-			return GUI.DoTextField(GetRect(style.CalcSize(new GUIContent(text)), style.stretchWidth, options), text);
+			return GUI.DoTextField(GetRect(style.CalcSize(new GUIContent(text)).y, options), text);
 		}
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
 			GUIStyle style = GUI.skin.horizontalSlider;
-			Vector2 size = new Vector2(style.fixedWidth, style.fixedHeight != 0f ? style.fixedHeight : style.LineHeight);
-			return GUI.DoHorizontalSlider(GetRect(size, true, options), value, leftValue, rightValue, GUI.skin.horizontalSliderThumb);
+			float height = style.fixedHeight != 0f ? style.fixedHeight : style.LineHeight;
+			return GUI.DoHorizontalSlider(GetRect(height, options), value, leftValue, rightValue, GUI.skin.horizontalSliderThumb);
 		}
 
 		// A row of buttons sharing the row's width; returns the index clicked, else the one selected.
 		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options)
 		{
 			GUIStyle style = GUI.skin.button;
-			float width = 0f;
 			float height = 0f;
 			foreach (string text in texts)
-			{
-				Vector2 size = style.CalcSize(new GUIContent(text));
-				width += size.x + Spacing;
-				height = Math.Max(height, size.y);
-			}
-			Rect row = GetRect(new Vector2(Math.Max(0f, width - Spacing), height), style.stretchWidth, options);
+				height = Math.Max(height, style.CalcSize(new GUIContent(text)).y);
+			Rect row = GetRect(height, options);
 			float cell = texts.Length > 0 ? (row.width - Spacing * (texts.Length - 1)) / texts.Length : 0f;
 			GUI.Control[] cells = new GUI.Control[texts.Length];
 			int result = selected;
@@ -209,21 +199,24 @@ namespace UnityEngine
 		private static Group Top()
 		{
 			if (s_Groups.Count == 0)
-			{
-				Group root = new Group();
-				root.vertical = true;
-				root.area = true;
-				root.width = Screen.width;
-				root.height = Screen.height;
-				s_Groups.Add(root);
-			}
+				PushArea(Screen.width, Screen.height);
 			return s_Groups[s_Groups.Count - 1];
 		}
 
-		private static Rect GetRect(Vector2 size, bool stretchWidth, GUILayoutOption[] options)
+		private static void PushArea(float width, float height)
+		{
+			Group g = new Group();
+			g.vertical = true;
+			g.area = true;
+			g.width = width;
+			g.height = height;
+			s_Groups.Add(g);
+		}
+
+		private static Rect GetRect(float height, GUILayoutOption[] options)
 		{
 			Group g = Top();
-			Rect r = Place(g, stretchWidth ? float.PositiveInfinity : size.x, size.y, options);
+			Rect r = Place(g, float.PositiveInfinity, height, options);
 			Advance(g, r.width, r.height);
 			return r;
 		}

@@ -8,35 +8,22 @@ namespace UnityEngine
 	{
 		private static GUIStyle s_None;
 
-		private GUIStyleState m_Normal = new GUIStyleState();
-		private GUIStyleState m_Hover = new GUIStyleState();
-		private GUIStyleState m_Active = new GUIStyleState();
-		private int m_FontSize;
-		private TextAnchor m_Alignment;
-		private TextClipping m_Clipping;
-		private bool m_WordWrap;
-		private bool m_StretchWidth = true;
-		private float m_FixedWidth;
-		private float m_FixedHeight;
-		private Vector2 m_ContentOffset;
-
 		public GUIStyle()
 		{
 		}
 
 		public GUIStyle(GUIStyle other)
 		{
-			m_Normal = new GUIStyleState(other.m_Normal);
-			m_Hover = new GUIStyleState(other.m_Hover);
-			m_Active = new GUIStyleState(other.m_Active);
-			m_FontSize = other.m_FontSize;
-			m_Alignment = other.m_Alignment;
-			m_Clipping = other.m_Clipping;
-			m_WordWrap = other.m_WordWrap;
-			m_StretchWidth = other.m_StretchWidth;
-			m_FixedWidth = other.m_FixedWidth;
-			m_FixedHeight = other.m_FixedHeight;
-			m_ContentOffset = other.m_ContentOffset;
+			normal = new GUIStyleState(other.normal);
+			hover = new GUIStyleState(other.hover);
+			active = new GUIStyleState(other.active);
+			fontSize = other.fontSize;
+			alignment = other.alignment;
+			clipping = other.clipping;
+			wordWrap = other.wordWrap;
+			fixedWidth = other.fixedWidth;
+			fixedHeight = other.fixedHeight;
+			contentOffset = other.contentOffset;
 		}
 
 		public static GUIStyle none
@@ -49,81 +36,35 @@ namespace UnityEngine
 			}
 		}
 
-		public GUIStyleState normal
-		{
-			get { return m_Normal; }
-			set { m_Normal = value; }
-		}
+		public GUIStyleState normal { get; set; } = new GUIStyleState();
 
-		public GUIStyleState hover
-		{
-			get { return m_Hover; }
-			set { m_Hover = value; }
-		}
+		public GUIStyleState hover { get; set; } = new GUIStyleState();
 
-		public GUIStyleState active
-		{
-			get { return m_Active; }
-			set { m_Active = value; }
-		}
+		public GUIStyleState active { get; private set; } = new GUIStyleState();
 
-		public int fontSize
-		{
-			get { return m_FontSize; }
-			set { m_FontSize = value; }
-		}
+		public int fontSize { get; set; }
 
-		public TextAnchor alignment
-		{
-			get { return m_Alignment; }
-			set { m_Alignment = value; }
-		}
+		public TextAnchor alignment { get; set; }
 
-		public TextClipping clipping
-		{
-			get { return m_Clipping; }
-			set { m_Clipping = value; }
-		}
+		public TextClipping clipping { get; set; }
 
-		public bool wordWrap
-		{
-			get { return m_WordWrap; }
-			set { m_WordWrap = value; }
-		}
+		public bool wordWrap { get; set; }
 
-		public bool stretchWidth
-		{
-			get { return m_StretchWidth; }
-			set { m_StretchWidth = value; }
-		}
+		public float fixedWidth { get; set; }
 
-		public float fixedWidth
-		{
-			get { return m_FixedWidth; }
-			set { m_FixedWidth = value; }
-		}
+		public float fixedHeight { get; set; }
 
-		public float fixedHeight
-		{
-			get { return m_FixedHeight; }
-			set { m_FixedHeight = value; }
-		}
-
-		public Vector2 contentOffset
-		{
-			get { return m_ContentOffset; }
-			set { m_ContentOffset = value; }
-		}
+		public Vector2 contentOffset { get; set; }
 
 		// A character is 0.6 font sizes wide and a line 1.2 font sizes high; font size 0 means the default font (8 x 16 px).
 		internal float CharWidth
 		{
-			get { return m_FontSize > 0 ? 0.6f * m_FontSize : 8f; }
+			get { return fontSize > 0 ? 0.6f * fontSize : 8f; }
 		}
 
 		internal float LineHeight
 		{
-			get { return m_FontSize > 0 ? 1.2f * m_FontSize : 16f; }
+			get { return fontSize > 0 ? 1.2f * fontSize : 16f; }
 		}
 
 		public Vector2 CalcSize(GUIContent content)
@@ -146,19 +87,19 @@ namespace UnityEngine
 				width += image.width;
 				height = Math.Max(height, image.height);
 			}
-			if (m_FixedWidth != 0f)
-				width = m_FixedWidth;
-			if (m_FixedHeight != 0f)
-				height = m_FixedHeight;
+			if (fixedWidth != 0f)
+				width = fixedWidth;
+			if (fixedHeight != 0f)
+				height = fixedHeight;
 			return new Vector2(width, height);
 		}
 
 		public float CalcHeight(GUIContent content, float width)
 		{
-			if (m_FixedHeight != 0f)
-				return m_FixedHeight;
+			if (fixedHeight != 0f)
+				return fixedHeight;
 			string[] lines = SplitLines(content.text);
-			if (!m_WordWrap)
+			if (!wordWrap)
 				return lines.Length * LineHeight;
 			int perLine = Math.Max(1, (int)(width / CharWidth));
 			int count = 0;

@@ -6,29 +6,18 @@ namespace UnityEngine
 	[Serializable]
 	public class GUIStyleState
 	{
-		private Texture2D m_Background;
-		private Color m_TextColor = new Color(0f, 0f, 0f, 1f);
-
 		public GUIStyleState()
 		{
 		}
 
 		internal GUIStyleState(GUIStyleState other)
 		{
-			m_Background = other.m_Background;
-			m_TextColor = other.m_TextColor;
+			background = other.background;
+			textColor = other.textColor;
 		}
 
-		public Texture2D background
-		{
-			get { return m_Background; }
-			set { m_Background = value; }
-		}
+		public Texture2D background { get; set; }
 
-		public Color textColor
-		{
-			get { return m_TextColor; }
-			set { m_TextColor = value; }
-		}
+		public Color textColor { get; set; } = new Color(0f, 0f, 0f, 1f);
 	}
 }

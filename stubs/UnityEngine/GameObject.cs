@@ -13,12 +13,6 @@ namespace UnityEngine
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
 		internal bool m_IsPrefab;
-		string m_Tag = "Untagged";
-		int m_Layer;
-
-		public GameObject() : this("New Game Object")
-		{
-		}
 
 		public GameObject(string name)
 		{
@@ -32,17 +26,9 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return this; } }
 
-		public int layer
-		{
-			get { return m_Layer; }
-			set { m_Layer = value; }
-		}
+		public int layer { get; set; }
 
-		public string tag
-		{
-			get { return m_Tag; }
-			set { m_Tag = value; }
-		}
+		public string tag { get; set; } = "Untagged";
 
 		// The old API: reads whether the object is active in the hierarchy, sets its own flag.
 		public bool active
@@ -144,10 +130,7 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			foreach (RequireComponent req in componentType.GetCustomAttributes(typeof(RequireComponent), true))
-			{
-				foreach (Type t in new Type[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-					if (t != null && GetComponent(t) == null) AddComponent(t);
-			}
+				if (GetComponent(req.m_Type0) == null) AddComponent(req.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Attach(c);
 			Serialization.FillDefaults(c);
@@ -179,26 +162,16 @@ namespace UnityEngine
 		// Itself and its children, skipping inactive ones.
 		public T GetComponentInChildren<T>()
 		{
-			if (!ActiveChain) return default(T);
-			List<GameObject> list = new List<GameObject>();
-			CollectSubtree(list, false);
-			foreach (GameObject go in list)
-				foreach (Component c in go.m_Components)
-					if (c is T) return (T)(object)c;
-			return default(T);
+			T[] all = GetComponentsInChildren<T>();
+			return all.Length > 0 ? all[0] : default(T);
 		}
 
 		public T[] GetComponentsInChildren<T>()
 		{
-			return GetComponentsInChildren<T>(false);
-		}
-
-		internal T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
 			List<T> result = new List<T>();
-			if (!includeInactive && !ActiveChain) return result.ToArray();
+			if (!ActiveChain) return result.ToArray();
 			List<GameObject> list = new List<GameObject>();
-			CollectSubtree(list, includeInactive);
+			CollectSubtree(list, false);
 			foreach (GameObject go in list)
 				foreach (Component c in go.m_Components)
 					if (c is T) result.Add((T)(object)c);

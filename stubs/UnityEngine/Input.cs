@@ -28,8 +28,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		// The host's side.
-		internal static Vector2 guiMousePosition { get { return s_Mouse; } }
-
 		internal static void SetMouse(float x, float y) { s_Mouse = new Vector2(x, y); }
 
 		internal static void Press(KeyCode key)

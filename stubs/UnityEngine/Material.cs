@@ -15,36 +15,22 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		Shader m_Shader;
 		Dictionary<string, float> m_Floats = new Dictionary<string, float>();
 		Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
-		Color m_Color = new Color(1f, 1f, 1f, 1f);
 
 		public Material(Shader shader)
 		{
-			m_Shader = shader;
 		}
 
 		public Material(Material source)
 		{
-			m_Shader = source.m_Shader;
 			name = source.name;
 			m_Floats = new Dictionary<string, float>(source.m_Floats);
 			m_Textures = new Dictionary<string, Texture>(source.m_Textures);
-			m_Color = source.m_Color;
+			color = source.color;
 		}
 
-		public Shader shader
-		{
-			get { return m_Shader; }
-			set { m_Shader = value; }
-		}
-
-		public Color color
-		{
-			get { return m_Color; }
-			set { m_Color = value; }
-		}
+		public Color color { get; set; } = new Color(1f, 1f, 1f, 1f);
 
 		public Texture mainTexture
 		{

@@ -61,14 +61,9 @@ namespace UnityEngine
 			EngineHost.QueueDestroy(obj);
 		}
 
-		public static Object Instantiate(Object original)
-		{
-			return Cloner.Clone(original, false, Vector3.zero, Quaternion.identity);
-		}
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Cloner.Clone(original, true, position, rotation);
+			return Cloner.Clone(original, position, rotation);
 		}
 
 		// The first active object of the type (components of active game objects only).

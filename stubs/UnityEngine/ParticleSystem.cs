@@ -3,39 +3,22 @@ namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
-		bool m_Loop = true;
-		float m_Duration = 5f;
-		bool m_PlayOnAwake = true;
 		bool m_Started;
 		bool m_Playing;
 		float m_StartTime;
 
-		public bool loop
-		{
-			get { return m_Loop; }
-			set { m_Loop = value; }
-		}
+		public bool loop { get; set; } = true;
 
-		public float duration
-		{
-			get { return m_Duration; }
-			set { m_Duration = value; }
-		}
+		public float duration { get; set; } = 5f;
 
-		// Without Play or Stop, a system set to play on awake starts when it is first looked at on an active object.
-		public bool playOnAwake
-		{
-			get { return m_PlayOnAwake; }
-			set { m_PlayOnAwake = value; }
-		}
-
+		// Without Play or Stop, it starts (plays on awake) when it is first looked at on an active object.
 		public bool isPlaying
 		{
 			get
 			{
-				if (!m_Started && m_PlayOnAwake && gameObject.IsActiveInHierarchy)
+				if (!m_Started && gameObject.IsActiveInHierarchy)
 					Play();
-				if (m_Playing && !m_Loop && Time.time - m_StartTime >= m_Duration)
+				if (m_Playing && !loop && Time.time - m_StartTime >= duration)
 					m_Playing = false;
 				return m_Playing;
 			}

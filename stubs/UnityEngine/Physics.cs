@@ -12,7 +12,7 @@ namespace UnityEngine
 			Collider[] all = (Collider[])Object.FindObjectsOfType(typeof(Collider));
 			foreach (Collider c in all)
 			{
-				if (c == null || !c.enabled || !c.gameObject.IsActiveInHierarchy)
+				if (!c.enabled)
 					continue;
 				if ((layerMask & (1 << c.gameObject.layer)) == 0)
 					continue;
@@ -20,7 +20,7 @@ namespace UnityEngine
 				if (RayHitsBox(ray, c.bounds, distance, out t) && t < best)
 				{
 					best = t;
-					hitInfo = new RaycastHit(c, ray.origin + ray.direction.normalized * t, t);
+					hitInfo = new RaycastHit(c, ray.origin + ray.direction.normalized * t);
 					found = true;
 				}
 			}
@@ -73,11 +73,7 @@ namespace UnityEngine
 		{
 			Rigidbody[] all = (Rigidbody[])Object.FindObjectsOfType(typeof(Rigidbody));
 			foreach (Rigidbody rb in all)
-			{
-				if (rb == null || !rb.gameObject.IsActiveInHierarchy)
-					continue;
 				rb.Step(dt);
-			}
 		}
 	}
 }

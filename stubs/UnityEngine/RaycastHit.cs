@@ -5,13 +5,11 @@ namespace UnityEngine
 	{
 		Collider m_Collider;
 		Vector3 m_Point;
-		float m_Distance;
 
-		internal RaycastHit(Collider collider, Vector3 point, float distance)
+		internal RaycastHit(Collider collider, Vector3 point)
 		{
 			m_Collider = collider;
 			m_Point = point;
-			m_Distance = distance;
 		}
 
 		public Collider collider
@@ -22,13 +20,6 @@ namespace UnityEngine
 		public Vector3 point
 		{
 			get { return m_Point; }
-			set { m_Point = value; }
-		}
-
-		public float distance
-		{
-			get { return m_Distance; }
-			set { m_Distance = value; }
 		}
 
 		public Transform transform

@@ -3,15 +3,10 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		bool m_Enabled = true;
 		Material[] m_Materials = new Material[0];
 		bool m_Instanced;
 
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set { m_Enabled = value; }
-		}
+		public bool enabled { get; set; } = true;
 
 		// As in Unity, reading gives this renderer its own copies of the materials the first time.
 		public Material material
@@ -37,11 +32,6 @@ namespace UnityEngine
 			{
 				Instance();
 				return (Material[])m_Materials.Clone();
-			}
-			set
-			{
-				m_Materials = value != null ? (Material[])value.Clone() : new Material[0];
-				m_Instanced = true;
 			}
 		}
 

@@ -24,12 +24,6 @@ namespace UnityEngine
 
 	public static class RenderSettings
 	{
-		static Color s_AmbientLight = new Color(0.2f, 0.2f, 0.2f, 1f);
-
-		public static Color ambientLight
-		{
-			get { return s_AmbientLight; }
-			set { s_AmbientLight = value; }
-		}
+		public static Color ambientLight { get; set; }
 	}
 }

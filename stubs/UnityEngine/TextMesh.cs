@@ -3,12 +3,6 @@ namespace UnityEngine
 {
 	public class TextMesh : Component
 	{
-		string m_Text = "";
-
-		public string text
-		{
-			get { return m_Text; }
-			set { m_Text = value; }
-		}
+		public string text { get; set; } = "";
 	}
 }

@@ -3,24 +3,9 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		int m_Width;
-		int m_Height;
+		public int width { get; set; }
 
-		public Texture()
-		{
-		}
-
-		public int width
-		{
-			get { return m_Width; }
-			set { m_Width = value; }
-		}
-
-		public int height
-		{
-			get { return m_Height; }
-			set { m_Height = value; }
-		}
+		public int height { get; set; }
 	}
 
 	public class Texture2D : Texture

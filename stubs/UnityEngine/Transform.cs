@@ -8,58 +8,32 @@ namespace UnityEngine
 	{
 		internal Transform m_Parent;
 		internal readonly List<Transform> m_Children = new List<Transform>();
-		Vector3 m_LocalPosition = Vector3.zero;
-		Quaternion m_LocalRotation = Quaternion.identity;
-		Vector3 m_LocalScale = Vector3.one;
-
 		internal Transform() { }
 
-		public Vector3 localPosition
-		{
-			get { return m_LocalPosition; }
-			set { m_LocalPosition = value; }
-		}
+		public Vector3 localPosition { get; set; }
 
-		public Quaternion localRotation
-		{
-			get { return m_LocalRotation; }
-			set { m_LocalRotation = value; }
-		}
+		public Quaternion localRotation { get; set; } = Quaternion.identity;
 
-		public Vector3 localScale
-		{
-			get { return m_LocalScale; }
-			set { m_LocalScale = value; }
-		}
+		public Vector3 localScale { get; set; } = Vector3.one;
 
 		public Vector3 position
 		{
-			get { return m_Parent == null ? m_LocalPosition : m_Parent.TransformPoint(m_LocalPosition); }
-			set { m_LocalPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
+			get { return m_Parent == null ? localPosition : m_Parent.TransformPoint(localPosition); }
+			set { localPosition = m_Parent == null ? value : m_Parent.InverseTransformPoint(value); }
 		}
 
 		public Quaternion rotation
 		{
-			get { return m_Parent == null ? m_LocalRotation : m_Parent.rotation * m_LocalRotation; }
-			set { m_LocalRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
+			get { return m_Parent == null ? localRotation : m_Parent.rotation * localRotation; }
+			set { localRotation = m_Parent == null ? value : Quaternion.Inverse(m_Parent.rotation) * value; }
 		}
 
 		public Vector3 lossyScale
 		{
-			get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
+			get { return m_Parent == null ? localScale : Vector3.Scale(m_Parent.lossyScale, localScale); }
 		}
 
-		public Vector3 eulerAngles
-		{
-			get { return rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
-		}
-
-		public Vector3 forward
-		{
-			get { return rotation * Vector3.forward; }
-			set { rotation = Quaternion.LookRotation(value); }
-		}
+		public Vector3 forward { get { return rotation * Vector3.forward; } }
 
 		public Vector3 right { get { return rotation * Vector3.right; } }
 
@@ -83,7 +57,7 @@ namespace UnityEngine
 					position = p;
 					rotation = r;
 					Vector3 ps = value == null ? Vector3.one : value.lossyScale;
-					m_LocalScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
+					localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z));
 				});
 			}
 		}
@@ -99,15 +73,15 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
-			Vector3 v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+			Vector3 v = localPosition + localRotation * Vector3.Scale(localScale, p);
 			return m_Parent == null ? v : m_Parent.TransformPoint(v);
 		}
 
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = m_Parent == null ? p : m_Parent.InverseTransformPoint(p);
-			v = Quaternion.Inverse(m_LocalRotation) * (v - m_LocalPosition);
-			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+			v = Quaternion.Inverse(localRotation) * (v - localPosition);
+			return new Vector3(Div(v.x, localScale.x), Div(v.y, localScale.y), Div(v.z, localScale.z));
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
@@ -127,7 +101,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self) m_LocalRotation = m_LocalRotation * q;
+			if (relativeTo == Space.Self) localRotation = localRotation * q;
 			else rotation = q * rotation;
 		}
 

@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static GameLevelFixture;
+using static Player;
 
 // C1-C6: the ghosts (arrival, drag, wandering, paths, the god hand) and the enemies the quests
 // bring, in the game level as a player meets them.
@@ -11,17 +13,6 @@ public class CharacterTests
 	static List<BaseCharacter> Ghosts
 	{
 		get { return SystemVars.Instance.CharacterList; }
-	}
-
-	static int Count(Products.ProductTypes type)
-	{
-		return GameVars.Instance.products.GetProductCount(type);
-	}
-
-	// A click on the object where the screen shows it.
-	static void ClickOn(GameObject go)
-	{
-		HudTests.Click(go.GetRectangle());
 	}
 
 	// On the screen and not under the HUD.
@@ -85,22 +76,23 @@ public class CharacterTests
 			EngineHost.RunSeconds(8f);
 			GameObject sawmill = GameObject.Find("Sawmill");
 			BaseCharacter worker = Ghosts[0];
-			ClickOn(worker.gameObject);
+			ClickObject(worker.gameObject);
 			Assert.True(SystemVars.Instance.isCharacterDrag);
 			Assert.Equal(typeof(Dragable), worker.CurrentState.BehavioutType);
-			ClickOn(sawmill);
+			ClickObject(sawmill);
 			Assert.False(SystemVars.Instance.isCharacterDrag);
 			Assert.Equal(typeof(Work), worker.CurrentState.BehavioutType);
 			Assert.Same(sawmill, worker.CurrentState.Target);
 
 			// The one in the panel, by its portrait, dropped on open ground: it goes on as before.
-			Rect face = HudTests.Find("DrawTexture", null, "image \"characterFace\"").Value;
+			Rect face = Find("DrawTexture", null, "image \"characterFace\"").Value;
 			EngineHost.Click(face.xMax + 10f, face.center.y);
 			BaseCharacter other = GameVars.Instance.selectedBaseCharacter;
 			Assert.NotSame(worker, other);
 			List<ICharacter.BehaviourState> before = new List<ICharacter.BehaviourState>(other.StateBehaviours);
-			HudTests.Click(face);
+			Click(face);
 			Assert.Equal(typeof(Dragable), other.CurrentState.BehavioutType);
+			Assert.False(other.collider.enabled);
 			EngineHost.SetMouse(600f, 560f);
 			EngineHost.RunFrame();
 			EngineHost.Click(600f, 560f);
@@ -181,14 +173,14 @@ public class CharacterTests
 			EngineHost.RunSeconds(8f);
 			new TutorialCast().StartEvent(null);
 			EngineHost.RunFrame();
-			HudTests.ClickButton(null, "image \"godHandOff\"");
+			ClickButton(null, "image \"godHandOff\"");
 			Assert.True(GameVars.Instance.isGodHand);
 
 			BaseCharacter ghost = Ghosts[0];
 			Assert.True(ghost.hunger.hunger < 100f);
 			Assert.False(ghost.happiness.isHappy);
 			int mana = Count(Products.ProductTypes.Mana);
-			ClickOn(ghost.gameObject);
+			ClickObject(ghost.gameObject);
 			Assert.Equal(mana - ghost.happinessMagicManaCost, Count(Products.ProductTypes.Mana));
 			Assert.True(ghost.hunger.hunger > 99.9f);
 			Assert.True(ghost.happiness.isHappy);
@@ -202,8 +194,8 @@ public class CharacterTests
 		using (GameLevelFixture.Game())
 		{
 			EngineHost.RunSeconds(8f);
-			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 50));
-			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 50));
+			Give(Products.ProductTypes.Wood, 50);
+			Give(Products.ProductTypes.Gold, 50);
 
 			// The monks' quest starts its wave: the ghosts run and hide in the houses.
 			GameObjectsDictionaryLinks.Links.gameEventController.EventsList.First(q => q.Script.name == "QuestEvent_MonksFirst").InvokeEvent();
@@ -211,8 +203,8 @@ public class CharacterTests
 			Assert.All(Ghosts, g => Assert.Equal(typeof(Panic), g.CurrentState.BehavioutType));
 			// The monks' card, then the assistant's word.
 			EngineHost.RunFrame();
-			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"));
-			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"));
+			ClickButton(Close);
+			ClickButton(Close);
 			EngineHost.RunSeconds(2f);
 			Assert.All(Ghosts, g => Assert.Equal(11, g.gameObject.layer));
 
@@ -232,7 +224,7 @@ public class CharacterTests
 				if (monk == null)
 					EngineHost.RunSeconds(0.5f);
 				else
-					ClickOn(monk.gameObject);
+					ClickObject(monk.gameObject);
 			}
 			int killed = wave.Count(e => e.HP <= 0);
 			Assert.True(killed >= 3, killed + " of " + wave.Count + " killed");
@@ -243,7 +235,7 @@ public class CharacterTests
 			Assert.DoesNotContain(Ghosts, g => g.CurrentState.BehavioutType == typeof(Panic));
 
 			// A flying pig (a leprechaun's wave brings them) takes wood three times, flies off full and is gone.
-			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 20));
+			Give(Products.ProductTypes.Wood, 20);
 			int wood = Count(Products.ProductTypes.Wood);
 			GameObjectsDictionary.cEnemies vars = GameObjectsDictionaryLinks.Links.EnemiesVars;
 			FlyingPig pig = (FlyingPig)ICharacter.SpawnEnemy(vars.FlyingPigPrefab, vars.KnightSpawnPos[0].position);

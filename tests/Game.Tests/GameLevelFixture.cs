@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 
@@ -53,6 +54,25 @@ public sealed class GameLevelFixture : IDisposable
 		GameSerialization.PatchInst(Profile);
 		EngineHost.LoadLevel(2);
 		EngineHost.RunFrame();
+	}
+
+	public static void Give(Products.ProductTypes type, int amount)
+	{
+		GameVars.Instance.products.AddProduct(new Products.ProductItem(type, amount));
+	}
+
+	public static int Count(Products.ProductTypes type)
+	{
+		return GameVars.Instance.products.GetProductCount(type);
+	}
+
+	// The site of the build menu's item for the building, finished as its workers finish it.
+	public static T Built<T>(BaseBuilding.BuildingId id) where T : BaseBuilding
+	{
+		BuildMenuItems.BuildingMenuItem item = GameObjectsDictionaryLinks.Links.buildingMenuItems.First(i => i.completeBuildingId == id && i.objectToBuild != null);
+		GameObject building = item.objectToBuild.CompleteRepair();
+		EngineHost.RunFrames(2);
+		return building.GetComponent<T>();
 	}
 
 	// Without MONO_IOMAP the players' folders are siblings named "<AppData>\<name>": they go too.

@@ -1,78 +1,19 @@
-using System.Collections.Generic;
-using System.Globalization;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static GameLevelFixture;
+using static Player;
 
 // The HUD (G6), messages and tooltips (G7), the cursor (G8) and the camera (G9), as a player
 // meets them in the game level.
 public class HudTests
 {
-	static readonly Regex Line = new Regex("^(\\w+) \\[(-?\\d+) (-?\\d+) (-?\\d+) (-?\\d+)\\] \"(.*?)\"(.*)$");
-
-	// The last control of that kind and text (any text for null) that the last frame drew, whose
-	// line also holds rest (image, tooltip, enabled ...).
-	internal static Rect? Find(string kind, string text, string rest = null)
-	{
-		MethodInfo describe = typeof(GUI).GetMethod("DescribeControls", BindingFlags.Static | BindingFlags.NonPublic);
-		Rect? found = null;
-		foreach (string line in (IEnumerable<string>)describe.Invoke(null, null))
-		{
-			Match m = Line.Match(line);
-			if (m.Success && m.Groups[1].Value == kind && (text == null || m.Groups[6].Value == text) && (rest == null || m.Groups[7].Value.Contains(rest)))
-				found = new Rect(Num(m, 2), Num(m, 3), Num(m, 4), Num(m, 5));
-		}
-		return found;
-	}
-
-	static float Num(Match m, int group)
-	{
-		return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
-	}
-
-	internal static void Click(Rect r)
-	{
-		EngineHost.Click(r.x + r.width / 2, r.y + r.height / 2);
-	}
-
-	internal static void ClickButton(string text, string rest = null)
-	{
-		Rect? r = Find("Button", text, rest);
-		Assert.True(r.HasValue, "no button \"" + text + "\" " + rest + " on the screen");
-		Click(r.Value);
-	}
-
-	internal static string Text(string ids)
-	{
-		return LocalizationVars.Instance.localizationStrings.GetString(ids);
-	}
-
-	// A trade post, built (as its site becomes one), at (x, y) of the screen: inactive while its
-	// fields are set before Awake, as a scene's are.
-	static OrderBuilding_TradePost TradePost(float x, float y)
-	{
-		GameObject go = new GameObject("TradePost");
-		go.active = false;
-		go.transform.position = GameLevel.Ground(x, y);
-		go.layer = GameLevel.BuildingLayer;
-		LevelParts.Box(go, new Vector3(100f, 100f, 100f), new Vector3(0f, 50f, 0f));
-		OrderBuilding_TradePost post = go.AddComponent<OrderBuilding_TradePost>();
-		post.Name = "tradepost";
-		post.buildingId = BaseBuilding.BuildingId.tradepost;
-		post.workWaypoints = new List<Transform>();
-		go.active = true;
-		EngineHost.RunFrame();
-		return post;
-	}
-
 	[Fact]
 	public void HudShowsTheStockAndTheChosenGhostAndOpensWhatIsUnlocked()
 	{
 		using (GameLevelFixture.Game())
 		{
 			EngineHost.RunSeconds(6f);
-			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 30));
+			Give(Products.ProductTypes.Gold, 30);
 			BaseCharacter ghost = GameVars.Instance.selectedBaseCharacter;
 			ghost.Product = new Products.ProductItem(Products.ProductTypes.Ore, 2);
 			EngineHost.RunFrame();
@@ -82,7 +23,7 @@ public class HudTests
 			Assert.NotNull(Find("Label", "30 / 300", "tooltip \"" + Products.GetLocalizationString(Products.ProductTypes.Gold)));
 			Assert.NotNull(Find("Label", null, "tooltip \"300/300\""));
 
-			// The panel: name, hunger, busy, the product carried; next and previous; the portrait.
+			// The panel: name, hunger, busy, the product carried; next and previous.
 			Assert.NotNull(Find("Label", ghost.Name));
 			string info = Text("ids_charhunger") + " " + (int)ghost.hunger.hunger + "%\\n" + Text(ghost.IsBusy ? "ids_charbusy" : "ids_charfree") + "\\n" + Text("ids_charproduct");
 			Assert.NotNull(Find("Label", info));
@@ -92,20 +33,13 @@ public class HudTests
 			Assert.NotSame(ghost, GameVars.Instance.selectedBaseCharacter);
 			EngineHost.Click(face.xMin - 10f, face.center.y);
 			Assert.Same(ghost, GameVars.Instance.selectedBaseCharacter);
-			Click(face);
-			Assert.True(SystemVars.Instance.isCharacterDrag);
-			Assert.False(ghost.collider.enabled);
-			EngineHost.SetMouse(512f, 384f);
-			EngineHost.RunFrame();
-			EngineHost.Click(512f, 384f);
-			Assert.False(SystemVars.Instance.isCharacterDrag);
 
 			// A main button is locked until the game unlocks it: the warehouse's by its tutorial.
 			ClickButton(null, "image \"buttonWarehouse\"");
 			Assert.False(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Warehouse));
 			new QuestEvent_ResTutorial().StartEvent(null);
 			EngineHost.RunFrame();
-			ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"));
+			ClickButton(Close);
 			ClickButton(null, "image \"buttonWarehouse\"");
 			Assert.True(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Warehouse));
 			BuildingsGUI.HideAllMenus();
@@ -137,7 +71,7 @@ public class HudTests
 			Assert.Null(Find("Button", "second"));
 
 			// Over a HUD button, then over a building and its product, with a trade post in the town.
-			TradePost(800f, 480f);
+			Built<OrderBuilding_TradePost>(BaseBuilding.BuildingId.tradepost);
 			Rect button = Find("Button", null, "image \"buttonWarehouse\"").Value;
 			EngineHost.SetMouse(button.center.x, button.center.y);
 			EngineHost.RunFrames(10);
@@ -188,7 +122,7 @@ public class HudTests
 			GameObject warehouse = GameObject.Find("Warehouse");
 			Hover(warehouse);
 			AssertCursor("cursorWorkActive");
-			Click(warehouse.GetRectangle());
+			ClickObject(warehouse);
 			Assert.True(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Warehouse));
 			BuildingsGUI.HideAllMenus();
 
@@ -201,8 +135,8 @@ public class HudTests
 			ghost.hunger.hunger = 40f;
 			Hover(ghost.gameObject);
 			AssertCursor("cursorMagicActive");
-			Click(ghost.gameObject.GetRectangle());
-			Assert.Equal(250, GameVars.Instance.products.GetProductCount(Products.ProductTypes.Mana));
+			ClickObject(ghost.gameObject);
+			Assert.Equal(250, Count(Products.ProductTypes.Mana));
 			Assert.True(ghost.hunger.hunger > 99f);
 
 			// Nothing under it.

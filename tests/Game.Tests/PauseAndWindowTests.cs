@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static Player;
 
 // G3 the pause menu, G15 the error log, G16 the window's focus and full screen.
 public class PauseAndWindowTests
@@ -14,7 +15,7 @@ public class PauseAndWindowTests
 		{
 			EngineHost.RunSeconds(6f);
 			Transform ghost = SystemVars.Instance.CharacterList[0].transform;
-			Controls.Click("Button", Controls.Menu);
+			ClickButton(Menu);
 			Assert.True(GamePause.isPause);
 			Vector3 at = ghost.position;
 			float time = Time.time;
@@ -22,18 +23,19 @@ public class PauseAndWindowTests
 			Assert.True(Time.time - time < 0.01f);
 			Assert.True(Vector3.Distance(at, ghost.position) < 0.1f);
 
-			Controls.Click("Button", Controls.Text("ids_menuSettings"));
+			ClickButton(Text("ids_menuSettings"));
 			EngineHost.RunFrame();
-			Controls.Click("Button", Controls.Text("ids_menuOk"));
+			ClickButton(Text("ids_menuOk"));
 			EngineHost.RunFrame();
-			Controls.Click("Button", Controls.Text("ids_menuMain"));
+			ClickButton(Text("ids_menuMain"));
 			EngineHost.RunFrame();
-			Controls.Click("Button", UI.LocalizationString("ids_no"));
+			ClickButton(UI.LocalizationString("ids_no"));
 			Assert.Equal(2, Application.loadedLevel);
 			Assert.True(GamePause.isPause);
 
 			EngineHost.RunFrame();
-			Controls.Click("Button", Controls.Text("ids_menuResume"));
+			Assert.Null(Find("Button", UI.LocalizationString("ids_yes")));
+			ClickButton(Text("ids_menuResume"));
 			Assert.False(GamePause.isPause);
 			EngineHost.RunSeconds(1f);
 			Assert.True(Vector3.Distance(at, ghost.position) > 10f);
@@ -100,7 +102,7 @@ public class PauseAndWindowTests
 			EngineHost.RunFrame();
 			Assert.False(WinAPI.isFocus);
 			Assert.True(GamePause.isPause);
-			Assert.True(Controls.Find("Button", Controls.Text("ids_menuResume")).HasValue);
+			Assert.True(Find("Button", Text("ids_menuResume")).HasValue);
 			EngineHost.Focus(true);
 			Assert.True(WinAPI.isFocus);
 

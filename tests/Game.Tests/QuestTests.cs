@@ -1,9 +1,8 @@
 using System.Collections.Generic;
-using System.Globalization;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static GameLevelFixture;
+using static Player;
 
 // C7 quests, C8 tutorials and C9 quest creatures: the level's quest list, as GameEventController
 // runs it and a player opens, accepts and completes the quests.
@@ -12,11 +11,6 @@ public class QuestTests
 	static List<GameEvent> Quests
 	{
 		get { return GameObjectsDictionaryLinks.Links.gameEventController.EventsList; }
-	}
-
-	static int Count(Products.ProductTypes type)
-	{
-		return GameVars.Instance.products.GetProductCount(type);
 	}
 
 	// The quest of that class, after every quest before it is done and its delay has run.
@@ -34,35 +28,12 @@ public class QuestTests
 	// complete).
 	static void Open(GameEvent quest, string button)
 	{
-		Rect r = Find("Button", "questIcon" + quest.Script.name).Value;
+		string icon = "image \"questIcon" + quest.Script.name + "\"";
+		Rect r = Find("Button", null, icon).Value;
 		EngineHost.SetMouse(r.x + 30f, r.center.y);
 		EngineHost.RunFrames(4);
-		r = Find("Button", "questIcon" + quest.Script.name).Value;
-		EngineHost.Click(r.center.x, r.center.y);
-		Rect? take = Find("Button", LocalizationVars.Instance.localizationStrings.GetFirstCapitalString(button));
-		Assert.True(take.HasValue, "no " + button + " in the window of " + quest.Script.name);
-		EngineHost.Click(take.Value.center.x, take.Value.center.y);
-	}
-
-	static readonly Regex Line = new Regex("^(\\w+) \\[(-?\\d+) (-?\\d+) (-?\\d+) (-?\\d+)\\] \"(.*?)\"(.*)$");
-
-	// The last control of that kind whose text or rest of line holds what.
-	static Rect? Find(string kind, string what)
-	{
-		MethodInfo describe = typeof(GUI).GetMethod("DescribeControls", BindingFlags.Static | BindingFlags.NonPublic);
-		Rect? found = null;
-		foreach (string line in (IEnumerable<string>)describe.Invoke(null, null))
-		{
-			Match m = Line.Match(line);
-			if (m.Success && m.Groups[1].Value == kind && (m.Groups[6].Value == what || m.Groups[7].Value.Contains("\"" + what + "\"")))
-				found = new Rect(Num(m, 2), Num(m, 3), Num(m, 4), Num(m, 5));
-		}
-		return found;
-	}
-
-	static float Num(Match m, int group)
-	{
-		return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
+		Click(Find("Button", null, icon).Value);
+		ClickButton(Text(button));
 	}
 
 	// Closes the dialogs, character cards and comics on the screen, as the player does.
@@ -70,14 +41,14 @@ public class QuestTests
 	{
 		for (int i = 0; i < 20 && (DialogStructure.dialogList.Count > 0 || CharacterGui.flag || Comics.isPlay); i++)
 		{
-			Rect? close = Find("Button", "Close");
+			Rect? close = Find("Button", Close);
 			EngineHost.Click(close.HasValue ? close.Value.center.x : 512f, close.HasValue ? close.Value.center.y : 384f);
 		}
 	}
 
 	// Moves the camera with the arrow keys until the object is well inside the screen, then
 	// points at it and clicks it.
-	static void ClickObject(GameObject go)
+	static void ScrollToAndClick(GameObject go)
 	{
 		foreach (KeyCode key in new[] { KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.UpArrow, KeyCode.DownArrow })
 		{
@@ -137,7 +108,7 @@ public class QuestTests
 	{
 		using (GameLevelFixture.Game())
 		{
-			Play("QuestEvent_GatherWood2", () => GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Wood, 15)), Products.ProductTypes.Gold, 50);
+			Play("QuestEvent_GatherWood2", () => Give(Products.ProductTypes.Wood, 15), Products.ProductTypes.Gold, 50);
 			Play("QuestEvent_House1upgrade2", () =>
 			{
 				SystemVars.Instance.BuildingList.Find(b => b.buildingId == BaseBuilding.BuildingId.house2).LevelUp();
@@ -162,7 +133,7 @@ public class QuestTests
 			Play("QuestEvent_Cooking", () =>
 			{
 				for (int i = 0; i < 3; i++)
-					GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.PurplePeek, 1));
+					Give(Products.ProductTypes.PurplePeek, 1);
 			}, Products.ProductTypes.Gold, 60);
 			Play("QuestEvent_WoodSouvenirs", () =>
 			{
@@ -221,7 +192,7 @@ public class QuestTests
 			EngineHost.RunFrames(2);
 			Assert.False(warehouse.isComplete);
 			Assert.False(InGameGUI.activeObjects[0]);
-			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 10));
+			Give(Products.ProductTypes.Gold, 10);
 			EngineHost.RunFrames(2);
 			Assert.True(warehouse.isComplete);
 			Assert.True(InGameGUI.activeObjects[0]);
@@ -253,16 +224,14 @@ public class QuestTests
 			Open(help, "ids_questAccept");
 			EngineHost.RunFrames(2);
 			CloseDialogs();
-			Rect godHand = Find("Button", "godHandOff").Value;
-			EngineHost.Click(godHand.center.x, godHand.center.y);
+			ClickButton(null, "image \"godHandOff\"");
 			GameObject mermaid = help.objectsForEvent[0];
-			ClickObject(mermaid);
+			ScrollToAndClick(mermaid);
 			EngineHost.RunFrames(2);
 			Assert.Equal(200, Count(Products.ProductTypes.Mana));
 			Assert.Equal(help.objectsForEvent[1].transform.position, mermaid.transform.position);
 			Assert.True(help.isPreComplete);
-			Rect godHandOn = Find("Button", "godHandOn").Value;
-			EngineHost.Click(godHandOn.center.x, godHandOn.center.y);
+			ClickButton(null, "image \"godHandOn\"");
 
 			// The sheep shows with her quest; the first click tells of her gold, the next ones need
 			// the fake gold learned, then she goes home.
@@ -274,14 +243,14 @@ public class QuestTests
 			EngineHost.RunFrames(2);
 			CloseDialogs();
 			Assert.Equal(0, sheep.layer);
-			ClickObject(sheep);
+			ScrollToAndClick(sheep);
 			Assert.Equal(LocalizationVars.Instance.localizationStory.GetString("ids_sheepgold"), DialogStructure.dialogList[0].text);
 			CloseDialogs();
-			ClickObject(sheep);
+			ScrollToAndClick(sheep);
 			EngineHost.RunFrames(2);
 			Assert.False(flutter.isPreComplete);
 			GameVars.Instance.artifacts.GetArtifact(Artifacts.ArtifactTypes.FakeGold);
-			ClickObject(sheep);
+			ScrollToAndClick(sheep);
 			EngineHost.RunFrames(2);
 			Assert.True(flutter.isPreComplete);
 			Assert.Equal(homePlace, sheep.transform.position);
@@ -332,7 +301,7 @@ public class QuestTests
 		foreach (GameObject enemy in wave)
 		{
 			for (int i = 0; i < 10 && enemy != null && enemy.GetComponent<BaseEnemy>().HP > 0; i++)
-				ClickObject(enemy);
+				ScrollToAndClick(enemy);
 		}
 		EngineHost.RunSeconds(1.5f);
 	}
@@ -372,7 +341,7 @@ public class QuestTests
 			Kill(thieves);
 			Assert.Equal(GameLevel.CharacterLayer, leprechaun.layer);
 			for (int i = 0; i < 3; i++)
-				ClickObject(leprechaun);
+				ScrollToAndClick(leprechaun);
 			EngineHost.RunFrames(2);
 			Assert.True(leprechaun == null);
 			Assert.True(lepra.isPreComplete);

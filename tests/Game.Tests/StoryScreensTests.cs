@@ -1,15 +1,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static GameLevelFixture;
+using static Player;
 
-// Dialogs (G10), comics (G11), the gallery (G12), the cheat panel (G13) and achievements (G14).
+// Dialogs and character cards (G10), comics (G11), the gallery (G12), the cheat panel and the
+// artifact windows (G13) and achievements (G14).
 public class StoryScreensTests
 {
-	static string Close
-	{
-		get { return LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close"); }
-	}
-
 	[Fact]
 	public void DialogsShowTheSpeakerAndCloseByButtonOrTimeAndTutorialsWait()
 	{
@@ -18,23 +16,40 @@ public class StoryScreensTests
 			DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Golem, "first words", true));
 			DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Golem, "second words", true));
 			EngineHost.RunFrame();
-			Assert.NotNull(HudTests.Find("DrawTexture", null, "image \"portraitGolem\""));
-			Assert.NotNull(HudTests.Find("Label", "first words"));
-			HudTests.ClickButton(Close);
+			Assert.NotNull(Find("DrawTexture", null, "image \"portraitGolem\""));
+			Assert.NotNull(Find("Label", "first words"));
+			ClickButton(Close);
 			EngineHost.RunFrame();
-			Assert.NotNull(HudTests.Find("Label", "second words"));
+			Assert.NotNull(Find("Label", "second words"));
 			EngineHost.RunSeconds(6.1f);
 			Assert.Empty(DialogStructure.dialogList);
 
 			// A tutorial pauses the game and waits for Close.
-			GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Gold, 10));
+			Give(Products.ProductTypes.Gold, 10);
 			Assert.True(new QuestEvent_ResTutorial().StartEvent(null));
 			EngineHost.RunFrames(300);
 			Assert.True(GamePause.isPause);
-			Assert.NotNull(HudTests.Find("Label", LocalizationVars.Instance.localizationStory.GetString("ids_resoursetutorial")));
-			HudTests.ClickButton(Close);
+			Assert.NotNull(Find("Label", LocalizationVars.Instance.localizationStory.GetString("ids_resoursetutorial")));
+			ClickButton(Close);
 			Assert.False(GamePause.isPause);
 			Assert.Empty(DialogStructure.dialogList);
+		}
+	}
+
+	[Fact]
+	public void CharacterCardHoldsTheDialogUntilClosed()
+	{
+		using (GameLevelFixture.Game())
+		{
+			new TutorialWork().StartEvent(null);
+			Assert.True(CharacterGui.flag);
+			EngineHost.RunFrame();
+			Assert.NotNull(Find("Label", UI.LocalizationString("ids_characterGolem")));
+
+			ClickButton(Close);
+			Assert.False(CharacterGui.flag);
+			EngineHost.RunFrame();
+			Assert.Null(Find("Label", UI.LocalizationString("ids_characterGolem")));
 		}
 	}
 
@@ -54,13 +69,13 @@ public class StoryScreensTests
 			EngineHost.RunFrames(60);
 			Assert.True(pictures[0].color.a >= 1f);
 			Assert.Equal(0f, pictures[1].color.a, 2);
-			Assert.NotNull(HudTests.Find("DrawTexture", null, "image \"comic2_1\""));
+			Assert.NotNull(Find("DrawTexture", null, "image \"comic2_1\""));
 			EngineHost.Click(512f, 300f);
 			EngineHost.RunFrames(110);
 			Assert.Equal(pictures[0].rectMin, pictures[0].rectCurrent);
 			Assert.True(pictures[1].color.a > 0f);
 
-			HudTests.ClickButton(Close);
+			ClickButton(Close);
 			Assert.False(Comics.isPlay);
 			Assert.False(GamePause.isPause);
 		}
@@ -85,12 +100,12 @@ public class StoryScreensTests
 	{
 		using (GameLevelFixture.Game())
 		{
-			HudTests.Click(HiddenBonus(0, 560f, 500f).GetRectangle());
+			ClickObject(HiddenBonus(0, 560f, 500f));
 			EngineHost.RunFrame();
-			HudTests.ClickButton(Close);
-			HudTests.Click(HiddenBonus(1, 800f, 480f).GetRectangle());
+			ClickButton(Close);
+			ClickObject(HiddenBonus(1, 800f, 480f));
 			EngineHost.RunFrame();
-			HudTests.ClickButton(Close);
+			ClickButton(Close);
 			Assert.Equal(1, Bonuses._bonuses[0].amount);
 			Assert.Equal(1, Bonuses._bonuses[1].amount);
 
@@ -117,20 +132,39 @@ public class StoryScreensTests
 	}
 
 	[Fact]
-	public void CheatPanelOpensOnCOnlyWhereTheGameEnablesIt()
+	public void CheatPanelOpensOnCOnlyWhereTheGameEnablesItAndItsArtifactsShowTheirWindows()
 	{
 		using (GameLevelFixture game = GameLevelFixture.Game())
 		{
 			PressC();
-			Assert.Null(HudTests.Find("Button", "Open all menu btns"));
+			Assert.Null(Find("Button", "Open all menu btns"));
 
 			Cheating._enable = true;
 			game.LoadGame();
 			PressC();
-			HudTests.ClickButton("Open all menu btns");
+			ClickButton("Open all menu btns");
 			Assert.DoesNotContain(false, InGameGUI.activeObjects);
 			PressC();
-			Assert.Null(HudTests.Find("Button", "Open all menu btns"));
+			Assert.Null(Find("Button", "Open all menu btns"));
+
+			// Its button that learns every artifact; then one window for each artifact newly
+			// learned, until it is closed.
+			PressC();
+			ClickButton("Add MOAR artifacts!");
+			Assert.True(GameVars.Instance.artifacts.IsLearned(Artifacts.ArtifactTypes.MinerHelmet));
+			ClickButton("Close");
+			EngineHost.RunFrame();
+			Assert.Null(Find("Button", "Add MOAR artifacts!"));
+			int learned = GameVars.Instance.artifacts._artifactLearnedList.Count;
+			Artifacts.ArtifactTypes first = GameVars.Instance.artifacts._artifactLearnedList[0].type;
+			Assert.NotNull(Find("Label", Artifacts.GetLocalizationString(first)));
+			ClickButton(Close);
+			Assert.Equal(first, Assert.Single(InfoView.artifacts));
+			for (int i = 1; i < learned; i++)
+				ClickButton(Close);
+			Assert.Equal(learned, InfoView.artifacts.Count);
+			EngineHost.RunFrame();
+			Assert.Null(Find("Button", Close));
 		}
 	}
 
@@ -150,11 +184,11 @@ public class StoryScreensTests
 			EngineHost.RunFrames(2);
 
 			// The player accepts it, it is done at once; then completes it.
-			HudTests.ClickButton(null, "image \"questFace\"");
-			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_questAccept"));
+			ClickButton(null, "image \"questFace\"");
+			ClickButton(Text("ids_questAccept"));
 			EngineHost.RunFrames(2);
-			HudTests.ClickButton(null, "image \"questFace\"");
-			HudTests.ClickButton(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_questComplete"));
+			ClickButton(null, "image \"questFace\"");
+			ClickButton(Text("ids_questComplete"));
 			Assert.True(quest.isComplete);
 
 			Dictionary<Achievements.AchievementType, Achievement> achievements = GameVars.Instance.achievements.achievementsDictionary;

@@ -1,57 +1,19 @@
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static GameLevelFixture;
+using static Player;
 
 // The town's buildings and economy (B1-B5, B16, B17, B20, B21) in the game level as the start
 // builds it: the build menu clicked, ghosts picked up and dropped on buildings, the pointer moved.
 public class TownTests
 {
-	static Products Stock
+	// The ghosts the dark cab brings, once in the town.
+	static List<BaseCharacter> Ghosts()
 	{
-		get { return GameVars.Instance.products; }
-	}
-
-	static void Give(Products.ProductTypes type, int amount)
-	{
-		Stock.AddProduct(new Products.ProductItem(type, amount));
-	}
-
-	// The last control the last frame drew whose line (as the host's screen command lists it:
-	// kind [x y w h] "text" ...) starts with kind and holds part.
-	static string Line(string kind, string part)
-	{
-		MethodInfo describe = typeof(GUI).GetMethod("DescribeControls", BindingFlags.Static | BindingFlags.NonPublic);
-		return ((IEnumerable<string>)describe.Invoke(null, null)).LastOrDefault(l => l.StartsWith(kind + " [") && l.Contains(part));
-	}
-
-	static Rect? Find(string kind, string part)
-	{
-		string line = Line(kind, part);
-		if (line == null)
-			return null;
-		float[] r = line.Substring(line.IndexOf('[') + 1, line.IndexOf(']') - line.IndexOf('[') - 1).Split(' ').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
-		return new Rect(r[0], r[1], r[2], r[3]);
-	}
-
-	static void ClickButton(string part)
-	{
-		Rect? r = Find("Button", part);
-		Assert.True(r.HasValue, "no button " + part);
-		EngineHost.Click(r.Value.center.x, r.Value.center.y);
-	}
-
-	static string Quoted(string ids)
-	{
-		return "\"" + UI.LocalizationString(ids) + "\"";
-	}
-
-	static void ClickOn(GameObject go)
-	{
-		Rect r = go.GetRectangle();
-		EngineHost.Click(r.center.x, r.center.y);
+		EngineHost.RunSeconds(12f);
+		return SystemVars.Instance.CharacterList;
 	}
 
 	// A player catches the ghost while it stands (and the camera, after the last clicks) and drops
@@ -61,17 +23,10 @@ public class TownTests
 		EngineHost.RunSeconds(1f);
 		for (int i = 0; i < 300 && ghost.CurrentState.BehavioutType != typeof(Idle); i++)
 			EngineHost.RunFrame();
-		ClickOn(ghost.gameObject);
+		ClickObject(ghost.gameObject);
 		Assert.True(DragCharacter.flagMouse, ghost.Name + " not caught");
 		EngineHost.RunFrames(2);
-		ClickOn(building);
-	}
-
-	// The ghosts the dark cab brings, once in the town.
-	static List<BaseCharacter> Ghosts()
-	{
-		EngineHost.RunSeconds(12f);
-		return SystemVars.Instance.CharacterList;
+		ClickObject(building);
 	}
 
 	// The arrow key held until the camera stops at its limit.
@@ -98,7 +53,7 @@ public class TownTests
 			new QuestEvent_House1upgrade2().StartEvent(new GameEvent());
 			Assert.True(InGameGUI.activeObjects[1]);
 			EngineHost.RunFrame();
-			ClickButton(Quoted("ids_close"));
+			ClickButton(Close);
 			QuestEvent_BuildHouse3 build = new QuestEvent_BuildHouse3();
 			build.StartEvent(houseQuest);
 			Give(Products.ProductTypes.Wood, 20);
@@ -108,22 +63,23 @@ public class TownTests
 
 			// The menu opens on the houses' tab, its second item (house 3) marked; buying it
 			// brings the site into the town.
-			ClickButton("image \"buttonBuild\"");
+			ClickButton(null, "image \"buttonBuild\"");
 			EngineHost.RunFrame();
-			Rect item = Find("Button", Quoted("ids_buildhouse3")).Value;
-			Assert.True(item.Contains(Find("DrawTexture", "image \"buildingMark\"").Value.center));
-			ClickButton(Quoted("ids_buildhouse3"));
+			Rect item = Find("Button", Text("ids_buildhouse3")).Value;
+			Assert.True(item.Contains(Find("DrawTexture", null, "image \"buildingMark\"").Value.center));
+			ClickButton(Text("ids_buildhouse3"));
+			Assert.Equal(0, buildingMenu.buildOpen);
 			Assert.Equal(9, site.layer);
-			Assert.Equal(10, Stock.GetProductCount(Products.ProductTypes.Wood));
-			ClickButton(Quoted("ids_close"));
+			Assert.Equal(10, Count(Products.ProductTypes.Wood));
+			ClickButton(Close);
 
 			// Two ghosts pay the first half of the cost and wait for the rest.
 			Look(KeyCode.UpArrow);
 			SendToWork(ghosts[0], site);
 			SendToWork(ghosts[1], site);
 			EngineHost.RunSeconds(20f);
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Ore));
+			Assert.Equal(0, Count(Products.ProductTypes.Wood));
+			Assert.Equal(0, Count(Products.ProductTypes.Ore));
 			Assert.True(site != null);
 			Assert.False(build.StartEvent(houseQuest));
 
@@ -131,7 +87,7 @@ public class TownTests
 			Give(Products.ProductTypes.Ore, 5);
 			EngineHost.RunSeconds(20f);
 			Assert.True(site == null);
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Assert.Equal(0, Count(Products.ProductTypes.Wood));
 			House house = SystemVars.Instance.HouseList.Single(h => h.buildingId == BaseBuilding.BuildingId.house3);
 			Assert.Equal(9, house.gameObject.layer);
 			Assert.True(build.StartEvent(houseQuest));
@@ -149,29 +105,28 @@ public class TownTests
 			Give(Products.ProductTypes.Ore, 75);
 			Give(Products.ProductTypes.Crystals, 12);
 			EngineHost.RunFrame();
-			ClickButton("image \"buttonBuild\"");
+			ClickButton(null, "image \"buttonBuild\"");
 			EngineHost.RunFrame();
 			// The mana generator's site, bought and then built (as a save that holds it built).
-			ClickButton(Quoted("ids_buildmanagenerator"));
-			GameObject.Find("ManageneratorSite").GetComponent<RepairBuilding>().CompleteRepair();
-			EngineHost.RunFrame();
-			ClickButton(Quoted("ids_buildmanagenerator"));
-			ClickButton(Quoted("ids_buildtab2"));
-			ClickButton(Quoted("ids_buildhouse1"));
-			ClickButton(Quoted("ids_buildtab3"));
-			ClickButton(Quoted("ids_buildwarehouse"));
-			ClickButton(Quoted("ids_close"));
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Ore));
+			ClickButton(Text("ids_buildmanagenerator"));
+			Built<Managenerator>(BaseBuilding.BuildingId.managenerator);
+			ClickButton(Text("ids_buildmanagenerator"));
+			ClickButton(Text("ids_buildtab2"));
+			ClickButton(Text("ids_buildhouse1"));
+			ClickButton(Text("ids_buildtab3"));
+			ClickButton(Text("ids_buildwarehouse"));
+			ClickButton(Close);
+			Assert.Equal(0, Count(Products.ProductTypes.Wood));
+			Assert.Equal(0, Count(Products.ProductTypes.Ore));
 
 			EngineHost.RunSeconds(10f);
 			Assert.Equal(6, GameVars.Instance.population);
-			Assert.Equal(100, Stock.GetProductMaximum(Products.ProductTypes.Wood));
-			Assert.Equal(300, Stock.GetProductMaximum(Products.ProductTypes.Mana));
+			Assert.Equal(100, GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Wood));
+			Assert.Equal(300, GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Mana));
 			EngineHost.RunSeconds(11f);
 			Assert.Equal(7, GameVars.Instance.population);
-			Assert.Equal(300, Stock.GetProductMaximum(Products.ProductTypes.Wood));
-			Assert.Equal(600, Stock.GetProductMaximum(Products.ProductTypes.Mana));
+			Assert.Equal(300, GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Wood));
+			Assert.Equal(600, GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Mana));
 		}
 	}
 
@@ -186,10 +141,10 @@ public class TownTests
 			SendToWork(ghosts[0], tree);
 			SendToWork(ghosts[1], GameObject.Find("Sawmill"));
 			EngineHost.RunSeconds(20f);
-			Assert.InRange(Stock.GetProductCount(Products.ProductTypes.Wood), 82, 99);
+			Assert.InRange(Count(Products.ProductTypes.Wood), 82, 99);
 
 			EngineHost.RunSeconds(60f);
-			Assert.Equal(100, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Assert.Equal(100, Count(Products.ProductTypes.Wood));
 			Assert.Contains(UI.LocalizationString("ids_notenough") + Products.GetLocalizationString(Products.ProductTypes.Wood), MessageSystem.Messages);
 			// The tree ran out; its worker brought the last load and is free.
 			Assert.True(tree == null);
@@ -207,15 +162,15 @@ public class TownTests
 			GameVars.Instance.souvenirs.AddItem(Souvenir.SouvenirItem.Wood, 2);
 			new QuestEvent_ResTutorial().StartEvent(null);
 			EngineHost.RunFrame();
-			ClickButton(Quoted("ids_close"));
+			ClickButton(Close);
 
-			ClickButton("image \"buttonWarehouse\"");
+			ClickButton(null, "image \"buttonWarehouse\"");
 			EngineHost.RunFrame();
-			Assert.NotNull(Find("Label", "\"" + Products.GetLocalizationString(Products.ProductTypes.Wood) + "\\n30 / 100\""));
-			Assert.NotNull(Find("Label", "\"" + Products.GetLocalizationString(Products.ProductTypes.Food) + "\\n5 / 100\""));
-			Assert.NotNull(Find("Label", "\"" + Souvenir.GetLocalizationString(Souvenir.SouvenirItem.Wood) + "\\n2 / 100\""));
-			Assert.Null(Find("Label", Products.GetLocalizationString(Products.ProductTypes.Ore) + "\\n"));
-			ClickButton(Quoted("ids_close"));
+			Assert.NotNull(Find("Label", Products.GetLocalizationString(Products.ProductTypes.Wood) + "\\n30 / 100"));
+			Assert.NotNull(Find("Label", Products.GetLocalizationString(Products.ProductTypes.Food) + "\\n5 / 100"));
+			Assert.NotNull(Find("Label", Souvenir.GetLocalizationString(Souvenir.SouvenirItem.Wood) + "\\n2 / 100"));
+			Assert.DoesNotContain(Lines(), line => line.StartsWith("Label [") && line.Contains(Products.GetLocalizationString(Products.ProductTypes.Ore) + "\\n"));
+			ClickButton(Close);
 			Assert.False(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Warehouse));
 		}
 	}
@@ -230,7 +185,7 @@ public class TownTests
 			ghosts[0].hunger.hunger = 0f;
 			EngineHost.RunSeconds(20f);
 			Assert.True(ghosts[0].hunger.hunger > 90f);
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Food));
+			Assert.Equal(0, Count(Products.ProductTypes.Food));
 
 			// With no food the next one waits at the table, then fetches some from the berry bush
 			// and eats it.
@@ -246,23 +201,13 @@ public class TownTests
 		}
 	}
 
-	// A site built, as a save that holds it built brings it back.
-	static void Built(string site)
-	{
-		GameObject go = GameObject.Find(site);
-		ChangeLayerRecursive.ChangeLayer(go, 9);
-		go.GetComponent<RepairBuilding>().CompleteRepair();
-		EngineHost.RunFrame();
-	}
-
 	// Whether the trade post's window lets the player put a ghost in the order: its button lies
 	// over the population's block.
 	static bool GhostsOffered()
 	{
 		EngineHost.RunFrame();
-		Rect block = Find("Label", "tooltip \"" + LocalizationVars.Instance.localizationStrings.GetString("ids_ProductPopulation") + "\\n").Value;
-		string at = string.Format(CultureInfo.InvariantCulture, "[{0} {1} {2} {3}] \"\"", block.x, block.y, block.width, block.height);
-		return Line("Button", at).Contains(" enabled ");
+		Rect block = Find("Label", null, "tooltip \"" + Products.GetLocalizationString(Products.ProductTypes.Population) + "\\n").Value;
+		return All("Button", "", " enabled ").Contains(block);
 	}
 
 	[Fact]
@@ -272,8 +217,8 @@ public class TownTests
 		{
 			Ghosts();
 			Assert.Equal(6, GameVars.Instance.population);
-			Built("TradePostSite");
-			ClickButton("image \"buttonTrade\"");
+			Built<OrderBuilding_TradePost>(BaseBuilding.BuildingId.tradepost);
+			ClickButton(null, "image \"buttonTrade\"");
 			Assert.True(GhostsOffered());
 
 			// Three more ghosts fill the houses: none can be bought until a new house stands.
@@ -281,7 +226,7 @@ public class TownTests
 			EngineHost.RunSeconds(8f);
 			Assert.Equal(6, SystemVars.Instance.CharacterList.Count);
 			Assert.False(GhostsOffered());
-			Built("House3Site");
+			Built<House>(BaseBuilding.BuildingId.house3);
 			Assert.Equal(9, GameVars.Instance.population);
 			Assert.True(GhostsOffered());
 		}
@@ -296,20 +241,20 @@ public class TownTests
 			Give(Products.ProductTypes.Wood, 20);
 			Give(Products.ProductTypes.Gold, 20);
 			EngineHost.RunFrame();
-			ClickButton("image \"buttonBuild\"");
-			ClickButton(Quoted("ids_buildtab4"));
-			ClickButton(Quoted("ids_buildlanterns"));
-			ClickButton(Quoted("ids_close"));
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			ClickButton(null, "image \"buttonBuild\"");
+			ClickButton(Text("ids_buildtab4"));
+			ClickButton(Text("ids_buildlanterns"));
+			ClickButton(Close);
+			Assert.Equal(0, Count(Products.ProductTypes.Wood));
 			Decorations lanterns = (Decorations)Object.FindObjectOfType(typeof(Decorations));
 			Assert.Equal(SquareUpgradeManager.Square.transform, lanterns.transform.parent);
 
 			GameObject lamp = lanterns.laternLight[0];
 			EngineHost.RunSeconds(1f);
-			ClickOn(lamp);
+			ClickObject(lamp);
 			Assert.False(lamp.renderer.enabled);
 			Assert.True(lanterns.laternLight[1].renderer.enabled);
-			ClickOn(lamp);
+			ClickObject(lamp);
 			Assert.True(lamp.renderer.enabled);
 		}
 	}
@@ -334,7 +279,7 @@ public class TownTests
 			SendToWork(ghosts[1], blockage);
 			EngineHost.RunSeconds(30f);
 			Assert.True(blockage == null);
-			Assert.Equal(0, Stock.GetProductCount(Products.ProductTypes.Wood));
+			Assert.Equal(0, Count(Products.ProductTypes.Wood));
 			EngineHost.RunFrame();
 			Assert.True(tree.enabled && scroll.enabled && light.active);
 		}

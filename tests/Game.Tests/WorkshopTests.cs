@@ -1,73 +1,18 @@
 using System.Collections.Generic;
-using System.Globalization;
-using System.Linq;
-using System.Reflection;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
+using static GameLevelFixture;
+using static Player;
 
 // The workshops (B6-B15, B18, B19), each run as a player runs it in the game level: its window
 // opened and clicked, ghosts dropped on it, game time run.
 public class WorkshopTests
 {
-	static readonly Regex Line = new Regex("^(\\w+) \\[(-?\\d+) (-?\\d+) (-?\\d+) (-?\\d+)\\] \"(.*?)\"(.*)$");
-
-	static List<string> Controls()
+	// The ghosts the dark cab brings to a new town.
+	static List<BaseCharacter> Ghosts()
 	{
-		MethodInfo describe = typeof(GUI).GetMethod("DescribeControls", BindingFlags.Static | BindingFlags.NonPublic);
-		return ((IEnumerable<string>)describe.Invoke(null, null)).ToList();
-	}
-
-	// The last control of that kind and text (any text for null) drawn in the last frame whose
-	// line also holds rest (image, tooltip ...).
-	static Rect? Find(string kind, string text, string rest = null)
-	{
-		Rect? found = null;
-		foreach (string line in Controls())
-		{
-			Match m = Line.Match(line);
-			if (m.Success && m.Groups[1].Value == kind && (text == null || m.Groups[6].Value == text) && (rest == null || m.Groups[7].Value.Contains(rest)))
-				found = new Rect(Num(m, 2), Num(m, 3), Num(m, 4), Num(m, 5));
-		}
-		return found;
-	}
-
-	static float Num(Match m, int group)
-	{
-		return float.Parse(m.Groups[group].Value, CultureInfo.InvariantCulture);
-	}
-
-	static void Click(Rect r)
-	{
-		EngineHost.Click(r.x + r.width / 2, r.y + r.height / 2);
-	}
-
-	static void ClickButton(string text, string rest = null)
-	{
-		EngineHost.RunFrame();
-		Rect? r = Find("Button", text, rest);
-		Assert.True(r.HasValue, "no button \"" + text + "\" " + rest + " on the screen");
-		Click(r.Value);
-	}
-
-	static void ClickObject(GameObject go)
-	{
-		Click(go.GetRectangle());
-	}
-
-	static Products Stock
-	{
-		get { return GameVars.Instance.products; }
-	}
-
-	static void Give(Products.ProductTypes type, int amount)
-	{
-		Stock.AddProduct(new Products.ProductItem(type, amount));
-	}
-
-	static int Count(Products.ProductTypes type)
-	{
-		return Stock.GetProductCount(type);
+		EngineHost.RunSeconds(6f);
+		return new List<BaseCharacter>(SystemVars.Instance.CharacterList);
 	}
 
 	// The camera looks at the object (as the arrow keys would bring it), a frame runs.
@@ -77,13 +22,6 @@ public class WorkshopTests
 		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
 		rig.position += new Vector3(p.x - Screen.width / 2f, p.y - Screen.height / 2f, 0f);
 		EngineHost.RunFrame();
-	}
-
-	// The ghosts the dark cab brings to a new town.
-	static List<BaseCharacter> Ghosts()
-	{
-		EngineHost.RunSeconds(6f);
-		return new List<BaseCharacter>(SystemVars.Instance.CharacterList);
 	}
 
 	// A player picks the ghost up and drops it on the building.
@@ -100,15 +38,6 @@ public class WorkshopTests
 		Assert.Contains(ghost.StateBehaviours, state => state.BehavioutType == typeof(Work) && state.Target == building);
 		// The drop's click may open the building's window too.
 		BuildingsGUI.HideAllMenus();
-	}
-
-	// The site of the build menu's item for the building, finished as its workers finish it.
-	static T Built<T>(BaseBuilding.BuildingId id) where T : BaseBuilding
-	{
-		BuildMenuItems.BuildingMenuItem item = GameObjectsDictionaryLinks.Links.buildingMenuItems.First(i => i.completeBuildingId == id && i.objectToBuild != null);
-		GameObject building = item.objectToBuild.CompleteRepair();
-		EngineHost.RunFrames(2);
-		return building.GetComponent<T>();
 	}
 
 	[Fact]
@@ -129,7 +58,7 @@ public class WorkshopTests
 			Assert.True(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Farm));
 			ClickButton(Products.GetLocalizationString(Products.ProductTypes.PurpleMoss));
 			Assert.All(farm.GardenCellDic.Keys, cell => Assert.Equal(Products.ProductTypes.PurpleMoss, cell.Product.Type));
-			ClickButton(UI.LocalizationString("ids_close"));
+			ClickButton(Close);
 
 			PutToWork(ghosts[0], farm.gameObject);
 			PutToWork(ghosts[1], farm.gameObject);
@@ -158,12 +87,18 @@ public class WorkshopTests
 			ClickButton(null, dish);
 			Assert.Equal(0, Count(Products.ProductTypes.PurpleMoss));
 			Assert.Equal(2, kitchen._recipeItems.Count);
+			EngineHost.RunFrame();
+			Assert.Contains(Lines(), line => line.Contains("image \"progressBarBack\""));
 			// The second in the queue taken back: its ingredients come back.
 			ClickButton(null, "image \"productPurplePeek\" tooltip \"" + UI.LocalizationString("ids_cancel"));
 			Assert.Single(kitchen._recipeItems);
 			Assert.Equal(2, Count(Products.ProductTypes.PurpleMoss));
 			Assert.Equal(2, Count(Products.ProductTypes.Food));
-			ClickButton(UI.LocalizationString("ids_close"));
+			// The farm tab opens the farm's window in its place.
+			ClickButton(null, "image \"tabFarm\"");
+			Assert.False(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Kitchen));
+			Assert.True(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Farm));
+			ClickButton(Close);
 
 			PutToWork(ghosts[0], kitchen.gameObject);
 			EngineHost.RunSeconds(30f);
@@ -212,7 +147,7 @@ public class WorkshopTests
 			Assert.Equal(40, Count(Products.ProductTypes.Wood));
 
 			ClickLabel(bridge);
-			ClickButton(UI.LocalizationString("ids_close"));
+			ClickButton(Close);
 			Assert.False(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Laboratory));
 			PutToWork(ghosts[0], laboratory.gameObject);
 			EngineHost.RunSeconds(40f);
@@ -246,7 +181,7 @@ public class WorkshopTests
 			Assert.True(BuildingsGUI.isOpenMenu(BuildingsGUI.OpenMenuItems.Souvenir));
 			ClickButton(null, "image \"souvenirWood\"");
 			Assert.Equal(0, Count(Products.ProductTypes.Wood));
-			ClickButton(UI.LocalizationString("ids_close"));
+			ClickButton(Close);
 
 			PutToWork(ghosts[0], workshop.gameObject);
 			PutToWork(ghosts[1], shop.gameObject);
@@ -282,7 +217,7 @@ public class WorkshopTests
 			// Paid at once: 1 wood sold (3 gold), a ghost (100), a crystal (20) and the map (125) bought.
 			Assert.Equal(9, Count(Products.ProductTypes.Wood));
 			Assert.Equal(8, Count(Products.ProductTypes.Gold));
-			ClickButton(UI.LocalizationString("ids_close"));
+			ClickButton(Close);
 			EngineHost.RunSeconds(15f);
 			Assert.False(GameVars.Instance.artifacts.IsLearned(Artifacts.ArtifactTypes.CellarMap));
 			EngineHost.RunSeconds(6f);
@@ -300,7 +235,7 @@ public class WorkshopTests
 		using (GameLevelFixture.Game())
 		{
 			Managenerator generator = Built<Managenerator>(BaseBuilding.BuildingId.managenerator);
-			Stock.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Mana, 100));
+			GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Mana, 100));
 			LookAt(generator.gameObject);
 			ClickObject(generator.gameObject);
 			Assert.Equal(200, Count(Products.ProductTypes.Mana));
@@ -383,7 +318,7 @@ public class WorkshopTests
 			Assert.Equal(0, Count(Products.ProductTypes.Gold));
 			Assert.All(ghosts, ghost => Assert.True(ghost.happiness.isHappy));
 			Assert.True(circus.character.meshs[0].renderer.enabled);
-			ClickButton(UI.LocalizationString("ids_close"));
+			ClickButton(Close);
 			Assert.Equal(3f, WorkRate(sawmill, ghosts[0]), 1);
 
 			// Over after its 30 seconds; the circus cools down 30 more.
@@ -394,9 +329,9 @@ public class WorkshopTests
 			Give(Products.ProductTypes.Gold, 20);
 			ClickObject(circus.gameObject);
 			EngineHost.RunFrame();
-			Assert.Contains(Controls(), line => line.Contains(party) && line.Contains("disabled"));
+			Assert.Contains(Lines(), line => line.Contains(party) && line.Contains("disabled"));
 			EngineHost.RunSeconds(30f);
-			Assert.Contains(Controls(), line => line.Contains(party) && line.EndsWith("enabled depth 20"));
+			Assert.Contains(Lines(), line => line.Contains(party) && line.EndsWith("enabled depth 20"));
 		}
 	}
 
@@ -434,7 +369,7 @@ public class WorkshopTests
 			PutToWork(ghosts[0], loot);
 			PutToWork(ghosts[1], treasure);
 			// The treasure's tutorial stops the game until it is closed.
-			ClickButton(UI.LocalizationString("ids_close"));
+			ClickButton(Close);
 			Assert.False(GamePause.isPause);
 			for (int s = 0; s < 120 && (loot != null || treasure != null); s++)
 				EngineHost.RunSeconds(1f);
@@ -463,8 +398,8 @@ public class WorkshopTests
 			LookAt(scroll);
 			ClickObject(scroll);
 			EngineHost.RunFrame();
-			Assert.Contains(Controls(), line => line.Contains("image \"bonusScroll\""));
-			ClickButton(UI.LocalizationString("ids_close"));
+			Assert.Contains(Lines(), line => line.Contains("image \"bonusScroll\""));
+			ClickButton(Close);
 			Assert.Equal(1, Bonuses._bonuses[0].amount);
 			Assert.True(scroll == null);
 		}
