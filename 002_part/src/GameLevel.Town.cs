@@ -100,7 +100,7 @@ public static partial class GameLevel
 
 	/// <summary>
 	/// The blockage (an obstacle site: workers clear it, nothing is built) and the zone behind it:
-	/// two trees, a lantern and a hidden scroll, which wake when the blockage is gone.
+	/// two trees, a lantern and the hidden scrolls and statues, which wake when the blockage is gone.
 	/// </summary>
 	private static void BuildZone(GameObject sites)
 	{
@@ -129,9 +129,17 @@ public static partial class GameLevel
 		light.AddComponent<ActivateDecorLight>().prt = LevelParts.Particle("Glow", light.transform);
 		light.active = false;
 
-		var scroll = LevelParts.Model("HiddenScroll", zone.transform, Ground(1320f, 330f));
-		LevelParts.Box(scroll, new Vector3(30f, 20f, 30f), new Vector3(0f, 10f, 0f)).enabled = false;
-		scroll.AddComponent<HiddenBonus>().NumBonus = 0;
+		// As many scrolls (a row) and statues (the row below) as the gallery counts, each named apart:
+		// a loaded save finds the ones taken by name.
+		for (int kind = 0; kind < Bonuses._bonuses.Count; kind++)
+		{
+			for (int n = 0; n < Bonuses._bonuses[kind].maxAmount; n++)
+			{
+				var bonus = LevelParts.Model((kind == 0 ? "HiddenScroll" : "HiddenStatue") + (n > 0 ? (n + 1).ToString() : ""), zone.transform, Ground(1160f + 45f * n, 310f + 70f * kind));
+				LevelParts.Box(bonus, new Vector3(30f, 20f, 30f), new Vector3(0f, 10f, 0f)).enabled = false;
+				bonus.AddComponent<HiddenBonus>().NumBonus = kind;
+			}
+		}
 	}
 
 	/// <summary>

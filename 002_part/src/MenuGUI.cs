@@ -1,8 +1,9 @@
 /*
  * The main menu. Every player is a folder under AppData, the save folder of that player. Page 1
  * makes a new player from a typed name; page 2 lists the players, and Play loads the chosen
- * player's paths and the game level. _numMenu is the page shown; a game that could not load its
- * save sets it before coming back here.
+ * player's paths and the game level. The chosen player's menu data (the gallery's bonuses) loads
+ * as the menu starts; choosing another starts the menu again. _numMenu is the page shown; a game
+ * that could not load its save sets it before coming back here.
  */
 using System;
 using System.Collections.Generic;
@@ -31,15 +32,17 @@ public class MenuGUI : MonoBehaviour
 	public float padding = 20f;
 
 	private List<string> _players = new List<string>();
-	private string _selected;
+	private static string _selected;
 	private string _newName = string.Empty;
 
-	private void Start()
+	private void Awake()
 	{
 		Directory.CreateDirectory(AppData);
 		ReadPlayers();
 		if (_selected == null && _players.Count > 0)
 			_selected = _players[0];
+		if (_selected != null)
+			GameSerialization.PatchInst(AppData + "\\" + _selected);
 		if (_numMenu == 0)
 			_numMenu = _players.Count == 0 ? 1 : 2;
 	}
@@ -88,6 +91,7 @@ public class MenuGUI : MonoBehaviour
 				ReadPlayers();
 				_selected = name;
 				_numMenu = 2;
+				Application.LoadLevel(1);
 			}
 		}
 		row.y += row.height * 1.5f;
@@ -106,8 +110,11 @@ public class MenuGUI : MonoBehaviour
 
 		foreach (string player in _players)
 		{
-			if (GUI.Toggle(row, player == _selected, new GUIContent(player), playerStyle))
+			if (GUI.Toggle(row, player == _selected, new GUIContent(player), playerStyle) && player != _selected)
+			{
 				_selected = player;
+				Application.LoadLevel(1);
+			}
 			row.y += row.height * 1.2f;
 		}
 		row.y += row.height * 0.3f;

@@ -81,45 +81,29 @@ public class StoryScreensTests
 		}
 	}
 
-	// A hidden bonus of the town (0 a scroll, 1 a statue), uncovered.
-	static GameObject HiddenBonus(int kind, float x, float y)
-	{
-		GameObject go = new GameObject("bonus" + kind);
-		go.active = false;
-		go.transform.position = GameLevel.Ground(x, y);
-		LevelParts.Box(go, new Vector3(40f, 40f, 40f), new Vector3(0f, 20f, 0f)).enabled = false;
-		go.AddComponent<HiddenBonus>().NumBonus = kind;
-		go.active = true;
-		EngineHost.RunFrame();
-		go.GetComponent<HiddenBonus>().ActivateObject();
-		return go;
-	}
-
 	[Fact]
-	public void GalleryRevealsWhatTheBonusesFoundUnlock()
+	public void GalleryShowsWhatTheSavedBonusesOfThePlayerRevealAndTheTownHidesThemAll()
 	{
-		using (GameLevelFixture.Game())
+		using (GameLevelFixture game = GameLevelFixture.Game())
 		{
-			ClickObject(HiddenBonus(0, 560f, 500f));
-			EngineHost.RunFrame();
-			ClickButton(Close);
-			ClickObject(HiddenBonus(1, 800f, 480f));
-			EngineHost.RunFrame();
-			ClickButton(Close);
-			Assert.Equal(1, Bonuses._bonuses[0].amount);
-			Assert.Equal(1, Bonuses._bonuses[1].amount);
+			HiddenBonus[] hidden = (HiddenBonus[])Object.FindObjectsOfType(typeof(HiddenBonus));
+			Assert.Equal(6, System.Array.FindAll(hidden, b => b.NumBonus == 0).Length);
+			Assert.Equal(8, System.Array.FindAll(hidden, b => b.NumBonus == 1).Length);
 
-			// Back to the main menu, as the pause menu does it: one picture, one character shows.
+			// The player's save holds a scroll and two statues found; the next run starts with none.
+			Bonuses._bonuses[0].amount = 1;
+			Bonuses._bonuses[1].amount = 2;
 			GameSerialization.SaveAll();
-			Application.LoadLevel(1);
-			EngineHost.RunFrames(2);
+			Bonuses._bonuses[0].amount = 0;
+			Bonuses._bonuses[1].amount = 0;
+			game.LoadMenu();
 			Gallery gallery = (Gallery)Object.FindObjectOfType(typeof(Gallery));
 			Assert.True(gallery.picture[0].active);
 			Assert.False(gallery.picture[1].active);
-			Assert.False(gallery.characters[0].question.active);
-			Assert.True(gallery.characters[0].obj.active);
-			Assert.True(gallery.characters[1].question.active);
-			Assert.False(gallery.characters[1].obj.active);
+			Assert.False(gallery.characters[1].question.active);
+			Assert.True(gallery.characters[1].obj.active);
+			Assert.True(gallery.characters[2].question.active);
+			Assert.False(gallery.characters[2].obj.active);
 		}
 	}
 
