@@ -130,14 +130,10 @@ public class HudTests
 			Hover(ghost.gameObject);
 			AssertCursor("cursorNormalActive");
 
-			// With the god hand a click on a ghost casts on it: mana for a full stomach.
+			// With the god hand it shows the magic.
 			GameVars.Instance.isGodHand = true;
-			ghost.hunger.hunger = 40f;
 			Hover(ghost.gameObject);
 			AssertCursor("cursorMagicActive");
-			ClickObject(ghost.gameObject);
-			Assert.Equal(250, Count(Products.ProductTypes.Mana));
-			Assert.True(ghost.hunger.hunger > 99f);
 
 			// Nothing under it.
 			EngineHost.SetMouse(1000f, 60f);

@@ -15,28 +15,27 @@ public class LocalizationDataTests
 	}
 
 	[Fact]
-	public void TheMenuDrawsItsTextFromTheFile()
+	public void TheMenuAndTheHudDrawTheirTextFromTheFile()
 	{
 		using (GameLevelFixture game = new GameLevelFixture())
 		{
+			// The menu's two pages, as a new player goes through them to the game.
 			game.LoadMenu();
-			string screen = DrawnScreen();
+			string screen = string.Join("\n", Player.Lines());
 			Assert.Contains("\"New player\"", screen);
 			Assert.Contains("\"OK\"", screen);
-			Assert.DoesNotContain("strings:", screen);
-		}
-	}
-
-	[Fact]
-	public void TheHudDrawsItsTextFromTheFile()
-	{
-		using (GameLevelFixture game = GameLevelFixture.Game())
-		{
-			string screen = DrawnScreen();
+			EngineHost.Type(game.Player);
+			EngineHost.RunFrame();
+			Player.ClickButton(Player.Text("ids_menuOk"));
+			EngineHost.RunFrame();
+			screen += string.Join("\n", Player.Lines());
+			Player.ClickButton(Player.Text("ids_play"));
+			EngineHost.RunFrame();
+			screen += DrawnScreen();
 			Assert.Contains("\"MENU\"", screen);
 			Assert.Contains("tooltip \"Food\"", screen);
 			Assert.Contains("tooltip \"Warehouse\"", screen);
-			Assert.DoesNotContain("strings:", screen);
+			Assert.DoesNotContain("strings:", screen, System.StringComparison.OrdinalIgnoreCase);
 		}
 	}
 }

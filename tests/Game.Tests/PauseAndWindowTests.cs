@@ -42,7 +42,7 @@ public class PauseAndWindowTests
 		}
 	}
 
-	// Fails in its first three frames.
+	// Fails in its first three frames, then notes and errs twice the same.
 	sealed class Failing : MonoBehaviour
 	{
 		int frames;
@@ -51,6 +51,9 @@ public class PauseAndWindowTests
 		{
 			if (++frames <= 3)
 				throw new InvalidOperationException("broken part");
+			Debug.Log("only a note");
+			if (frames <= 5)
+				Debug.LogError("another fault");
 		}
 	}
 
@@ -63,19 +66,14 @@ public class PauseAndWindowTests
 		{
 			using (GameLevelFixture.Game())
 			{
-				// As Program.Main: the folder, then the log.
+				// The start, with the players' folder where the log goes, runs five frames typed at it;
+				// a different entry writes the count of the repeats before it, the quit at the end of
+				// the input the last count.
 				string folder = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\DalvetraEntertainment\Prinelin\TheHappyHereafter";
-				Directory.CreateDirectory(folder);
-				LoggingSystem.Enable();
-				Debug.Log("only a note");
-				GameObject part = new GameObject("FailingPart");
-				part.AddComponent<Failing>();
-				EngineHost.RunFrames(4);
-				// A different entry writes the count of the repeats before it; the quit writes the last count.
-				Debug.LogError("another fault");
-				Debug.LogError("another fault");
-				Application.Quit();
-				EngineHost.RunFrame();
+				MenuGUI.AppData = folder;
+				new GameObject("FailingPart").AddComponent<Failing>();
+				Console.SetIn(new StringReader("frames 5"));
+				Program.Main(new string[0]);
 
 				string log = File.ReadAllText(folder + @"\errorsLog.txt");
 				Assert.Single(Regex.Matches(log, "Exception :: InvalidOperationException: broken part"));

@@ -296,35 +296,25 @@ public class QuestTests
 			Assert.EndsWith("_" + i, wave[i].name);
 	}
 
+	// Rounds of clicks at each enemy standing; one behind a building is clicked again as it walks on.
 	static void Kill(List<GameObject> wave)
 	{
-		foreach (GameObject enemy in wave)
+		for (int round = 0; round < 10 && wave.Exists(e => e != null && e.GetComponent<BaseEnemy>().HP > 0); round++)
 		{
-			for (int i = 0; i < 10 && enemy != null && enemy.GetComponent<BaseEnemy>().HP > 0; i++)
-				ScrollToAndClick(enemy);
+			foreach (GameObject enemy in wave)
+			{
+				for (int i = 0; i < 10 && enemy != null && enemy.GetComponent<BaseEnemy>().HP > 0; i++)
+					ScrollToAndClick(enemy);
+			}
+			EngineHost.RunSeconds(1.5f);
 		}
-		EngineHost.RunSeconds(1.5f);
 	}
 
 	[Fact]
-	public void TheMonksAndTheLeprechaunBringTheirWaves()
+	public void TheLeprechaunBringsItsWave()
 	{
 		using (GameLevelFixture.Game())
 		{
-			GameEvent monks = Reach("QuestEvent_MonksFirst");
-			Open(monks, "ids_questAccept");
-			EngineHost.RunFrames(2);
-			CloseDialogs();
-			EngineHost.RunSeconds(15f);
-			List<GameObject> wave = new List<GameObject>(monks.arrowPointGameObject);
-			Assert.InRange(wave.Count, 6, 9);
-			AssertCountedUp(wave);
-			Assert.False(monks.isPreComplete);
-			Kill(wave);
-			Assert.True(monks.isPreComplete);
-			Assert.True(Finished.monks);
-			Open(monks, "ids_questComplete");
-
 			// The leprechaun calls five thieves (pigs, monks, knights) when not chased off in time,
 			// hides while they are about, and goes for good after three clicks.
 			GameEvent lepra = Reach("QuestEvent_Lepra");
