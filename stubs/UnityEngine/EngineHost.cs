@@ -139,7 +139,11 @@ namespace UnityEngine
 				}
 			}
 
-			foreach (MonoBehaviour mb in Behaviours()) mb.StartIfNeeded();
+			// Unity leaves the order of Start calls open: here the objects made last start first, so a level's
+			// registry, made first, starts (and loads the save) after the objects it fills.
+			List<MonoBehaviour> starting = Behaviours();
+			starting.Reverse();
+			foreach (MonoBehaviour mb in starting) mb.StartIfNeeded();
 			SendToAll("Update");
 			Coroutines.RunFrame();
 			SendToAll("LateUpdate");

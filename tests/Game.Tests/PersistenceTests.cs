@@ -24,6 +24,7 @@ public class PersistenceTests
 			vars.workshopProducts.AddItem(WorkshopProducts.WorkshopProductItem.Cart, 3);
 			BaseBuilding house = SystemVars.Instance.BuildingList.Find(b => b.buildingId == BaseBuilding.BuildingId.house1);
 			house.LevelUp();
+			GameLevelFixture.Built<OrderBuilding_Laboratory>(BaseBuilding.BuildingId.laboratory);
 			Finished.buildtutorial = true;
 			GameObjectsDictionaryLinks.Links.cameraHolder.transform.position += new Vector3(200f, 0f, 0f);
 
@@ -59,6 +60,8 @@ public class PersistenceTests
 			Assert.Equal(3, vars.workshopProducts.GetItemCount(WorkshopProducts.WorkshopProductItem.Cart));
 			Assert.Equal(1, SystemVars.Instance.BuildingList.Find(b => b.buildingId == BaseBuilding.BuildingId.house1).BuildingLevel);
 			Assert.True(Finished.buildtutorial);
+			Assert.Null(GameObject.Find("LaboratorySite"));
+			Assert.NotNull(Object.FindObjectOfType(typeof(OrderBuilding_Laboratory)));
 			Assert.Equal(camera, GameObjectsDictionaryLinks.Links.cameraHolder.transform.position);
 			// The characters come back where they were (on the pathfinder's node there).
 			characters = Characters();
