@@ -113,6 +113,7 @@ public class FoodTable : BaseBuilding
                     GameObject trg = foodSources[Random.Range(0, foodSources.Count)].gameObject;
                     WorkedLeaved(c);
                     _waitChars.Remove(c);
+                    c.hunger.orderedToEat = false;
 
                     c.SetStateList(new List<ICharacter.BehaviourState> {new ICharacter.BehaviourState(typeof (Work), trg)});
 

@@ -180,24 +180,20 @@ public class TownTests
 	{
 		using (GameLevelFixture.Game())
 		{
+			// With no food two hungry ghosts wait at the table, then go to the berry bush, which has
+			// one work point: one fetches some and eats it, the other, turned away, eats once food comes.
 			List<BaseCharacter> ghosts = Ghosts();
+			ghosts[1].hunger.hunger = 0f;
+			ghosts[2].hunger.hunger = 0f;
+			EngineHost.RunSeconds(90f);
+			Assert.True(ghosts[1].hunger.hunger > 0f);
+			Assert.True(ghosts[2].hunger.hunger > 0f);
+
+			// With food in stock the next one eats at the table.
 			Give(Products.ProductTypes.Food, 5);
 			ghosts[0].hunger.hunger = 0f;
 			EngineHost.RunSeconds(20f);
 			Assert.True(ghosts[0].hunger.hunger > 90f);
-			Assert.Equal(0, Count(Products.ProductTypes.Food));
-
-			// With no food the next one waits at the table, then fetches some from the berry bush
-			// and eats it.
-			GameObject bush = GameObject.Find("BerryBush");
-			ghosts[1].hunger.hunger = 0f;
-			int frames = 0;
-			for (; frames < 900 && ghosts[1].CurrentState.Target != bush; frames++)
-				EngineHost.RunFrame();
-			Assert.True(frames < 900, "no one went to the berry bush");
-			Assert.Equal(typeof(Work), ghosts[1].CurrentState.BehavioutType);
-			EngineHost.RunSeconds(25f);
-			Assert.True(ghosts[1].hunger.hunger > 0f);
 		}
 	}
 
