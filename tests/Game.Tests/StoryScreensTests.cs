@@ -30,6 +30,7 @@ public class StoryScreensTests
 			EngineHost.RunFrames(300);
 			Assert.True(GamePause.isPause);
 			Assert.NotNull(Find("Label", LocalizationVars.Instance.localizationStory.GetString("ids_resoursetutorial")));
+			Assert.NotNull(Find("DrawTexture", null, "image \"screens/warehouse\""));
 			ClickButton(Close);
 			Assert.False(GamePause.isPause);
 			Assert.Empty(DialogStructure.dialogList);
