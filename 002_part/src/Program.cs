@@ -14,7 +14,7 @@ public static class Program
 		Directory.CreateDirectory(MenuGUI.AppData);
 		LoggingSystem.Enable();
 		Start();
-		EngineHost.Run(Console.In, Console.Out);
+		EngineHost.Run(Console.In, Console.Out, args);
 	}
 
 	/// <summary>

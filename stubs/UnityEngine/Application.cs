@@ -20,6 +20,7 @@ namespace UnityEngine
 
 		internal static LogCallback s_LogCallback;
 		internal static int s_LoadedLevel = -1;
+		internal static bool s_IsEditor;
 
 		// The Data folder beside the running program.
 		public static string dataPath
@@ -32,7 +33,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool isEditor { get { return false; } }
+		public static bool isEditor { get { return s_IsEditor; } }
 
 		public static int loadedLevel { get { return s_LoadedLevel; } }
 

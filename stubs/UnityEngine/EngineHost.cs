@@ -224,6 +224,7 @@ namespace UnityEngine
 			s_Quit = false;
 			s_Loading = false;
 			Application.s_LoadedLevel = -1;
+			Application.s_IsEditor = false;
 			Application.s_LogCallback = null;
 			Debug.s_Lines.Clear();
 			Time.Reset();
@@ -334,8 +335,10 @@ namespace UnityEngine
 		//   frames N | wait S | mouse X Y | click X Y | down X Y | up X Y | key NAME | type TEXT | screen | quit
 		//   focus on|off (the window gains or loses the focus) | fullscreen on|off (the window is switched)
 		// Input commands run the frames they need: mouse, down, up, type, focus and fullscreen one, click and key two.
-		public static void Run(TextReader input, TextWriter output)
+		// The start option --editor runs the game as the editor does (Application.isEditor).
+		public static void Run(TextReader input, TextWriter output, params string[] args)
 		{
+			Application.s_IsEditor = Array.IndexOf(args, "--editor") >= 0;
 			if (Application.s_LoadedLevel < 0 && s_Levels.Count > 0)
 			{
 				int first = s_Levels[0].index;

@@ -167,6 +167,14 @@ public class StoryScreensTests
 			EngineHost.RunFrame();
 			Assert.Null(Find("Button", Close));
 		}
+
+		// Started as the editor (Game.exe --editor), a new player's game opens it on C.
+		using (new GameLevelFixture())
+		{
+			System.IO.StringWriter output = new System.IO.StringWriter();
+			EngineHost.Run(new System.IO.StringReader("frames 3\ntype tester\nframes 1\nclick 500 300\nframes 1\nclick 500 364\nframes 3\nkey C\nscreen"), output, "--editor");
+			Assert.Contains("\"Open all menu btns\"", output.ToString());
+		}
 	}
 
 	[Fact]
