@@ -241,8 +241,9 @@ public class BuildingsGUI
 		}
 
 		// The quest's slot: an item's slot is its index in the tab (index % 100, the items being
-		// numbered tab * 100 + slot).
-		int marked = buildingMenu.buildOpen == _buildTab + 1 ? items.FindIndex(item => item.index % 100 == buildingMenu.positionOpen) : -1;
+		// numbered tab * 100 + slot); of two in a slot, the one still to build.
+		Func<BuildMenuItems.AbstractMenuItem, bool> inSlot = item => item.index % 100 == buildingMenu.positionOpen;
+		int marked = buildingMenu.buildOpen == _buildTab + 1 ? items.FindIndex(item => inSlot(item) && (item.buildLvl == 0 || !items.Any(other => inSlot(other) && other.buildLvl == 0))) : -1;
 		int clicked = DrawGrid(UI.Part(window, perctItems), items.Count, columns, (r, i) => DrawBuildItem(r, items[i], active[i], i == marked));
 		GUI.EndGroup();
 

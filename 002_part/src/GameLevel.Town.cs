@@ -1,8 +1,9 @@
 /*
- * The game level's building sites, the blockage and the zone behind it, the food source and the
- * lights that show what the pointer is over. Sites wait out of the town on layer 17 until the build
- * menu buys them (layer 9). At the start the houses' and the storehouse's lie past the screen's
- * top, the sawmill's and the mine's past its left edge, the blockage and the zone past its right.
+ * The game level's building sites, the obstacles, the blockage and the zone behind it, the food
+ * source and the lights that show what the pointer is over. Sites wait out of the town on layer 17
+ * until the build menu or their quest shows them (layer 9). At the start the houses' and the
+ * storehouses' lie past the screen's top, the sawmills' and the mines' past its left edge, the
+ * blockage, the zone and the obstacles past its right.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,14 +18,15 @@ public static partial class GameLevel
 		var prefabs = LevelParts.Prefab("SiteBuildings");
 		var items = links.buildingMenuItems;
 
-		// The houses' tab: house1 first, then the sites in the order the quests point at them.
+		// The houses' tab: house1 first, then the sites in the order the quests point at them (houses
+		// 5 and 6 share the quests' slot 4).
 		var houseSize = new Vector3(110f, 100f, 90f);
-		var housePlaces = new[] { new Vector2(120f, -10f), new Vector2(260f, -10f) };
+		var housePlaces = new[] { new Vector2(120f, -10f), new Vector2(260f, -10f), new Vector2(120f, -150f), new Vector2(260f, -150f) };
 		for (int i = 0; i < housePlaces.Length; i++)
 		{
 			var house = MakeBuilding<House>(prefabs, "House" + (i + 3), "house" + (i + 3), BaseBuilding.BuildingId.house3 + i, BaseBuilding.BuildingType.House, housePlaces[i].x, housePlaces[i].y, houseSize, 1);
 			house.levelUpTime = new List<float> { 15f, 30f };
-			items.Add(Site(sites, house, 202 + i, new List<BuildMenuItems.LevelCost>
+			items.Add(Site(sites, house, 202 + Mathf.Min(i, 2), new List<BuildMenuItems.LevelCost>
 			{
 				BuildLevel(Products.ProductTypes.Wood, 10, Products.ProductTypes.Gold, 10),
 				BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20),
@@ -50,14 +52,40 @@ public static partial class GameLevel
 			BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Gold, 40, Technology.TechnologyType.Mining2lvl)
 		}, 30f, 3, new Products.ProductItem(Products.ProductTypes.Wood, 40), new Products.ProductItem(Products.ProductTypes.Ore, 10)));
 
-		// A second warehouse for the storage tab, after the upgrade of the first.
-		var storehouse = MakeBuilding<WarehouseBuilding>(prefabs, "Storehouse", "storehouse", BaseBuilding.BuildingId.warehouse, BaseBuilding.BuildingType.Warehouse, 450f, -10f, new Vector3(150f, 110f, 110f), 2);
-		items.Add(Site(sites, storehouse, 302, new List<BuildMenuItems.LevelCost>
+		// More warehouses for the storage tab, after the upgrade of the first, at the slots their
+		// quests mark (the last two share slot 4).
+		var storehousePlaces = new[] { new Vector2(450f, -150f), new Vector2(450f, -10f), new Vector2(600f, -150f), new Vector2(750f, -150f) };
+		var storehouseSlots = new[] { 301, 302, 304, 304 };
+		for (int i = 0; i < storehousePlaces.Length; i++)
 		{
-			BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30),
-			BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40),
-			BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)
-		}, 30f, 3, new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 15)));
+			var storehouse = MakeBuilding<WarehouseBuilding>(prefabs, "Storehouse" + (i + 3), "storehouse", BaseBuilding.BuildingId.warehouse, BaseBuilding.BuildingType.Warehouse, storehousePlaces[i].x, storehousePlaces[i].y, new Vector3(150f, 110f, 110f), 2);
+			items.Add(Site(sites, storehouse, storehouseSlots[i], new List<BuildMenuItems.LevelCost>
+			{
+				BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30),
+				BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40),
+				BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)
+			}, 30f, 3, new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 15)));
+		}
+
+		// The sites that their quests show themselves: a second mine left of the town, two bridges
+		// right of it below; and the obstacles over the swamp and over Conrad.
+		var mine1 = MakeResource<Building>(prefabs, "Mine1", "mine1", BaseBuilding.BuildingId.mine1, -150f, 730f, new Vector3(130f, 110f, 100f), 2,
+			Products.ProductTypes.Ore, 3, new List<int> { 5, 7 }, 15, 3f, CharacterVars.Animations.hack, 12f, 10f, 8f);
+		Site(sites, mine1, 0, null, 30f, 3, new Products.ProductItem(Products.ProductTypes.Wood, 40), new Products.ProductItem(Products.ProductTypes.Ore, 10));
+
+		var bridge = LevelParts.Prefab("Bridge");
+		LevelParts.Look(bridge);
+		LevelParts.Box(bridge, new Vector3(160f, 10f, 60f), new Vector3(0f, 5f, 0f));
+		foreach (float x in new[] { 1150f, 1350f })
+		{
+			var site = Obstacle(sites, "Bridge" + (x > 1200f ? 2 : 1), "bridge", x, 900f, new Vector3(160f, 30f, 60f), new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 10));
+			site.CompleteBuilding = bridge;
+			site.useCustomLayer = true;
+			site.workAnimation = CharacterVars.Animations.build;
+			ChangeLayerRecursive.ChangeLayer(site.gameObject, SiteLayer, false);
+		}
+		ChangeLayerRecursive.ChangeLayer(Obstacle(sites, "Swamp", "swamp", 1420f, 800f, new Vector3(160f, 20f, 120f), new Products.ProductItem(Products.ProductTypes.Wood, 20)).gameObject, SiteLayer, false);
+		ChangeLayerRecursive.ChangeLayer(Obstacle(sites, "ConradRubble", "rubble", 1100f, -250f, new Vector3(120f, 60f, 80f), new Products.ProductItem(Products.ProductTypes.Wood, 10), new Products.ProductItem(Products.ProductTypes.Ore, 10)).gameObject, SiteLayer, false);
 
 		BuildZone(sites);
 		BuildFoodSource();
@@ -100,16 +128,12 @@ public static partial class GameLevel
 
 	/// <summary>
 	/// The blockage (an obstacle site: workers clear it, nothing is built) and the zone behind it:
-	/// two trees, a lantern and the hidden scrolls and statues, which wake when the blockage is gone.
+	/// two trees, the rock bees' hive, a lantern and the hidden scrolls and statues, which wake when
+	/// the blockage is gone.
 	/// </summary>
 	private static void BuildZone(GameObject sites)
 	{
-		var blockage = MakeBuilding<RepairBuilding>(sites, "Blockage", "blockage", BaseBuilding.BuildingId.warehouse, BaseBuilding.BuildingType.Build, 1070f, 260f, new Vector3(160f, 60f, 60f), 2);
-		blockage.BuildingCost = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Wood, 10) };
-		blockage.BuildingPayCount = 2;
-		blockage.WorkingTime = 20f;
-		blockage.WorkingTimePerLevel = new List<float>();
-		blockage.workAnimation = CharacterVars.Animations.brake;
+		var blockage = Obstacle(sites, "Blockage", "blockage", 1070f, 260f, new Vector3(160f, 60f, 60f), new Products.ProductItem(Products.ProductTypes.Wood, 10));
 
 		var zone = LevelParts.Make("Zone", null);
 		var activator = zone.AddComponent<ZoneActivator>();
@@ -122,6 +146,10 @@ public static partial class GameLevel
 				Products.ProductTypes.Wood, 3, new List<int>(), 15, 0f, CharacterVars.Animations.chop, 5f);
 			tree.collider.enabled = false;
 		}
+
+		var hive = MakeResource<Building>(zone, "Beehive", "beehive", BaseBuilding.BuildingId.warehouse, 1420f, 180f, new Vector3(60f, 70f, 60f), 1,
+			Products.ProductTypes.RockyHoney, 1, new List<int>(), 10, 4f, CharacterVars.Animations.beehive, 6f);
+		hive.collider.enabled = false;
 
 		var lantern = LevelParts.Model("ZoneLantern", zone.transform, Ground(1380f, 260f));
 		var light = LevelParts.Model("Light", lantern.transform, new Vector3(0f, 70f, 0f));
@@ -140,6 +168,20 @@ public static partial class GameLevel
 				bonus.AddComponent<HiddenBonus>().NumBonus = kind;
 			}
 		}
+	}
+
+	/// <summary>
+	/// An obstacle site: workers clear it away for its cost in two stages over 20 seconds.
+	/// </summary>
+	private static RepairBuilding Obstacle(GameObject parent, string objectName, string name, float x, float y, Vector3 size, params Products.ProductItem[] cost)
+	{
+		var obstacle = MakeBuilding<RepairBuilding>(parent, objectName, name, BaseBuilding.BuildingId.warehouse, BaseBuilding.BuildingType.Build, x, y, size, 2);
+		obstacle.BuildingCost = new List<Products.ProductItem>(cost);
+		obstacle.BuildingPayCount = 2;
+		obstacle.WorkingTime = 20f;
+		obstacle.WorkingTimePerLevel = new List<float>();
+		obstacle.workAnimation = CharacterVars.Animations.brake;
+		return obstacle;
 	}
 
 	/// <summary>

@@ -1,9 +1,10 @@
 /*
  * The game level's workshops, in two rows below the town (the first just above the HUD's buttons
  * at the start, the second past the screen's bottom). The farm with its garden beds stands; the
- * kitchen, laboratory, workshop and souvenir shop beside it, and the trade post, the circus with
- * its ghost, the hotel with its guests and the mana generator in the second row, are building
- * sites that the build menu's first tab buys (at the slots its quests mark) and then upgrades.
+ * kitchen, laboratory, workshop and souvenir shop beside it, and the second farm, the trade post,
+ * the circus with its ghost, the hotel with its guests and the mana generator in the second row,
+ * are building sites that the build menu's first tab buys (at the slots its quests mark) and then
+ * upgrades. A pigsty stands left of the second farm.
  * A loot pile lies in the second row, a treasure past the screen's left edge. The hidden bonuses
  * get the pictures their windows show.
  */
@@ -19,8 +20,13 @@ public static partial class GameLevel
 		var prefabs = LevelParts.Prefab("WorkshopBuildings");
 		var items = links.buildingMenuItems;
 
-		var farm = BuildFarm(parent);
+		var farm = BuildFarm(parent, "Farm", "farm1", BaseBuilding.BuildingId.farm1, 300f, 650f);
 		items.Add(Upgrade(110, farm, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Gold, 60, Technology.TechnologyType.Farming2lvl)));
+		items.Add(WorkshopSite(sites, BuildFarm(prefabs, "Farm2", "farm2", BaseBuilding.BuildingId.farm2, 120f, 880f), 108, Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30, Technology.TechnologyType.Farming2lvl));
+
+		// The pigs' sty by the farms: the kitchen's meat.
+		MakeResource<Building>(parent, "Pigsty", "pigsty", BaseBuilding.BuildingId.warehouse, -100f, 900f, new Vector3(90f, 50f, 70f), 1,
+			Products.ProductTypes.Meat, 2, new List<int>(), 10, 4f, CharacterVars.Animations.gather, 6f);
 
 		var kitchen = MakeBuilding<OrderBuilding_Kitchen>(prefabs, "Kitchen", "kitchen", BaseBuilding.BuildingId.kitchen, BaseBuilding.BuildingType.University, 590f, 650f, new Vector3(120f, 90f, 90f), 1);
 		kitchen.workAnimation = CharacterVars.Animations.cook;
@@ -97,12 +103,12 @@ public static partial class GameLevel
 	}
 
 	/// <summary>
-	/// The farm and its garden beds right of it, two a level: those of levels above the farm's
+	/// A farm and its garden beds right of it, two a level: those of levels above the farm's
 	/// stay hidden until it is upgraded. Each level of the farm offers one more crop.
 	/// </summary>
-	private static Farm BuildFarm(GameObject parent)
+	private static Farm BuildFarm(GameObject parent, string objectName, string name, BaseBuilding.BuildingId id, float x, float y)
 	{
-		var farm = MakeBuilding<Farm>(parent, "Farm", "farm1", BaseBuilding.BuildingId.farm1, BaseBuilding.BuildingType.Farm, 300f, 650f, new Vector3(100f, 80f, 80f), 1);
+		var farm = MakeBuilding<Farm>(parent, objectName, name, id, BaseBuilding.BuildingType.Farm, x, y, new Vector3(100f, 80f, 80f), 1);
 		farm.WorkingTimePerLevel = new List<float> { 8f, 7f, 6f };
 		farm.WorkingTime = 8f;
 		farm.availableProducts = new List<Products.ProductItem>
@@ -150,7 +156,7 @@ public static partial class GameLevel
 		var post = MakeBuilding<OrderBuilding_TradePost>(parent, "TradePost", "tradepost", BaseBuilding.BuildingId.tradepost, BaseBuilding.BuildingType.University, 300f, 810f, new Vector3(120f, 90f, 90f), 1);
 		post.WorkingTimePerLevel = new List<float> { 20f, 15f, 10f };
 		post.WorkingTime = 20f;
-		post.artifactsToSale = new List<Artifacts.ArtifactTypes> { Artifacts.ArtifactTypes.CellarMap, Artifacts.ArtifactTypes.Microscope, Artifacts.ArtifactTypes.SolidSoap, Artifacts.ArtifactTypes.RabbitBone };
+		post.artifactsToSale = new List<Artifacts.ArtifactTypes> { Artifacts.ArtifactTypes.CellarMap, Artifacts.ArtifactTypes.Microscope, Artifacts.ArtifactTypes.SolidSoap, Artifacts.ArtifactTypes.RabbitBone, Artifacts.ArtifactTypes.FakeGold, Artifacts.ArtifactTypes.WoodooDoll };
 		post.titleIcon = LevelParts.Tex("tradeTitle");
 		post.mainBackTexture = LevelParts.Tex("tradeBack");
 		post.backLeftTexture = LevelParts.Tex("tradeLeft");

@@ -361,7 +361,7 @@ public static partial class GameLevel
 
 		links.buildingMenuItems = new List<BuildMenuItems.BuildingMenuItem>
 		{
-			Upgrade(301, warehouse, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)),
+			Upgrade(107, warehouse, BuildLevel(Products.ProductTypes.Wood, 40, Products.ProductTypes.Gold, 40), BuildLevel(Products.ProductTypes.Wood, 80, Products.ProductTypes.Ore, 40, Technology.TechnologyType.Warehousing2lvl)),
 			Upgrade(201, house1, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
 			Upgrade(206, house2, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 20), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 20, Technology.TechnologyType.WoodenHouse2lvl)),
 			Upgrade(112, sawmill, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Ore, 10), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Ore, 30, Technology.TechnologyType.Woodcutting2lvl)),

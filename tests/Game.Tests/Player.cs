@@ -80,4 +80,44 @@ static class Player
 	{
 		get { return LocalizationVars.Instance.localizationStrings.GetString("ids_menu").ToUpper(); }
 	}
+
+	public static List<GameEvent> Quests
+	{
+		get { return GameObjectsDictionaryLinks.Links.gameEventController.EventsList; }
+	}
+
+	// The quest of that class, after every quest before it is done and its delay has run.
+	public static GameEvent Reach(string script)
+	{
+		int index = Quests.FindIndex(q => q.Script.name == script);
+		for (int i = 0; i < index; i++)
+			Quests[i].isComplete = true;
+		EngineHost.RunSeconds(3f);
+		Assert.Contains(Quests[index], GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+		return Quests[index];
+	}
+
+	// The player points at the quest's button, opens it and takes the window's button (accept or
+	// complete).
+	public static void Open(GameEvent quest, string button)
+	{
+		string icon = "image \"questIcon" + quest.Script.name + "\"";
+		Rect r = Find("Button", null, icon).Value;
+		EngineHost.SetMouse(r.x + 30f, r.center.y);
+		EngineHost.RunFrames(4);
+		Click(Find("Button", null, icon).Value);
+		ClickButton(Text(button));
+	}
+
+	// Closes the dialogs, character cards, comics and artifact windows on the screen, as the player
+	// does.
+	public static void CloseDialogs()
+	{
+		EngineHost.RunFrame();
+		for (int i = 0; i < 20 && (DialogStructure.dialogList.Count > 0 || CharacterGui.flag || Comics.isPlay || Find("Button", Close).HasValue); i++)
+		{
+			Rect? close = Find("Button", Close);
+			EngineHost.Click(close.HasValue ? close.Value.center.x : 512f, close.HasValue ? close.Value.center.y : 384f);
+		}
+	}
 }

@@ -8,44 +8,6 @@ using static Player;
 // runs it and a player opens, accepts and completes the quests.
 public class QuestTests
 {
-	static List<GameEvent> Quests
-	{
-		get { return GameObjectsDictionaryLinks.Links.gameEventController.EventsList; }
-	}
-
-	// The quest of that class, after every quest before it is done and its delay has run.
-	static GameEvent Reach(string script)
-	{
-		int index = Quests.FindIndex(q => q.Script.name == script);
-		for (int i = 0; i < index; i++)
-			Quests[i].isComplete = true;
-		EngineHost.RunSeconds(3f);
-		Assert.Contains(Quests[index], GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
-		return Quests[index];
-	}
-
-	// The player points at the quest's button, opens it and takes the window's button (accept or
-	// complete).
-	static void Open(GameEvent quest, string button)
-	{
-		string icon = "image \"questIcon" + quest.Script.name + "\"";
-		Rect r = Find("Button", null, icon).Value;
-		EngineHost.SetMouse(r.x + 30f, r.center.y);
-		EngineHost.RunFrames(4);
-		Click(Find("Button", null, icon).Value);
-		ClickButton(Text(button));
-	}
-
-	// Closes the dialogs, character cards and comics on the screen, as the player does.
-	static void CloseDialogs()
-	{
-		for (int i = 0; i < 20 && (DialogStructure.dialogList.Count > 0 || CharacterGui.flag || Comics.isPlay); i++)
-		{
-			Rect? close = Find("Button", Close);
-			EngineHost.Click(close.HasValue ? close.Value.center.x : 512f, close.HasValue ? close.Value.center.y : 384f);
-		}
-	}
-
 	// Moves the camera with the arrow keys until the object is well inside the screen, then
 	// points at it and clicks it.
 	static void ScrollToAndClick(GameObject go)
@@ -121,15 +83,6 @@ public class QuestTests
 				site.GetComponent<RepairBuilding>().CompleteRepair();
 			}, Products.ProductTypes.Gold, 40);
 			Assert.Null(Object.FindObjectOfType(typeof(QuestObjectArrow)));
-			Play("QuestEvent_LearnBridge", () => GameVars.Instance.technology.LearnTechnology(Technology.TechnologyType.Bridgebuilding), Products.ProductTypes.Gold, 60);
-			Play("QuestEvent_WarehouseUpgrade3", () =>
-			{
-				BaseBuilding warehouse = GameObjectsDictionaryLinks.Links.TownCenter.transform.parent.Find("Warehouse").GetComponent<BaseBuilding>();
-				warehouse.LevelUp();
-				EngineHost.RunSeconds(21f);
-				warehouse.LevelUp();
-				EngineHost.RunSeconds(41f);
-			}, Products.ProductTypes.Ore, 30);
 			Play("QuestEvent_Cooking", () =>
 			{
 				for (int i = 0; i < 3; i++)
@@ -141,6 +94,15 @@ public class QuestTests
 					GameVars.Instance.souvenirs.AddItem(Souvenir.SouvenirItem.Wood, 1);
 			}, Products.ProductTypes.Gold, 80);
 			Assert.Equal(0, GameVars.Instance.souvenirs.GetItemCount(Souvenir.SouvenirItem.Wood));
+			Play("QuestEvent_LearnBridge", () => GameVars.Instance.technology.LearnTechnology(Technology.TechnologyType.Bridgebuilding), Products.ProductTypes.Gold, 60);
+			Play("QuestEvent_WarehouseUpgrade3", () =>
+			{
+				BaseBuilding warehouse = GameObjectsDictionaryLinks.Links.TownCenter.transform.parent.Find("Warehouse").GetComponent<BaseBuilding>();
+				warehouse.LevelUp();
+				EngineHost.RunSeconds(21f);
+				warehouse.LevelUp();
+				EngineHost.RunSeconds(41f);
+			}, Products.ProductTypes.Ore, 30);
 			Play("QuestEvent_Party1", () => GameVars.Instance.InvokePartyEvent(Theatre.PartyType.Party1), Products.ProductTypes.Gold, 50);
 
 			// The hotel quest wants a party of its kind, pays by the kind, then comes back for another.
@@ -196,6 +158,27 @@ public class QuestTests
 			EngineHost.RunFrames(2);
 			Assert.True(warehouse.isComplete);
 			Assert.True(InGameGUI.activeObjects[0]);
+		}
+	}
+
+	// Every quest of the level's list in turn shows when the one before it is done, and the player
+	// accepts it: its script finds what it reads in the level (a quest that reads a missing object
+	// throws, which is logged, and counts as done at once).
+	[Fact]
+	public void EveryQuestOfTheListFindsWhatItReadsInTheLevel()
+	{
+		using (GameLevelFixture.Game())
+		{
+			List<string> errors = new List<string>();
+			Application.RegisterLogCallback((text, stack, type) => { if (type != LogType.Log) errors.Add(text); });
+			foreach (GameEvent quest in Quests.FindAll(q => !q.hotelQuest))
+			{
+				Assert.All(quest.objectsForEvent, o => Assert.True(o != null, quest.Script.name));
+				Open(Reach(quest.Script.name), "ids_questAccept");
+				EngineHost.RunFrames(2);
+				CloseDialogs();
+			}
+			Assert.Empty(errors);
 		}
 	}
 
@@ -273,20 +256,41 @@ public class QuestTests
 			Assert.NotEmpty(walk.possibleNodes);
 			Assert.All(walk.possibleNodes, n => Assert.Equal(1, n.tags));
 
-			// The extrasensory shows at his altar while the cat's quest waits and runs; the cat found,
-			// he goes.
+			Shows("QuestEvent_SearchCaves");
+
+			// The extrasensory shows at his altar while the cat's quest waits and runs; the nephrite
+			// cat lies in the mummy's tomb, and a ghost sent to search it finds it; then he goes.
 			GameEvent cat = Reach("QuestEvent_FindCat");
 			EngineHost.RunFrames(2);
 			Assert.Equal(0, esper.layer);
 			Open(cat, "ids_questAccept");
 			EngineHost.RunFrames(2);
 			CloseDialogs();
-			GameVars.Instance.artifacts.GetArtifact(Artifacts.ArtifactTypes.NephriteCat);
-			EngineHost.RunFrames(2);
+			GameObject tomb = cat.objectsForEvent[1];
+			Assert.Equal(GameLevel.BuildingLayer, tomb.layer);
+			SystemVars.Instance.CharacterList[0].SetStateList(new List<ICharacter.BehaviourState> { new ICharacter.BehaviourState(typeof(Work), tomb) });
+			for (int i = 0; i < 60 && !cat.isPreComplete; i++)
+				EngineHost.RunSeconds(1f);
+			Assert.True(GameVars.Instance.artifacts.IsLearned(Artifacts.ArtifactTypes.NephriteCat));
+			CloseDialogs();
 			Open(cat, "ids_questComplete");
 			EngineHost.RunFrames(2);
 			Assert.Equal(11, esper.layer);
+
+			foreach (string script in new[] { "QuestEvent_FindDoll", "QuestEvent_CookFamilyDinners", "QuestEvent_FarmEyeberries" })
+				Shows(script);
 		}
+	}
+
+	// The quest's creatures and places wait hidden until the player accepts it, then show.
+	static void Shows(string script)
+	{
+		GameEvent quest = Reach(script);
+		Assert.All(quest.objectsForEvent, o => Assert.Equal(11, o.layer));
+		Open(quest, "ids_questAccept");
+		EngineHost.RunFrames(2);
+		CloseDialogs();
+		Assert.All(quest.objectsForEvent, o => Assert.NotEqual(11, o.layer));
 	}
 
 	// The names the waves give their enemies count up from _0, one a spawned enemy.

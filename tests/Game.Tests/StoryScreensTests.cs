@@ -59,9 +59,12 @@ public class StoryScreensTests
 	{
 		using (GameLevelFixture.Game())
 		{
-			GameEvent quest = new GameEvent();
-			quest.objectsForEvent.Add(new GameObject("trapeze"));
-			Assert.True(new QuestEvent_Xplode().StartEvent(quest));
+			// The level's quest blows up the circus's trapeze as it plays its comic.
+			GameEvent quest = Reach("QuestEvent_Xplode");
+			GameObject trapeze = quest.objectsForEvent[0];
+			Open(quest, "ids_questAccept");
+			EngineHost.RunFrame();
+			Assert.True(trapeze == null);
 			Assert.True(Comics.isPlay);
 			Assert.True(GamePause.isPause);
 			List<Comics.DataPicture> pictures = ((Comics)Object.FindObjectOfType(typeof(Comics))).ListComics[1].picture;
@@ -166,29 +169,19 @@ public class StoryScreensTests
 	{
 		using (GameLevelFixture.Game())
 		{
-			GameEvent quest = new GameEvent();
-			quest.Script = new GameObject("TutorialCast");
-			quest.showInGUI = true;
-			quest.iconFaceTexture = LevelParts.Tex("questFace");
-			quest.rewardProducts = new List<Products.ProductItem> { new Products.ProductItem(Products.ProductTypes.Gold, 10) };
-			quest.arrowPointGameObject = new List<GameObject>();
-			quest.achievementType = Achievements.AchievementType.AchCast;
-			GameObjectsDictionaryLinks.Links.gameEventController.EventsList.Add(quest);
+			// The golem's quest is done as the player accepts it; then he completes it.
+			GameEvent quest = Reach("QuestEvent_RepairGolem");
+			Open(quest, "ids_questAccept");
 			EngineHost.RunFrames(2);
-
-			// The player accepts it, it is done at once; then completes it.
-			ClickButton(null, "image \"questFace\"");
-			ClickButton(Text("ids_questAccept"));
-			EngineHost.RunFrames(2);
-			ClickButton(null, "image \"questFace\"");
-			ClickButton(Text("ids_questComplete"));
+			CloseDialogs();
+			Open(quest, "ids_questComplete");
 			Assert.True(quest.isComplete);
 
 			Dictionary<Achievements.AchievementType, Achievement> achievements = GameVars.Instance.achievements.achievementsDictionary;
-			Assert.True(achievements[Achievements.AchievementType.AchCast].isComplete);
+			Assert.True(achievements[Achievements.AchievementType.AchGolem].isComplete);
 			Assert.False(achievements[Achievements.AchievementType.AchBld].isComplete);
-			Assert.Equal("Magician", achievements[Achievements.AchievementType.AchCast].name);
-			Assert.Equal("Cast a spell with the god hand", achievements[Achievements.AchievementType.AchCast].description);
+			Assert.Equal("Golem's friend", achievements[Achievements.AchievementType.AchGolem].name);
+			Assert.Equal("Bring the golem back to life", achievements[Achievements.AchievementType.AchGolem].description);
 			Assert.Equal("Builder", achievements[Achievements.AchievementType.AchBld].name);
 		}
 	}

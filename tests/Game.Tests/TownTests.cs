@@ -111,10 +111,9 @@ public class TownTests
 			ClickButton(Text("ids_buildmanagenerator"));
 			Built<Managenerator>(BaseBuilding.BuildingId.managenerator);
 			ClickButton(Text("ids_buildmanagenerator"));
+			ClickButton(Text("ids_buildwarehouse"));
 			ClickButton(Text("ids_buildtab2"));
 			ClickButton(Text("ids_buildhouse1"));
-			ClickButton(Text("ids_buildtab3"));
-			ClickButton(Text("ids_buildwarehouse"));
 			ClickButton(Close);
 			Assert.Equal(0, Count(Products.ProductTypes.Wood));
 			Assert.Equal(0, Count(Products.ProductTypes.Ore));
