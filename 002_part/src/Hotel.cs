@@ -247,7 +247,7 @@ public class Hotel : BaseBuilding
             guest.SetStateList(tmp);
         }
         _guests.Clear();
-        _arriveTimer = randomArrive.GetRandom;
+        arriveTime = randomArrive.GetRandom;
         GameVars.Instance.products.AddProduct(new Products.ProductItem(Product.Type, Product.Amount), gameObject.transform.position);
     }
 

@@ -271,9 +271,10 @@ public class WorkshopTests
 			ClickObject(hotel.gameObject);
 			Assert.Equal(30, Count(Products.ProductTypes.Gold));
 
-			// Their stay over, they pay and go back the way they came.
+			// Their stay over, they pay and go back the way they came; the next come 40-60 s after the click.
 			EngineHost.RunSeconds(16f);
 			Assert.Equal(60, Count(Products.ProductTypes.Gold));
+			Assert.Null(Find("DrawTexture", null, "image \"hotelReady\""));
 			for (int s = 0; s < 60 && Guests() > 0; s++)
 				EngineHost.RunSeconds(1f);
 			Assert.Equal(0, Guests());
