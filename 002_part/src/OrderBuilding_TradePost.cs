@@ -135,7 +135,9 @@ public class OrderBuilding_TradePost : BaseBuilding
             float topMenuPosX = Screen.width*perctMainBack.z;
             float topMenuPosY = Screen.height*perctMainBack.w;
 
-            GUI.BeginGroup(new Rect(Screen.width*perctMainBack.x, Screen.height*perctMainBack.y, topMenuPosX, topMenuPosY));
+            Rect window = new Rect(Screen.width*perctMainBack.x, Screen.height*perctMainBack.y, topMenuPosX, topMenuPosY);
+            if (!InGameGUI.NoActive.Contains(window)) InGameGUI.NoActive.Add(window);
+            GUI.BeginGroup(window);
 
             GUI.Box(new Rect(0, 0, topMenuPosX, topMenuPosY), string.Empty, GUIStyle.none);
             GUI.DrawTexture(new Rect(0, 0, topMenuPosX, topMenuPosY), mainBackTexture); // Фон
@@ -243,7 +245,7 @@ public class OrderBuilding_TradePost : BaseBuilding
 
         Rect content = new Rect(0, 0,
             (rbr.width - skinScrollBar.verticalScrollbar.fixedWidth),
-            sellButtonSize*2.0f*(artifactsToSale.Count + 1));
+            sellButtonSize*2.0f*(artifactsToSale.Count + 2));
 
         _scrollRightBlock =
             GUI.BeginScrollView(new Rect(0, 0, rbr.width, rbr.height), _scrollRightBlock, content);

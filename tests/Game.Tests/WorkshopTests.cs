@@ -212,6 +212,17 @@ public class WorkshopTests
 			ClickLabel("", "tooltip \"" + Products.GetLocalizationString(Products.ProductTypes.Population) + "\\n");
 			ClickLabel("", "tooltip \"" + Products.GetLocalizationString(Products.ProductTypes.Crystals) + "\\n");
 			ClickLabel("", "tooltip \"" + Artifacts.GetLocalizationString(Artifacts.ArtifactTypes.CellarMap) + "\\n");
+			// The artifacts' list scrolls down to its last one, shown whole.
+			Rect bar = Find("VerticalScrollbar", "").Value;
+			EngineHost.Click(bar.center.x, bar.yMax - 1f);
+			Assert.Equal(64f, Find("Label", "", "tooltip \"" + Artifacts.GetLocalizationString(Artifacts.ArtifactTypes.RabbitBone) + "\\n").Value.height);
+
+			// The building under the Trade button does not take its click.
+			Rect trade = Find("Button", UI.LocalizationString("ids_tradeButton")).Value;
+			Rect building = post.gameObject.GetRectangle();
+			GameObjectsDictionaryLinks.Links.cameraHolder.transform.position += new Vector3(building.center.x - trade.center.x, trade.center.y - building.center.y, 0f);
+			EngineHost.RunFrame();
+			Assert.True(post.gameObject.GetRectangle().Contains(trade.center));
 			ClickButton(UI.LocalizationString("ids_tradeButton"));
 
 			// Paid at once: 1 wood sold (3 gold), a ghost (100), a crystal (20) and the map (125) bought.
