@@ -147,7 +147,7 @@ public static partial class GameLevel
 		list.Add(Reads(Quest("QuestEvent_BuildHotel", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)), GameObject.Find("HotelSite")));
 		list.Add(Quest("QuestEvent_HotelUpgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 80)));
 		list.Add(Quest("QuestEvent_GatherMossSoap", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 80)));
-		var trapeze = LevelParts.Model("Trapeze", parent.transform, Ground(560f, 920f));
+		var trapeze = LevelParts.Model("Trapeze", parent.transform, Ground(560f, 860f));
 		LevelParts.Box(trapeze, new Vector3(60f, 80f, 20f), new Vector3(0f, 40f, 0f));
 		list.Add(Reads(Quest("QuestEvent_Xplode", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)), trapeze));
 		list.Add(Reads(Quest("QuestEvent_ClearSwamp", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 80)), GameObject.Find("Swamp")));

@@ -76,15 +76,15 @@ public static partial class GameLevel
 		var bridge = LevelParts.Prefab("Bridge");
 		LevelParts.Look(bridge);
 		LevelParts.Box(bridge, new Vector3(160f, 10f, 60f), new Vector3(0f, 5f, 0f));
-		foreach (float x in new[] { 1150f, 1350f })
+		foreach (float x in new[] { 1100f, 1250f })
 		{
-			var site = Obstacle(sites, "Bridge" + (x > 1200f ? 2 : 1), "bridge", x, 900f, new Vector3(160f, 30f, 60f), new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 10));
+			var site = Obstacle(sites, "Bridge" + (x > 1200f ? 2 : 1), "bridge", x, 830f, new Vector3(160f, 30f, 60f), new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 10));
 			site.CompleteBuilding = bridge;
 			site.useCustomLayer = true;
 			site.workAnimation = CharacterVars.Animations.build;
 			ChangeLayerRecursive.ChangeLayer(site.gameObject, SiteLayer, false);
 		}
-		ChangeLayerRecursive.ChangeLayer(Obstacle(sites, "Swamp", "swamp", 1420f, 800f, new Vector3(160f, 20f, 120f), new Products.ProductItem(Products.ProductTypes.Wood, 20)).gameObject, SiteLayer, false);
+		ChangeLayerRecursive.ChangeLayer(Obstacle(sites, "Swamp", "swamp", 1420f, 740f, new Vector3(160f, 20f, 120f), new Products.ProductItem(Products.ProductTypes.Wood, 20)).gameObject, SiteLayer, false);
 		ChangeLayerRecursive.ChangeLayer(Obstacle(sites, "ConradRubble", "rubble", 1100f, -250f, new Vector3(120f, 60f, 80f), new Products.ProductItem(Products.ProductTypes.Wood, 10), new Products.ProductItem(Products.ProductTypes.Ore, 10)).gameObject, SiteLayer, false);
 
 		BuildZone(sites);

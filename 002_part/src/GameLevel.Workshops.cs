@@ -1,10 +1,10 @@
 /*
  * The game level's workshops, in two rows below the town (the first just above the HUD's buttons
  * at the start, the second past the screen's bottom). The farm with its garden beds stands; the
- * kitchen, laboratory, workshop and souvenir shop beside it, and the second farm, the trade post,
- * the circus with its ghost, the hotel with its guests and the mana generator in the second row,
- * are building sites that the build menu's first tab buys (at the slots its quests mark) and then
- * upgrades. A pigsty stands left of the second farm.
+ * kitchen, laboratory, workshop and souvenir shop beside it, and the trade post, the circus with
+ * its ghost, the hotel with its guests and the mana generator in the second row, are building
+ * sites that the build menu's first tab buys (at the slots its quests mark) and then upgrades; so
+ * is the second farm, past the screen's top. A pigsty stands left of the trade post.
  * A loot pile lies in the second row, a treasure past the screen's left edge. The hidden bonuses
  * get the pictures their windows show.
  */
@@ -22,10 +22,10 @@ public static partial class GameLevel
 
 		var farm = BuildFarm(parent, "Farm", "farm1", BaseBuilding.BuildingId.farm1, 300f, 650f);
 		items.Add(Upgrade(110, farm, BuildLevel(Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30), BuildLevel(Products.ProductTypes.Wood, 60, Products.ProductTypes.Gold, 60, Technology.TechnologyType.Farming2lvl)));
-		items.Add(WorkshopSite(sites, BuildFarm(prefabs, "Farm2", "farm2", BaseBuilding.BuildingId.farm2, 120f, 880f), 108, Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30, Technology.TechnologyType.Farming2lvl));
+		items.Add(WorkshopSite(sites, BuildFarm(prefabs, "Farm2", "farm2", BaseBuilding.BuildingId.farm2, 600f, -10f), 108, Products.ProductTypes.Wood, 30, Products.ProductTypes.Gold, 30, Technology.TechnologyType.Farming2lvl));
 
-		// The pigs' sty by the farms: the kitchen's meat.
-		MakeResource<Building>(parent, "Pigsty", "pigsty", BaseBuilding.BuildingId.warehouse, -100f, 900f, new Vector3(90f, 50f, 70f), 1,
+		// The pigs' sty left of the trade post: the kitchen's meat.
+		MakeResource<Building>(parent, "Pigsty", "pigsty", BaseBuilding.BuildingId.warehouse, 60f, 790f, new Vector3(90f, 50f, 70f), 1,
 			Products.ProductTypes.Meat, 2, new List<int>(), 10, 4f, CharacterVars.Animations.gather, 6f);
 
 		var kitchen = MakeBuilding<OrderBuilding_Kitchen>(prefabs, "Kitchen", "kitchen", BaseBuilding.BuildingId.kitchen, BaseBuilding.BuildingType.University, 590f, 650f, new Vector3(120f, 90f, 90f), 1);

@@ -185,7 +185,7 @@ public class QuestTests
 	[Fact]
 	public void TheQuestCreaturesComeAliveWithTheirQuests()
 	{
-		using (GameLevelFixture.Game())
+		using (GameLevelFixture game = GameLevelFixture.Game())
 		{
 			// The mummy's cat runs off at the start; the extrasensory waits unseen at his altar.
 			GameObject runaway = GameObject.Find("Cat");
@@ -279,6 +279,12 @@ public class QuestTests
 
 			foreach (string script in new[] { "QuestEvent_FindDoll", "QuestEvent_CookFamilyDinners", "QuestEvent_FarmEyeberries" })
 				Shows(script);
+
+			// A save keeps them where they stand and shown.
+			GameSerialization.SaveAll();
+			game.LoadGame();
+			Assert.Equal(GameLevel.CharacterLayer, GameObject.Find("Shaman").layer);
+			Assert.Equal(homePlace, GameObject.Find("Sheep").transform.position);
 		}
 	}
 
