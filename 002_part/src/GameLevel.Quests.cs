@@ -57,8 +57,9 @@ public static partial class GameLevel
 		list.Add(Quest("QuestEvent_WoodSouvenirs", Achievements.AchievementType.AchSvnr, Reward(Products.ProductTypes.Gold, 80)));
 		list.Add(Quest("QuestEvent_LearnBridge", Achievements.AchievementType.AchTech, Reward(Products.ProductTypes.Gold, 60)));
 		list.Add(Reads(Quest("QuestEvent_BuildBridge", Achievements.AchievementType.AchRpr, Reward(Products.ProductTypes.Gold, 60)), GameObject.Find("Bridge1")));
-		// The workshop is bought before the laboratory's upgrades: both stand at the slot those
-		// quests and the workshop's mark, which lands on the workshop once the laboratory is done.
+		// The laboratory's and the workshop's upgrade quests mark one slot, where both stand: the
+		// workshop is bought before the laboratory's upgrades and upgraded after them, once the
+		// laboratory's item is done and gone, so that each mark lands on its building.
 		list.Add(Quest("QuestEvent_GeneratorPreps", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)));
 		list.Add(Quest("QuestEvent_LaboratoryUpgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)));
 		list.Add(Quest("QuestEvent_Bridgebuilding2lvl", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)));
