@@ -49,7 +49,7 @@ public static partial class GameLevel
 		list.Add(Reads(Quest("QuestEvent_BuildMine2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 50)), GameObject.Find("Mine2Site")));
 		list.Add(Quest("QuestEvent_mine1upgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Ore, 30)));
 		list.Add(Quest("QuestEvent_WarehouseUpgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 50)));
-		GameObject kitchen = GameObject.Find("KitchenSite");
+		var kitchen = GameObject.Find("KitchenSite");
 		list.Add(Reads(Quest("QuestEvent_BuildKitchen", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 50)), kitchen));
 		list.Add(Reads(Quest("QuestEvent_CookPurplePeek", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 40)), kitchen));
 		list.Add(Quest("QuestEvent_Cooking", Achievements.AchievementType.AchCook, Reward(Products.ProductTypes.Gold, 60), Reward(Products.ProductTypes.Food, 20)));
