@@ -81,6 +81,7 @@ public static partial class GameLevel
 			var site = Obstacle(sites, "Bridge" + (x > 1200f ? 2 : 1), "bridge", x, 830f, new Vector3(160f, 30f, 60f), new Products.ProductItem(Products.ProductTypes.Wood, 30), new Products.ProductItem(Products.ProductTypes.Ore, 10));
 			site.CompleteBuilding = bridge;
 			site.useCustomLayer = true;
+			site.gameObject.AddComponent<DestroySave>();
 			site.workAnimation = CharacterVars.Animations.build;
 			ChangeLayerRecursive.ChangeLayer(site.gameObject, SiteLayer, false);
 		}

@@ -25,6 +25,9 @@ public class PersistenceTests
 			BaseBuilding house = SystemVars.Instance.BuildingList.Find(b => b.buildingId == BaseBuilding.BuildingId.house1);
 			house.LevelUp();
 			GameLevelFixture.Built<OrderBuilding_Laboratory>(BaseBuilding.BuildingId.laboratory);
+			GameObject bridgeSite = GameObject.Find("Bridge1");
+			Vector3 bridgePlace = bridgeSite.transform.position;
+			bridgeSite.GetComponent<RepairBuilding>().CompleteRepair();
 			Finished.buildtutorial = true;
 			GameObjectsDictionaryLinks.Links.cameraHolder.transform.position += new Vector3(200f, 0f, 0f);
 
@@ -62,6 +65,10 @@ public class PersistenceTests
 			Assert.True(Finished.buildtutorial);
 			Assert.Null(GameObject.Find("LaboratorySite"));
 			Assert.NotNull(Object.FindObjectOfType(typeof(OrderBuilding_Laboratory)));
+			// A finished bridge, no building of the list, comes back through the destroyed sites.
+			Assert.Null(GameObject.Find("Bridge1"));
+			Assert.NotNull(GameObject.Find("Bridge2"));
+			Assert.Equal(bridgePlace, GameObject.Find("Bridge(Clone)").transform.position);
 			Assert.Equal(camera, GameObjectsDictionaryLinks.Links.cameraHolder.transform.position);
 			// The characters come back where they were (on the pathfinder's node there).
 			characters = Characters();
