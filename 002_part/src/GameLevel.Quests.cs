@@ -54,6 +54,7 @@ public static partial class GameLevel
 		list.Add(Reads(Quest("QuestEvent_CookPurplePeek", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 40)), kitchen));
 		list.Add(Quest("QuestEvent_Cooking", Achievements.AchievementType.AchCook, Reward(Products.ProductTypes.Gold, 60), Reward(Products.ProductTypes.Food, 20)));
 		list.Add(Reads(Quest("QuestEvent_buildSouvenirShop", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 30)), GameObject.Find("SouvenirShopSite")));
+		list[list.Count - 1].isAutoComplete = true;
 		list.Add(Quest("QuestEvent_WoodSouvenirs", Achievements.AchievementType.AchSvnr, Reward(Products.ProductTypes.Gold, 80)));
 		list.Add(Quest("QuestEvent_LearnBridge", Achievements.AchievementType.AchTech, Reward(Products.ProductTypes.Gold, 60)));
 		list.Add(Reads(Quest("QuestEvent_BuildBridge", Achievements.AchievementType.AchRpr, Reward(Products.ProductTypes.Gold, 60)), GameObject.Find("Bridge1")));
@@ -69,6 +70,7 @@ public static partial class GameLevel
 		list.Add(Quest("QuestEvent_WarehouseUpgrade3", Achievements.AchievementType.None, Reward(Products.ProductTypes.Wood, 60), Reward(Products.ProductTypes.Ore, 30)));
 		list.Add(Reads(Quest("QuestEvent_BuildStoreHouse3", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 50)), GameObject.Find("Storehouse3Site")));
 		list.Add(Reads(Quest("QuestEvent_Storehouse4", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 30)), GameObject.Find("Storehouse4Site")));
+		list[list.Count - 1].isAutoComplete = true;
 		list.Add(Quest("QuestEvent_LaboratoryUpgrade3", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 100)));
 		list.Add(Quest("QuestEvent_WorkshopUpgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)));
 		list.Add(Quest("QuestEvent_TradePost2", Achievements.AchievementType.AchTrade, Reward(Products.ProductTypes.Gold, 60)));
@@ -159,12 +161,14 @@ public static partial class GameLevel
 		list.Add(Quest("QuestEvent_MakeStoneSouvenirs", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 100)));
 		list.Add(Quest("QuestEvent_CircusUpgrade2", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 80)));
 		list.Add(Reads(Quest("QuestEvent_BuildSecondFarm", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 40)), GameObject.Find("Farm2Site")));
+		list[list.Count - 1].isAutoComplete = true;
 		list.Add(Reads(Quest("QuestEvent_FarmEyeberries", Achievements.AchievementType.AchWitch, Reward(Products.ProductTypes.Gold, 120)), Hidden("Witch", parent, 700f, -300f), Hidden("WitchHouse", parent, 800f, -300f)));
 		// The dwarves' counter stands in the way until their mead is cooked; then the inn shows.
 		var counter = LevelParts.Model("DwarvenCounter", parent.transform, Ground(900f, -250f));
 		counter.layer = BuildingLayer;
 		LevelParts.Box(counter, new Vector3(100f, 50f, 60f), new Vector3(0f, 25f, 0f));
 		list.Add(Reads(Quest("QuestEvent_CookNorthMeads", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)), counter, Hidden("Inn", parent, 1000f, -250f)));
+		list[list.Count - 1].isAutoComplete = true;
 		list.Add(Quest("QuestEvent_GatherOre3", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 80)));
 		list.Add(Reads(Quest("QuestEvent_BuildStorehouse5", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)), GameObject.Find("Storehouse5Site")));
 		list.Add(Reads(Quest("QuestEvent_Storehouse6", Achievements.AchievementType.None, Reward(Products.ProductTypes.Gold, 60)), GameObject.Find("Storehouse6Site")));

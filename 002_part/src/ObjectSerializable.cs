@@ -558,6 +558,7 @@ public class ObjectSerializable
         public bool isPreComplete;
         public bool isAutoComplete;
         public bool isOn;
+        public bool activeHotelQuest;
         public bool isTimeEvent;
         public bool showArrow;
 
@@ -572,6 +573,7 @@ public class ObjectSerializable
             isComplete = eEvent.isComplete;
             isPreComplete = eEvent.isPreComplete;
             isOn = eEvent.isOn;
+            activeHotelQuest = eEvent.activeHotelQuest;
             args = eEvent.ArgsEvent();
             isAutoComplete = eEvent.isAutoComplete;
             isTimeEvent = eEvent.isTimeEvent;
@@ -593,6 +595,7 @@ public class ObjectSerializable
             eEvent.isComplete = isComplete;
             eEvent.isPreComplete = isPreComplete;
             eEvent.isOn = isOn;
+            eEvent.activeHotelQuest = activeHotelQuest;
         }
     }
 

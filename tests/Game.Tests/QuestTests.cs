@@ -68,7 +68,7 @@ public class QuestTests
 	[Fact]
 	public void EachKindOfQuestCountsItsGoalAndPaysItsReward()
 	{
-		using (GameLevelFixture.Game())
+		using (GameLevelFixture game = GameLevelFixture.Game())
 		{
 			Play("QuestEvent_GatherWood2", () => Give(Products.ProductTypes.Wood, 15), Products.ProductTypes.Gold, 50);
 			Play("QuestEvent_House1upgrade2", () =>
@@ -105,9 +105,13 @@ public class QuestTests
 			}, Products.ProductTypes.Ore, 30);
 			Play("QuestEvent_Party1", () => GameVars.Instance.InvokePartyEvent(Theatre.PartyType.Party1), Products.ProductTypes.Gold, 50);
 
-			// The hotel quest wants a party of its kind, pays by the kind, then comes back for another.
-			GameEvent hotel = Quests.Find(q => q.hotelQuest);
+			// The hotel quest wants a party of its kind, pays by the kind, then comes back for another;
+			// a save made while its button shows brings the button back with the game.
 			EngineHost.RunSeconds(60f);
+			GameSerialization.SaveAll();
+			game.LoadGame();
+			GameEvent hotel = Quests.Find(q => q.hotelQuest);
+			EngineHost.RunFrames(2);
 			Open(hotel, "ids_questAccept");
 			EngineHost.RunFrames(2);
 			GameVars.Instance.InvokePartyEvent(Theatre.PartyType.Party1);
@@ -119,6 +123,17 @@ public class QuestTests
 			Assert.NotEqual(Theatre.PartyType.Party1, hotel.commentIds._typeParty);
 			EngineHost.RunSeconds(60f);
 			Assert.Contains(hotel, GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
+
+			// A quest that pays as its goal is met completes by itself: the reward comes once.
+			GameEvent farm = Reach("QuestEvent_BuildSecondFarm");
+			Open(farm, "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Gold, Count(Products.ProductTypes.Gold)));
+			farm.objectsForEvent[0].GetComponent<RepairBuilding>().CompleteRepair();
+			EngineHost.RunFrames(3);
+			Assert.True(farm.isComplete);
+			Assert.Equal(40, Count(Products.ProductTypes.Gold));
 		}
 	}
 
