@@ -127,6 +127,7 @@ public class OrderBuilding_Laboratory : BaseBuilding
         float height = Screen.height * perctMainBack.w;
 
         Rect groupRect = new Rect(Screen.width * perctMainBack.x, Screen.height * perctMainBack.y, width, height);
+        if (!InGameGUI.NoActive.Contains(groupRect)) InGameGUI.NoActive.Add(groupRect);
         GUI.BeginGroup(groupRect);
         GUI.Box(new Rect(0, 0, width, height), string.Empty, GUIStyle.none);
         GUI.DrawTexture(new Rect(0, 0, width, height), mainBackTexture);

@@ -119,6 +119,7 @@ public class Theatre : BaseBuilding {
         float height = Screen.height*perctMainBack.w;
 
         Rect mainBackRect = new Rect(Screen.width*perctMainBack.x, Screen.height*perctMainBack.y, width, height);
+        if (!InGameGUI.NoActive.Contains(mainBackRect)) InGameGUI.NoActive.Add(mainBackRect);
 
         GUI.BeginGroup(mainBackRect);
         GUI.Box(new Rect(0, 0, width, height), string.Empty, GUIStyle.none);
