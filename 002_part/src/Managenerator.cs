@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -20,6 +21,7 @@ public class Managenerator : BaseBuilding
             SystemVars.Instance.BuildingList.Add(this);
         gameObject.ChangeLayer(0);
         _manaTimer = 0;
+        magicList = new List<AMagic>();
     }
 
     protected override void Update()
