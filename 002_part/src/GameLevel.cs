@@ -293,7 +293,7 @@ public static partial class GameLevel
 
 	/// <summary>
 	/// The camera holder moves (CameraMover, its rigidbody, DragCharacter); its child is the main
-	/// camera.
+	/// camera, which renders neither the hidden layer nor the waiting sites.
 	/// </summary>
 	private static void BuildCamera(GameObjectsDictionary links, GameObject ground)
 	{
@@ -312,7 +312,7 @@ public static partial class GameLevel
 		var cameraObject = LevelParts.Make("Main Camera", holder.transform);
 		cameraObject.tag = "MainCamera";
 		cameraObject.transform.localRotation = Quaternion.Euler(CameraPitch, 0f, 0f);
-		cameraObject.AddComponent<Camera>();
+		cameraObject.AddComponent<Camera>().cullingMask = ~LevelParts.Mask(HiddenLayer, SiteLayer);
 		cameraObject.AddComponent<Ortho2dCamera>();
 	}
 

@@ -26,6 +26,9 @@ namespace UnityEngine
 
 		public bool orthographic { get; set; }
 
+		// The layers the camera renders, one bit each.
+		public int cullingMask { get; set; } = -1;
+
 		public float orthographicSize { get; set; } = 5f;
 
 		public RenderTexture targetTexture { get; set; }

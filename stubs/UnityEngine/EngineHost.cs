@@ -448,14 +448,14 @@ namespace UnityEngine
 			foreach (string l in Debug.TakeLines()) output.WriteLine(l);
 		}
 
-		// The last frame's GUI controls, then every visible object with an enabled collider and its screen rect.
+		// The last frame's GUI controls, then every object with an enabled collider on a layer the main camera renders, and its screen rect.
 		static void WriteScreen(TextWriter output)
 		{
 			foreach (string l in GUI.DescribeControls()) output.WriteLine(l);
 			Camera cam = Camera.main;
 			foreach (Collider col in (Collider[])Object.FindObjectsOfType(typeof(Collider)))
 			{
-				if (!col.enabled) continue;
+				if (!col.enabled || (cam != null && (cam.cullingMask & (1 << col.gameObject.layer)) == 0)) continue;
 				if (cam == null)
 				{
 					output.WriteLine("Object \"" + col.name + "\" (no camera)");
