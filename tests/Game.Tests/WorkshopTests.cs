@@ -215,7 +215,7 @@ public class WorkshopTests
 			// The artifacts' list scrolls down to its last one, shown whole.
 			Rect bar = Find("VerticalScrollbar", "").Value;
 			EngineHost.Click(bar.center.x, bar.yMax - 1f);
-			Assert.Equal(64f, Find("Label", "", "tooltip \"" + Artifacts.GetLocalizationString(Artifacts.ArtifactTypes.RabbitBone) + "\\n").Value.height);
+			Assert.Equal(64f, Find("Label", "", "tooltip \"" + Artifacts.GetLocalizationString(post.artifactsToSale[post.artifactsToSale.Count - 1]) + "\\n").Value.height);
 
 			// The building under the Trade button does not take its click.
 			Rect trade = Find("Button", UI.LocalizationString("ids_tradeButton")).Value;
