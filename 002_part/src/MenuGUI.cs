@@ -87,6 +87,7 @@ public class MenuGUI : MonoBehaviour
 			if (name.Length > 0 && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && name.IndexOf('\\') < 0)
 			{
 				Directory.CreateDirectory(AppData + "\\" + name);
+				Other.DestroyObj.Clear();
 				_newName = string.Empty;
 				ReadPlayers();
 				_selected = name;

@@ -90,6 +90,25 @@ public class PersistenceTests
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.False(Directory.Exists(game.Profile));
 			Assert.True(Find("Label", UI.LocalizationString("ids_errorplayer").Replace("{0}", game.Player)).HasValue);
+
+			// The message closed, a new player plays, saves and is loaded: the bridges left unbuilt by the
+			// game before stay sites.
+			ClickButton(Text("ids_menuOk"));
+			EngineHost.Type("next");
+			EngineHost.RunFrame();
+			ClickButton(Text("ids_menuOk"));
+			EngineHost.RunFrame();
+			ClickButton(Text("ids_play"));
+			EngineHost.RunFrame();
+			ClickButton(Menu);
+			ClickButton(Text("ids_menuMain"));
+			EngineHost.RunFrame();
+			ClickButton(UI.LocalizationString("ids_yes"));
+			EngineHost.RunFrame();
+			ClickButton(Text("ids_play"));
+			EngineHost.RunFrames(2);
+			Assert.NotNull(GameObject.Find("Bridge1"));
+			Assert.NotNull(GameObject.Find("Bridge2"));
 		}
 	}
 
