@@ -87,7 +87,6 @@ public class MenuGUI : MonoBehaviour
 			if (name.Length > 0 && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && name.IndexOf('\\') < 0)
 			{
 				Directory.CreateDirectory(AppData + "\\" + name);
-				Other.DestroyObj.Clear();
 				_newName = string.Empty;
 				ReadPlayers();
 				_selected = name;
@@ -131,6 +130,7 @@ public class MenuGUI : MonoBehaviour
 		if (GUI.Button(row, LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_play"), buttonStyle))
 		{
 			GameSerialization.PatchInst(AppData + "\\" + _selected);
+			Other.DestroyObj.Clear();
 			Application.LoadLevel(2);
 		}
 		GUI.enabled = enabled;

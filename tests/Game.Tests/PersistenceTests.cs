@@ -51,6 +51,15 @@ public class PersistenceTests
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.False(GamePause.isPause);
 			EngineHost.RunFrame();
+			// Another player is made, then the tester is chosen again.
+			ClickButton(Text("ids_newplayer"));
+			EngineHost.RunFrame();
+			EngineHost.Type("next");
+			EngineHost.RunFrame();
+			ClickButton(Text("ids_menuOk"));
+			EngineHost.RunFrame();
+			Click(Find("Toggle", game.Player).Value);
+			EngineHost.RunFrame();
 			ClickButton(Text("ids_play"));
 			Assert.Equal(2, Application.loadedLevel);
 			EngineHost.RunFrames(2);
@@ -91,11 +100,8 @@ public class PersistenceTests
 			Assert.False(Directory.Exists(game.Profile));
 			Assert.True(Find("Label", UI.LocalizationString("ids_errorplayer").Replace("{0}", game.Player)).HasValue);
 
-			// The message closed, a new player plays, saves and is loaded: the bridges left unbuilt by the
-			// game before stay sites.
-			ClickButton(Text("ids_menuOk"));
-			EngineHost.Type("next");
-			EngineHost.RunFrame();
+			// The message closed, the other player, chosen with no save, plays, saves and is loaded: the
+			// bridges left unbuilt by the game before stay sites.
 			ClickButton(Text("ids_menuOk"));
 			EngineHost.RunFrame();
 			ClickButton(Text("ids_play"));
