@@ -621,6 +621,7 @@ public class QuestEvent_TPMermaid : IQuestEvent
 		if (!_mermaidActivated)
         {
 			objs[0].GetComponent<Mermaid>().OnMermaidTeleported += new Mermaid.OnMermaidTeleportedHandler(OnMermaidTeleported);
+			objs[0].collider.enabled = true;
 			_mermaidActivated = true;
 		}
 

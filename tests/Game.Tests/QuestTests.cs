@@ -231,6 +231,22 @@ public class QuestTests
 			Assert.True(help.isPreComplete);
 			ClickButton(null, "image \"godHandOn\"");
 
+			// Her next quest taken and the game loaded: the god hand on her, at her own mana cost, still
+			// sends her.
+			Open(Reach("QuestEvent_TPMermaid"), "ids_questAccept");
+			EngineHost.RunFrames(2);
+			CloseDialogs();
+			GameSerialization.SaveAll();
+			game.LoadGame();
+			GameEvent teleport = Quests.Find(q => q.Script.name == "QuestEvent_TPMermaid");
+			Give(Products.ProductTypes.Mana, 250);
+			ClickButton(null, "image \"godHandOff\"");
+			ScrollToAndClick(teleport.objectsForEvent[0]);
+			EngineHost.RunFrames(2);
+			Assert.True(teleport.isPreComplete);
+			ClickButton(null, "image \"godHandOn\"");
+			esper = GameObject.Find("Esper");
+
 			// The sheep shows with her quest; the first click tells of her gold, the next ones need
 			// the fake gold learned, then she goes home.
 			GameEvent flutter = Reach("QuestEvent_Sheep");
