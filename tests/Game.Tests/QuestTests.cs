@@ -232,7 +232,7 @@ public class QuestTests
 			ClickButton(null, "image \"godHandOn\"");
 
 			// Her next quest taken and the game loaded: the god hand on her, at her own mana cost, still
-			// sends her.
+			// completes it.
 			Open(Reach("QuestEvent_TPMermaid"), "ids_questAccept");
 			EngineHost.RunFrames(2);
 			CloseDialogs();
