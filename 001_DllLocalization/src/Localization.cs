@@ -69,10 +69,14 @@ namespace DllLocalization
 
                 XmlElement localization = (XmlElement)xmlDocument.GetElementsByTagName("localization")[0];
                 XmlElement block = (XmlElement)localization.GetElementsByTagName(Block)[0];
+                if (block == null)
+                {
+                    return;
+                }
 
                 string key;
 
-                foreach (XmlElement node in block)
+                foreach (XmlElement node in block.SelectNodes("*"))
                 {
                     if (node.HasAttribute("ids"))
                     {
