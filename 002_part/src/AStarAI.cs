@@ -90,7 +90,7 @@ public class AStarAI : MonoBehaviour {
         }
         // The request is asynchronous and starts from the snapped node, so movement waits until
         // OnPathComplete stores the result.
-        seeker.StartPath((Vector3)node.position, targetPosition, OnPathComplete);
+        seeker.StartPath(transform.position, targetPosition, OnPathComplete);
         currentWaypoint = 0;
         _isMoving = false;
 

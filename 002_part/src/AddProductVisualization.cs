@@ -96,6 +96,7 @@ public class AddProductVisualization : MonoBehaviour
         {
             if (pr.Amount != 0)
             {
+                _time = 0;
                 Init(pr);
                 
             }

@@ -367,7 +367,7 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
             rect.y -= rect.height - 20;
 
             PopupGUI.DrawProgressBar(rect,
-                100 - (int)(_levelingUp / levelUpTime[BuildingLevel] * 100), 0, 100)();
+                100 - (int)(_levelingUp / ((levelUpTime.Count > BuildingLevel) ? levelUpTime[BuildingLevel] : 5) * 100), 0, 100)();
         }
     }
 
@@ -429,6 +429,11 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
     public void Over()
     {
         MouseOver();
+    }
+
+    void OnDestroy()
+    {
+        Utils.SwitchCompleteEvent -= CheckWorkWaypoints;
     }
 
     protected virtual void Destroy()

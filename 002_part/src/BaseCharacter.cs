@@ -325,6 +325,7 @@ public abstract class BaseCharacter : ICharacter
 
     foreach (var table in SystemVars.Instance.FoodTableList)
     {
+      if (_paths.ContainsKey(table.gameObject)) continue;
       var cureDist = 0.0f;
       if (p.vectorPath.Count > 0)
       {
@@ -372,7 +373,7 @@ public abstract class BaseCharacter : ICharacter
 
     while (queue.Count > 0)
     {
-      if (_paths.ContainsKey(warehouse.gameObject))
+      if (_paths.Count == SystemVars.Instance.WarehouseList.Count - queue.Count)
       {
         warehouse = queue.Dequeue();
         _seeker.StartPath(transform.position, warehouse.GetWorkPointPos(), OnPathToWareHouseComplete);
@@ -388,6 +389,7 @@ public abstract class BaseCharacter : ICharacter
 
     foreach (var warehouse in SystemVars.Instance.WarehouseList)
     {
+      if (_paths.ContainsKey(warehouse.gameObject)) continue;
       var cureDist = 0.0f;
       if (p.vectorPath.Count > 0)
       {

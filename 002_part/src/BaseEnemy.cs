@@ -74,7 +74,7 @@ public abstract class BaseEnemy : ICharacter
     public void MouseDown()
     {
         HP--;
-        if (HP <= 0)
+        if (HP == 0)
         {
             MouseExit();
             Instantiate(particle, this.transform.position, particle.transform.rotation);

@@ -93,6 +93,10 @@ public class BrightnesChange : MonoBehaviour {
 
     public void OnDestroy()
     {
+        Destroy(ligthningMaterialOver);
+        if (mats != null)
+            foreach (var mat in mats)
+                Destroy(mat);
         Other.AddDestroy(transform);
     }
 }

@@ -212,9 +212,9 @@ public class BuildMenuItems
             LevelCost cost = costPerLevel[buildLvl];
             if (
                 !active || 
+                !GameObjectsDictionaryLinks.Links.DecorManagerScript.Build(decorationEnum, buildLvl, type) ||
                 !GameVars.Instance.products.RemoveProducts(cost.price) || 
-                !GameVars.Instance.workshopProducts.RemoveItem(cost.workshopItem, 1) ||
-                !GameObjectsDictionaryLinks.Links.DecorManagerScript.Build(decorationEnum, buildLvl, type)
+                !GameVars.Instance.workshopProducts.RemoveItem(cost.workshopItem, 1)
                 ) return;
 
             foreach (DecorationMenuItem item in GameObjectsDictionaryLinks.Links.decorationMenuItems)

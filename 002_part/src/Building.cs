@@ -36,7 +36,7 @@ public class Building : BaseBuilding
             if (MaximumProductCount > 0)
             {
                 int texturesPerProduct = ProductCountTextures.Count / MaximumProductCount;
-                viewNumber = System.Convert.ToInt16(ProductCountTextures.Count - (_productCountAvailable / (texturesPerProduct > 0 ? texturesPerProduct : 1)));
+                viewNumber = System.Convert.ToInt16(ProductCountTextures.Count - (_productCountAvailable * (texturesPerProduct > 0 ? texturesPerProduct : 1)));
                 if (viewNumber == (ProductCountTextures.Count - 1) && _productCountAvailable > 0)
                 {
                     viewNumber--;

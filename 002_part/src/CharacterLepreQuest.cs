@@ -27,7 +27,7 @@ public class CharacterLepreQuest : MonoBehaviour
     public static GameObject Spawn(GameEvent eGameEvent)
     {
         int _posNumMax = eGameEvent.objectsForEvent.Count - 1;
-        int _posNum = UnityEngine.Random.Range(1, _posNumMax);
+        int _posNum = UnityEngine.Random.Range(0, _posNumMax);
         List<Vector3> _SpawnPos = new List<Vector3>();
         for (int i = 1; i <= _posNumMax; i++)
         {
@@ -97,7 +97,7 @@ public class CharacterLepreQuest : MonoBehaviour
 
     private void TranslatePos()
     {
-        posNum = UnityEngine.Random.Range(1, posNumMax);
+        posNum = UnityEngine.Random.Range(0, posNumMax);
 
         transform.position = SpawnPos[posNum];
     }

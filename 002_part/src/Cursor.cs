@@ -130,7 +130,7 @@ public class Cursor : MonoBehaviour
 					}
 					
 					SystemVars.Instance.cursorActive = true;
-					
+					this.cursorCurentTexture = ((!SystemVars.Instance.cursorActive) ? this.cursorsDictionaryTexture[SystemVars.Instance.cursorType].Key : this.cursorsDictionaryTexture[SystemVars.Instance.cursorType].Value);
 					return;
 					
 				} else {
@@ -140,6 +140,7 @@ public class Cursor : MonoBehaviour
 				if (component11 != null) {
 					
 					if (!GameVars.Instance.isGodHand) {
+						this.cursorCurentTexture = ((!SystemVars.Instance.cursorActive) ? this.cursorsDictionaryTexture[SystemVars.Instance.cursorType].Key : this.cursorsDictionaryTexture[SystemVars.Instance.cursorType].Value);
 						return;
 					}
 					SystemVars.Instance.cursorActive = true;

@@ -45,6 +45,10 @@ public class CustomAnimation : ABehaviour
       {
         GameObjectsDictionaryLinks.Links.UpdateEvent += Update;
       }
+      else
+      {
+        _character.NextState();
+      }
     }
     else if (_character.CrossfadeAnimation(_animationName))
     {

@@ -35,6 +35,7 @@ public class DarkCab : MonoBehaviour
 
     private System.Collections.IEnumerator CharsAppear(int quantity, bool isSpawnQuest, List<ICharacter.BehaviourState> states)
     {
+        GameObject darkCab = _darkCab;
         Other.CharsOrderQuantity += quantity;
         GameObjectsDictionaryLinks.Links.CharsSpawnAmount = quantity;
         yield return new WaitForSeconds(5);
@@ -42,7 +43,7 @@ public class DarkCab : MonoBehaviour
 
         for (int j = 0; j < 1; j++)
         {
-            for (int i = 0; i < GameObjectsDictionaryLinks.Links.CharsSpawnAmount; i++)
+            for (int i = 0; i < quantity; i++)
             {
                 ICharacter ch = ICharacter.SpawnQuest(GameObjectsDictionaryLinks.Links.CharactersVars.SkeletonPrefab, SkeletonSpawnPos[i].transform.position, new ICharacter.BehaviourState(typeof(Walk), null, TownCenterBuilding.WorkPointPos));
                 ch.AfterSpawn();
@@ -52,6 +53,6 @@ public class DarkCab : MonoBehaviour
 
         GameObjectsDictionaryLinks.Links.CharsSpawnAmount = 0;
         yield return new WaitForSeconds(5);
-        Destroy(_darkCab);
+        Destroy(darkCab);
     }
 }

@@ -86,6 +86,7 @@ public class DragCharacter : MonoBehaviour
         baseCharacter = bc;
         if (_anchor == null)
             _anchor = new GameObject("anchor");
+        _origPosY = bc.transform.position.y;
         _anchor.transform.position = hitInfo.point;
 
         aStarAI = bc.GetComponent<AStarAI>();
@@ -213,12 +214,11 @@ public class DragCharacter : MonoBehaviour
         {
             Ray camRay = mainCamera.ScreenPointToRay(Input.mousePosition);
 
-            Vector3 p = Vector3.zero;
+            Vector3 p = _anchor.transform.position;
 
             RaycastHit hitToFloor;
-            walkableMesh.collider.Raycast(camRay, out hitToFloor, Mathf.Infinity);
-
-            p = hitToFloor.point;
+            if (walkableMesh.collider.Raycast(camRay, out hitToFloor, Mathf.Infinity))
+                p = hitToFloor.point;
 
             _anchor.transform.position = p;
             Vector3 curAnchorPosition = p;

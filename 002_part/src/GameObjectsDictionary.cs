@@ -54,7 +54,7 @@ public class GameObjectsDictionary : MonoBehaviour
                         return CharacterPrefabsMan[i];
                     }
                 }
-                return WomanPrefab;
+                return CharacterPrefabsWomanFlag.Contains(false) ? WomanPrefab : CharacterPrefabsMan[val];
             }
         }
         public GameObject WomanPrefab
@@ -82,7 +82,7 @@ public class GameObjectsDictionary : MonoBehaviour
                         return CharacterPrefabsWoman[i];
                     }
                 }
-                return ManPrefab;
+                return CharacterPrefabsManFlag.Contains(false) ? ManPrefab : CharacterPrefabsWoman[val];
             }
         }
     }
@@ -248,6 +248,7 @@ public class GameObjectsDictionary : MonoBehaviour
         }
         catch
         {
+            Audio.On = true;
             string[] mass = Directory.GetFiles(GameSerialization._PatchUser);
             for (int i = 0; i < mass.Length; i++) File.Delete(mass[i]);
             Directory.Delete(GameSerialization._PatchUser);

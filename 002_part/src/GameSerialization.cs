@@ -90,13 +90,15 @@ public static class GameSerialization
 
         try
         {
+            MemoryStream buffer = new MemoryStream();
+            System.Runtime.Serialization.IFormatter serializer = new BinaryFormatter();
+            serializer.Serialize(buffer, objectSerializable);
+
             SaveFileStream = new FileStream(filename,
                 FileMode.Create,
                 FileAccess.Write,
                 FileShare.Read);
-
-            System.Runtime.Serialization.IFormatter serializer = new BinaryFormatter();
-            serializer.Serialize(SaveFileStream, objectSerializable);
+            buffer.WriteTo(SaveFileStream);
         }
         catch (Exception ex)
         {
@@ -237,6 +239,7 @@ public static class GameSerialization
 
                 Application.LoadLevel(1);
                 MessageSystem.showMessages = true;
+                Audio.On = true;
                 return;
             }
             (obj as SerializableOther).Apply();

@@ -130,7 +130,8 @@ public class GameSettings {
             writer.Write( _defVars.gammaCorrection );
             writer.Write( _defVars.showCursor );
             writer.Flush();
-        } catch ( System.Exception ) {
+        } catch ( System.Exception e ) {
+            Debug.LogError( e.ToString() );
         } finally {
             // И обязательно закрываем поток, иначе в файл ничего не попадет.
             if ( stream != null )
@@ -152,8 +153,9 @@ public class GameSettings {
         // Portrait sizes are turned into landscape. For a 768x1024 entry, h becomes 768 and w
         // becomes 1024.
         if ( w < h ) {
+            int t = h;
             h = w;
-            w = Screen.resolutions[resolutionIndex].height;
+            w = t;
         }
         // When WindowUnity.Info.orientation is false, the window is forced to 600x600 and
         // windowed.
@@ -292,6 +294,8 @@ public class GameSettings {
             fullScreen = _defVars.fullScreen,
             resolutionIndex = _defVars.resolutionIndex,
             quality = _defVars.quality,
+            resolutionW = _defVars.resolutionW,
+            resolutionH = _defVars.resolutionH,
             showCursor = _defVars.showCursor,
             gammaCorrection = _defVars.gammaCorrection
         };

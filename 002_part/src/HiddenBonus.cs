@@ -66,6 +66,7 @@ public class HiddenBonus : MonoBehaviour
         {
             if (Bonuses._bonuses != null && Bonuses._bonuses.Count > NumBonus)
                 Bonuses._bonuses[NumBonus].amount += 1;
+            activeGUI = false;
 
             Other.AddDestroy(transform);
 

@@ -62,6 +62,7 @@ public class IdleWalk : ABehaviour
         _character.CrossfadeAnimation(newAnimation.ToString());
       }
       _aStarAI.targetPosition = tmpPosition;
+      _aStarAI.onPathCompleteAdditional -= GetPathLength;
       _aStarAI.onPathCompleteAdditional += GetPathLength;
       _aStarAI.Start();
       _stuckCheckTime_elapsed = 0.0f;

@@ -133,7 +133,7 @@ public class ObjectSerializable
             else if (building is OrderBuilding_Laboratory)
             {
                 args.Add((building as OrderBuilding_Laboratory)._payed);
-                args.Add((building as OrderBuilding_Laboratory)._technology.name);
+                args.Add((building as OrderBuilding_Laboratory)._technology == null ? null : (building as OrderBuilding_Laboratory)._technology.name);
             }
             else if (building is OrderBuilding_Workshop)
             {
@@ -181,7 +181,7 @@ public class ObjectSerializable
             {
                 if (!(building is Managenerator))
                     foreach (var m in building.magicList)
-                        magics.Add((int)m.type + 58 + m.lifeTime + string.Empty);
+                        magics.Add((int)m.type + string.Empty + Separator + m.lifeTime);
             }
             catch
             {
@@ -245,14 +245,13 @@ public class ObjectSerializable
 
                     var print = new List<WorkshopProducts.WorkshopProductRecipt>();
 
-                    foreach (var recipt in GameObjectsDictionaryLinks.Links.workshopRecipts)
+                    foreach (var s in (List<object>) args[3])
                     {
-                        foreach (var s in (List<object>) args[3])
+                        foreach (var recipt in GameObjectsDictionaryLinks.Links.workshopRecipts)
                         {
                             if (recipt.name == (string) s)
                             {
                                 print.Add(recipt);
-                                args.Remove(s);
                                 break;
                             }
                         }
@@ -476,8 +475,11 @@ public class ObjectSerializable
             character.Product = product;
             character.gameObject.transform.position = position.ToVector();
             character.gameObject.transform.rotation = Quaternion.Euler(rotation.ToVector());
-            character.CrossfadeAnimation((CharacterVars.Animations) Enum.Parse(typeof (CharacterVars.Animations), animation));
-            character.AnimationObject.animation[animation].time = animationTime;
+            if (animation != null)
+            {
+                character.CrossfadeAnimation((CharacterVars.Animations) Enum.Parse(typeof (CharacterVars.Animations), animation));
+                character.AnimationObject.animation[animation].time = animationTime;
+            }
             character.CharacterType = type;
             character.hunger.hunger = hunger;
             character.Hidden = hidden;
@@ -817,13 +819,21 @@ public class ObjectSerializable
                     Debug.LogError("Error SerializableOther->Apply->ChangeLayerRecursive :" + item + " " + layerObject.Count + " " + i);
                 }
 
-                item.transform.position = layerPos[i].ToVector();
+                if (i < layerPos.Count)
+                    item.transform.position = layerPos[i].ToVector();
             }
             try
             {
                 foreach (SquareDataSave item in squareSave)
                 {
-                    SquareUpgradeManager.Square.Build(item.num, item.buildLvl, item.type);
+                    try
+                    {
+                        SquareUpgradeManager.Square.Build(item.num, item.buildLvl, item.type);
+                    }
+                    catch
+                    {
+                        Debug.LogError("Error SerializableOther->Apply->Square.Build :" + item.num);
+                    }
                 }
                 InfoView.artifacts = artifacts;
 

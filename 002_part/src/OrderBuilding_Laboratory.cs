@@ -271,7 +271,7 @@ public class OrderBuilding_Laboratory : BaseBuilding
 
         GUI.BeginGroup(blockInnerRect);
 
-        GUI.enabled = !_payed && GameVars.Instance.technology.IsLearned(technologyItem.needTech);
+        GUI.enabled = !GamePause.isPause && !_payed && GameVars.Instance.technology.IsLearned(technologyItem.needTech);
 
         blockInnerRect.x = 0;
         blockInnerRect.y = 0;
@@ -350,7 +350,7 @@ public class OrderBuilding_Laboratory : BaseBuilding
         }
 
 
-        GUI.enabled = true;
+        GUI.enabled = !GamePause.isPause;
     }
 
     protected override void MouseOver()
@@ -365,6 +365,7 @@ public class OrderBuilding_Laboratory : BaseBuilding
     {
         GameVars.Instance.technology.LearnTechnology(_technology.type);
 
+        _technology = null;
         _payed = false;
         workingTimeLapsed = 0;
     }

@@ -222,6 +222,7 @@ public class OrderBuilding_SouvenirShop : BaseBuilding
         if (_recipeItems.Count <= 0)
         {
             _started = false;
+            _payed = false;
 
             var bufferList = new List<BaseCharacter>(WorkersList);
             foreach (var worker in bufferList)

@@ -28,7 +28,7 @@ public static class ProductVisualization
 
         // _invoking ensures a single coroutine; items added while it runs are picked up by its
         // loop instead of starting another.
-        if (!_invoking)
+        if (!_invoking || _mono == null)
         {
             _invoking = true;
 

@@ -202,8 +202,8 @@ public class Products
 				}
 				else
 				{
+					 int i = _productsAmountDic[product.Type];
 					 _productsAmountDic[product.Type] = 0;
-					 int i = Math.Abs(_productsAmountDic[product.Type] - product.Amount);
 					 GameVars.Instance.InvokeProductGetEvent(product.Type, -i);
 					 ProductVisualization.Add(new ProductItem(product.Type, i * -1), point);
 					 return i;

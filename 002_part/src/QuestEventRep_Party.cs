@@ -39,9 +39,12 @@ public class QuestEventRep_Party : IQuestEvent
     {
         if (!_init)
         {
-            Finished.PartyAvailable.Add(Theatre.PartyType.Party1);
-            Finished.PartyAvailable.Add(Theatre.PartyType.Party2);
-            Finished.PartyAvailable.Add(Theatre.PartyType.Party3);
+            if (!Finished.PartyAvailable.Contains(Theatre.PartyType.Party1))
+                Finished.PartyAvailable.Add(Theatre.PartyType.Party1);
+            if (!Finished.PartyAvailable.Contains(Theatre.PartyType.Party2))
+                Finished.PartyAvailable.Add(Theatre.PartyType.Party2);
+            if (!Finished.PartyAvailable.Contains(Theatre.PartyType.Party3))
+                Finished.PartyAvailable.Add(Theatre.PartyType.Party3);
             _eGameEvent = eGameEvent;
             _type = eGameEvent.commentIds._typeParty;
             _init = true;

@@ -6,7 +6,7 @@ using Object = System.Object;
 public class QuestEvent_BuildBridge : IQuestEvent {
     private List<Object> args;
     private bool _started;
-    private bool _dialog = true;
+    private bool _dialog;
 
     public List<Object> ArgsEvent() {
         return null;

@@ -57,6 +57,7 @@ public partial class QuestEvent_CookNorthMeads : IQuestEvent
             GameVars.Instance.products.AddProduct(eGameEvent.rewardProducts);
 
             Comics.Play(3);
+            GameVars.Instance.ProductGetEvent -= this.OnProductGetEvent;
             return true;
         }
 

@@ -50,6 +50,7 @@ public class QuestEvent_CookPurplePeek : IQuestEvent
         if (_questProductAvailable >= QuestProductCount)
         {
             Finished.RecipesAvailable.Add(Products.ProductTypes.PurplePeek);
+            GameVars.Instance.ProductGetEvent -= OnProductGetEvent;
             return true;
         }
 

@@ -20,6 +20,7 @@ public class QuestEvent_LepraComix : IQuestEvent
         if (start == true)
         {
             SystemVars.Instance.EnemiesList = new List<BaseEnemy>();
+            start = false;
         }
         if (SystemVars.Instance.EnemiesList.Count > 0)
         {

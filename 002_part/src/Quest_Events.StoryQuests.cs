@@ -407,6 +407,7 @@ public class QuestEvent_MakeStoneSouvenirs : IQuestEvent
 
 		if (_questProductAvailable >= QuestProductCount)
 		{
+			GameVars.Instance.ProductGetEvent -= new GameVars.ProductGetEventHandler(OnProductGetEvent);
 			Finished.SouvAvailable.Add(Souvenir.SouvenirItem.Stone);
 			return (true);
 		}
@@ -577,6 +578,7 @@ public class QuestEvent_SweetSteaks : IQuestEvent
 		{
 			GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.SweetSteak, QuestProductCount));
 			Finished.RecipesAvailable.Add(Products.ProductTypes.SweetSteak);
+			GameVars.Instance.ProductGetEvent -= new GameVars.ProductGetEventHandler(OnProductGetEvent);
 			return (true);
 		}
 

@@ -191,8 +191,8 @@ public class Utils {
 
     public static Bounds GetUnitedBounds(List<Renderer> renderersList)
     {
-        // The box starts as the first renderer's bounds, and the flag skips one loop entry so that
-        // starting box isn't merged again; particle renderers are left out of the merge.
+        // The box starts as the first non-particle renderer's bounds, and the flag marks that start
+        // so it isn't merged again; particle renderers are left out of the merge.
         bool isFirstTimeThrough = false;
 
         if (renderersList.Count > 0)
@@ -207,6 +207,7 @@ public class Utils {
                 if (!isFirstTimeThrough)
                 {
                     isFirstTimeThrough = true;
+                    getBounds = renderer.bounds;
                     continue;
                 }
                 getBounds.Encapsulate(renderer.bounds);

@@ -59,6 +59,7 @@ public class Walk : ABehaviour
                 _character.CrossfadeAnimation(walkAnim.ToString());
 
             _aStarAI.targetPosition = targetPos;
+            _aStarAI.onPathCompleteAdditional -= new AStarAI.OnPathCompleteAdditional(GetPathLength);
             _aStarAI.onPathCompleteAdditional += new AStarAI.OnPathCompleteAdditional(GetPathLength);
             _aStarAI.Start();
 

@@ -180,7 +180,7 @@ public class GameEventController : MonoBehaviour
 		float questInfoHeight = Screen.height * mainQuestWindow.w;
 		float questInfoWidth = questInfoHeight * 1.7f;
 		float questInfoX = (Screen.width / 2) - (Screen.width * mainQuestWindow.w) / 2f;
-		float questInfoY = (Screen.width * mainQuestWindow.y);
+		float questInfoY = (Screen.height * mainQuestWindow.y);
 		Rect WindowRect = new Rect(questInfoX, questInfoY, questInfoWidth, questInfoHeight);
 		GUI.Box(WindowRect, string.Empty, GUIStyle.none);
 		GUI.DrawTexture(WindowRect, backMainTexture);
