@@ -24,7 +24,7 @@ public class LocalizationLibraryTests : IDisposable
 	[Fact]
 	public void LoadsOneBlockAndLooksUpAnyCase()
 	{
-		Write("<localization><strings><s ids='ids_OK'>ok then</s></strings><names><s ids='ids_ok'>other</s></names></localization>");
+		Write("<localization><strings><!-- buttons --><s ids='ids_OK'>ok then</s></strings><names><s ids='ids_ok'>other</s></names></localization>");
 		Localization loc = new Localization(_file, "strings");
 		Assert.Equal("ok then", loc.GetString("IDS_ok"));
 		Assert.Equal("OK THEN", loc.GetCapitalString("ids_ok"));
@@ -55,11 +55,15 @@ public class LocalizationLibraryTests : IDisposable
 	}
 
 	[Fact]
-	public void MissingFileGivesAnEmptyTable()
+	public void MissingFileOrBlockGivesAnEmptyTable()
 	{
 		Localization loc = new Localization(_file + ".missing", "strings");
 		Assert.Empty(loc.GetDictionary());
 		Assert.Equal("strings:a", loc.GetString("a"));
+		Write("<localization><strings><s ids='a'>one</s></strings></localization>");
+		loc = new Localization(_file, "names");
+		Assert.Empty(loc.GetDictionary());
+		Assert.Equal("names:a", loc.GetString("a"));
 	}
 }
 }

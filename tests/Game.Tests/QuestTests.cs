@@ -124,6 +124,11 @@ public class QuestTests
 			EngineHost.RunSeconds(60f);
 			Assert.Contains(hotel, GameObjectsDictionaryLinks.Links.gameEventController.activeGameEvents);
 
+			// The poodle who asked for the family dinners leaves once they are cooked.
+			GameObject poodle = Quests.Find(q => q.Script.name == "QuestEvent_CookFamilyDinners").objectsForEvent[0];
+			Play("QuestEvent_CookFamilyDinners", () => Give(Products.ProductTypes.FamilyDinner, 6), Products.ProductTypes.Gold, 120);
+			Assert.Equal(11, poodle.layer);
+
 			// A quest that pays as its goal is met completes by itself: the reward comes once.
 			GameEvent farm = Reach("QuestEvent_BuildSecondFarm");
 			Open(farm, "ids_questAccept");
