@@ -60,6 +60,26 @@ public class CharacterTests
 				EngineHost.RunSeconds(10f);
 				Assert.Equal(3, Ghosts.Count);
 				Assert.All(Ghosts, g => Assert.True(Vector3.Distance(g.transform.position, Town) < 300f, g.Name + " is not in the town"));
+
+				// Orders of 1 and 2 ghosts two seconds apart: each cab brings its own and goes.
+				DarkCab cab = GameObjectsDictionaryLinks.Links.DarkCabScript;
+				cab.CharsOrder(1);
+				EngineHost.RunSeconds(2f);
+				cab.CharsOrder(2);
+				EngineHost.RunSeconds(12f);
+				Assert.Equal(6, Ghosts.Count);
+				Assert.Null(GameObject.Find("DarkCab(Clone)"));
+
+				// Twelve take every ghost prefab; a thirteenth still comes.
+				cab.CharsOrder(3);
+				EngineHost.RunSeconds(2f);
+				cab.CharsOrder(3);
+				EngineHost.RunSeconds(6f);
+				GameObjectsDictionary.cCharacters vars = GameObjectsDictionaryLinks.Links.CharactersVars;
+				Assert.DoesNotContain(false, vars.CharacterPrefabsManFlag.Concat(vars.CharacterPrefabsWomanFlag));
+				cab.CharsOrder(1);
+				EngineHost.RunSeconds(6f);
+				Assert.Equal(13, Ghosts.Count);
 			}
 		}
 		finally
@@ -103,6 +123,17 @@ public class CharacterTests
 			Assert.Equal(before[0].BehavioutType, other.CurrentState.BehavioutType);
 			Assert.Contains(worker, sawmill.GetComponent<BaseBuilding>().WorkersList);
 			Assert.True(worker.AnimationIsPlaying(CharacterVars.Animations.saws.ToString()));
+
+			// Carried out of the window to the left: the camera stops at the map's edge and the ghost
+			// stays at the window's edge.
+			ClickObject(other.gameObject);
+			EngineHost.SetMouse(512f, 384f);
+			EngineHost.RunFrame();
+			EngineHost.SetMouse(-100f, 384f);
+			EngineHost.RunSeconds(2f);
+			Assert.True(SystemVars.Instance.isCharacterDrag);
+			Rect shown = other.gameObject.GetRectangle();
+			Assert.True(shown.xMax > 0f && shown.x < 50f && Mathf.Abs(shown.center.y - 384f) < 50f, "shown at " + shown);
 		}
 	}
 
@@ -245,6 +276,19 @@ public class CharacterTests
 			EngineHost.RunSeconds(10f);
 			Assert.True(pig == null);
 			Assert.Empty(SystemVars.Instance.EnemiesList);
+
+			// Another finds 3 wood: it takes and shows 3. Clicked twice it falls once: one loot.
+			GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Wood, Count(Products.ProductTypes.Wood) - 3));
+			int gold = Count(Products.ProductTypes.Gold);
+			pig = (FlyingPig)ICharacter.SpawnEnemy(vars.FlyingPigPrefab, vars.KnightSpawnPos[0].position);
+			for (int i = 0; i < 600 && pig.productsStealedCount == 0; i++)
+				EngineHost.RunFrame();
+			Assert.Equal(0, Count(Products.ProductTypes.Wood));
+			List<string> labels = ((AddProductVisualization[])Object.FindObjectsOfType(typeof(AddProductVisualization))).Select(l => l.textMesh.text).ToList();
+			Assert.Contains(labels, l => l.StartsWith("-3 "));
+			ClickObject(pig.gameObject);
+			ClickObject(pig.gameObject);
+			Assert.Equal(gold + pig.Loot[0].Product.Amount, Count(Products.ProductTypes.Gold));
 		}
 	}
 }
