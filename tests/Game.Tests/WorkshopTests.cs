@@ -145,6 +145,11 @@ public class WorkshopTests
 			Assert.False(laboratory._payed);
 			Assert.Equal(100, Count(Products.ProductTypes.Gold));
 			Assert.Equal(40, Count(Products.ProductTypes.Wood));
+			// A save now keeps the laboratory, with no research.
+			List<string> errors = new List<string>();
+			Application.RegisterLogCallback((text, stack, type) => { if (type != LogType.Log) errors.Add(text); });
+			GameSerialization.SaveAll();
+			Assert.Empty(errors);
 
 			ClickLabel(bridge);
 			ClickButton(Close);
@@ -154,6 +159,13 @@ public class WorkshopTests
 			Assert.True(GameVars.Instance.technology.IsLearned(Technology.TechnologyType.Bridgebuilding));
 			Assert.False(laboratory._payed);
 			Assert.Empty(laboratory.WorkersList);
+			// Under the pointer it no longer says it is learning the technology.
+			LookAt(laboratory.gameObject);
+			Rect r = laboratory.gameObject.GetRectangle();
+			EngineHost.SetMouse(r.center.x, r.center.y);
+			EngineHost.RunSeconds(1f);
+			Assert.DoesNotContain(Lines(), line => line.Contains(UI.LocalizationString("ids_learning")));
+			Assert.NotNull(Find("Label", UI.LocalizationString("ids_buildinglaboratory")));
 		}
 	}
 
