@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using static Player;
@@ -42,11 +43,16 @@ public class PersistenceTests
 			string[] names = characters.Select(c => c.Name).ToArray();
 			Vector3[] places = characters.Select(c => c.transform.position).ToArray();
 			Assert.Equal(3, names.Length);
+			// Their animations stopped: those not at work stay so, and are saved with none playing.
+			foreach (BaseCharacter c in characters)
+				c.AnimationObject.animation.Stop();
+			float[] hungers = characters.Select(c => c.hunger.hunger).ToArray();
 			int wood = vars.products.GetProductCount(Products.ProductTypes.Wood);
 			int population = vars.population;
 			string[] quests = Quests();
 			ClickButton(Text("ids_menuMain"));
 			EngineHost.RunFrame();
+			Assert.Contains(characters, c => !c.AnimationObject.animation.isPlaying);
 			ClickButton(UI.LocalizationString("ids_yes"));
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.False(GamePause.isPause);
@@ -63,6 +69,8 @@ public class PersistenceTests
 			ClickButton(Text("ids_play"));
 			Assert.Equal(2, Application.loadedLevel);
 			EngineHost.RunFrames(2);
+			// Its ghosts, loaded the next frame, come back and the game stays.
+			Assert.Equal(2, Application.loadedLevel);
 
 			vars = GameVars.Instance;
 			Assert.Equal(wood, vars.products.GetProductCount(Products.ProductTypes.Wood));
@@ -83,7 +91,10 @@ public class PersistenceTests
 			characters = Characters();
 			Assert.Equal(names, characters.Select(c => c.Name).ToArray());
 			for (int i = 0; i < places.Length; i++)
+			{
 				Assert.True(Vector3.Distance(places[i], characters[i].transform.position) < GameLevel.NodeSize, names[i] + " is not where it was");
+				Assert.True(Mathf.Abs(hungers[i] - characters[i].hunger.hunger) < 1f, names[i] + "'s hunger is not what it was");
+			}
 			Assert.Equal(population, vars.population);
 			Assert.Equal(quests, Quests());
 
@@ -98,6 +109,7 @@ public class PersistenceTests
 			EngineHost.RunFrame();
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.False(Directory.Exists(game.Profile));
+			Assert.True(Audio.On);
 			Assert.True(Find("Label", UI.LocalizationString("ids_errorplayer").Replace("{0}", game.Player)).HasValue);
 
 			// The message closed, the other player, chosen with no save, plays, saves and is loaded: the
@@ -115,6 +127,37 @@ public class PersistenceTests
 			EngineHost.RunFrames(2);
 			Assert.NotNull(GameObject.Find("Bridge1"));
 			Assert.NotNull(GameObject.Find("Bridge2"));
+			// The buildings of the levels played before are off the static event a finished site raises.
+			Assert.DoesNotContain(SwitchListeners(), b => (Object)b == null);
+		}
+	}
+
+	[Fact]
+	public void WorkshopQueueComesBackInItsOrderAndAnOlderSaveStillAppliesTheRest()
+	{
+		using (GameLevelFixture game = GameLevelFixture.Game())
+		{
+			// Ordered out of the catalogue's order, one item twice.
+			OrderBuilding_Workshop workshop = GameLevelFixture.Built<OrderBuilding_Workshop>(BaseBuilding.BuildingId.workshop);
+			GameLevelFixture.Give(Products.ProductTypes.Wood, 15);
+			GameLevelFixture.Give(Products.ProductTypes.Gold, 30);
+			ClickObject(workshop.gameObject);
+			string[] queue = { "MagicMagnet", "Cart", "Cart" };
+			foreach (string item in queue)
+				Click(All("Button", null, "image \"workshop" + item + "\"")[0]);
+			Assert.Equal(queue, workshop._recipeItems.Select(r => r.name).ToArray());
+			GameSerialization.SaveAll();
+			game.LoadGame();
+			workshop = (OrderBuilding_Workshop)Object.FindObjectOfType(typeof(OrderBuilding_Workshop));
+			Assert.Equal(queue, workshop._recipeItems.Select(r => r.name).ToArray());
+
+			// A save made when the level had fewer objects to save still gives what comes after them.
+			Finished.labtutorial = true;
+			ObjectSerializable.SerializableOther older = new ObjectSerializable.SerializableOther();
+			Finished.labtutorial = false;
+			GameObjectsDictionaryLinks.Links.SaveObject.Add(new GameObject("Newer"));
+			older.Apply();
+			Assert.True(Finished.labtutorial);
 		}
 	}
 
@@ -168,6 +211,13 @@ public class PersistenceTests
 	static string[] Quests()
 	{
 		return GameObjectsDictionaryLinks.Links.gameEventController.EventsList.Where(e => e.showInGUI || e.isOn || e.isComplete).Select(e => e.name + " " + e.showInGUI + " " + e.isOn + " " + e.isPreComplete + " " + e.isComplete).ToArray();
+	}
+
+	// What the static event raised when a site is finished (Utils.SwitchWalkable) calls.
+	static IEnumerable<object> SwitchListeners()
+	{
+		System.Delegate handlers = (System.Delegate)typeof(Utils).GetField("SwitchCompleteEvent", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		return handlers.GetInvocationList().Select(h => h.Target);
 	}
 
 	// The characters by name, then from left to right.

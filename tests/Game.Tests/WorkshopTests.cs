@@ -376,6 +376,8 @@ public class WorkshopTests
 			ClickObject(sawmill.gameObject);
 			Assert.Equal(200, Count(Products.ProductTypes.Mana));
 			Assert.Equal(2f, WorkRate(sawmill, ghosts[0]), 1);
+			// The save keeps the spell as its type and the time it has left.
+			Assert.Equal(new[] { "0:" + sawmill.magicList[0].lifeTime }, new ObjectSerializable.SerializableBuilding(sawmill).magics);
 			EngineHost.RunSeconds(15f);
 			Assert.Equal(1f, sawmill.magicWorkSpeedUp);
 			Assert.Empty(sawmill.magicList);
