@@ -248,7 +248,6 @@ public class GameObjectsDictionary : MonoBehaviour
         }
         catch
         {
-            Audio.On = true;
             string[] mass = Directory.GetFiles(GameSerialization._PatchUser);
             for (int i = 0; i < mass.Length; i++) File.Delete(mass[i]);
             Directory.Delete(GameSerialization._PatchUser);
@@ -275,6 +274,7 @@ public class GameObjectsDictionary : MonoBehaviour
             }
             catch
             {
+                Audio.On = true;
                 string[] mass = Directory.GetFiles(GameSerialization._PatchUser);
                 for (int i = 0; i < mass.Length; i++) File.Delete(mass[i]);
                 Directory.Delete(GameSerialization._PatchUser);

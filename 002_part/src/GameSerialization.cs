@@ -239,7 +239,6 @@ public static class GameSerialization
 
                 Application.LoadLevel(1);
                 MessageSystem.showMessages = true;
-                Audio.On = true;
                 return;
             }
             (obj as SerializableOther).Apply();

@@ -109,7 +109,6 @@ public class PersistenceTests
 			EngineHost.RunFrame();
 			Assert.Equal(1, Application.loadedLevel);
 			Assert.False(Directory.Exists(game.Profile));
-			Assert.True(Audio.On);
 			Assert.True(Find("Label", UI.LocalizationString("ids_errorplayer").Replace("{0}", game.Player)).HasValue);
 
 			// The message closed, the other player, chosen with no save, plays, saves and is loaded: the
@@ -129,6 +128,18 @@ public class PersistenceTests
 			Assert.NotNull(GameObject.Find("Bridge2"));
 			// The buildings of the levels played before are off the static event a finished site raises.
 			Assert.DoesNotContain(SwitchListeners(), b => (Object)b == null);
+
+			// Its ghosts cannot be read: the same, and the sound is on again.
+			ClickButton(Menu);
+			ClickButton(Text("ids_menuMain"));
+			EngineHost.RunFrame();
+			ClickButton(UI.LocalizationString("ids_yes"));
+			EngineHost.RunFrame();
+			File.WriteAllText(game.AppData + @"\next\characters.sr", "not a save");
+			ClickButton(Text("ids_play"));
+			EngineHost.RunFrame();
+			Assert.Equal(1, Application.loadedLevel);
+			Assert.True(Audio.On);
 		}
 	}
 
