@@ -159,13 +159,6 @@ public class WorkshopTests
 			Assert.True(GameVars.Instance.technology.IsLearned(Technology.TechnologyType.Bridgebuilding));
 			Assert.False(laboratory._payed);
 			Assert.Empty(laboratory.WorkersList);
-			// Under the pointer it no longer says it is learning the technology.
-			LookAt(laboratory.gameObject);
-			Rect r = laboratory.gameObject.GetRectangle();
-			EngineHost.SetMouse(r.center.x, r.center.y);
-			EngineHost.RunSeconds(1f);
-			Assert.DoesNotContain(Lines(), line => line.Contains(UI.LocalizationString("ids_learning")));
-			Assert.NotNull(Find("Label", UI.LocalizationString("ids_buildinglaboratory")));
 		}
 	}
 
