@@ -1,6 +1,7 @@
 /*
  * Shows queued product-gain labels one at a time. Add enqueues each item with its world position
- * and starts one coroutine on the shared links component unless one is running. The coroutine
+ * and starts one coroutine on the shared links component unless one is running on a host that is
+ * still there (a level load destroys the host and its coroutine). The coroutine
  * spawns a label prefab per queued item, 0.6 seconds apart, and clears the running flag once the
  * queue is empty.
  */
@@ -27,14 +28,15 @@ public static class ProductVisualization
         _visualizations.Enqueue(new KeyValuePair<Products.ProductItem, Vector3>(product, point));
 
         // _invoking ensures a single coroutine; items added while it runs are picked up by its
-        // loop instead of starting another.
+        // loop instead of starting another. A destroyed host took its coroutine along, so a new
+        // one starts.
         if (!_invoking || _mono == null)
         {
             _invoking = true;
 
             if (_mono == null)
             {
-                // The coroutine host is the scene's links component, taken on first use and kept.
+                // The coroutine host is the scene's links component, taken on first use and again once destroyed.
                 _mono = GameObjectsDictionaryLinks.Links;
             }
 
