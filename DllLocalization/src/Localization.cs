@@ -87,13 +87,11 @@ namespace DllLocalization
                         }
                         catch (ArgumentException)
                         {
-                            Exception ex = new Exception("You alredy have another key: " + key);
-                            throw ex;
+                            throw new Exception("You alredy have another key: " + key);
                         }
                         catch (IOException)
                         {
-                            Exception ex = new Exception("There is escape symbols in: " + key);
-                            throw ex;
+                            throw new Exception("There is escape symbols in: " + key);
                         }
                     }
                 }
