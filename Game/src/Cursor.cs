@@ -73,57 +73,57 @@ public class Cursor : MonoBehaviour
 
 	private void Update()
 	{
-		Vector2 vector = Input.mousePosition;
-		Screen.showCursor = (vector.x <= 0f || vector.x >= (float)Screen.width || vector.y <= 0f || vector.y >= (float)Screen.height || GameSettings.Instance.showCursor);
+		Vector2 mousePosition = Input.mousePosition;
+		Screen.showCursor = (mousePosition.x <= 0f || mousePosition.x >= Screen.width || mousePosition.y <= 0f || mousePosition.y >= Screen.height || GameSettings.Instance.showCursor);
 		Ray ray = Camera.mainCamera.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit;
 		
 		if (Physics.Raycast (ray, out hit, float.PositiveInfinity, (int)this.buildingsLayerMask)) {
 			
 			if (!InGameGUI.NoActive.Any (new Func<Rect, bool> (rect => {
-				return rect.Contains (new Vector2 (Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y));
+				return rect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 			})) && !GamePause.isPause && !GamePause.isStop) {
 				
-				HiddenBonus component = hit.collider.GetComponent<HiddenBonus> ();
-				BaseBuilding component2 = hit.collider.GetComponent<BaseBuilding> ();
-				LightPulsing component3 = hit.collider.GetComponent<LightPulsing> ();
-				ClickableObject component4 = hit.collider.GetComponent<ClickableObject> ();
-				BaseCharacter component5 = hit.collider.GetComponent<BaseCharacter> ();
-				BaseEnemy component6 = hit.collider.GetComponent<BaseEnemy> ();
-				RandomAnimation component7 = hit.collider.GetComponent<RandomAnimation> ();
-				StoneObjectClick component8 = hit.collider.GetComponent<StoneObjectClick> ();
-				MouseSound component9 = hit.collider.GetComponent<MouseSound> ();
-				CharacterLepreQuest component10 = hit.collider.GetComponent<CharacterLepreQuest> ();
-				Altar component11 = hit.collider.GetComponent<Altar> ();
-				Mermaid component12 = hit.collider.GetComponent<Mermaid> ();
-				BrightnesChange component13 = hit.collider.GetComponent<BrightnesChange> ();
+				HiddenBonus hiddenBonus = hit.collider.GetComponent<HiddenBonus> ();
+				BaseBuilding building = hit.collider.GetComponent<BaseBuilding> ();
+				LightPulsing lightPulsing = hit.collider.GetComponent<LightPulsing> ();
+				ClickableObject clickableObject = hit.collider.GetComponent<ClickableObject> ();
+				BaseCharacter character = hit.collider.GetComponent<BaseCharacter> ();
+				BaseEnemy enemy = hit.collider.GetComponent<BaseEnemy> ();
+				RandomAnimation randomAnimation = hit.collider.GetComponent<RandomAnimation> ();
+				StoneObjectClick stoneObjectClick = hit.collider.GetComponent<StoneObjectClick> ();
+				MouseSound mouseSound = hit.collider.GetComponent<MouseSound> ();
+				CharacterLepreQuest lepreQuest = hit.collider.GetComponent<CharacterLepreQuest> ();
+				Altar altar = hit.collider.GetComponent<Altar> ();
+				Mermaid mermaid = hit.collider.GetComponent<Mermaid> ();
+				BrightnesChange brightnesChange = hit.collider.GetComponent<BrightnesChange> ();
 				
-				bool flag = !InGameGUI.NoActive.Any (new Func<Rect, bool> (rect => {
-					return rect.Contains (new Vector2 (Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y));
+				bool outsideGui = !InGameGUI.NoActive.Any (new Func<Rect, bool> (rect => {
+					return rect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 				}));
 				
-				if (component12 != null && Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && flag) {
-					component12.MouseDown ();
+				if (mermaid != null && Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+					mermaid.MouseDown ();
 				}
 				
-				if (component13 != null) {
+				if (brightnesChange != null) {
 					
-					if (this.brightnesChangeCurent != component13) {
+					if (this.brightnesChangeCurent != brightnesChange) {
 						if (this.brightnesChangeCurent != null) {
 							this.brightnesChangeCurent.MouseExit ();
 						}
-						this.brightnesChangeCurent = component13;
+						this.brightnesChangeCurent = brightnesChange;
 					}
-					component13.MouseOver ();
+					brightnesChange.MouseOver ();
 				} else if (this.brightnesChangeCurent != null) {
 					this.brightnesChangeCurent.MouseExit ();
 					this.brightnesChangeCurent = null;
 				}
 				
-				if (component10 != null && Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && flag) {
-					component10.MouseUp ();
+				if (lepreQuest != null && Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+					lepreQuest.MouseUp ();
 				}
-				if (component10 != null) {
+				if (lepreQuest != null) {
 					
 					if (GameVars.Instance.isGodHand) {
 						return;
@@ -137,7 +137,7 @@ public class Cursor : MonoBehaviour
 					SystemVars.Instance.cursorActive = false;
 				}
 				
-				if (component11 != null) {
+				if (altar != null) {
 					
 					if (!GameVars.Instance.isGodHand) {
 						this.cursorCurentTexture = ((!SystemVars.Instance.cursorActive) ? this.cursorsDictionaryTexture[SystemVars.Instance.cursorType].Key : this.cursorsDictionaryTexture[SystemVars.Instance.cursorType].Value);
@@ -149,100 +149,100 @@ public class Cursor : MonoBehaviour
 					SystemVars.Instance.cursorActive = false;
 				}
 								
-				if (component9 != null) {
-					if (component9 != this.mouseSoundCurent) {
-						this.mouseSoundCurent = component9;
-						component9.MouseEnter ();
+				if (mouseSound != null) {
+					if (mouseSound != this.mouseSoundCurent) {
+						this.mouseSoundCurent = mouseSound;
+						mouseSound.MouseEnter ();
 					}
 				} else {
 					this.mouseSoundCurent = null;
 				}
-				if (component7 != null) {
-					component7.MouseOver ();
+				if (randomAnimation != null) {
+					randomAnimation.MouseOver ();
 				}
 				
-				if (component8 != null && Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && flag) {
-					component8.OnMouseUp ();
+				if (stoneObjectClick != null && Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+					stoneObjectClick.OnMouseUp ();
 				}
 				
-				if (component6 != null) {
-					if (this.EnemyCurent != component6) {
+				if (enemy != null) {
+					if (this.EnemyCurent != enemy) {
 						if (this.EnemyCurent != null) {
 							this.EnemyCurent.MouseExit ();
 						}
-						this.EnemyCurent = component6;
+						this.EnemyCurent = enemy;
 					}
-					component6.MouseOver ();
-					if (Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && flag) {
-						component6.MouseDown ();
+					enemy.MouseOver ();
+					if (Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+						enemy.MouseDown ();
 					}
 				} else if (this.EnemyCurent != null) {
 					this.EnemyCurent.MouseExit ();
 					this.EnemyCurent = null;
 				}
 				
-				if (component5 != null) {
-					if (this.CharacterCurent != component5) {
+				if (character != null) {
+					if (this.CharacterCurent != character) {
 						if (this.CharacterCurent != null) {
 							this.CharacterCurent.MouseExit ();
 						}
-						this.CharacterCurent = component5;
+						this.CharacterCurent = character;
 					}
-					component5.MouseOver ();
-					if (Input.GetMouseButtonDown (0) && flag) {
-						component5.MouseDown ();
+					character.MouseOver ();
+					if (Input.GetMouseButtonDown (0) && outsideGui) {
+						character.MouseDown ();
 					}
 				} else if (this.CharacterCurent != null) {
 					this.CharacterCurent.MouseExit ();
 					this.CharacterCurent = null;
 				}
 				
-				if (component3 != null) {
-					if (this.PulsingCurent != component3) {
+				if (lightPulsing != null) {
+					if (this.PulsingCurent != lightPulsing) {
 						if (this.PulsingCurent != null) {
 							this.PulsingCurent.MouseExit ();
 						}
-						this.PulsingCurent = component3;
+						this.PulsingCurent = lightPulsing;
 					}
-					component3.MouseOver ();
+					lightPulsing.MouseOver ();
 				} else if (this.PulsingCurent != null) {
 					this.PulsingCurent.MouseExit ();
 					this.PulsingCurent = null;
 				}
 				
-				if (component != null) {
-					if (this.BonusCurent != component) {
+				if (hiddenBonus != null) {
+					if (this.BonusCurent != hiddenBonus) {
 						if (this.BonusCurent != null) {
 							this.BonusCurent.CursorExit ();
 						}
-						this.BonusCurent = component;
+						this.BonusCurent = hiddenBonus;
 					}
-					component.Over ();
-					if (Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && flag) {
-						component.Click ();
+					hiddenBonus.Over ();
+					if (Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+						hiddenBonus.Click ();
 					}
 				} else if (this.BonusCurent != null) {
 					this.BonusCurent.CursorExit ();
 					this.BonusCurent = null;
 				}
 				
-				if (component4 != null && Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && flag) {
-					component4.Click ();
+				if (clickableObject != null && Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+					clickableObject.Click ();
 				}
 				
-				if (component2 != null) {
-					if (this.BuildingCurent != component2) {
+				if (building != null) {
+					if (this.BuildingCurent != building) {
 						if (this.BuildingCurent != null) {
 							this.BuildingCurent.CursorExit ();
 						}
-						this.BuildingCurent = component2;
+						this.BuildingCurent = building;
 					}
-					component2.Over ();
-					if (Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && flag) {
-						component2.MouseUp ();
+					building.Over ();
+					if (Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+						building.MouseUp ();
 					}
-					if (Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && flag) {
-						component2.MouseDown ();
+					if (Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+						building.MouseDown ();
 					}
 				} else if (this.BuildingCurent != null) {
 					this.BuildingCurent.CursorExit ();
