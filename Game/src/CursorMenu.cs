@@ -6,8 +6,8 @@ public class CursorMenu : MonoBehaviour
 
 	private void Update()
 	{
-		Vector2 vector = Input.mousePosition;
-		Screen.showCursor = (vector.x <= 0f || vector.x >= (float)Screen.width || vector.y <= 0f || vector.y >= (float)Screen.height || GameSettings.Instance.showCursor);
+		Vector2 mousePosition = Input.mousePosition;
+		Screen.showCursor = (mousePosition.x <= 0f || mousePosition.x >= Screen.width || mousePosition.y <= 0f || mousePosition.y >= Screen.height || GameSettings.Instance.showCursor);
 	}
 
 	private void OnGUI()
