@@ -4,18 +4,18 @@ public class Cat : MonoBehaviour {
 
 	void Start() 
     {
-        _aSatrAI = this.GetComponent<AStarAI>();
+        _aStarAI = this.GetComponent<AStarAI>();
 	}
 	
 	void Update () 
     {
-        remainingDistance = _aSatrAI.CalcRemainingDistance(transform.position, _aSatrAI.currentWaypoint);
+        remainingDistance = _aStarAI.CalcRemainingDistance(transform.position, _aStarAI.currentWaypoint);
         if(remainingDistance <= 0)
         {
             Destroy(this.gameObject);
         }
 	}
 
-    private AStarAI _aSatrAI;
+    private AStarAI _aStarAI;
     private float remainingDistance;
 }
