@@ -22,7 +22,7 @@ public class CharacterLepreQuest : MonoBehaviour
 
     private GameObject enemiePrefab;
     private List<BaseEnemy> EnemiesList;
-    private int i;
+    private int _spawnedCount;
 
     public static GameObject Spawn(GameEvent eGameEvent)
     {
@@ -34,17 +34,17 @@ public class CharacterLepreQuest : MonoBehaviour
             _SpawnPos.Add(eGameEvent.objectsForEvent[i].transform.position);
         }
 
-        var pr = Instantiate(eGameEvent.objectsForEvent[0], _SpawnPos[_posNum],
+        var leprechaun = Instantiate(eGameEvent.objectsForEvent[0], _SpawnPos[_posNum],
                              eGameEvent.objectsForEvent[0].transform.rotation) as GameObject;
 
-        CharacterLepreQuest oAI = pr.GetComponent<CharacterLepreQuest>();
-        oAI.Init(_posNumMax, _posNum, _SpawnPos, eGameEvent);
-        return pr;
+        CharacterLepreQuest lepreQuest = leprechaun.GetComponent<CharacterLepreQuest>();
+        lepreQuest.Init(_posNumMax, _posNum, _SpawnPos, eGameEvent);
+        return leprechaun;
     }
 
     private void Init(int _posNumMax, int _posNum, List<Vector3> _SpawnPos, GameEvent eGameEvent)
     {
-        i = _enemieCount;
+        _spawnedCount = _enemieCount;
         EnemiesList = new List<BaseEnemy>();
 
         posNumMax = _posNumMax;
@@ -57,9 +57,9 @@ public class CharacterLepreQuest : MonoBehaviour
 
     private void Update()
     {
-        if (CallWaveFlag && EnemiesList.Count == 0 && i >= _enemieCount)
+        if (CallWaveFlag && EnemiesList.Count == 0 && _spawnedCount >= _enemieCount)
         {
-            ChangeLayerRecursive.ChangeLayer(transform, 10);
+            ChangeLayerRecursive.ChangeLayer(transform, GameLevel.CharacterLayer);
             if (_currentTime > 0)
             {
                 _currentTime -= Time.deltaTime;
@@ -88,7 +88,7 @@ public class CharacterLepreQuest : MonoBehaviour
 
     public void MouseUp()
     {
-        if (CallWaveFlag && EnemiesList.Count == 0 && i >= _enemieCount)
+        if (CallWaveFlag && EnemiesList.Count == 0 && _spawnedCount >= _enemieCount)
         {
             HP--;
             TranslatePos();
@@ -110,12 +110,12 @@ public class CharacterLepreQuest : MonoBehaviour
         ChangeLayerRecursive.ChangeLayer(transform, 11);
         List<Transform> spawnPos = new List<Transform>(GameObjectsDictionaryLinks.Links.EnemiesVars.KnightSpawnPos);
 
-        i = 0;
-        while (i < _enemieCount)
+        _spawnedCount = 0;
+        while (_spawnedCount < _enemieCount)
         {
             for (int posNum = 0; posNum < spawnPos.Count; posNum++)
             {
-                if (i < _enemieCount)
+                if (_spawnedCount < _enemieCount)
                 {
                     Vector3 pos = spawnPos[posNum].transform.position;
 
@@ -134,9 +134,9 @@ public class CharacterLepreQuest : MonoBehaviour
 
                     var enemie = ICharacter.SpawnEnemy(enemiePrefab, pos);
                     _eGameEvent.arrowPointGameObject.Add(enemie.gameObject);
-                    enemie.gameObject.name += "_" + i.ToString(); //debug - rename
+                    enemie.gameObject.name += "_" + _spawnedCount.ToString(); //debug - rename
 
-                    i++;
+                    _spawnedCount++;
 
                     if (!EnemiesList.Contains(enemie as BaseEnemy))
                         EnemiesList.Add(enemie as BaseEnemy);
