@@ -53,7 +53,7 @@ public class BrightnesChange : MonoBehaviour {
     private void Over()
     {
         // Если над объектом
-        if (_isOver && (gameObject.layer == 9 || gameObject.layer == 16))
+        if (_isOver && (gameObject.layer == (int)GameVars.Layers.OverlayObjects || gameObject.layer == (int)GameVars.Layers.MutualObjects))
         {
             if (_matAlpha < 1)
             {

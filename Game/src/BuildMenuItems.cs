@@ -133,7 +133,7 @@ public class BuildMenuItems
             }
             if (objectToBuild != null)
             {
-                if (objectToBuild.gameObject.layer == 9)
+                if (objectToBuild.gameObject.layer == GameLevel.BuildingLayer)
                 {
                     buildLvl++;
                 }
@@ -165,7 +165,7 @@ public class BuildMenuItems
 
             if (!isBuildHidden && buildLvl < 1 && objectToBuild != null)
             {
-                ChangeLayerRecursive.ChangeLayer(objectToBuild.gameObject, 9);
+                ChangeLayerRecursive.ChangeLayer(objectToBuild.gameObject, GameLevel.BuildingLayer);
             }
             else if (baseBuilding != null)
             {
