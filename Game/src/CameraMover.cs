@@ -118,36 +118,36 @@ public class CameraMover : MonoBehaviour {
 
     private void CameraKeyboard() {
         Vector3 newDirection = Vector3.zero;
-        Vector3 tmppp = rigidbody.velocity;
+        Vector3 velocity = rigidbody.velocity;
         if (Input.GetKey(KeyCode.DownArrow)) {
             newDirection.y -= 1;
-            tmppp.y = -1f * cameraMoveSpeed;
+            velocity.y = -1f * cameraMoveSpeed;
         }
         if (Input.GetKey(KeyCode.UpArrow)) {
             newDirection.y += 1;
-            tmppp.y = 1f * cameraMoveSpeed;
+            velocity.y = 1f * cameraMoveSpeed;
         }
 
         if (Input.GetKey(KeyCode.RightArrow)) {
             newDirection.x += 1;
-            tmppp.x = 1f * cameraMoveSpeed;
+            velocity.x = 1f * cameraMoveSpeed;
         }
         if (Input.GetKey(KeyCode.LeftArrow)) {
             newDirection.x -= 1;
-            tmppp.x = -1f * cameraMoveSpeed;
+            velocity.x = -1f * cameraMoveSpeed;
         }
 
         // An axis with no key held keeps its current velocity, and opposite keys cancel in
         // newDirection, so that axis also keeps its current velocity.
         if (Math.Abs(newDirection.y) < Mathf.Epsilon) {
-            tmppp.y = rigidbody.velocity.y;
+            velocity.y = rigidbody.velocity.y;
         }
 
         if (Math.Abs(newDirection.x) < Mathf.Epsilon) {
-            tmppp.x = rigidbody.velocity.x;
+            velocity.x = rigidbody.velocity.x;
         }
 
-        rigidbody.velocity = tmppp;
+        rigidbody.velocity = velocity;
     }
 
     public void ScreenSet() {
@@ -185,11 +185,11 @@ public class CameraMover : MonoBehaviour {
             float vecY = (1 - posY / _cameraMoveFieldWidth);
             newDirection.y = vecY * -1;
         } else if (Input.mousePosition.y >= Screen.height - _cameraMoveFieldWidth) {
-            float poY = Input.mousePosition.y;
-            if (poY > Screen.height) {
-                poY = Screen.height;
+            float posY = Input.mousePosition.y;
+            if (posY > Screen.height) {
+                posY = Screen.height;
             }
-            float vecY = (1 - ((Screen.height - poY) / _cameraMoveFieldWidth));
+            float vecY = (1 - ((Screen.height - posY) / _cameraMoveFieldWidth));
             newDirection.y = vecY;
         }
 
@@ -254,10 +254,10 @@ public class CameraMover : MonoBehaviour {
             transform.Translate(Vector3.up*(limitY - transform.localPosition.y), Space.World);
         }
 
-        Vector3 tmp = transform.localPosition;
+        Vector3 position = transform.localPosition;
         // z is forced to fixedZ after every clamp, whatever moved the camera.
-        tmp.z = fixedZ;
-        transform.localPosition = tmp;
+        position.z = fixedZ;
+        transform.localPosition = position;
     }
 
     /// <summary>
