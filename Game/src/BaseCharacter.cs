@@ -148,10 +148,10 @@ public abstract class BaseCharacter : ICharacter
             break;
           }
       }
-      int materialswitcher = CharacterType == CharacterVars.CharTypes.GhostMan ? 2 : 1;
-      if (faceGO != null && faceGO.renderer.materials.Length > materialswitcher && faceTexures.Count > (int)anim)
+      int faceMaterialIndex = CharacterType == CharacterVars.CharTypes.GhostMan ? 2 : 1;
+      if (faceGO != null && faceGO.renderer.materials.Length > faceMaterialIndex && faceTexures.Count > (int)anim)
       {
-        faceGO.renderer.materials[materialswitcher].mainTexture = faceTexures[(int)anim].mainTexture;
+        faceGO.renderer.materials[faceMaterialIndex].mainTexture = faceTexures[(int)anim].mainTexture;
       }
     }
     foreach (var tool in animationTools.Values)
@@ -321,24 +321,24 @@ public abstract class BaseCharacter : ICharacter
   protected void OnPathToFoodtableComplete(Path p)
   {
     float minLen = float.PositiveInfinity;
-    BaseBuilding minLanderTablet = null;
+    BaseBuilding tableAtPathEnd = null;
 
     foreach (var table in SystemVars.Instance.FoodTableList)
     {
       if (_paths.ContainsKey(table.gameObject)) continue;
-      var cureDist = 0.0f;
+      var distance = 0.0f;
       if (p.vectorPath.Count > 0)
       {
-        cureDist = Vector3.Distance(table.transform.position, p.vectorPath[p.vectorPath.Count - 1]);
+        distance = Vector3.Distance(table.transform.position, p.vectorPath[p.vectorPath.Count - 1]);
       }
-      if (cureDist < minLen)
+      if (distance < minLen)
       {
-        minLen = cureDist;
-        minLanderTablet = table;
+        minLen = distance;
+        tableAtPathEnd = table;
       }
     }
 
-    _paths.Add(minLanderTablet.gameObject, p);
+    _paths.Add(tableAtPathEnd.gameObject, p);
 
     if (_paths.Count == SystemVars.Instance.FoodTableList.Count)
     {
@@ -385,30 +385,30 @@ public abstract class BaseCharacter : ICharacter
   protected void OnPathToWareHouseComplete(Path p)
   {
     float minLen = float.PositiveInfinity;
-    WarehouseBuilding minLanderTablet = null;
+    WarehouseBuilding warehouseAtPathEnd = null;
 
     foreach (var warehouse in SystemVars.Instance.WarehouseList)
     {
       if (_paths.ContainsKey(warehouse.gameObject)) continue;
-      var cureDist = 0.0f;
+      var distance = 0.0f;
       if (p.vectorPath.Count > 0)
       {
-        cureDist = Vector3.Distance(warehouse.transform.position, p.vectorPath[p.vectorPath.Count - 1]);
+        distance = Vector3.Distance(warehouse.transform.position, p.vectorPath[p.vectorPath.Count - 1]);
       }
       else
       {
-        cureDist = Vector3.Distance(warehouse.transform.position, transform.position);
+        distance = Vector3.Distance(warehouse.transform.position, transform.position);
       }
-      if (cureDist < minLen)
+      if (distance < minLen)
       {
-        minLen = cureDist;
-        minLanderTablet = warehouse;
+        minLen = distance;
+        warehouseAtPathEnd = warehouse;
       }
     }
 
-    if (minLanderTablet != null && !_paths.ContainsKey(minLanderTablet.gameObject))
+    if (warehouseAtPathEnd != null && !_paths.ContainsKey(warehouseAtPathEnd.gameObject))
     {
-      _paths.Add(minLanderTablet.gameObject, p);
+      _paths.Add(warehouseAtPathEnd.gameObject, p);
     }
 
     if (_paths.Count == SystemVars.Instance.WarehouseList.Count)
@@ -444,7 +444,7 @@ public abstract class BaseCharacter : ICharacter
 
   private GameObject GetNearestGO(Dictionary<GameObject, Path> paths)
   {
-    GameObject goTg = null;
+    GameObject nearest = null;
     float minLen = float.PositiveInfinity;
 
     foreach (var pathEl in paths)
@@ -454,10 +454,10 @@ public abstract class BaseCharacter : ICharacter
       if (curr < minLen)
       {
         minLen = curr;
-        goTg = pathEl.Key;
+        nearest = pathEl.Key;
       }
     }
-    return goTg;
+    return nearest;
   }
 
   public void MouseOver()
