@@ -36,12 +36,12 @@ static public class CalcDistance {
     static public float Path(BaseCharacter character, Vector3 position)
     {
         // если ходит
-        IBehaviour Behaviour;
+        IBehaviour behaviour;
         // The behaviour must both be found and be a Walk, since only Walk offers GetDistance.
-        if (character.TryGetBehaviour(typeof(Walk), out Behaviour) && Behaviour is Walk)
+        if (character.TryGetBehaviour(typeof(Walk), out behaviour) && behaviour is Walk)
         {
             // узнаем расстояние, используя A*
-            return (Behaviour as Walk).GetDistance(position);
+            return (behaviour as Walk).GetDistance(position);
         }
         // Infinity lets callers treat a character that cannot walk as farther than any real path.
         return float.PositiveInfinity;
@@ -57,20 +57,20 @@ static public class CalcDistance {
         // Starting from float.MaxValue means any entry is closer; with an empty list the result is
         // null.
         float leastPath = float.MaxValue;
-        GameObject WareHouse = null;
-        Vector3 charactertransform = character.gameObject.transform.position;
+        GameObject warehouse = null;
+        Vector3 characterPosition = character.gameObject.transform.position;
         foreach (var element in SystemVars.Instance.WarehouseList)
         {
             var go = element.gameObject;
-            float temp = Vectors(go.transform.position, charactertransform);
+            float distance = Vectors(go.transform.position, characterPosition);
             // Because the comparison is strict, the first of two equally distant warehouses wins.
-            if (temp < leastPath)
+            if (distance < leastPath)
             {
-                WareHouse = element.gameObject;
-                leastPath = temp;
+                warehouse = element.gameObject;
+                leastPath = distance;
             }
         }
-        return WareHouse;
+        return warehouse;
     }
 
     /// <summary>
@@ -84,15 +84,15 @@ static public class CalcDistance {
         // wins a tie.
         float leastPath = float.MaxValue;
         GameObject foodTable = null;
-        Vector3 charactertransform = character.gameObject.transform.position;
+        Vector3 characterPosition = character.gameObject.transform.position;
         foreach (var element in SystemVars.Instance.FoodTableList)
         {
             var go = element.gameObject;
-            float temp = Vectors(go.transform.position, charactertransform);
-            if (temp < leastPath)
+            float distance = Vectors(go.transform.position, characterPosition);
+            if (distance < leastPath)
             {
                 foodTable = element.gameObject;
-                leastPath = temp;
+                leastPath = distance;
             }
         }
         return foodTable;
