@@ -123,10 +123,10 @@ public class Comics : MonoBehaviour {
     }
 
     /// <summary>
-    /// num is the index of the playing comic in ListComics; Play does not range-check it, so a bad
+    /// The index of the playing comic in ListComics; Play does not range-check it, so a bad
     /// index throws when Update or OnGUI reads the list.
     /// </summary>
-    private static int num = 0;
+    private static int comicIndex = 0;
     /// <summary>
     /// таймер на воспроизведение какой-то картинки
     /// </summary>
@@ -134,7 +134,7 @@ public class Comics : MonoBehaviour {
     /// <summary>
     /// функция для запуска комикса
     /// </summary>
-    public static void Play(int i)
+    public static void Play(int index)
       {
          // A call made while a comic is playing is ignored, so the current comic is not restarted
          // or replaced.
@@ -142,7 +142,7 @@ public class Comics : MonoBehaviour {
          {
             inst = true;
             GamePause.Pause(false);
-            num = i;
+            comicIndex = index;
             flagPlay = true;
             timeClose = 0.0f;
          }
@@ -163,7 +163,7 @@ public class Comics : MonoBehaviour {
             rect = new Rect(0, Screen.height / 2 - Screen.width * 0.625f / 2, Screen.width, Screen.width * 0.625f);
             GUI.color = frameColor;
             // отрисовка рамки
-            foreach (DataPicture dataPic in ListComics[num].picture)
+            foreach (DataPicture dataPic in ListComics[comicIndex].picture)
             {
                 // рисует рамку, если картинка на экране
                 if (dataPic.flag)
@@ -179,7 +179,7 @@ public class Comics : MonoBehaviour {
             }
             bool flag = true;
             // отрисовка картинки
-            foreach (DataPicture dataPic in ListComics[num].picture)
+            foreach (DataPicture dataPic in ListComics[comicIndex].picture)
             {
                 // Tinting with the picture's own color makes its alpha show the fade-in.
                 GUI.color = dataPic.color;
@@ -245,7 +245,7 @@ public class Comics : MonoBehaviour {
                 // The comic area spans the full screen width at a 0.625 aspect and is centred
                 // vertically; at 1280x720 it is 1280x800 with y = -40.
                 Rect rect = new Rect(0, Screen.height / 2 - Screen.width * 0.625f / 2, Screen.width, Screen.width * 0.625f);
-                foreach (DataPicture Data in ListComics[num].picture)
+                foreach (DataPicture Data in ListComics[comicIndex].picture)
                 {
                     // Each play restarts every picture invisible, with an invisible frame and a
                     // 2-second hold.
@@ -314,7 +314,7 @@ public class Comics : MonoBehaviour {
                 // A picture's frame fades in only once the picture has settled and the previous
                 // frame is fully opaque; color1 carries that previous alpha and starts at 1 for
                 // the first frame.
-                foreach (DataPicture Data in ListComics[num].picture)
+                foreach (DataPicture Data in ListComics[comicIndex].picture)
                 {
                     if (Data.flag)
                     {
@@ -334,7 +334,7 @@ public class Comics : MonoBehaviour {
                 color1 = 1.0f;
                 
                 // анимация картинки
-                foreach (DataPicture Data in ListComics[num].picture)
+                foreach (DataPicture Data in ListComics[comicIndex].picture)
                 {
                     // A picture fades in only after the previous picture is fully opaque and has
                     // settled.
