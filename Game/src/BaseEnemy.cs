@@ -31,8 +31,8 @@ public abstract class BaseEnemy : ICharacter
         _spawnPos = gameObject.transform.position;
 
         _sWalkthroughCost = string.Empty;
-        foreach (Products.ProductItem pI in WalkthroughCost)
-            _sWalkthroughCost += "-" + pI.Amount + " " + pI.Type;
+        foreach (Products.ProductItem item in WalkthroughCost)
+            _sWalkthroughCost += "-" + item.Amount + " " + item.Type;
 
         System.Action dieAction = () =>
         {
@@ -54,9 +54,9 @@ public abstract class BaseEnemy : ICharacter
             {
                 Stealing();
                 steledProducts = new List<Products.ProductItem>();
-                foreach (Products.ProductItem pROduct in WalkthroughCost)
+                foreach (Products.ProductItem product in WalkthroughCost)
                 {
-                    steledProducts.Add(new Products.ProductItem(pROduct.Type, GameVars.Instance.products.TakeProduct(pROduct, transform.position)));
+                    steledProducts.Add(new Products.ProductItem(product.Type, GameVars.Instance.products.TakeProduct(product, transform.position)));
                 }
                 isProductsStolen = true;
             })
