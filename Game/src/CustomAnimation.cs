@@ -28,7 +28,7 @@ public class CustomAnimation : ABehaviour
     GameObjectsDictionaryLinks.Links.UpdateEvent -= Update;
   }
 
-  public override bool DoAction(GameObject animation, object args)
+  public override bool DoAction(GameObject target, object args)
   {
     if (args is string)
     {
