@@ -69,11 +69,11 @@ public class Artifacts
         return LocalizationVars.Instance.localizationStrings.GetString("ids_artifact" + item);
     }
 
-    public void ShowArtifact(ArtifactTypes name)
+    public void ShowArtifact(ArtifactTypes type)
     {
-        if (artifactItems.ContainsKey(name))
+        if (artifactItems.ContainsKey(type))
         {
-            artifactItems[name].show = true;
+            artifactItems[type].show = true;
         }
     }
 
@@ -86,22 +86,22 @@ public class Artifacts
         return false;
     }
 
-    public bool GetArtifact(ArtifactItem type)
+    public bool GetArtifact(ArtifactItem item)
     {
-        if (_artifactLearnedList.Contains(type)) return true;
-        if (!artifactItems.ContainsKey(type.type)) return false;
-        _artifactLearnedList.Add(type);
-        GameVars.Instance.InvokeProductGetEvent(type.type, 1);
+        if (_artifactLearnedList.Contains(item)) return true;
+        if (!artifactItems.ContainsKey(item.type)) return false;
+        _artifactLearnedList.Add(item);
+        GameVars.Instance.InvokeProductGetEvent(item.type, 1);
         return true;
     }
 
-    public bool IsLearned(ArtifactTypes name)
+    public bool IsLearned(ArtifactTypes type)
     {
-        if (!artifactItems.ContainsKey(name))
+        if (!artifactItems.ContainsKey(type))
         {
             return false;
         }
-        return _artifactLearnedList.Contains(artifactItems[name]);
+        return _artifactLearnedList.Contains(artifactItems[type]);
     }
 
     public void SetProducts(List<int> products)
@@ -114,7 +114,7 @@ public class Artifacts
 
     public List<int> GetProducts()
     {
-        return _artifactLearnedList.Select(type => (int) type.type).ToList();
+        return _artifactLearnedList.Select(item => (int) item.type).ToList();
     }
 
     public Texture getTexture(ArtifactTypes type)
