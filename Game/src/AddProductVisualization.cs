@@ -20,19 +20,19 @@ public class AddProductVisualization : MonoBehaviour
     private float _time;
     public float time_to_fade = 2f;
 
-    public void Init(List<Products.ProductItem> product)
+    public void Init(List<Products.ProductItem> products)
     {
         // The loop walks a copy because removing from the list being enumerated would throw; the
         // caller's list loses its zero items.
-        List<Products.ProductItem> TempProduct = new List<Products.ProductItem>(product);
-        foreach (var pr in TempProduct)
+        List<Products.ProductItem> productsCopy = new List<Products.ProductItem>(products);
+        foreach (var pr in productsCopy)
         {
             if (pr.Amount == 0)
             {
-                product.Remove(pr);
+                products.Remove(pr);
             }
         }
-        StartCoroutine(CorotuneProducts(product));
+        StartCoroutine(ShowProducts(products));
     }
 
     public void Init(Products.ProductItem product)
@@ -42,28 +42,28 @@ public class AddProductVisualization : MonoBehaviour
         transform.Translate(0, 0, Random.Range(0, 100));
 
         _iconMaterial = iconRenderer.materials[0];
-        var t = GameVars.Instance.products.getTexture(product.Type);
-        _iconMaterial.mainTexture = t;
-        _iconMaterial.SetTexture("_Diffuse", t);
+        var texture = GameVars.Instance.products.getTexture(product.Type);
+        _iconMaterial.mainTexture = texture;
+        _iconMaterial.SetTexture("_Diffuse", texture);
         if (product.Amount != 0)
         {
-            Color c = Color.green;
+            Color color = Color.green;
 
             // Negative amounts need no sign added because ToString already gives the minus, so -3
             // shows as "-3 ... " in red.
-            string s = product.Amount.ToString() + " " + product.TypeToString() + " ";
+            string amountText = product.Amount.ToString() + " " + product.TypeToString() + " ";
             if (product.Amount > 0)
             {
-                c = Color.green;
-                textMesh.text = "+" + s;
+                color = Color.green;
+                textMesh.text = "+" + amountText;
             }
             else
             {
-                c = Color.red;
-                textMesh.text = s;
+                color = Color.red;
+                textMesh.text = amountText;
             }
 
-            textMesh.renderer.material.color = c;
+            textMesh.renderer.material.color = color;
         }
         else
         {
@@ -90,7 +90,7 @@ public class AddProductVisualization : MonoBehaviour
             Destroy(gameObject);
 	}
 
-    private IEnumerator CorotuneProducts(List<Products.ProductItem> products)
+    private IEnumerator ShowProducts(List<Products.ProductItem> products)
     {
         foreach (Products.ProductItem pr in products)
         {
