@@ -187,8 +187,7 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
             {
                 if (workersMaximum > 0)
                 {
-                    string s = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_noMoreSlots" + workersMaximum);
-                    MessageSystem.AddMessage(s);
+                    MessageSystem.AddMessage(LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_noMoreSlots" + workersMaximum));
                 }
                 character.SetStateList(new List<ICharacter.BehaviourState>());
                 return false;
@@ -290,7 +289,7 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
 
             if (freeWorkWithoutOccupied.Count > 0)
             {
-                Transform t = null;
+                Transform nearestPoint = null;
                 if (freeWorkWithoutOccupied.Count > 0)
                 {
                     float minDist = Mathf.Infinity;
@@ -300,16 +299,16 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
                         if (dist < minDist)
                         {
                             minDist = dist;
-                            t = value;
+                            nearestPoint = value;
                         }
                     }
                 }
                 else
                 {
-                    t = transform;
+                    nearestPoint = transform;
                 }
-                _occupingWorkWaypoints.Add(character, t);
-                return t.position;
+                _occupingWorkWaypoints.Add(character, nearestPoint);
+                return nearestPoint.position;
             }
 
             return workWaypoints[0].transform.position;
@@ -335,20 +334,20 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
                 freeWorkWithoutOccupied.Remove(occupiedWorkPoint);
             }
 
-            Transform t = transform;
+            Transform workPoint = transform;
             if (freeWorkWithoutOccupied.Count > 0)
             {
                 isFree = true;
-                t = freeWorkWithoutOccupied.Count > 0
+                workPoint = freeWorkWithoutOccupied.Count > 0
                     ? freeWorkWithoutOccupied[UnityEngine.Random.Range(0, freeWorkWithoutOccupied.Count)]
                     : transform;
-                return t.position;
+                return workPoint.position;
             }
             else
             {
                 isFree = false;
-                t = workWaypoints[UnityEngine.Random.Range(0, workWaypoints.Count)];
-                return t.position;
+                workPoint = workWaypoints[UnityEngine.Random.Range(0, workWaypoints.Count)];
+                return workPoint.position;
             }
         }
 
