@@ -7,19 +7,19 @@ public class Decorations : MonoBehaviour
 
 	void Start ()
 	{
-	    foreach (GameObject obj in laternLight)
+	    foreach (GameObject lantern in laternLight)
 	    {
-            if (obj == null) continue;
+            if (lantern == null) continue;
 
-            ClickableObject cl = obj.GetComponent<ClickableObject>();
-	        if (cl != null)
+            ClickableObject clickable = lantern.GetComponent<ClickableObject>();
+	        if (clickable != null)
 	        {
-	            cl.OnClick += ScOnOnClick;
+	            clickable.OnClick += OnLanternClick;
 	        }
 	    }
 	}
 
-    void ScOnOnClick(ClickableObject sender)
+    void OnLanternClick(ClickableObject sender)
     {
         sender.gameObject.renderer.enabled = !sender.gameObject.renderer.enabled;
     }
