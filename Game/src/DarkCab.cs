@@ -39,14 +39,14 @@ public class DarkCab : MonoBehaviour
         Other.CharsOrderQuantity += quantity;
         GameObjectsDictionaryLinks.Links.CharsSpawnAmount = quantity;
         yield return new WaitForSeconds(5);
-        List<Transform> SkeletonSpawnPos = GameObjectsDictionaryLinks.Links.CharactersVars.SkeletonSpawnPos;
+        List<Transform> skeletonSpawnPos = GameObjectsDictionaryLinks.Links.CharactersVars.SkeletonSpawnPos;
 
         for (int j = 0; j < 1; j++)
         {
             for (int i = 0; i < quantity; i++)
             {
-                ICharacter ch = ICharacter.SpawnQuest(GameObjectsDictionaryLinks.Links.CharactersVars.SkeletonPrefab, SkeletonSpawnPos[i].transform.position, new ICharacter.BehaviourState(typeof(Walk), null, TownCenterBuilding.WorkPointPos));
-                ch.AfterSpawn();
+                ICharacter skeleton = ICharacter.SpawnQuest(GameObjectsDictionaryLinks.Links.CharactersVars.SkeletonPrefab, skeletonSpawnPos[i].transform.position, new ICharacter.BehaviourState(typeof(Walk), null, TownCenterBuilding.WorkPointPos));
+                skeleton.AfterSpawn();
                 Other.CharsOrderQuantity--;
             }
         }
