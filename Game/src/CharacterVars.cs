@@ -34,9 +34,9 @@ public class CharacterVars
     }
     else if (_names.ContainsKey(type) && _names[type].Count > 0)
     {
-      var arr = _names[type];
-      var neededChar = UnityEngine.Random.Range(0, arr.Count);
-      return arr["ids_" + type.ToString().ToLower() + neededChar];
+      var typeNames = _names[type];
+      var index = UnityEngine.Random.Range(0, typeNames.Count);
+      return typeNames["ids_" + type.ToString().ToLower() + index];
     }
     UnityEngine.Debug.LogError(" :: No " + type + "'s names!");
     return string.Empty;
