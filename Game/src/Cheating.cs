@@ -35,19 +35,19 @@ public class Cheating : MonoBehaviour
 
     private void OnGUICheat()
     {
-        var p = _productItem.Type;
+        var selectedType = _productItem.Type;
         for (var i = 0; i < _toolbar.Length; i++)
         {
             String s = _toolbar[i];
             s = s.Replace("_", " ");
             _toolbar[i] = s;
         }
-        int val;
-        for (val = 0; val < _values.Length; val++)
-            if (p.ToString() == _values.GetValue(val).ToString())
+        int typeIndex;
+        for (typeIndex = 0; typeIndex < _values.Length; typeIndex++)
+            if (selectedType.ToString() == _values.GetValue(typeIndex).ToString())
                 break;
-        val = GUILayout.Toolbar(val, _toolbar);
-        _productItem.Type = (Products.ProductTypes)_values.GetValue(val);
+        typeIndex = GUILayout.Toolbar(typeIndex, _toolbar);
+        _productItem.Type = (Products.ProductTypes)_values.GetValue(typeIndex);
 
         try
         {
