@@ -310,42 +310,42 @@ public class Comics : MonoBehaviour {
                 // анимация появления комикса и его уменьшения до полного размера
                 #region colorPictures
                 // анимация рамки
-                float color1 = 1.0f;
+                float lastAlpha = 1.0f;
                 // A picture's frame fades in only once the picture has settled and the previous
-                // frame is fully opaque; color1 carries that previous alpha and starts at 1 for
+                // frame is fully opaque; lastAlpha carries that previous alpha and starts at 1 for
                 // the first frame.
                 foreach (DataPicture Data in ListComics[comicIndex].picture)
                 {
                     if (Data.flag)
                     {
-                        if (color1 >= 1.0f && Data.FrameColor.a < 1.0f)
+                        if (lastAlpha >= 1.0f && Data.FrameColor.a < 1.0f)
                         {
                             // The alpha rises by the fixed time step each Update, so with a 0.02
                             // step a fade takes 50 frames whatever the real frame rate.
                             Data.FrameColor.a += Time.fixedDeltaTime;
-                        } color1 = Data.FrameColor.a;
+                        } lastAlpha = Data.FrameColor.a;
                         
-                    } color1 = Data.FrameColor.a;
+                    } lastAlpha = Data.FrameColor.a;
                     
                 }
                 // flag means "every earlier picture has settled and its frame is opaque"; it
                 // starts true so the first picture can begin.
                 bool flag = true;
-                color1 = 1.0f;
+                lastAlpha = 1.0f;
                 
                 // анимация картинки
                 foreach (DataPicture Data in ListComics[comicIndex].picture)
                 {
                     // A picture fades in only after the previous picture is fully opaque and has
                     // settled.
-                    if (color1>=1.0f && Data.color.a < 1.0f && flag)
+                    if (lastAlpha>=1.0f && Data.color.a < 1.0f && flag)
 					    Data.color.a += Time.fixedDeltaTime;
 
-                    color1 = Data.color.a;
+                    lastAlpha = Data.color.a;
                     // flag is cleared here and set again only if this picture finishes its shrink
                     // in this step.
                     flag = false;
-                    if (color1 >= 1.0f)
+                    if (lastAlpha >= 1.0f)
                     {
                         if (Data.timerImage <= 0.0f)
                         {
@@ -391,9 +391,9 @@ public class Comics : MonoBehaviour {
                 }
                 
 
-                // After the loop, color1 and flag describe the last picture, so the close timer
+                // After the loop, lastAlpha and flag describe the last picture, so the close timer
                 // runs only once the whole comic has settled.
-                if (color1 >= 1.0f && flag)
+                if (lastAlpha >= 1.0f && flag)
                 {
                     timeClose += Time.fixedDeltaTime;
                 }
