@@ -13,7 +13,7 @@ using UnityEngine;
 public class BrightnesChange : MonoBehaviour {
 
     #region Shader
-    private const string ShaderPath = "_Brightnes";
+    private const string BrightnessProperty = "_Brightnes";
     #endregion
 
     [HideInInspector]
@@ -74,10 +74,10 @@ public class BrightnesChange : MonoBehaviour {
 
         // The value is written every frame, even when unchanged, to the pulsing light and every
         // listed material.
-        ligthningMaterialOver.SetFloat(ShaderPath, _matAlpha);
+        ligthningMaterialOver.SetFloat(BrightnessProperty, _matAlpha);
         foreach (var mat in mats)
         {
-            mat.SetFloat(ShaderPath, _matAlpha);
+            mat.SetFloat(BrightnessProperty, _matAlpha);
         }
     }
 
