@@ -16,7 +16,7 @@ public abstract class BaseEnemy : ICharacter
 
     protected Vector3 _spawnPos;
      
-    protected List<Products.ProductItem> steledProducts;
+    protected List<Products.ProductItem> stolenProducts;
 
     public bool isProductsStolen = false;
     public GameObject particle;
@@ -53,10 +53,10 @@ public abstract class BaseEnemy : ICharacter
             (System.Action)(() =>
             {
                 Stealing();
-                steledProducts = new List<Products.ProductItem>();
+                stolenProducts = new List<Products.ProductItem>();
                 foreach (Products.ProductItem product in WalkthroughCost)
                 {
-                    steledProducts.Add(new Products.ProductItem(product.Type, GameVars.Instance.products.TakeProduct(product, transform.position)));
+                    stolenProducts.Add(new Products.ProductItem(product.Type, GameVars.Instance.products.TakeProduct(product, transform.position)));
                 }
                 isProductsStolen = true;
             })
