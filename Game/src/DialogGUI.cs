@@ -63,22 +63,22 @@ public class DialogGUI : MonoBehaviour
 			{
 				this.CheckAnotherInterlocutor();
 			}
-			Rect areaR = new Rect((float)Screen.width * this.dialogRectPercentage.x, (float)Screen.height * this.dialogRectPercentage.y, (float)Screen.height * this.dialogRectPercentage.height * 0.686f, (float)Screen.height * this.dialogRectPercentage.height);
+			Rect areaR = new Rect(Screen.width * this.dialogRectPercentage.x, Screen.height * this.dialogRectPercentage.y, Screen.height * this.dialogRectPercentage.height * 0.686f, Screen.height * this.dialogRectPercentage.height);
 			Rect portraitR = new Rect(0f, 0f, areaR.width, areaR.height);
 			Rect portraitR2 = new Rect(areaR.width, 0f, -areaR.width, areaR.height);
 			Rect mainDialogRect = areaR;
-			Rect anotherDialogRect = new Rect((float)Screen.width - areaR.width - areaR.x, areaR.y, areaR.width, areaR.height);
-			Rect rect = UI.CalculateRect(this.closeRect, areaR);
+			Rect anotherDialogRect = new Rect(Screen.width - areaR.width - areaR.x, areaR.y, areaR.width, areaR.height);
+			Rect closeButtonRect = UI.CalculateRect(this.closeRect, areaR);
 			if (this._interlocutors.Key != null)
 			{
 				if (DialogStructure.dialogList[0].block)
 				{
 					GUI.depth = 8;
-					rect.x += mainDialogRect.x;
-					rect.y += mainDialogRect.y;
-					if (!rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+					closeButtonRect.x += mainDialogRect.x;
+					closeButtonRect.y += mainDialogRect.y;
+					if (!closeButtonRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
-						GUI.Button(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty, new GUIStyle());
+						GUI.Button(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, new GUIStyle());
 					}
 				}
 				this.DrawDialog(mainDialogRect, portraitR, areaR, DialogStructure.dialogList[0].isLeft, this._interlocutors.Key);
@@ -88,11 +88,11 @@ public class DialogGUI : MonoBehaviour
 				if (DialogStructure.dialogList[0].block)
 				{
 					GUI.depth = 8;
-					rect.x += anotherDialogRect.x;
-					rect.y += anotherDialogRect.y;
-					if (!rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+					closeButtonRect.x += anotherDialogRect.x;
+					closeButtonRect.y += anotherDialogRect.y;
+					if (!closeButtonRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 					{
-						GUI.Button(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty, new GUIStyle());
+						GUI.Button(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, new GUIStyle());
 					}
 				}
 				this.DrawDialog(anotherDialogRect, portraitR2, areaR, !DialogStructure.dialogList[0].isLeft, this._interlocutors.Value);
@@ -110,12 +110,12 @@ public class DialogGUI : MonoBehaviour
 		{
 			GUILayout.BeginArea(areaR);
 			GUI.DrawTexture(portraitR, texture);
-			Rect rect = new Rect(0f, dialogRect.height * 0.5f, dialogRect.width, dialogRect.height * 0.5f);
+			Rect textRect = new Rect(0f, dialogRect.height * 0.5f, dialogRect.width, dialogRect.height * 0.5f);
 			if (isActive)
 			{
-				GUI.DrawTexture(rect, this.textholderTexture);
+				GUI.DrawTexture(textRect, this.textholderTexture);
 			}
-			rect = UI.CalculateRect(this.dialogTextRectPercentage, rect);
+			textRect = UI.CalculateRect(this.dialogTextRectPercentage, textRect);
 			if (string.IsNullOrEmpty(this._textToShow) || (int)this._screenSize.x != Screen.width || (int)this._screenSize.y != Screen.height)
 			{
 				this._textToShow = DialogStructure.dialogList[0].text;
@@ -126,8 +126,8 @@ public class DialogGUI : MonoBehaviour
 			}
 			if (isActive)
 			{
-				dialogTextStyle.fontSize = (int)(rect.width / 20f);
-				GUI.Label(rect, this._textToShow, this.dialogTextStyle);
+				dialogTextStyle.fontSize = (int)(textRect.width / 20f);
+				GUI.Label(textRect, this._textToShow, this.dialogTextStyle);
 			}
 			GUILayout.EndArea();
 		}
@@ -138,32 +138,32 @@ public class DialogGUI : MonoBehaviour
 		{
 			if (!DialogStructure.dialogList[0].AutoClose)
 			{
-				GUIStyle gUIStyle = new GUIStyle(this.dialogTextStyle);
-				Rect rect2 = new Rect(0f, 0f, dialogRect.width, dialogRect.height);
-				string text = string.Empty;
+				GUIStyle closeButtonStyle = new GUIStyle(this.dialogTextStyle);
+				Rect closeButtonRect = new Rect(0f, 0f, dialogRect.width, dialogRect.height);
+				string closeButtonText = string.Empty;
 				if (DialogStructure.dialogList[0].isTutorial)
 				{
-					rect2 = UI.CalculateRect(this.closeRect, dialogRect);
-					this.closeStyle.fontSize = (int)(rect2.height / 2f);
-					gUIStyle = this.closeStyle;
-					text = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close");
+					closeButtonRect = UI.CalculateRect(this.closeRect, dialogRect);
+					this.closeStyle.fontSize = (int)(closeButtonRect.height / 2f);
+					closeButtonStyle = this.closeStyle;
+					closeButtonText = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close");
 					if (!GamePause.isPause)
 						GamePause.Pause (false);
 					Texture picTexture = Resources.Load(DialogStructure.dialogList[0].picPath) as Texture;
 					if (picTexture != null)
 					{
-						GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), picTexture);
+						GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), picTexture);
 					}
 				}
-				rect2 = UI.CalculateRect(this.closeRect, dialogRect);
-				this.closeStyle.fontSize = (int)(rect2.height / 2f);
-				gUIStyle = this.closeStyle;
-				text = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close");
+				closeButtonRect = UI.CalculateRect(this.closeRect, dialogRect);
+				this.closeStyle.fontSize = (int)(closeButtonRect.height / 2f);
+				closeButtonStyle = this.closeStyle;
+				closeButtonText = LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_close");
 				
 				try
 				{
 					GUILayout.BeginArea(areaR);
-					if (GUI.Button(rect2, text, gUIStyle) || timer <= 0f)
+					if (GUI.Button(closeButtonRect, closeButtonText, closeButtonStyle) || timer <= 0f)
 					{
 						DialogStructure.dialogList[0].text = string.Empty;
 						if (string.IsNullOrEmpty(DialogStructure.dialogList[0].text))
@@ -190,7 +190,7 @@ public class DialogGUI : MonoBehaviour
 				{
 				}
 			}
-			else if (GUI.Button(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), string.Empty, new GUIStyle()) || timer <= 0f)
+			else if (GUI.Button(new Rect(0f, 0f, Screen.width, Screen.height), string.Empty, new GUIStyle()) || timer <= 0f)
 			{
 				DialogStructure.dialogList[0].text = string.Empty;
 				if (string.IsNullOrEmpty(DialogStructure.dialogList[0].text))
@@ -216,27 +216,27 @@ public class DialogGUI : MonoBehaviour
 
 	private void CheckAnotherInterlocutor()
 	{
-		Texture key = null;
-		Texture value = null;
+		Texture leftPortrait = null;
+		Texture rightPortrait = null;
 		using (List<DialogStructure>.Enumerator enumerator = DialogStructure.dialogList.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
 				DialogStructure current = enumerator.Current;
-				if (key == null && value == null)
+				if (leftPortrait == null && rightPortrait == null)
 				{
 					if (current.isLeft)
 					{
-						key = this._dictionaryCharacterTexture[current.character];
+						leftPortrait = this._dictionaryCharacterTexture[current.character];
 					}
 					else
 					{
-						value = this._dictionaryCharacterTexture[current.character];
+						rightPortrait = this._dictionaryCharacterTexture[current.character];
 					}
 				}
 			}
 		}
-		this._interlocutors = new KeyValuePair<Texture, Texture>(key, value);
+		this._interlocutors = new KeyValuePair<Texture, Texture>(leftPortrait, rightPortrait);
 	}
 
 	private void CenterCamera()
