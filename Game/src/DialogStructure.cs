@@ -110,17 +110,17 @@ public class DialogStructure
 		this.block = block;
 	}
 
-	public DialogStructure(bool block, DialogStructure.Characters character, string text, bool isLeft, bool isTutorial, bool _noStop)
+	public DialogStructure(bool block, DialogStructure.Characters character, string text, bool isLeft, bool isTutorial, bool noStop)
 	{
 		this.character = character;
 		this.text = text;
 		this.isLeft = isLeft;
 		this.isTutorial = isTutorial;
 		this.block = block;
-		this.noStop = _noStop;
+		this.noStop = noStop;
 	}
 
-	public DialogStructure(bool block, DialogStructure.Characters character, string text, bool isLeft, bool isTutorial, string picPath, bool _noStop)
+	public DialogStructure(bool block, DialogStructure.Characters character, string text, bool isLeft, bool isTutorial, string picPath, bool noStop)
 	{
 		this.character = character;
 		this.text = text;
@@ -128,7 +128,7 @@ public class DialogStructure
 		this.isTutorial = isTutorial;
 		this.picPath = picPath;
 		this.block = block;
-		this.noStop = _noStop;
+		this.noStop = noStop;
 	}
 
 	public DialogStructure(bool block, DialogStructure.Characters character, int id, string text, bool isLeft)
