@@ -45,8 +45,8 @@ public class DragCharacter : MonoBehaviour
             return;
         }
 
-        foreach (bool bRect in BuildingsGUI._openMenus)
-            if (bRect)
+        foreach (bool isMenuOpen in BuildingsGUI._openMenus)
+            if (isMenuOpen)
                 return;
 
         if (!GameVars.Instance.isGodHand && Input.GetMouseButtonDown(0) && !flagMouse)
@@ -110,7 +110,7 @@ public class DragCharacter : MonoBehaviour
         MakeAnchor();
     }
 
-    public void CatchCharacter(BaseCharacter bc, Vector3 _hitPoint)
+    public void CatchCharacter(BaseCharacter bc, Vector3 hitPoint)
     {
         if (bc == null)
             return;
@@ -122,7 +122,7 @@ public class DragCharacter : MonoBehaviour
 
         _origPosY = bc.transform.position.y;
 
-        _anchor.transform.position = _hitPoint;
+        _anchor.transform.position = hitPoint;
 
         aStarAI = baseCharacter.GetComponent<AStarAI>();
         aStarAI.Stop();
@@ -160,21 +160,21 @@ public class DragCharacter : MonoBehaviour
         {            
             GameVars.Instance.selectedBaseCharacter = baseCharacter;
             
-            List<ICharacter.BehaviourState> stList = baseCharacter.StateBehaviours;
-            foreach(ICharacter.BehaviourState sta in stList)
+            List<ICharacter.BehaviourState> states = baseCharacter.StateBehaviours;
+            foreach(ICharacter.BehaviourState state in states)
             {
-                if(sta.Target != null)
+                if(state.Target != null)
                 {
-                    BaseBuilding building = sta.Target.GetComponent<BaseBuilding>();
+                    BaseBuilding building = state.Target.GetComponent<BaseBuilding>();
                     if(building != null)
                     {
                         building.WorkedLeaved(baseCharacter);
                     }
                 }
             }
-            ICharacter.BehaviourState lastStates = baseCharacter.CurrentState;
+            ICharacter.BehaviourState currentState = baseCharacter.CurrentState;
 
-            if (lastStates.BehavioutType == typeof(WaitTime))
+            if (currentState.BehavioutType == typeof(WaitTime))
             {
                 baseCharacter.InsertStateList(
                     new List<ICharacter.BehaviourState>()
@@ -232,9 +232,9 @@ public class DragCharacter : MonoBehaviour
                 if (Physics.Raycast(camRay, out hit, Mathf.Infinity, buildingsLayerMask))
                 {
                     House house = hit.collider.GetComponent<House>();
-                    TownCenterBuilding Center = hit.collider.GetComponent<TownCenterBuilding>();                    
+                    TownCenterBuilding townCenter = hit.collider.GetComponent<TownCenterBuilding>();                    
 
-                    if (house == null && Center == null)
+                    if (house == null && townCenter == null)
                         SystemVars.Instance.cursorType = Cursor.CursorType.Work;
                 }
                 else
@@ -252,9 +252,9 @@ public class DragCharacter : MonoBehaviour
     {
         if (_anchor != null && baseCharacter != null && navigationFound)
         {
-            Transform tCharacter = baseCharacter.transform;
+            Transform characterTransform = baseCharacter.transform;
             baseCharacter.transform.rotation = Quaternion.identity;
-            tCharacter.Translate(Vector3.up * (_origPosY - tCharacter.position.y) + Vector3.forward * (tCharacter.position.y - _origPosY), Space.World);
+            characterTransform.Translate(Vector3.up * (_origPosY - characterTransform.position.y) + Vector3.forward * (characterTransform.position.y - _origPosY), Space.World);
             if (navigationFound)
             {
                 if (baseCharacter != null)
@@ -273,43 +273,43 @@ public class DragCharacter : MonoBehaviour
                 RaycastHit hit;
                 if (Physics.Raycast(camRay, out hit, Mathf.Infinity, buildingsLayerMask))
                 {
-                    List<ICharacter.BehaviourState> stBehList = baseCharacter.StateBehaviours;
-                    foreach (ICharacter.BehaviourState sta in stBehList)
+                    List<ICharacter.BehaviourState> states = baseCharacter.StateBehaviours;
+                    foreach (ICharacter.BehaviourState state in states)
                     {
-                        if (sta.Target != null)
+                        if (state.Target != null)
                         {
-                            BaseBuilding building = sta.Target.GetComponent<BaseBuilding>();
+                            BaseBuilding building = state.Target.GetComponent<BaseBuilding>();
                             if (building != null)
                             {
                                 building.WorkedLeaved(baseCharacter);
                             }
                         }
                     }
-                    BaseBuilding bb = hit.collider.gameObject.GetComponent<BaseBuilding>();
-                    TownCenterBuilding tbb = hit.collider.gameObject.GetComponent<TownCenterBuilding>();
-                    Building bd = hit.collider.gameObject.GetComponent<Building>();
+                    BaseBuilding hitBaseBuilding = hit.collider.gameObject.GetComponent<BaseBuilding>();
+                    TownCenterBuilding hitTownCenter = hit.collider.gameObject.GetComponent<TownCenterBuilding>();
+                    Building hitBuilding = hit.collider.gameObject.GetComponent<Building>();
                     Vector3 stayPoint = Vector3.zero;
                     bool crops = false;
 
-                    if (bd != null)
-                        stayPoint = bd.GetWorkPointPos(out crops);
-                    if (bb != null)
-                        stayPoint = bb.GetWorkPointPos(out crops);
+                    if (hitBuilding != null)
+                        stayPoint = hitBuilding.GetWorkPointPos(out crops);
+                    if (hitBaseBuilding != null)
+                        stayPoint = hitBaseBuilding.GetWorkPointPos(out crops);
 
                                         
                     if (stayPoint != Vector3.zero)
                     {
                         if (PositionIsAccessable(stayPoint, lastStandNode))
                         {
-                            if (tbb == null)
+                            if (hitTownCenter == null)
                             {
                                 baseCharacter.transform.position = stayPoint;
                                 baseCharacter.transform.Translate(Vector3.up * (_origPosY - baseCharacter.transform.position.y));
                             }
-                            if (stBehList.Count > 1)
-                                stBehList.RemoveRange(0, 2);
-                            stBehList.Insert(0, new ICharacter.BehaviourState(typeof(Work), hit.collider.gameObject));
-                            baseCharacter.SetStateList(stBehList);
+                            if (states.Count > 1)
+                                states.RemoveRange(0, 2);
+                            states.Insert(0, new ICharacter.BehaviourState(typeof(Work), hit.collider.gameObject));
+                            baseCharacter.SetStateList(states);
                         }
                         else
                         {
@@ -318,7 +318,7 @@ public class DragCharacter : MonoBehaviour
                         }
                     }
 
-                    if (tbb != null)
+                    if (hitTownCenter != null)
                     {
                         if (!PositionIsAccessable(baseCharacter.transform.position, lastStandNode))
                         {
@@ -340,10 +340,10 @@ public class DragCharacter : MonoBehaviour
                         Debug.Log("ReleaseCharacter");
                         baseCharacter.transform.position = GetNearestNodePosition(lastStandNode, baseCharacter);
                     }
-                    List<ICharacter.BehaviourState> stList = baseCharacter.StateBehaviours;
-                    stList.Remove(new ICharacter.BehaviourState(typeof(Dragable), baseCharacter.gameObject));
-                    stList.Remove(new ICharacter.BehaviourState(typeof(Spawn), baseCharacter.gameObject));
-                    baseCharacter.SetStateList(stList);
+                    List<ICharacter.BehaviourState> states = baseCharacter.StateBehaviours;
+                    states.Remove(new ICharacter.BehaviourState(typeof(Dragable), baseCharacter.gameObject));
+                    states.Remove(new ICharacter.BehaviourState(typeof(Spawn), baseCharacter.gameObject));
+                    baseCharacter.SetStateList(states);
                 }
             }
 
@@ -353,7 +353,7 @@ public class DragCharacter : MonoBehaviour
         }
     }
 
-    private Vector3 GetNearestNodePosition(Pathfinding.Node lastStandNode, BaseCharacter bCharacter)
+    private Vector3 GetNearestNodePosition(Pathfinding.Node lastStandNode, BaseCharacter character)
     {
         AstarPath astar = GameObjectsDictionaryLinks.Links.PathfindingSystem;
         
@@ -364,7 +364,7 @@ public class DragCharacter : MonoBehaviour
         nn.constrainWalkability = true;
         nn.constrainDistance = false;
         nn.constrainTags = false;
-        Pathfinding.Node checkPositionNode = astar.GetNearest(bCharacter.transform.position, nn).node;
+        Pathfinding.Node checkPositionNode = astar.GetNearest(character.transform.position, nn).node;
         if (checkPositionNode != null)
         {
             return (Vector3)checkPositionNode.position;
@@ -373,10 +373,10 @@ public class DragCharacter : MonoBehaviour
             return Vector3.zero;
     }
 
-    private bool PositionIsAccessable(Vector3 pos, Pathfinding.Node lastN)
+    private bool PositionIsAccessable(Vector3 pos, Pathfinding.Node lastNode)
     {
-        Pathfinding.Node cN = astar.GetNearest(pos).node;
-        if (!cN.walkable || lastN.area != cN.area)
+        Pathfinding.Node nearestNode = astar.GetNearest(pos).node;
+        if (!nearestNode.walkable || lastNode.area != nearestNode.area)
         {
             return false;
         }
