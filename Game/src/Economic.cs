@@ -110,9 +110,9 @@ public static class Economic
     {
         int gold = (from type in sell where ProductToGold.ContainsKey(type.Key) select Convert.ToInt32(ProductToGold[type.Key] * type.Value * (TradeSale.ContainsKey(type.Key) ? TradeSale[type.Key] : 1f))).Sum();
         int artifacts = bye.Sum(art => GameVars.Instance.artifacts.artifactItems[art].price);
-        int ghost = ghosts * GhostPrice;
-        int cryst = crystals * CrystalPrice;
-        return gold - artifacts - ghost - cryst;
+        int ghostCost = ghosts * GhostPrice;
+        int crystalCost = crystals * CrystalPrice;
+        return gold - artifacts - ghostCost - crystalCost;
     }
 
     public static void StartSale(Enum type, float percentage)
@@ -140,15 +140,15 @@ public static class Economic
             {
                 if (pair.Key is Products.ProductTypes)
                 {
-                    GameVars.Instance.products.RemoveProduct(new Products.ProductItem((Products.ProductTypes) ((object) pair.Key), pair.Value));
+                    GameVars.Instance.products.RemoveProduct(new Products.ProductItem((Products.ProductTypes)pair.Key, pair.Value));
                 }
                 else if (pair.Key is WorkshopProducts.WorkshopProductItem)
                 {
-                    GameVars.Instance.workshopProducts.RemoveItem((WorkshopProducts.WorkshopProductItem)((object)pair.Key), pair.Value);
+                    GameVars.Instance.workshopProducts.RemoveItem((WorkshopProducts.WorkshopProductItem)pair.Key, pair.Value);
                 }
                 else if (pair.Key is Souvenir.SouvenirItem)
                 {
-                    GameVars.Instance.souvenirs.RemoveItem((Souvenir.SouvenirItem) ((object) pair.Key), pair.Value);
+                    GameVars.Instance.souvenirs.RemoveItem((Souvenir.SouvenirItem)pair.Key, pair.Value);
                 }
             }
         }
