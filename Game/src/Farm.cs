@@ -84,12 +84,12 @@ public class Farm : BaseBuilding
 
     protected override void Start()
     {
-        int furnesTmp = workersMaximum;
+        int savedWorkersMaximum = workersMaximum;
 
         GameObjectsDictionaryLinks.Links.PathfindingSystem.ScanWithGUI();
         base.Start();
  
-        workersMaximum = furnesTmp;
+        workersMaximum = savedWorkersMaximum;
         timer = WorkingTime;
         Product = availableProducts[0];
         target = gameObject;
@@ -110,7 +110,7 @@ public class Farm : BaseBuilding
             {
                 if (i <= BuildingLevel)
                 {
-                    go.ChangeLayer(16);
+                    go.ChangeLayer((int)GameVars.Layers.MutualObjects);
                     GardenCell gardenCell = go.GetComponent<GardenCell>();
                     gardenCell.WorkingTime = WorkingTime;
 
@@ -137,8 +137,7 @@ public class Farm : BaseBuilding
 
         if (!WorkersList.Contains(character))
         {
-            int tmp = WorkersList.Count;
-            if (tmp >= workersMaximum)
+            if (WorkersList.Count >= workersMaximum)
             {
                 character.SetStateList(new List<ICharacter.BehaviourState>());
                 return false;
@@ -181,15 +180,15 @@ public class Farm : BaseBuilding
             {
                 if (!c.IsBusy || (c.CurrentState.BehavioutType == typeof (Work) && c.CurrentState.Target != gameObject))
                 {
-                    bool flag = true;
+                    bool notAtGardenCell = true;
                     foreach (GardenCell g in allGardenCell)
                     {
                         if (c.CurrentState.Target == g.gameObject)
                         {
-                            flag = false;
+                            notAtGardenCell = false;
                         }
                     }
-                    if (flag)
+                    if (notAtGardenCell)
                     {
                         WorkedLeaved(c);
                     }
@@ -242,30 +241,30 @@ public class Farm : BaseBuilding
 
     public void ChangeTexture(GardenCell bed)
     {
-        int t = 0;
+        int textureIndex = 0;
 
         if (state == States.empty)
         {
-            t = 1;
+            textureIndex = 1;
         }
         if (state == States.plant)
         {
-            t = 2;
+            textureIndex = 2;
         }
         if (state == States.water)
         {
-            t = 3;
+            textureIndex = 3;
         }
         if (state == States.grown)
         {
-            t = 0;
+            textureIndex = 0;
         }
 
         if (gardenCellTextures.ContainsKey(bed.Product.Type))
         {
-            Texture textureToSet = gardenCellTextures[bed.Product.Type][t];
+            Texture textureToSet = gardenCellTextures[bed.Product.Type][textureIndex];
             bed.textureGo.renderer.material.mainTexture = textureToSet;
-            bed.num = t;
+            bed.num = textureIndex;
         }
         else
         {
@@ -300,7 +299,7 @@ public class Farm : BaseBuilding
             item.empty = true;
         }
 
-        workAnimation = Animations[t];
+        workAnimation = Animations[textureIndex];
     }
 
     public void GardenCellReset(GardenCell bed)
