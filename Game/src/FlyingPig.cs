@@ -11,18 +11,18 @@ public class FlyingPig : BaseEnemy
     public int maxDistanceToSteal;
     public int productsStealedCount;
     public int productsStealed;
-    private float Timer;
+    private float stealTimer;
     private Vector3 spawnPos;
-    private int random;
+    private int spawnIndex;
 
     protected override void Init()
     {
-        random = Random.Range(0, 3);
-        Timer = 0;
+        spawnIndex = Random.Range(0, 3);
+        stealTimer = 0;
         maxDistanceToSteal = 100;
         myTransform = transform; //take the transform
 
-        spawnPos = GameObjectsDictionaryLinks.Links.EnemiesVars.FlyingPigSpawnPos[random].position;
+        spawnPos = GameObjectsDictionaryLinks.Links.EnemiesVars.FlyingPigSpawnPos[spawnIndex].position;
         target = GameObjectsDictionaryLinks.Links.EnemiesVars.FlyingPigTargetPos.position;
         target.y = spawnPos.y;
 
@@ -58,15 +58,15 @@ public class FlyingPig : BaseEnemy
         if (Vector3.Distance(target, myTransform.position) <= maxDistanceToSteal)
         {
 
-            Timer += Time.deltaTime;
-            if (Timer >= 2.0f)
+            stealTimer += Time.deltaTime;
+            if (stealTimer >= 2.0f)
             {
                 productsStealed = GameVars.Instance.products.TakeProducts(WalkthroughCost, myTransform.position);
                 productsStealedCount++;
                 if (!AnimationIsPlaying("walkfull"))
                     CrossfadeAnimation("walkfull");
 
-                Timer = 0;
+                stealTimer = 0;
             }
 
             if (target == spawnPos)
