@@ -110,12 +110,12 @@ public class FoodTable : BaseBuilding
 
                 if (foodSources.Count > 0)
                 {
-                    GameObject trg = foodSources[Random.Range(0, foodSources.Count)].gameObject;
+                    GameObject foodSource = foodSources[Random.Range(0, foodSources.Count)].gameObject;
                     WorkedLeaved(c);
                     _waitChars.Remove(c);
                     c.hunger.orderedToEat = false;
 
-                    c.SetStateList(new List<ICharacter.BehaviourState> {new ICharacter.BehaviourState(typeof (Work), trg)});
+                    c.SetStateList(new List<ICharacter.BehaviourState> {new ICharacter.BehaviourState(typeof (Work), foodSource)});
 
                 }
 
