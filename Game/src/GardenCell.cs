@@ -28,13 +28,13 @@ public class GardenCell : BaseBuilding
 
     protected override void Start()
     {
-        List<Transform> tmp = new List<Transform>(workWaypoints);
+        List<Transform> savedWaypoints = new List<Transform>(workWaypoints);
         workWaypoints = new List<Transform>();
 
         base.Start();
 
-        workWaypoints = new List<Transform>(tmp);
-        tmp = new List<Transform>();
+        workWaypoints = new List<Transform>(savedWaypoints);
+        savedWaypoints = new List<Transform>();
 
         WorkersList = new List<BaseCharacter>();
 
@@ -44,7 +44,7 @@ public class GardenCell : BaseBuilding
 
         if (farm.GardenCellDic.ContainsKey(this))
         {
-            gameObject.ChangeLayer(16);
+            gameObject.ChangeLayer((int)GameVars.Layers.MutualObjects);
             Product = farm.availableProducts[productIndex];
         }
         else
@@ -126,17 +126,17 @@ public class GardenCell : BaseBuilding
                                                   });
                     }
 
-                    bool flag = true;
+                    bool noTarget = true;
                     if (farm.target != null)
                     {
-                        flag = false;
+                        noTarget = false;
                     }
-                    if (flag)
+                    if (noTarget)
                     {
-                        Vector3 t = new Vector3(farm.gameObject.transform.position.x, farm.gameObject.transform.position.y, bchar.transform.position.z);
+                        Vector3 walkPoint = new Vector3(farm.gameObject.transform.position.x, farm.gameObject.transform.position.y, bchar.transform.position.z);
                         bchar.SetStateList(new List<ICharacter.BehaviourState>
                                                {                                                   
-                                                   new ICharacter.BehaviourState(typeof (Walk), null, t),
+                                                   new ICharacter.BehaviourState(typeof (Walk), null, walkPoint),
                                                    new ICharacter.BehaviourState(typeof (Work), farm.gameObject)
                                                });
                     }
@@ -179,7 +179,7 @@ public class GardenCell : BaseBuilding
 
     protected override void MouseOver()
     {
-        if (gameObject.layer == 9 || gameObject.layer == 16 || gameObject.layer == 0)
+        if (gameObject.layer == (int)GameVars.Layers.OverlayObjects || gameObject.layer == (int)GameVars.Layers.MutualObjects || gameObject.layer == (int)GameVars.Layers.Default)
         {
 
             TooltipGUI.tooltipString.buildings = LocalizationVars.Instance.localizationStrings.GetString("ids_buildingt0");
