@@ -26,14 +26,14 @@ public class GolemReviving : MonoBehaviour
             clickableObject.enabled = false;
             collider.enabled = false;
             gameObject.AddComponent<CharacterController>();
-            CharacterController cc = gameObject.GetComponent<CharacterController>();
-            cc.center = Vector3.up * 50;
-            cc.radius = 40;
-            cc.height = 100;
+            CharacterController controller = gameObject.GetComponent<CharacterController>();
+            controller.center = Vector3.up * 50;
+            controller.radius = 40;
+            controller.height = 100;
             gameObject.AddComponent<QuestCharacterWalkAI>();
-            QuestCharacterWalkAI script = GetComponent<QuestCharacterWalkAI>();
-            script.possibleNodes = possibleNodes;
-            script.animationObject = animationObject;
+            QuestCharacterWalkAI walkAI = GetComponent<QuestCharacterWalkAI>();
+            walkAI.possibleNodes = possibleNodes;
+            walkAI.animationObject = animationObject;
             enabled = false;
         }
     }
@@ -46,11 +46,11 @@ public class GolemReviving : MonoBehaviour
 
     public void Play()
     {
-        GridGraph gg = (AstarPath.active.graphs[0] as GridGraph);
+        GridGraph grid = (AstarPath.active.graphs[0] as GridGraph);
         List<Node> result = new List<Node>();
-        if (gg != null)
+        if (grid != null)
         {
-            result = gg.GetNodesInArea(collider.bounds);
+            result = grid.GetNodesInArea(collider.bounds);
 
             var constraint = NNConstraint.None;
             constraint.constrainWalkability = true;
