@@ -35,8 +35,8 @@ public class GameObjectsDictionary : MonoBehaviour
             get
             {
                 var i = 0;
-                var val = UnityEngine.Random.Range(0, CharacterPrefabsMan.Count);
-                for (i = val; i < CharacterPrefabsMan.Count; i++)
+                var startIndex = UnityEngine.Random.Range(0, CharacterPrefabsMan.Count);
+                for (i = startIndex; i < CharacterPrefabsMan.Count; i++)
                 {
                     if (!CharacterPrefabsManFlag[i])
                     {
@@ -45,7 +45,7 @@ public class GameObjectsDictionary : MonoBehaviour
                         return CharacterPrefabsMan[i];
                     }
                 }
-                for (i = val; i >= 0; i--)
+                for (i = startIndex; i >= 0; i--)
                 {
                     if (!CharacterPrefabsManFlag[i])
                     {
@@ -54,7 +54,7 @@ public class GameObjectsDictionary : MonoBehaviour
                         return CharacterPrefabsMan[i];
                     }
                 }
-                return CharacterPrefabsWomanFlag.Contains(false) ? WomanPrefab : CharacterPrefabsMan[val];
+                return CharacterPrefabsWomanFlag.Contains(false) ? WomanPrefab : CharacterPrefabsMan[startIndex];
             }
         }
         public GameObject WomanPrefab
@@ -63,8 +63,8 @@ public class GameObjectsDictionary : MonoBehaviour
             {
 
                 var i = 0;
-                var val = UnityEngine.Random.Range(0, CharacterPrefabsWoman.Count);
-                for (i = val; i < CharacterPrefabsWoman.Count; i++)
+                var startIndex = UnityEngine.Random.Range(0, CharacterPrefabsWoman.Count);
+                for (i = startIndex; i < CharacterPrefabsWoman.Count; i++)
                 {
                     if (!this.CharacterPrefabsWomanFlag[i])
                     {
@@ -73,7 +73,7 @@ public class GameObjectsDictionary : MonoBehaviour
                         return CharacterPrefabsWoman[i];
                     }
                 }
-                for (i = val; i >= 0; i--)
+                for (i = startIndex; i >= 0; i--)
                 {
                     if (!this.CharacterPrefabsWomanFlag[i])
                     {
@@ -82,7 +82,7 @@ public class GameObjectsDictionary : MonoBehaviour
                         return CharacterPrefabsWoman[i];
                     }
                 }
-                return CharacterPrefabsManFlag.Contains(false) ? ManPrefab : CharacterPrefabsWoman[val];
+                return CharacterPrefabsManFlag.Contains(false) ? ManPrefab : CharacterPrefabsWoman[startIndex];
             }
         }
     }
@@ -213,23 +213,23 @@ public class GameObjectsDictionary : MonoBehaviour
         SystemVars.Instance.WarehouseList = new List<WarehouseBuilding>();
         if (objects != null)
         {
-            foreach (BaseBuilding t in objects)
+            foreach (BaseBuilding building in objects)
             {
-                if (t.Type == BaseBuilding.BuildingType.Warehouse)
+                if (building.Type == BaseBuilding.BuildingType.Warehouse)
                 {
-                    SystemVars.Instance.WarehouseList.Add((WarehouseBuilding)t);
+                    SystemVars.Instance.WarehouseList.Add((WarehouseBuilding)building);
                 }
-                else if (t.Type == BaseBuilding.BuildingType.FoodTable)
+                else if (building.Type == BaseBuilding.BuildingType.FoodTable)
                 {
-                    SystemVars.Instance.FoodTableList.Add((FoodTable)t);
+                    SystemVars.Instance.FoodTableList.Add((FoodTable)building);
                 }
-                else if (t.Type == BaseBuilding.BuildingType.Treasure)
+                else if (building.Type == BaseBuilding.BuildingType.Treasure)
                 {
-                    SystemVars.Instance.treasureList.Add((Treasure)t);
+                    SystemVars.Instance.treasureList.Add((Treasure)building);
                 }
-                if (SystemVars.Instance.BuildingList.Contains(t))
+                if (SystemVars.Instance.BuildingList.Contains(building))
                     continue;
-                SystemVars.Instance.BuildingList.Add(t);
+                SystemVars.Instance.BuildingList.Add(building);
             }
         }
         GameVars.Instance.products.AddProduct(new Products.ProductItem(Products.ProductTypes.Mana, 500));
@@ -248,15 +248,15 @@ public class GameObjectsDictionary : MonoBehaviour
         }
         catch
         {
-            string[] mass = Directory.GetFiles(GameSerialization._PatchUser);
-            for (int i = 0; i < mass.Length; i++) File.Delete(mass[i]);
+            string[] files = Directory.GetFiles(GameSerialization._PatchUser);
+            for (int i = 0; i < files.Length; i++) File.Delete(files[i]);
             Directory.Delete(GameSerialization._PatchUser);
             if (Directory.GetDirectories(MenuGUI.AppData).Length == 0)
                 MenuGUI._numMenu = 1;
             else
                 MenuGUI._numMenu = 2;
-            var PlayerName = GameSerialization._PatchUser.Replace(MenuGUI.AppData + "\\", String.Empty);
-            NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", PlayerName));
+            var playerName = GameSerialization._PatchUser.Replace(MenuGUI.AppData + "\\", String.Empty);
+            NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", playerName));
             Application.LoadLevel(1);
         }
         
@@ -275,15 +275,15 @@ public class GameObjectsDictionary : MonoBehaviour
             catch
             {
                 Audio.On = true;
-                string[] mass = Directory.GetFiles(GameSerialization._PatchUser);
-                for (int i = 0; i < mass.Length; i++) File.Delete(mass[i]);
+                string[] files = Directory.GetFiles(GameSerialization._PatchUser);
+                for (int i = 0; i < files.Length; i++) File.Delete(files[i]);
                 Directory.Delete(GameSerialization._PatchUser);
                 if (Directory.GetDirectories(MenuGUI.AppData).Length == 0)
                     MenuGUI._numMenu = 1;
                 else
                     MenuGUI._numMenu = 2;
-                var PlayerName = GameSerialization._PatchUser.Replace(MenuGUI.AppData + "\\", String.Empty);
-                NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", PlayerName));
+                var playerName = GameSerialization._PatchUser.Replace(MenuGUI.AppData + "\\", String.Empty);
+                NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", playerName));
                 Application.LoadLevel(1);
             }
         }
