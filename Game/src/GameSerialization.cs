@@ -125,9 +125,9 @@ public static class GameSerialization
         Save(Souvenir, new SerializableSouvenirs(GameVars.Instance.souvenirs.GetProducts()));
         Save(Workshop, new SerializableWorkshop(GameVars.Instance.workshopProducts.GetProducts()));
         Save(CameraPos, new SerializableVector3(GameObjectsDictionaryLinks.Links.cameraHolder.transform.position));
-        List<BaseCharacter> skel = new List<BaseCharacter>(SystemVars.Instance.CharacterList);
-        skel.AddRange(SystemVars.Instance.QuestCharacterList);
-        Save(Skeletons, new SerializableUnitList(skel));
+        List<BaseCharacter> characters = new List<BaseCharacter>(SystemVars.Instance.CharacterList);
+        characters.AddRange(SystemVars.Instance.QuestCharacterList);
+        Save(Skeletons, new SerializableUnitList(characters));
 
         Save(Quests, new SerializableQuestList(GameObjectsDictionaryLinks.Links.gameEventController.EventsList));
         Save(Other, new SerializableOther());
@@ -154,17 +154,17 @@ public static class GameSerialization
             var buildings = (obj as SerializableBuildingList).serializableBuildings;
             List<SerializableBuilding> foundBuildings = new List<SerializableBuilding>(buildings);
             List<BaseBuilding> toRemove = new List<BaseBuilding>(SystemVars.Instance.BuildingList);
-            foreach (var foundb in foundBuildings)
+            foreach (var savedBuilding in foundBuildings)
             {
                 foreach (var b in toRemove)
                 {
-                    string b1 = (int)b.Type + b.Name + b.gameObject.transform.position.ToString();
-                    string b2 = foundb.type.ToString() + foundb.name + foundb.id.ToVector().ToString();
-                    if (b2 == b1)
+                    string buildingKey = (int)b.Type + b.Name + b.gameObject.transform.position.ToString();
+                    string savedKey = savedBuilding.type.ToString() + savedBuilding.name + savedBuilding.id.ToVector().ToString();
+                    if (savedKey == buildingKey)
                     {
-                        foundb.ApplyTo(b);
+                        savedBuilding.ApplyTo(b);
                         toRemove.Remove(b);
-                        buildings.Remove(foundb);
+                        buildings.Remove(savedBuilding);
                         break;
                     }
                 }
@@ -172,32 +172,32 @@ public static class GameSerialization
             foundBuildings = new List<SerializableBuilding>(buildings);
             if (foundBuildings.Count > 0 && toRemove.Count > 0)
             {
-                foreach (var foundb in foundBuildings)
+                foreach (var savedBuilding in foundBuildings)
                 {
                     foreach (var b in toRemove)
                     {
-                        if (foundb.id.ToVector() == b.gameObject.transform.position && b is RepairBuilding)
+                        if (savedBuilding.id.ToVector() == b.gameObject.transform.position && b is RepairBuilding)
                         {
-                            GameObject _newBuilding = (b as RepairBuilding).CompleteRepair();
-                            foundb.ApplyTo(_newBuilding.GetComponent<BaseBuilding>());
+                            GameObject newBuilding = (b as RepairBuilding).CompleteRepair();
+                            savedBuilding.ApplyTo(newBuilding.GetComponent<BaseBuilding>());
 
-                            Farm garden = _newBuilding.GetComponent<Farm>();
+                            Farm garden = newBuilding.GetComponent<Farm>();
                             if (garden != null)
                             {
                                 foreach (var gardencell in garden.GetComponentsInChildren<GardenCell>())
                                 {
-                                    foreach (var gfb in foundBuildings)
+                                    foreach (var savedCell in foundBuildings)
                                     {
-                                        if (gfb.name == gardencell.Name)
+                                        if (savedCell.name == gardencell.Name)
                                         {
-                                            gfb.ApplyTo(gardencell);
+                                            savedCell.ApplyTo(gardencell);
                                             if (garden.gardenCellTextures.ContainsKey(gardencell.Product.Type))
                                             {
                                                 var tex = garden.gardenCellTextures[gardencell.Product.Type][gardencell.num];
                                                 gardencell.textureGo.renderer.material.mainTexture = tex;
                                             }
                                             toRemove.Remove(gardencell);
-                                            gfb.name = String.Empty;
+                                            savedCell.name = String.Empty;
                                             break;
                                         }
                                     }
@@ -205,7 +205,7 @@ public static class GameSerialization
                             }
 
                             toRemove.Remove(b);
-                            buildings.Remove(foundb);
+                            buildings.Remove(savedBuilding);
                             break;
                         }
                     }
@@ -234,8 +234,8 @@ public static class GameSerialization
                     MenuGUI._numMenu = 2;
                 }
 
-                var str1 = _PatchUser.Replace(MenuGUI.AppData + @"\", string.Empty);
-                NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", str1), 0);
+                var playerName = _PatchUser.Replace(MenuGUI.AppData + @"\", string.Empty);
+                NotificationGUI.StartDraw(UI.LocalizationString("ids_errorplayer").Replace("{0}", playerName), 0);
 
                 Application.LoadLevel(1);
                 MessageSystem.showMessages = true;
@@ -277,14 +277,14 @@ public static class GameSerialization
             var quests = (obj as SerializableQuestList).serializableQ;
             var eventsToUpdate = new List<GameEvent>(GameObjectsDictionaryLinks.Links.gameEventController.EventsList);
             List<SerializableQuest> toRemove = new List<SerializableQuest>(quests);
-            foreach (var i in eventsToUpdate)
+            foreach (var gameEvent in eventsToUpdate)
             {
-                foreach (var s in toRemove)
+                foreach (var savedQuest in toRemove)
                 {
-                    if (i.GUID == s.GUID)
+                    if (gameEvent.GUID == savedQuest.GUID)
                     {
-                        s.ApplyTo(i);
-                        toRemove.Remove(s);
+                        savedQuest.ApplyTo(gameEvent);
+                        toRemove.Remove(savedQuest);
                         break;
                     }
                 }
@@ -321,12 +321,12 @@ public static class GameSerialization
                 }
                 if (go != null)
                 {
-                    ICharacter obj_ = ICharacter.PSpawn(go, element.position.ToVector());
-                    if (obj_ is BaseCharacter)
+                    ICharacter character = ICharacter.PSpawn(go, element.position.ToVector());
+                    if (character is BaseCharacter)
                     {
-                        (obj_ as BaseCharacter).AfterSpawnMain();
+                        (character as BaseCharacter).AfterSpawnMain();
                     }
-                    element.ApplyTo(obj_ as BaseCharacter);
+                    element.ApplyTo(character as BaseCharacter);
                 }
             }
         }
