@@ -21,7 +21,7 @@ public static class GameSerialization
     static string Menu;
     public static string _PatchUser;
 
-    public static void Dell()
+    public static void DeleteAll()
     {
         File.Delete(CameraPos);
         File.Delete(Quests);
