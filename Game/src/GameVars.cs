@@ -79,7 +79,7 @@ public class GameVars {
                 if ( _selectedBaseCharacter != null ) {
                     _selectedBaseCharacter.faceCamera.enabled = false;
                     _selectedBaseCharacter.GUI_Texture.enabled = false;
-                    ChangeLayerRecursive.ChangeLayer( _selectedBaseCharacter.AnimationObject.transform, 10 );
+                    ChangeLayerRecursive.ChangeLayer( _selectedBaseCharacter.AnimationObject.transform, (int)Layer.Char );
                 }
                 _selectedBaseCharacter = value;
                 _selectedBaseCharacter.faceCamera.enabled = true;
@@ -98,7 +98,7 @@ public class GameVars {
     public AMagic selectedMagic {
         // Returns a new MagicWorkSpeedUp on every read while the god hand is active, and null
         // otherwise.
-        get { return isGodHand ? ( AMagic ) new MagicWorkSpeedUp() : null; }
+        get { return isGodHand ? new MagicWorkSpeedUp() : null; }
     }
 
     public bool isGodHand {
