@@ -68,12 +68,12 @@ public class GamePause : MonoBehaviour
         PauseCollider.enabled = _isStop || _isPause;
     }
 
-    private bool DrawButton(string str)
+    private bool DrawButton(string label)
     {
         this.buttonStyle.fontSize = (int)_buttonRect.height / 2;
-        bool res = GUI.Button(_buttonRect, str, this.buttonStyle);
+        bool clicked = GUI.Button(_buttonRect, label, this.buttonStyle);
         _buttonRect.y += _buttonRect.height * ident;
-        return res;
+        return clicked;
     }
 
     public static void Pause(bool withMenu)
