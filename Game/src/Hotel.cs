@@ -79,10 +79,10 @@ public class Hotel : BaseBuilding
                 {
                     if (state.Target != null)
                     {
-                        BaseBuilding bb = state.Target.GetComponent<BaseBuilding>();
-                        if (bb != null)
+                        BaseBuilding building = state.Target.GetComponent<BaseBuilding>();
+                        if (building != null)
                         {
-                            bb.WorkedLeaved(character);
+                            building.WorkedLeaved(character);
                         }
 
                     }
@@ -151,20 +151,20 @@ public class Hotel : BaseBuilding
     protected override void OnGUI()
     {
         base.OnGUI();
-        Rect r1 = GameObjectToScreenPoint.GetRectangle(targetProgressBar);
+        Rect targetRect = GameObjectToScreenPoint.GetRectangle(targetProgressBar);
 
         if (WorkersList.Count > 0 && !isReady)
         {
             Rect r = UI.CalculateRect(rectProgressBar);
             r.x = r.y = 0;
-            Rect bar = new Rect(r1.x + r1.width / 2 - r.width, r1.y - r.height, r.width, r.height);
+            Rect bar = new Rect(targetRect.x + targetRect.width / 2 - r.width, targetRect.y - r.height, r.width, r.height);
             PopupGUI.DrawProgressBar(bar, (int)((_arriveTimer / arriveTime) * 100.0f), 0, 100).Invoke();
         }
 
         if (isReady)
         {
-            Rect rt = new Rect(0, 0, 70, 70);
-            Rect r = new Rect(r1.x + r1.width / 2 - rt.width, r1.y-rt.height, rt.width, rt.height);
+            Rect markSize = new Rect(0, 0, 70, 70);
+            Rect r = new Rect(targetRect.x + targetRect.width / 2 - markSize.width, targetRect.y-markSize.height, markSize.width, markSize.height);
 
             GUI.DrawTexture(r, marktexture, ScaleMode.ScaleToFit);
 
@@ -186,9 +186,7 @@ public class Hotel : BaseBuilding
         if (_guests.Count < 5)
         {
             _lifeTimeTimer = randomLife.GetRandom;
-            int n = Random.Range(1, 3);
-
-            StartCoroutine(SpawnGuests(n));
+            StartCoroutine(SpawnGuests(Random.Range(1, 3)));
 
 
         }
@@ -198,26 +196,26 @@ public class Hotel : BaseBuilding
     {
         for (int i = 0; i < count; i++)
         {
-            GameObject pref = guestsPrefabs[Random.Range(0, guestsPrefabs.Count)];
+            GameObject prefab = guestsPrefabs[Random.Range(0, guestsPrefabs.Count)];
 
-            Guest sc = (Guest)ICharacter.SpawnQuest(pref, arrivalPoint.position);
-            _killguests.Add(sc);
+            Guest guest = (Guest)ICharacter.SpawnQuest(prefab, arrivalPoint.position);
+            _killguests.Add(guest);
 
-            sc.UpdateSpeed();
+            guest.UpdateSpeed();
 
-            sc.SetStateList(new List<ICharacter.BehaviourState>
+            guest.SetStateList(new List<ICharacter.BehaviourState>
                                     {
                                         new ICharacter.BehaviourState(typeof (Walk), null, guestWP.position),
-                                        new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(RegretGuest)),
+                                        new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(GreetGuest)),
                                         new ICharacter.BehaviourState(typeof (Walk), null, entrancePoint.position),
                                         new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(delegate()
                                                                                                                             {
-                                                                                                                                sc.gameObject.ChangeLayer(11);
+                                                                                                                                guest.gameObject.ChangeLayer(11);
                                                                                                                             }))
                                     }
                 );
 
-            _guests.Add(sc);
+            _guests.Add(guest);
             
             yield return new WaitForSeconds(1);
         }
@@ -234,24 +232,24 @@ public class Hotel : BaseBuilding
         for (int i = 0; i < _guests.Count; i++)
         {
             Guest guest = _guests[i];
-            guest.gameObject.ChangeLayer(0);
+            guest.gameObject.ChangeLayer(Layer.Default);
             
-            List<ICharacter.BehaviourState> tmp = new List<ICharacter.BehaviourState>(states);
-            tmp.Add(new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(delegate
+            List<ICharacter.BehaviourState> guestStates = new List<ICharacter.BehaviourState>(states);
+            guestStates.Add(new ICharacter.BehaviourState(typeof (CustomAction), null, new System.Action(delegate
                                                                                                      {
                                                                                                          Debug.Log("guest leaved: "+i+guest.GetInstanceID());
 
                                                                                                          Destroy(guest.gameObject);
                                                                                                      })));
 
-            guest.SetStateList(tmp);
+            guest.SetStateList(guestStates);
         }
         _guests.Clear();
         arriveTime = randomArrive.GetRandom;
         GameVars.Instance.products.AddProduct(new Products.ProductItem(Product.Type, Product.Amount), gameObject.transform.position);
     }
 
-    void RegretGuest()
+    void GreetGuest()
     {
         foreach (BaseCharacter c in WorkersList)
         {
