@@ -51,10 +51,10 @@ public class House : BaseBuilding
     {
         base.WorkedLeaved(character);
 
-        Transform[] gos = character.gameObject.GetComponentsInChildren<Transform>();
-        foreach (Transform go in gos)
+        Transform[] children = character.gameObject.GetComponentsInChildren<Transform>();
+        foreach (Transform child in children)
         {
-            go.gameObject.layer = 10;
+            child.gameObject.layer = (int)Layer.Char;
         }
         character.Hidden = false;
         character.NextState();

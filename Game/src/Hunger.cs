@@ -66,15 +66,15 @@ public class Hunger {
         // at, so those buildings stop counting it as a worker.
         if (_character.CurrentState.Target != null)
         {
-            List<ICharacter.BehaviourState> bState = _character.StateBehaviours;
+            List<ICharacter.BehaviourState> states = _character.StateBehaviours;
 
-            foreach (ICharacter.BehaviourState state in bState)
+            foreach (ICharacter.BehaviourState state in states)
             {
                 if (state.Target != null)
                 {
-                    BaseBuilding tempB = state.Target.GetComponent<BaseBuilding>();
-                    if (tempB != null)
-                        tempB.WorkedLeaved(_character);
+                    BaseBuilding building = state.Target.GetComponent<BaseBuilding>();
+                    if (building != null)
+                        building.WorkedLeaved(_character);
                 }
             }
 

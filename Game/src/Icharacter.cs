@@ -162,7 +162,7 @@ public abstract class ICharacter : MonoBehaviour
     {
         var go = Instantiate(characterToSpawn, position, Quaternion.identity) as GameObject;
         go.transform.parent = GameObjectsDictionaryLinks.Links.CharactersParent.transform;
-        ChangeLayerRecursive.ChangeLayer(go.gameObject, 10);
+        go.ChangeLayer(Layer.Char);
         var icharacter = go.GetComponent<ICharacter>();
         icharacter.Init();
         icharacter.SetStateList(new List<BehaviourState> {new BehaviourState(typeof(Spawn), icharacter.gameObject)});
@@ -179,7 +179,7 @@ public abstract class ICharacter : MonoBehaviour
     {
         var go = Instantiate(characterToSpawn, position, Quaternion.identity) as GameObject;
         go.transform.parent = GameObjectsDictionaryLinks.Links.CharactersParent.transform;
-        ChangeLayerRecursive.ChangeLayer(go.gameObject, 10);
+        go.ChangeLayer(Layer.Char);
         var icharacter = go.GetComponent<ICharacter>();
         icharacter.Init();
         icharacter.SetStateList(new List<BehaviourState> { state });
