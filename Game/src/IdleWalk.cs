@@ -20,14 +20,14 @@ public class IdleWalk : ABehaviour
 
   public override bool DoAction(GameObject target, object args)
   {
-    Vector3 tmpPosition = Vector3.zero;
+    Vector3 targetPosition = Vector3.zero;
     if (target != null)
     {
-      tmpPosition = target.transform.position;
+      targetPosition = target.transform.position;
     }
     else if (args is Vector3)
     {
-      tmpPosition = (Vector3)args;
+      targetPosition = (Vector3)args;
     }
     if (_aStarAI != null)
     {
@@ -40,18 +40,18 @@ public class IdleWalk : ABehaviour
       if (_character is BaseCharacter && !_character.isQuest)
       {
         var humanChar = (BaseCharacter)_character;
-        var dAniSpeed = _normalSpeed;
+        var speed = _normalSpeed;
         if (humanChar.hunger.hunger <= 1)
         {
           newAnimation = CharacterVars.Animations.walkhunger;
-          dAniSpeed /= 2.0f;
+          speed /= 2.0f;
         }
         if (humanChar.Product.Amount > 0)
         {
           newAnimation = CharacterVars.Animations.carry;
-          dAniSpeed -= 800.0f;
+          speed -= 800.0f;
         }
-        humanChar.UpdateSpeed(dAniSpeed);
+        humanChar.UpdateSpeed(speed);
       }
       if (_baseCharacter != null)
       {
@@ -61,7 +61,7 @@ public class IdleWalk : ABehaviour
       {
         _character.CrossfadeAnimation(newAnimation.ToString());
       }
-      _aStarAI.targetPosition = tmpPosition;
+      _aStarAI.targetPosition = targetPosition;
       _aStarAI.onPathCompleteAdditional -= GetPathLength;
       _aStarAI.onPathCompleteAdditional += GetPathLength;
       _aStarAI.Start();
