@@ -141,15 +141,15 @@ public class InGameGUI : MonoBehaviour
     
 	private void DrawInfoTop(float w01, float h01, float menuW)
     {
-	    float height = h01 * perctTopInfo.y;
-	    float width = h01 * perctTopInfo.z / 1.2f;
-	    int H = Screen.height - Screen.height / 10;
-	    int startXpStr = Screen.width / 2 - H / 2;
+	    float top = h01 * perctTopInfo.y;
+	    float rowHeight = h01 * perctTopInfo.z / 1.2f;
+	    int rowWidth = Screen.height - Screen.height / 10;
+	    int left = Screen.width / 2 - rowWidth / 2;
 
-	    GUI.BeginGroup(new Rect(startXpStr, height, H, width));
-	    var rect = new Rect(0, 0, H / (productTypesTopInfo.Count + 1), width);
+	    GUI.BeginGroup(new Rect(left, top, rowWidth, rowHeight));
+	    var rect = new Rect(0, 0, rowWidth / (productTypesTopInfo.Count + 1), rowHeight);
 	    GUI.Label(new Rect(rect.x, rect.y, rect.height, rect.height), GameVars.Instance.products.getTexture(Products.ProductTypes.Population));
-	    topInfoTextStyle.fontSize = Mathf.RoundToInt(Mathf.Min(width, rect.width - rect.height) / ratioTopInfo);
+	    topInfoTextStyle.fontSize = Mathf.RoundToInt(Mathf.Min(rowHeight, rect.width - rect.height) / ratioTopInfo);
 	    var style = new GUIStyle(topInfoTextStyle);
 	    if(SystemVars.Instance.CharacterList.Count > GameVars.Instance.population) style.normal.textColor = Color.red;
 	    GUI.Label(new Rect(rect.height, rect.y, rect.width - rect.height, rect.height), new GUIContent(SystemVars.Instance.CharacterList.Count + " / " + GameVars.Instance.population, Products.GetLocalizationString(Products.ProductTypes.Population)), style);
@@ -169,7 +169,7 @@ public class InGameGUI : MonoBehaviour
 
 	void DrawMainButtons(float charW, float mapW, float manaW, float h01)
 	{
-		int act = -1;
+		int pressedButton = -1;
 
 		float mainButtonSizeX = Screen.width - charW - mapW - manaW - perctButtons.x*2;
 		float buttonSize      = mainButtonSizeX/(mainButtonIcons.Count + 1);
@@ -180,26 +180,26 @@ public class InGameGUI : MonoBehaviour
 
         GUI.BeginGroup(rect);
 
-		GUIContent tempCont;
+		GUIContent content;
 		for (int i = 0; i < mainButtonIcons.Count; i++)
 		{
-			tempCont = mainButtonIcons[i];
-			var tmpEnabled = GUI.enabled;
+			content = mainButtonIcons[i];
+			var wasEnabled = GUI.enabled;
             GUI.enabled = activeObjects[i] && !GamePause.isPause;
             GUI.color = new Color(1, 1, 1, 2f);
-            if (GUI.Button(mainButtonRect, tempCont, mainButtonsStyle)) act = i;
+            if (GUI.Button(mainButtonRect, content, mainButtonsStyle)) pressedButton = i;
 			if (!activeObjects[i]) GUI.Button(mainButtonRect, lockTexture, GUIStyle.none);
             mainButtonRect.x += mainButtonRect.width;
-		    GUI.enabled = tmpEnabled;
+		    GUI.enabled = wasEnabled;
 		}
 
-		tempCont = GameVars.Instance.isGodHand ? mainButtonGodHand[0] : mainButtonGodHand[1];
+		content = GameVars.Instance.isGodHand ? mainButtonGodHand[0] : mainButtonGodHand[1];
         GUI.enabled = activeObjects[7] && !GamePause.isPause;
         GUI.color = new Color(1, 1, 1, 2f);
-        if (GUI.Button(mainButtonRect, tempCont, mainButtonsStyle)) act = 7;
+        if (GUI.Button(mainButtonRect, content, mainButtonsStyle)) pressedButton = 7;
         if (!activeObjects[7]) GUI.Button(mainButtonRect, lockTexture, GUIStyle.none);
 
-		switch (act)
+		switch (pressedButton)
 		{
 			case 0:
                 BuildingsGUI.OpenMenu(BuildingsGUI.OpenMenuItems.Warehouse); //warehouse
@@ -290,12 +290,12 @@ public class InGameGUI : MonoBehaviour
 		}
 
 		Rect charRect = new Rect(charButtonRect.width * 0.95f, fh * perctCharPicture.x, fh * perctCharPicture.y/1.5f, fh * perctCharPicture.y/1.5f); ;
-		Camera cam = GameVars.Instance.selectedBaseCharacter.faceCamera;
+		Camera faceCamera = GameVars.Instance.selectedBaseCharacter.faceCamera;
 		
-		Vector3 mous = Input.mousePosition;
-		Rect rect1 = new Rect(charRect.x + fx, charRect.y + fy, charRect.width, charRect.height);
-		Vector2 tchvec = new Vector2(mous.x, Screen.height - mous.y);
-		if (rect1.Contains(tchvec) && Input.GetMouseButtonUp(0) && GameVars.Instance.selectedBaseCharacter != null && !GamePause.isStop && !GamePause.isPause)
+		Vector3 mousePosition = Input.mousePosition;
+		Rect screenCharRect = new Rect(charRect.x + fx, charRect.y + fy, charRect.width, charRect.height);
+		Vector2 guiMousePosition = new Vector2(mousePosition.x, Screen.height - mousePosition.y);
+		if (screenCharRect.Contains(guiMousePosition) && Input.GetMouseButtonUp(0) && GameVars.Instance.selectedBaseCharacter != null && !GamePause.isStop && !GamePause.isPause)
 		{
 			if (_dragCharacter == null) _dragCharacter = Camera.main.transform.parent.GetComponent<DragCharacter>();
 			if (GameVars.Instance.selectedBaseCharacter != null && !_dragCharacter.isDraggingCharacter && !DragCharacter.flagMouse)
@@ -307,11 +307,11 @@ public class InGameGUI : MonoBehaviour
 				{
 					GameVars.Instance.selectedBaseCharacter.shadow.enabled = false;
 				}
-				RaycastHit hitS = new RaycastHit();
-				Ray hitRayS = Camera.main.ScreenPointToRay(Input.mousePosition);
-				Physics.Raycast(hitRayS, out hitS, Mathf.Infinity, groundMask);
+				RaycastHit hit = new RaycastHit();
+				Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+				Physics.Raycast(ray, out hit, Mathf.Infinity, groundMask);
 
-				_dragCharacter.CatchCharacter(GameVars.Instance.selectedBaseCharacter, hitS.point);
+				_dragCharacter.CatchCharacter(GameVars.Instance.selectedBaseCharacter, hit.point);
 			}
 		}
 
@@ -350,7 +350,7 @@ public class InGameGUI : MonoBehaviour
 			}
 		}
 
-		if (GameVars.Instance.selectedBaseCharacter != null) GUI.DrawTexture(charRect, cam.targetTexture);
+		if (GameVars.Instance.selectedBaseCharacter != null) GUI.DrawTexture(charRect, faceCamera.targetTexture);
 
 		GUI.EndGroup();
 		return fw;
@@ -397,27 +397,27 @@ public class InGameGUI : MonoBehaviour
 		GUI.BeginGroup(rect);
 		GUI.DrawTexture(new Rect(0, 0, fw, fh), manaBottleAreaBack);
 
-		float bw = fw * perctManaBottle.z;
-		float bh = fh * perctManaBottle.w;
+		float bottleWidth = fw * perctManaBottle.z;
+		float bottleHeight = fh * perctManaBottle.w;
 
-		Rect bRect = new Rect(fw * perctManaBottle.x, fh * perctManaBottle.y, bw, bh);
+		Rect bottleRect = new Rect(fw * perctManaBottle.x, fh * perctManaBottle.y, bottleWidth, bottleHeight);
 
 		float amount = (float)GameVars.Instance.products.GetProductCount(Products.ProductTypes.Mana)/GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Mana);
 
 		//mask
-		GUI.BeginGroup(bRect);
-		GUI.BeginGroup(new Rect(0, bRect.height * (1 - amount), bRect.width, bRect.height));
+		GUI.BeginGroup(bottleRect);
+		GUI.BeginGroup(new Rect(0, bottleRect.height * (1 - amount), bottleRect.width, bottleRect.height));
 
 		Color savedColor = GUI.color;
 		GUI.color = _nowCol;
-		GUI.DrawTexture(new Rect(0, -bRect.height*(1-amount), bRect.width, bRect.height), manaTexture);
+		GUI.DrawTexture(new Rect(0, -bottleRect.height*(1-amount), bottleRect.width, bottleRect.height), manaTexture);
 		GUI.color = new Color(1f, 1f, 1f, 0.25f);
-		GUI.DrawTexture(new Rect(0, -bRect.height * (1 - amount), bRect.width, bRect.height), manaTexture);
+		GUI.DrawTexture(new Rect(0, -bottleRect.height * (1 - amount), bottleRect.width, bottleRect.height), manaTexture);
 		GUI.color = savedColor;
 		GUI.EndGroup();
 		
-		GUI.DrawTexture(new Rect(0, 0, bw, bh), manaBottleTexture);
-		GUI.Label(new Rect(0, 0, bw, bw), new GUIContent("", GameVars.Instance.products.GetProductCount(Products.ProductTypes.Mana) + "/" + (GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Mana))), manaBottleTextSyle);
+		GUI.DrawTexture(new Rect(0, 0, bottleWidth, bottleHeight), manaBottleTexture);
+		GUI.Label(new Rect(0, 0, bottleWidth, bottleWidth), new GUIContent("", GameVars.Instance.products.GetProductCount(Products.ProductTypes.Mana) + "/" + (GameVars.Instance.products.GetProductMaximum(Products.ProductTypes.Mana))), manaBottleTextSyle);
 		
 		GUI.EndGroup();
 		GUI.EndGroup();
