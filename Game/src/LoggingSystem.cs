@@ -1,7 +1,7 @@
 /*
  * Appends Error and Exception log messages to a file under the user's application data folder.
  * Repeats in a row are folded into a count. The static fields hold the last entry written and the
- * repeat counter i, and HandleLog and Disable both use them. Enable registers the callback, and
+ * repeat count, and HandleLog and Disable both use them. Enable registers the callback, and
  * Disable writes any pending count and then unregisters it.
  */
 using UnityEngine;
@@ -16,17 +16,17 @@ public class LoggingSystem : IDisposable
     /// <summary>
     /// Counts identical entries that came in after the last one written to the file.
     /// </summary>
-    public static int i = 0;
+    public static int repeatCount = 0;
 
     public static void Enable() {
         Application.RegisterLogCallback(new Application.LogCallback(HandleLog));
     }
     public static void Disable()
     {
-        if (i > 0)
+        if (repeatCount > 0)
         {
-            string data = "\nlast +"+i+"\n";
-            i = 0;
+            string data = "\nlast +"+repeatCount+"\n";
+            repeatCount = 0;
             // Clearing the stored message and trace lets the next error be written even if it
             // matches the previous one.
             LoggingSystem.lastLogString = string.Empty;
@@ -41,18 +41,18 @@ public class LoggingSystem : IDisposable
         {
             string data = string.Empty;
             // For example, the same error three times: the first is written, and the next two
-            // raise i to 2. A different error then writes "last +2" before its own entry.
+            // raise repeatCount to 2. A different error then writes "last +2" before its own entry.
             if (LoggingSystem.lastLog != type || LoggingSystem.lastLogString != logString || LoggingSystem.lastStackTrace != stackTrace)
             {
-                if (i > 0)
+                if (repeatCount > 0)
                 {
-                    data = "\nlast +"+i+"\n"+string.Format("{0} :: {1} :: {2}\n{3}\n-=============================-\n", (object)System.DateTime.Now.ToString("HH:mm:ss.fff"), (object)type.ToString(), (object)logString, (object)stackTrace);
-                    i = 0;
+                    data = "\nlast +"+repeatCount+"\n"+string.Format("{0} :: {1} :: {2}\n{3}\n-=============================-\n", System.DateTime.Now.ToString("HH:mm:ss.fff"), type.ToString(), logString, stackTrace);
+                    repeatCount = 0;
                     LoggingSystem.lastLogString = string.Empty;
                     LoggingSystem.lastStackTrace = string.Empty;
                 }
                 else
-                    data = string.Format("{0} :: {1} :: {2}\n{3}\n-=============================-\n", (object)System.DateTime.Now.ToString("HH:mm:ss.fff"), (object)type.ToString(), (object)logString, (object)stackTrace);
+                    data = string.Format("{0} :: {1} :: {2}\n{3}\n-=============================-\n", System.DateTime.Now.ToString("HH:mm:ss.fff"), type.ToString(), logString, stackTrace);
 
                 LoggingSystem.lastLog = type;
                 LoggingSystem.lastLogString = logString;
@@ -61,7 +61,7 @@ public class LoggingSystem : IDisposable
             else
             {
                 // A repeat returns before the file write, so nothing is appended for it.
-                ++i;
+                ++repeatCount;
                 return;
             }
             File.AppendAllText(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\DalvetraEntertainment\Prinelin\TheHappyHereafter\errorsLog.txt", data);
