@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class LightPulsing : MonoBehaviour
 {
-    private const string ShaderPath = "_Alpha";
+    private const string AlphaProperty = "_Alpha";
 
     public List<GameObject> lightsPulsingOver;
 
@@ -53,8 +53,8 @@ public class LightPulsing : MonoBehaviour
 
         // 1 - |cos(t / speedPulsing)| repeats every π·speedPulsing seconds, about 9.4 s at the
         // default of 3; the timer only advances while the window has focus.
-        float tempValue = Mathf.Abs(Mathf.Cos(_timer / speedPulsing));
-        ligthningMaterialPulsing.SetFloat(ShaderPath, 1 - tempValue);
+        float cosine = Mathf.Abs(Mathf.Cos(_timer / speedPulsing));
+        ligthningMaterialPulsing.SetFloat(AlphaProperty, 1 - cosine);
     }
 
     void Over()
@@ -78,7 +78,7 @@ public class LightPulsing : MonoBehaviour
 
         }
 
-        ligthningMaterialOver.SetFloat(ShaderPath, 1 - _matAlpha);
+        ligthningMaterialOver.SetFloat(AlphaProperty, 1 - _matAlpha);
     }
 
     public void MouseOver()

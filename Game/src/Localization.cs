@@ -14,22 +14,22 @@ public class Localization {
         private string data;
 	}
 
-    public Localization(string XmlPath, string branch)
+    public Localization(string xmlPath, string branch)
     {
         ListElemeny = new Dictionary<string, string>();
         XmlDocument document = new XmlDocument();
-        document.Load(XmlPath);
+        document.Load(xmlPath);
 
         foreach (XmlNode node in document.DocumentElement.ChildNodes)
         {
             if (node.Name == branch)
             {
-                foreach (XmlNode node2 in node.ChildNodes)
+                foreach (XmlNode entry in node.ChildNodes)
                 {
                     // The key is the first attribute's value in lower case. A repeated key makes
                     // Add throw, which ends the constructor. Only the first matching branch is
                     // read, because of the break below.
-                    ListElemeny.Add(node2.Attributes[0].Value.ToLower(), node2.InnerText);
+                    ListElemeny.Add(entry.Attributes[0].Value.ToLower(), entry.InnerText);
                 }
                 break;
             }
