@@ -58,8 +58,8 @@ public class LootBuilding : BaseBuilding
         }
         else
         {
-            List<BaseCharacter> charlist = new List<BaseCharacter>(WorkersList);
-            foreach (BaseCharacter c in charlist)
+            List<BaseCharacter> workers = new List<BaseCharacter>(WorkersList);
+            foreach (BaseCharacter c in workers)
             {
                 c.SetStateList(new List<ICharacter.BehaviourState>());
 
@@ -71,22 +71,22 @@ public class LootBuilding : BaseBuilding
 
     public override void SendCharacterToBase(BaseCharacter character, GameObject _base)
     {
-        List<ICharacter.BehaviourState> ls = new List<ICharacter.BehaviourState>();
+        List<ICharacter.BehaviourState> states = new List<ICharacter.BehaviourState>();
 
         if (character != null)
         {
             if (character.Product.Amount > 0)
             {
-                ls.Add(new ICharacter.BehaviourState(typeof (Work), _base));
+                states.Add(new ICharacter.BehaviourState(typeof (Work), _base));
             }
 
-            ls.Add(loot.Count > 0
+            states.Add(loot.Count > 0
                        ? new ICharacter.BehaviourState(typeof (Work), gameObject)
                        : new ICharacter.BehaviourState(typeof (Walk), GameObjectsDictionaryLinks.Links.TownCenter));
 
 
             WorkedLeaved(character);
-            character.SetStateList(ls);
+            character.SetStateList(states);
         }
         if (loot.Count == 0)
         {
@@ -112,8 +112,8 @@ public class LootBuilding : BaseBuilding
     public static void Spawn(GameObject prefabToSpawn, Vector3 position, List<Loot> loot)
     {
         GameObject go = Instantiate(prefabToSpawn, position, Quaternion.identity) as GameObject;
-        LootBuilding lb = go.GetComponent<LootBuilding>();
-        lb.loot = loot;
+        LootBuilding lootBuilding = go.GetComponent<LootBuilding>();
+        lootBuilding.loot = loot;
     }
 
     protected override void Update()

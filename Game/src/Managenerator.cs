@@ -19,7 +19,7 @@ public class Managenerator : BaseBuilding
     {
         if (!SystemVars.Instance.BuildingList.Contains(this))
             SystemVars.Instance.BuildingList.Add(this);
-        gameObject.ChangeLayer(0);
+        gameObject.ChangeLayer(Layer.Default);
         _manaTimer = 0;
         magicList = new List<AMagic>();
     }
@@ -82,9 +82,9 @@ public class Managenerator : BaseBuilding
         else
         {
             Rect rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
-            Rect R = rectMarktexture.CalculateRect();
-            R.x = R.y = 0;
-            Rect toRect = new Rect(rect.x + rect.width / 2 - R.width * rectMarktexture.x, rect.y - R.height * rectMarktexture.y, R.width, R.height);
+            Rect markSize = rectMarktexture.CalculateRect();
+            markSize.x = markSize.y = 0;
+            Rect toRect = new Rect(rect.x + rect.width / 2 - markSize.width * rectMarktexture.x, rect.y - markSize.height * rectMarktexture.y, markSize.width, markSize.height);
             GUI.DrawTexture(toRect, marktexture, ScaleMode.ScaleToFit);
         }
     }

@@ -23,9 +23,9 @@ public static class MessageSystem
         Messages.Add(text);
     }
 
-    public static void AddMessage(string Name,List<Products.ProductItem> products)
+    public static void AddMessage(string buildingName,List<Products.ProductItem> products)
     {
-        string text = LocalizationVars.Instance.localizationStrings.GetString("ids_building" + Name) +
+        string text = LocalizationVars.Instance.localizationStrings.GetString("ids_building" + buildingName) +
             LocalizationVars.Instance.localizationStrings.GetFirstCapitalString("ids_needMoreProduct");
 
         foreach (var item in products)
@@ -33,12 +33,12 @@ public static class MessageSystem
             // The shortfall is the required amount minus the amount held, and goods missing from
             // the dictionary count as none held. For example, a need of 10 with 4 held adds " type
             // 6". A shortfall of zero or less is skipped.
-            var test = item.Amount;
+            var shortfall = item.Amount;
             if (GameVars._instance.products._productsAmountDic.ContainsKey(item.Type))
-                test -= GameVars._instance.products._productsAmountDic[item.Type];
+                shortfall -= GameVars._instance.products._productsAmountDic[item.Type];
 
-            if (test > 0)
-                text += " " + item.TypeToString() + " " + (test);
+            if (shortfall > 0)
+                text += " " + item.TypeToString() + " " + (shortfall);
         }
         // Identical texts are added only once here, while the one-argument overload always adds.
         if (!Messages.Contains(text))
