@@ -44,16 +44,16 @@ public class ObjectSerializable
         {
             serializableBuildings = new List<SerializableBuilding>();
 
-            foreach (var build in buildings)
+            foreach (var building in buildings)
             {
-                if (build == null) continue;
+                if (building == null) continue;
                 try
                 {
-                    serializableBuildings.Add(new SerializableBuilding(build));
+                    serializableBuildings.Add(new SerializableBuilding(building));
                 }
                 catch
                 {
-                    Debug.LogError("Error SerializableBuildingList Add :" + build);
+                    Debug.LogError("Error SerializableBuildingList Add :" + building);
                 }
             }
         }
@@ -141,14 +141,14 @@ public class ObjectSerializable
                 args.Add((building as OrderBuilding_Workshop)._started);
                 args.Add((building as OrderBuilding_Workshop)._itemCount);
 
-                var print = new List<object>();
+                var recipeNames = new List<object>();
 
-                foreach (var recipt in (building as OrderBuilding_Workshop)._recipeItems)
+                foreach (var recipe in (building as OrderBuilding_Workshop)._recipeItems)
                 {
-                    print.Add(recipt.name);
+                    recipeNames.Add(recipe.name);
                 }
 
-                args.Add(print);
+                args.Add(recipeNames);
             }
             else if (building is OrderBuilding_Kitchen)
             {
@@ -180,8 +180,8 @@ public class ObjectSerializable
             try
             {
                 if (!(building is Managenerator))
-                    foreach (var m in building.magicList)
-                        magics.Add((int)m.type + string.Empty + Separator + m.lifeTime);
+                    foreach (var magic in building.magicList)
+                        magics.Add((int)magic.type + string.Empty + Separator + magic.lifeTime);
             }
             catch
             {
@@ -243,25 +243,25 @@ public class ObjectSerializable
                     (building as OrderBuilding_Workshop)._started = (bool) args[1];
                     (building as OrderBuilding_Workshop)._itemCount = (int) args[2];
 
-                    var print = new List<WorkshopProducts.WorkshopProductRecipt>();
+                    var recipes = new List<WorkshopProducts.WorkshopProductRecipt>();
 
-                    foreach (var s in (List<object>) args[3])
+                    foreach (var recipeName in (List<object>) args[3])
                     {
-                        foreach (var recipt in GameObjectsDictionaryLinks.Links.workshopRecipts)
+                        foreach (var recipe in GameObjectsDictionaryLinks.Links.workshopRecipts)
                         {
-                            if (recipt.name == (string) s)
+                            if (recipe.name == (string) recipeName)
                             {
-                                print.Add(recipt);
+                                recipes.Add(recipe);
                                 break;
                             }
                         }
                     }
 
-                    (building as OrderBuilding_Workshop)._recipeItems = print;
+                    (building as OrderBuilding_Workshop)._recipeItems = recipes;
 
-                    if (print.Count > 0)
+                    if (recipes.Count > 0)
                     {
-                        var recipeItem = print[0];
+                        var recipeItem = recipes[0];
 
                         (building as OrderBuilding_Workshop)._workshopProductItem = recipeItem.outProducts;
                         (building as OrderBuilding_Workshop).CostProducts = recipeItem.neededProducts;
@@ -283,15 +283,15 @@ public class ObjectSerializable
                 }
                 else if (building is OrderBuilding_Kitchen)
                 {
-                    var print = (List<Recipes.RecipeItem>) args[0];
+                    var recipes = (List<Recipes.RecipeItem>) args[0];
 
-                    (building as OrderBuilding_Kitchen)._recipeItems = print;
+                    (building as OrderBuilding_Kitchen)._recipeItems = recipes;
                     (building as OrderBuilding_Kitchen)._payed = (bool) args[1];
                     (building as OrderBuilding_Kitchen)._started = (bool) args[2];
 
-                    if (print.Count > 0)
+                    if (recipes.Count > 0)
                     {
-                        var recipeItem = print[0];
+                        var recipeItem = recipes[0];
 
                         (building as OrderBuilding_Kitchen).Product = recipeItem.outProducts;
                         (building as OrderBuilding_Kitchen).CostProducts = recipeItem.neededProducts;
@@ -300,15 +300,15 @@ public class ObjectSerializable
                 }
                 else if (building is OrderBuilding_SouvenirShop)
                 {
-                    var print = (List<Souvenir.SouvenirRecipt>) args[0];
+                    var recipes = (List<Souvenir.SouvenirRecipt>) args[0];
 
-                    (building as OrderBuilding_SouvenirShop)._recipeItems = print;
+                    (building as OrderBuilding_SouvenirShop)._recipeItems = recipes;
                     (building as OrderBuilding_SouvenirShop)._payed = (bool) args[1];
                     (building as OrderBuilding_SouvenirShop)._started = (bool) args[2];
 
-                    if (print.Count > 0)
+                    if (recipes.Count > 0)
                     {
-                        var recipeItem = print[0];
+                        var recipeItem = recipes[0];
 
                         (building as OrderBuilding_SouvenirShop)._souvenir = recipeItem.outProducts;
                         (building as OrderBuilding_SouvenirShop).CostProducts = recipeItem.neededProducts;
@@ -446,18 +446,18 @@ public class ObjectSerializable
             #endregion
 
             behaviourStates = new List<SerializableBehaviourState>();
-            foreach (var b in character.StateBehaviours)
+            foreach (var state in character.StateBehaviours)
             {
                 var behaviourState = new SerializableBehaviourState();
-                if (b.Args is Vector3)
+                if (state.Args is Vector3)
                 {
-                    behaviourState.Args = new SerializableVector3((Vector3) b.Args);
+                    behaviourState.Args = new SerializableVector3((Vector3) state.Args);
                 }
-                behaviourState.BehavioutType = b.BehavioutType;
+                behaviourState.BehavioutType = state.BehavioutType;
 
-                if (b.Target != null)
+                if (state.Target != null)
                 {
-                    BaseBuilding building = b.Target.GetComponent<BaseBuilding>();
+                    BaseBuilding building = state.Target.GetComponent<BaseBuilding>();
                     if (building != null)
                     {
                         behaviourState.TargetID = building.transform.position + building.Type.ToString() +
@@ -493,11 +493,11 @@ public class ObjectSerializable
                 GameObject target = null;
                 if (!String.IsNullOrEmpty(behaviourState.TargetID))
                 {
-                    foreach (var b in SystemVars.Instance.BuildingList)
+                    foreach (var building in SystemVars.Instance.BuildingList)
                     {
-                        if (behaviourState.TargetID == b.transform.position + b.Type.ToString() + b.Name)
+                        if (behaviourState.TargetID == building.transform.position + building.Type.ToString() + building.Name)
                         {
-                            target = b.gameObject;
+                            target = building.gameObject;
                             break;
                         }
                     }
@@ -505,8 +505,7 @@ public class ObjectSerializable
 
                 if (behaviourState.Args is SerializableVector3)
                 {
-                    ICharacter.BehaviourState item = new ICharacter.BehaviourState(behaviourState.BehavioutType, target, new Vector3(((SerializableVector3)behaviourState.Args).X, ((SerializableVector3)behaviourState.Args).Y, ((SerializableVector3)behaviourState.Args).Z));
-                    list.Add(item);
+                    list.Add(new ICharacter.BehaviourState(behaviourState.BehavioutType, target, new Vector3(((SerializableVector3)behaviourState.Args).X, ((SerializableVector3)behaviourState.Args).Y, ((SerializableVector3)behaviourState.Args).Z)));
                 }
                 else
                 {
@@ -525,16 +524,16 @@ public class ObjectSerializable
     {
         public List<SerializableUnit> serializableUnits;
 
-        public SerializableUnitList(List<BaseCharacter> buildings)
+        public SerializableUnitList(List<BaseCharacter> characters)
         {
             serializableUnits = new List<SerializableUnit>();
 
-            foreach (var build in buildings)
+            foreach (var character in characters)
             {
-                if (build == null)
+                if (character == null)
                     continue;
 
-                serializableUnits.Add(new SerializableUnit(build));
+                serializableUnits.Add(new SerializableUnit(character));
             }
         }
     }
@@ -745,24 +744,24 @@ public class ObjectSerializable
                 {
                     foreach (Other.DestroyData destroyData in DestroyGO)
                     {
-                        foreach (var itemBuidling in SystemVars.Instance.BuildingList)
+                        foreach (var building in SystemVars.Instance.BuildingList)
                         {
-                            string unicID = itemBuidling.transform.position + itemBuidling.name;
-                            if (destroyData.id == unicID)
+                            string uniqueId = building.transform.position + building.name;
+                            if (destroyData.id == uniqueId)
                             {
-                                if (itemBuidling is RepairBuilding)
+                                if (building is RepairBuilding)
                                 {
-                                    (itemBuidling as RepairBuilding).CompleteRepair();
+                                    (building as RepairBuilding).CompleteRepair();
                                 }
-                                if (itemBuidling is Treasure)
+                                if (building is Treasure)
                                 {
-                                    if (SystemVars.Instance.BuildingList.Contains(itemBuidling))
+                                    if (SystemVars.Instance.BuildingList.Contains(building))
                                     {
-                                        SystemVars.Instance.BuildingList.Remove(itemBuidling);
+                                        SystemVars.Instance.BuildingList.Remove(building);
                                     }
-                                    GameObjectsDictionaryLinks.Links.PathfindingSystem.ScanCompleteEvent -= itemBuidling.CheckWorkWaypoints;
-                                    Utils.SwitchCompleteEvent -= itemBuidling.CheckWorkWaypoints;
-                                    UnityEngine.Object.Destroy(itemBuidling.gameObject);
+                                    GameObjectsDictionaryLinks.Links.PathfindingSystem.ScanCompleteEvent -= building.CheckWorkWaypoints;
+                                    Utils.SwitchCompleteEvent -= building.CheckWorkWaypoints;
+                                    UnityEngine.Object.Destroy(building.gameObject);
                                     GameVars.Instance.treasureFinded++;
                                 }
                                 break;
@@ -777,13 +776,13 @@ public class ObjectSerializable
 
                 foreach (Other.DestroyData destroyData in DestroyGO)
                 {
-                    GameObject find = GameObject.Find(destroyData.name);
-                    if (find != null)
+                    GameObject found = GameObject.Find(destroyData.name);
+                    if (found != null)
                     {
-                        string unicID = find.transform.position + find.name;
-                        if (unicID == destroyData.id)
+                        string uniqueId = found.transform.position + found.name;
+                        if (uniqueId == destroyData.id)
                         {
-                            UnityEngine.Object.Destroy(find);
+                            UnityEngine.Object.Destroy(found);
                         }
                     }
                 }
