@@ -75,17 +75,17 @@ public class OrderBuilding_Kitchen : BaseBuilding
     {
         if (_payed)
         {
-            foreach (BaseCharacter Worker in WorkersList)
+            foreach (BaseCharacter worker in WorkersList)
             {
-                Worker.CrossfadeAnimation(workAnimation);
+                worker.CrossfadeAnimation(workAnimation);
             }
             base.Update();
         }
         else
         {
-            foreach (BaseCharacter Worker in WorkersList)
+            foreach (BaseCharacter worker in WorkersList)
             {
-                Worker.CrossfadeAnimation(waitAnimation);
+                worker.CrossfadeAnimation(waitAnimation);
             }
         }
 
@@ -115,17 +115,17 @@ public class OrderBuilding_Kitchen : BaseBuilding
 
             if (WorkersList.Count > 0)
             {
-                Rect _rect = GameObjectToScreenPoint.GetRectangle(gameObject,0);
-                _rect.height = 20;
-                _rect.y -= _rect.height;
-                PopupGUI.DrawProgressBar(_rect, (int)(workingTimeLapsed/WorkingTime * 100), 0, 100)();
+                Rect rect = GameObjectToScreenPoint.GetRectangle(gameObject,0);
+                rect.height = 20;
+                rect.y -= rect.height;
+                PopupGUI.DrawProgressBar(rect, (int)(workingTimeLapsed/WorkingTime * 100), 0, 100)();
             }
             else if (_started) 
             {
-                Rect _rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
-                Rect R = GameObjectsDictionaryLinks.Links.buildingMark.sizeAndPadding;
+                Rect rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
+                Rect sizePadding = GameObjectsDictionaryLinks.Links.buildingMark.sizeAndPadding;
 
-                Rect toRect = new Rect(_rect.x + _rect.width / 2 - R.width / 2 + R.x, _rect.y - R.height + R.y, R.width, R.height);
+                Rect toRect = new Rect(rect.x + rect.width / 2 - sizePadding.width / 2 + sizePadding.x, rect.y - sizePadding.height + sizePadding.y, sizePadding.width, sizePadding.height);
                 GUI.DrawTexture(toRect, GameObjectsDictionaryLinks.Links.buildingMark.marktexture, ScaleMode.ScaleToFit);
             }
         }
@@ -215,10 +215,10 @@ public class OrderBuilding_Kitchen : BaseBuilding
         {
             _started = false;
             var workerList = new List<BaseCharacter>(WorkersList);
-            foreach (BaseCharacter character1 in workerList)
+            foreach (BaseCharacter worker in workerList)
             {
-                WorkedLeaved(character1);
-                character1.SetStateList(new List<ICharacter.BehaviourState>());
+                WorkedLeaved(worker);
+                worker.SetStateList(new List<ICharacter.BehaviourState>());
             }
         }
 

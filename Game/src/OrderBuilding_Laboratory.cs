@@ -73,9 +73,9 @@ public class OrderBuilding_Laboratory : BaseBuilding
         {
             base.Update();
 
-            foreach (BaseCharacter Worker in WorkersList)
+            foreach (BaseCharacter worker in WorkersList)
             {
-                Worker.CrossfadeAnimation(workAnimation);
+                worker.CrossfadeAnimation(workAnimation);
             }
         }
         else
@@ -97,17 +97,17 @@ public class OrderBuilding_Laboratory : BaseBuilding
 
             if (WorkersList.Count > 0)
             {
-                Rect _rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
-                _rect.height = 20;
-                _rect.y -= _rect.height;
-                PopupGUI.DrawProgressBar(_rect, (int)(workingTimeLapsed / WorkingTime * 100), 0, 100)();
+                Rect rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
+                rect.height = 20;
+                rect.y -= rect.height;
+                PopupGUI.DrawProgressBar(rect, (int)(workingTimeLapsed / WorkingTime * 100), 0, 100)();
             }
             else if (_payed)
             {
-                Rect _rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
-                Rect R = GameObjectsDictionaryLinks.Links.buildingMark.sizeAndPadding;
+                Rect rect = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
+                Rect sizePadding = GameObjectsDictionaryLinks.Links.buildingMark.sizeAndPadding;
 
-                Rect toRect = new Rect(_rect.x + _rect.width / 2 - R.width / 2 + R.x, _rect.y - R.height + R.y, R.width, R.height);
+                Rect toRect = new Rect(rect.x + rect.width / 2 - sizePadding.width / 2 + sizePadding.x, rect.y - sizePadding.height + sizePadding.y, sizePadding.width, sizePadding.height);
                 GUI.DrawTexture(toRect, GameObjectsDictionaryLinks.Links.buildingMark.marktexture, ScaleMode.ScaleToFit);
             }
         }
@@ -176,15 +176,15 @@ public class OrderBuilding_Laboratory : BaseBuilding
         GUI.BeginGroup(scrollArea);
         for (int i = 0; i < technologies.Count; i += 2)
         {
-            var technolog = technologies[i];
-            DrawTechBlock(r, technolog);
+            var technology = technologies[i];
+            DrawTechBlock(r, technology);
 
             if (i + 1 < technologies.Count)
             {
-                technolog = technologies[i + 1];
+                technology = technologies[i + 1];
 
                 r.x += r.width + blockOuterPadding;
-                DrawTechBlock(r, technolog);
+                DrawTechBlock(r, technology);
             }
 
             r.x -= r.width + blockOuterPadding;
@@ -234,20 +234,20 @@ public class OrderBuilding_Laboratory : BaseBuilding
             BuildingsGUI.OpenMenu(BuildingsGUI.OpenMenuItems.Laboratory);
 
         //top
-        float topWidth = Screen.width * topBlock.x;
-        float topHeight = Screen.height * topBlock.y;
+        float topX = Screen.width * topBlock.x;
+        float topY = Screen.height * topBlock.y;
 
-        float topLeftWidth = Screen.width * topBlock.z;
-        float topLeftHeight = Screen.height * topBlock.w;
-        Rect topButton = new Rect(topWidth, topHeight, topLeftWidth, topLeftHeight);
+        float topWidth = Screen.width * topBlock.z;
+        float topHeight = Screen.height * topBlock.w;
+        Rect topButton = new Rect(topX, topY, topWidth, topHeight);
         topButtonStyle.fontSize = Mathf.RoundToInt(Mathf.Min(topButton.width, topButton.height) / topRatio);
         GUI.Button(topButton, LocalizationVars.Instance.localizationStrings.GetString("ids_laboratory"), topButtonStyle);
 
-        float topIconsWidth = Screen.width * iconsSize.x;
-        float topIconsHeight = Screen.height * iconsSize.y;
-        float topIconsLeftWidth = Screen.width * iconsSize.z;
-        float topIconsLeftHeight = Screen.height * iconsSize.w;
-        GUI.DrawTexture(new Rect(topIconsWidth, topIconsHeight, topIconsLeftWidth, topIconsLeftHeight), topTexture);
+        float iconsX = Screen.width * iconsSize.x;
+        float iconsY = Screen.height * iconsSize.y;
+        float iconsWidth = Screen.width * iconsSize.z;
+        float iconsHeight = Screen.height * iconsSize.w;
+        GUI.DrawTexture(new Rect(iconsX, iconsY, iconsWidth, iconsHeight), topTexture);
 
 
         TooltipGUI.tooltipString.mainGUI = !string.IsNullOrEmpty(GUI.tooltip) ? GUI.tooltip : string.Empty;
@@ -262,12 +262,12 @@ public class OrderBuilding_Laboratory : BaseBuilding
         GUI.DrawTexture(rect, blockBackTexture);
 
         Rect blockInnerRect = new Rect(rect);
-        float w = rect.width * blockPadding.x;
-        float h = rect.height * blockPadding.y;
-        blockInnerRect.x += w;
-        blockInnerRect.y += h;
-        blockInnerRect.width -= w*2;
-        blockInnerRect.height -= h * 2;
+        float paddingX = rect.width * blockPadding.x;
+        float paddingY = rect.height * blockPadding.y;
+        blockInnerRect.x += paddingX;
+        blockInnerRect.y += paddingY;
+        blockInnerRect.width -= paddingX*2;
+        blockInnerRect.height -= paddingY * 2;
 
         GUI.BeginGroup(blockInnerRect);
 
@@ -319,12 +319,12 @@ public class OrderBuilding_Laboratory : BaseBuilding
         
         downCenter.height = Mathf.Min(50, downCenter.height);
 
-        Color col = blockDownTextStyle.normal.textColor;
+        Color textColor = blockDownTextStyle.normal.textColor;
 
         if (GameVars.Instance.products.GetProductCount(technologyItem.price[0].Type) < technologyItem.price[0].Amount)
             blockDownTextStyle.normal.textColor = Color.red;
         GUI.Label(downCenter, need, blockDownTextStyle);
-        blockDownTextStyle.normal.textColor = col;
+        blockDownTextStyle.normal.textColor = textColor;
 
         GUI.EndGroup();
 

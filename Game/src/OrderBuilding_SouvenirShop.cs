@@ -57,14 +57,14 @@ public class OrderBuilding_SouvenirShop : BaseBuilding
         _orders = new List<BuildingsGUI.OrderInputClass>();
         _recipeOrders = new List<SouvenirRecipt>();
 
-        foreach (var glist in GameObjectsDictionaryLinks.Links.souvenirRecipts)
+        foreach (var recipe in GameObjectsDictionaryLinks.Links.souvenirRecipts)
         {
-            if (!glist.show) continue;
+            if (!recipe.show) continue;
 
-            if (glist.neededLvl > BuildingLevel) continue;
+            if (recipe.neededLvl > BuildingLevel) continue;
 
-            _orders.Add(glist.GetOrder());
-            _recipeOrders.Add(glist);
+            _orders.Add(recipe.GetOrder());
+            _recipeOrders.Add(recipe);
         }
     }
 
@@ -116,26 +116,26 @@ public class OrderBuilding_SouvenirShop : BaseBuilding
             base.OnGUI();
             if (WorkersList.Count > 0)
             {
-                var pos = GameObjectToScreenPoint.GetRectangle(gameObject);
-                pos.height = 20;
-                pos.y -= pos.height;
-                PopupGUI.DrawProgressBar(pos, (int)((workingTimeLapsed / WorkingTime) * 100), start: 0, end: 100)();
+                var rect = GameObjectToScreenPoint.GetRectangle(gameObject);
+                rect.height = 20;
+                rect.y -= rect.height;
+                PopupGUI.DrawProgressBar(rect, (int)((workingTimeLapsed / WorkingTime) * 100), start: 0, end: 100)();
             }
             else if (_started)
             {
-                var pos = GameObjectToScreenPoint.GetRectangle(gameObject);
+                var rect = GameObjectToScreenPoint.GetRectangle(gameObject);
                 var sizePadding = GameObjectsDictionaryLinks.Links.buildingMark.sizeAndPadding;
-                var posmark = new Rect(pos.x + (pos.width / 2) - (sizePadding.width / 2) + sizePadding.x, pos.y - sizePadding.height + sizePadding.y, sizePadding.width, sizePadding.height);
-                GUI.DrawTexture(posmark, GameObjectsDictionaryLinks.Links.buildingMark.marktexture, ScaleMode.ScaleToFit);
+                var markRect = new Rect(rect.x + (rect.width / 2) - (sizePadding.width / 2) + sizePadding.x, rect.y - sizePadding.height + sizePadding.y, sizePadding.width, sizePadding.height);
+                GUI.DrawTexture(markRect, GameObjectsDictionaryLinks.Links.buildingMark.marktexture, ScaleMode.ScaleToFit);
             }
         }
         else
         {
             var orderOuts = new List<Texture>();
 
-            foreach (var ritem in _recipeItems)
+            foreach (var recipe in _recipeItems)
             {
-                orderOuts.Add(ritem.GetTexture());
+                orderOuts.Add(recipe.GetTexture());
             }
 
             _orderTop[0].enabled = InGameGUI.activeObjects[3];
