@@ -18,7 +18,7 @@ public class QuestEvent_BuildBridge : IQuestEvent {
         var objectsForEvent = eGameEvent.objectsForEvent;
 
         if (!_started) {
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene);
             _started = true;
         }
 

@@ -19,7 +19,7 @@ public class QuestEvent_BuildKitchen : IQuestEvent {
         if (!_dialog) {
             _dialog = true;
             eGameEvent.arrowPointGameObject = new List<GameObject> {eGameEvent.objectsForEvent[0]};
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene, false);
         } else {
             if (eGameEvent.objectsForEvent[0] == null) {
                 DialogStructure.AddDialog(new DialogStructure(true, DialogStructure.Characters.Assistant,

@@ -25,7 +25,7 @@ public partial class QuestEvent_BuildMine1 : IQuestEvent
         List<GameObject> eventObjects = eGameEvent.objectsForEvent;
         if (this._dialog)
         {
-            ChangeLayerRecursive.ChangeLayer(eventObjects[0], 9);
+            ChangeLayerRecursive.ChangeLayer(eventObjects[0], ChangeLayerRecursive.Layers.PopupCutscene);
             eGameEvent.arrowPointGameObject = new List<GameObject> { eventObjects[0] };
             this._dialog = false;
         }

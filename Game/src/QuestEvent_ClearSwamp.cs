@@ -24,7 +24,7 @@ public class QuestEvent_ClearSwamp : IQuestEvent
 
         if (!_started)
         {
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene);
             _started = true;
         }
 

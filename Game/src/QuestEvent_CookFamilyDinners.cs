@@ -33,7 +33,7 @@ public partial class QuestEvent_CookFamilyDinners : IQuestEvent
     {
         if (!this._poodlePlaced)
         {
-            ChangeLayerRecursive.ChangeLayer(eGameEvent.objectsForEvent[0], 0);
+            ChangeLayerRecursive.ChangeLayer(eGameEvent.objectsForEvent[0], ChangeLayerRecursive.Layers.Default);
             this._poodlePlaced = true;
         }
 
@@ -55,7 +55,7 @@ public partial class QuestEvent_CookFamilyDinners : IQuestEvent
             Finished.RecipesAvailable.Add(ProductTypes.FamilyDinner);
 
             //Poodle уходит
-            ChangeLayerRecursive.ChangeLayer(eGameEvent.objectsForEvent[0], 11);
+            ChangeLayerRecursive.ChangeLayer(eGameEvent.objectsForEvent[0], ChangeLayerRecursive.Layers.Dialog);
 
             return true;
         }

@@ -48,7 +48,7 @@ public partial class QuestEvent_CookNorthMeads : IQuestEvent
             ChangeLayerRecursive.ChangeLayer(eventObjects[1], 19, false);
             GameVars.Instance.products.RemoveProduct(new Products.ProductItem(ProductTypes.NorthMead, QuestEvent_CookNorthMeads.QuestProductCount));
             //Dwarven Counter уходит
-            ChangeLayerRecursive.ChangeLayer(eventObjects[0], 11, false);
+            ChangeLayerRecursive.ChangeLayer(eventObjects[0], ChangeLayerRecursive.Layers.Dialog, false);
 
             AstarPath pf = GameObjectsDictionaryLinks.Links.PathfindingSystem;
             pf.ScanWithGUI();

@@ -25,7 +25,7 @@ public class QuestEvent_CookPurplePeek : IQuestEvent
         if (_dialog)
         {
             var objectsForEvent = eGameEvent.objectsForEvent;
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene, false);
             GameVars.Instance.ProductGetEvent += OnProductGetEvent;
         }
     }
@@ -41,7 +41,7 @@ public class QuestEvent_CookPurplePeek : IQuestEvent
             DialogStructure.AddDialog(new DialogStructure(true, DialogStructure.Characters.Assistant,
                 LocalizationVars.Instance.localizationStory.GetString("ids_tutorialcooking2"), buttonWait: false,
                 onlyDesktop: true, openScreen: "screens/kitchenmenu"));
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene, false);
             _dialog = true;
             GameVars.Instance.ProductGetEvent += OnProductGetEvent;
         }

@@ -30,8 +30,8 @@ public class QuestEvent_FarmEyeberries : IQuestEvent
         if (!_started)
         {
             CharacterGui.Draw(Characters.Witch);
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[1], 9, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[1], ChangeLayerRecursive.Layers.PopupCutscene, false);
             _started = true;
         }
 

@@ -19,7 +19,7 @@ public class QuestEvent_FindConrad : IQuestEvent {
 
         if (!_started)
         {
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene, false);
             _started = true;
         }
 
