@@ -46,7 +46,7 @@ public class QuestEvent_FarmEyeberries : IQuestEvent
         if (_questProductAvailable >= QuestProductCount)
         {
             GameVars.Instance.ProductGetEvent -= OnProductGetEvent;
-            GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Eyeberries, 5));
+            GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.Eyeberries, QuestProductCount));
             return true;
         }
         return false;
@@ -66,7 +66,7 @@ public class QuestEvent_FarmEyeberries : IQuestEvent
             if (productType == Products.ProductTypes.Eyeberries)
             {
                 _questProductAvailable += Mathf.Max(0, count);
-                _questProductAvailable = Mathf.Min(Mathf.Max(0, _questProductAvailable), 5);
+                _questProductAvailable = Mathf.Min(Mathf.Max(0, _questProductAvailable), QuestProductCount);
             }
         }
     }

@@ -44,7 +44,7 @@ public partial class QuestEvent_Gather5Honey : IQuestEvent
 
         if (this._questProductAvailable >= QuestEvent_Gather5Honey.QuestProductCount)
         {
-            GameVars.Instance.products.RemoveProduct(new Products.ProductItem(ProductTypes.RockyHoney, 5));
+            GameVars.Instance.products.RemoveProduct(new Products.ProductItem(ProductTypes.RockyHoney, QuestEvent_Gather5Honey.QuestProductCount));
             return true;
         }
 
