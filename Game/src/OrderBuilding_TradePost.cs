@@ -120,7 +120,7 @@ public class OrderBuilding_TradePost : BaseBuilding
                 tr.height = 20;
                 tr.y -= tr.height;
                 PopupGUI.DrawProgressBar(tr,
-                    (int) (((float) workingTimeLapsed/(float) WorkingTime)*100),
+                    (int) ((workingTimeLapsed/WorkingTime)*100),
                     0, 100)();
             }
         }
@@ -441,7 +441,7 @@ public class OrderBuilding_TradePost : BaseBuilding
         {
             Rect tr = new Rect(cbr.x + cbw * 0.15f, cbr.y + h / 30 + Mathf.Min(h, w) / 14, cbw / 1.5f, cbh / 20);
             PopupGUI.DrawProgressBar(tr,
-                (int)(((float)workingTimeLapsed / (float)WorkingTime) * 100),
+                (int)((workingTimeLapsed / WorkingTime) * 100),
                 0, 100)();
         }
 

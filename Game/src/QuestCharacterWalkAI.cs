@@ -177,7 +177,7 @@ public class QuestCharacterWalkAI : MonoBehaviour
         if (currentWaypoint >= path.vectorPath.Count)
         {
             Stop();
-            nextMovementTimer = (float)Random.Range(minNextMovementTimer, maxNextMovementTimer);
+            nextMovementTimer = Random.Range(minNextMovementTimer, maxNextMovementTimer);
 
             animationObject.animation.CrossFade("idle");
 

@@ -26,7 +26,7 @@ public class QuestEvent_Upgrade1Farm1 : IQuestEvent
 		if (!_dialog)
 		{
 			_dialog = true;
-			GameVars.Instance.BuildLevelupEvent += new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
+			GameVars.Instance.BuildLevelupEvent += BuildLevelupEvent;
 
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
@@ -48,7 +48,7 @@ public class QuestEvent_Upgrade1Farm1 : IQuestEvent
 
         if (lvlUpCounter >= UpgradeCount)
 		{
-			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
+			GameVars.Instance.BuildLevelupEvent -= BuildLevelupEvent;
 			DialogStructure.AddDialog(new DialogStructure(DialogStructure.Characters.Assistant, LocalizationVars.Instance.localizationStory.GetString("ids_tutorialfarmupgrade"), false, true));
 			return (true);
 		}

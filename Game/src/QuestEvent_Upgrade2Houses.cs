@@ -29,7 +29,7 @@ public class QuestEvent_Upgrade2Houses : IQuestEvent
 		if (!_dialog)
 		{
 			_dialog = true;
-			GameVars.Instance.BuildLevelupEvent += new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
+			GameVars.Instance.BuildLevelupEvent += BuildLevelupEvent;
 
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
@@ -53,7 +53,7 @@ public class QuestEvent_Upgrade2Houses : IQuestEvent
 
 		if (lvlUpCounter >= UpgradeCount)
 		{
-			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
+			GameVars.Instance.BuildLevelupEvent -= BuildLevelupEvent;
 			return (true);
 		}
 
