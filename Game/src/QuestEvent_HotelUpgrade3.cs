@@ -4,19 +4,19 @@ public class QuestEvent_HotelUpgrade3 : IQuestEvent
 {
     private List<object> args;
     const int QuestNeedLvl = 2;
-    private int _questQuestLvl;
+    private int _buildingLvl;
     private bool _dialog;
     
     public List<object> ArgsEvent()
     {
         args = new List<object>();
-        args.Add(_questQuestLvl);
+        args.Add(_buildingLvl);
         return args;
     }
 
     public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
     {
-        _questQuestLvl = (int)inputArgs[0];
+        _buildingLvl = (int)inputArgs[0];
     }
    
     public bool StartEvent(GameEvent eGameEvent)
@@ -31,14 +31,14 @@ public class QuestEvent_HotelUpgrade3 : IQuestEvent
             {
                 if (sysBuild.buildingId == BaseBuilding.BuildingId.hotel)
                 {
-                    _questQuestLvl = sysBuild.BuildingLevel;
+                    _buildingLvl = sysBuild.BuildingLevel;
                 }
             }
             buildingMenu.buildOpen = 1;
             buildingMenu.positionOpen = 4;
         }
 
-        if (_questQuestLvl >= QuestNeedLvl)
+        if (_buildingLvl >= QuestNeedLvl)
         {
             GameVars.Instance.BuildLevelupEvent -= BuildLevelupEvent;
 
@@ -51,7 +51,7 @@ public class QuestEvent_HotelUpgrade3 : IQuestEvent
     {
         if (buildingId == BaseBuilding.BuildingId.hotel)
         {
-            _questQuestLvl = lvl;
+            _buildingLvl = lvl;
         }
     }
     

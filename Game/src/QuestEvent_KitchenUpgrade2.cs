@@ -13,7 +13,7 @@ public partial class QuestEvent_KitchenUpgrade2 : IQuestEvent
 
     //-------------------------------
 
-    private int _questQuestLvl = 0;
+    private int _buildingLvl = 0;
 
     private bool _dialog = false;
 
@@ -37,7 +37,7 @@ public partial class QuestEvent_KitchenUpgrade2 : IQuestEvent
             {
                 if (building.buildingId == BuildingId.kitchen)
                 {
-                    this._questQuestLvl = building.BuildingLevel;
+                    this._buildingLvl = building.BuildingLevel;
                 }
             }
 
@@ -45,7 +45,7 @@ public partial class QuestEvent_KitchenUpgrade2 : IQuestEvent
             buildingMenu.positionOpen = 11;
         }
 
-        if (this._questQuestLvl >= QuestNeedLvl)
+        if (this._buildingLvl >= QuestNeedLvl)
         {
             GameVars.Instance.BuildLevelupEvent -= this.BuildLevelupEvent;
             return true;
@@ -58,7 +58,7 @@ public partial class QuestEvent_KitchenUpgrade2 : IQuestEvent
     {
         if (buildingId == BuildingId.kitchen)
         {
-            this._questQuestLvl = lvl;
+            this._buildingLvl = lvl;
         }
     }
 }

@@ -13,7 +13,7 @@ public partial class QuestEvent_WarehouseUpgrade2 : IQuestEvent
 
     //-------------------------------
 
-    private int questQuestLvl = 0;
+    private int _buildingLvl = 0;
 
     private bool _dialog = false;
 
@@ -37,7 +37,7 @@ public partial class QuestEvent_WarehouseUpgrade2 : IQuestEvent
             {
                 if (building.buildingId == BuildingId.warehouse)
                 {
-                    this.questQuestLvl = building.BuildingLevel;
+                    this._buildingLvl = building.BuildingLevel;
                 }
             }
 
@@ -46,7 +46,7 @@ public partial class QuestEvent_WarehouseUpgrade2 : IQuestEvent
 
         }
 
-        if (this.questQuestLvl >= QuestNeedLvl)
+        if (this._buildingLvl >= QuestNeedLvl)
         {
             GameVars.Instance.BuildLevelupEvent -= this.BuildLevelupEvent;
             return true;
@@ -59,7 +59,7 @@ public partial class QuestEvent_WarehouseUpgrade2 : IQuestEvent
     {
         if (buildingId == BuildingId.warehouse)
         {
-            this.questQuestLvl = lvl;
+            this._buildingLvl = lvl;
         }
     }
 }

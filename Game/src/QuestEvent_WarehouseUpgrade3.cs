@@ -4,19 +4,19 @@ public class QuestEvent_WarehouseUpgrade3 : IQuestEvent
 {
     private List<object> args;
     const int QuestNeedLvl = 2;
-    private int _questQuestLvl;
+    private int _buildingLvl;
     private bool _dialog;
     
     public List<object> ArgsEvent()
     {
         args = new List<object>();
-        args.Add(_questQuestLvl);
+        args.Add(_buildingLvl);
         return args;
     }
 
     public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
     {
-        _questQuestLvl = (int)inputArgs[0];
+        _buildingLvl = (int)inputArgs[0];
     }
 
 
@@ -34,11 +34,11 @@ public class QuestEvent_WarehouseUpgrade3 : IQuestEvent
                 if ((sysBuild.buildingId == BaseBuilding.BuildingId.warehouse)
                     && (sysBuild.Type == BaseBuilding.BuildingType.Warehouse))
                     {
-                    _questQuestLvl = sysBuild.BuildingLevel;
+                    _buildingLvl = sysBuild.BuildingLevel;
                 }
         }
 
-        if (_questQuestLvl >= QuestNeedLvl)
+        if (_buildingLvl >= QuestNeedLvl)
         {
             return true;
         }
