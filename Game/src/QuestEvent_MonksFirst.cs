@@ -9,7 +9,7 @@ public class QuestEvent_MonksFirst : IQuestEvent
 {
     private List<Object> args;
     private bool _isAttack;
-    private int i;
+    private int _spawnedCount;
     private int _unknownCount = 5;
 
     public List<Object> ArgsEvent()
@@ -38,13 +38,13 @@ public class QuestEvent_MonksFirst : IQuestEvent
         }
         else
         {
-            if (i < _unknownCount)
+            if (_spawnedCount < _unknownCount)
                 return false;
 
-            foreach (BaseEnemy _unknownes in SystemVars.Instance.EnemiesList)
+            foreach (BaseEnemy enemy in SystemVars.Instance.EnemiesList)
             {
-                if (_unknownes != null)
-                    if (_unknownes.enemyType == BaseEnemy.EnemyType.Unknown)
+                if (enemy != null)
+                    if (enemy.enemyType == BaseEnemy.EnemyType.Unknown)
                         return false;
             }
 
@@ -61,20 +61,20 @@ public class QuestEvent_MonksFirst : IQuestEvent
     {
         var spawnPos = new List<Transform>(GameObjectsDictionaryLinks.Links.EnemiesVars.UnknownSpawnPos);
 
-        for (i = 0; i < _unknownCount;)
+        for (_spawnedCount = 0; _spawnedCount < _unknownCount;)
         {
-            for (var posNum = 0; posNum < spawnPos.Count && i < _unknownCount; posNum++)
+            for (var posNum = 0; posNum < spawnPos.Count && _spawnedCount < _unknownCount; posNum++)
             {
                 var pos = spawnPos[posNum].transform.position;
 
-                var go = ICharacter.SpawnEnemy(GameObjectsDictionaryLinks.Links.EnemiesVars.UnknownPrefab, pos);
-                eGameEvent.arrowPointGameObject.Add(go.gameObject);
-                go.gameObject.name += "_" + i;
+                var enemy = ICharacter.SpawnEnemy(GameObjectsDictionaryLinks.Links.EnemiesVars.UnknownPrefab, pos);
+                eGameEvent.arrowPointGameObject.Add(enemy.gameObject);
+                enemy.gameObject.name += "_" + _spawnedCount;
 
-                if (!SystemVars.Instance.EnemiesList.Contains(go as BaseEnemy))
-                    SystemVars.Instance.EnemiesList.Add(go as BaseEnemy);
+                if (!SystemVars.Instance.EnemiesList.Contains(enemy as BaseEnemy))
+                    SystemVars.Instance.EnemiesList.Add(enemy as BaseEnemy);
 
-                i++;
+                _spawnedCount++;
             }
 
             yield return new WaitForSeconds(3);
