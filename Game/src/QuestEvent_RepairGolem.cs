@@ -39,19 +39,19 @@ public partial class QuestEvent_RepairGolem : IQuestEvent
         List<GameObject> eventObjects = eGameEvent.objectsForEvent;
         if (!this._clicked)
         {
-            GridGraph gg = AstarPath.active.graphs[0] as GridGraph;
+            GridGraph gridGraph = AstarPath.active.graphs[0] as GridGraph;
             List<Node> possibleNodeForGolem = new List<Node>();
-            if (gg != null)
+            if (gridGraph != null)
             {
-                possibleNodeForGolem = gg.GetNodesInArea(eventObjects[2].collider.bounds);
-                NNConstraint nn = NNConstraint.None;
-                nn.constrainWalkability = true;
-                nn.walkable = true;
-                nn.constrainTags = true;
-                nn.tags = 2;
+                possibleNodeForGolem = gridGraph.GetNodesInArea(eventObjects[2].collider.bounds);
+                NNConstraint constraint = NNConstraint.None;
+                constraint.constrainWalkability = true;
+                constraint.walkable = true;
+                constraint.constrainTags = true;
+                constraint.tags = 2;
                 for (int i = 0; i < possibleNodeForGolem.Count; i++)
                 {
-                    if (!nn.Suitable(possibleNodeForGolem[i]))
+                    if (!constraint.Suitable(possibleNodeForGolem[i]))
                     {
                         possibleNodeForGolem.RemoveAt(i);
                         i--;    
@@ -61,15 +61,15 @@ public partial class QuestEvent_RepairGolem : IQuestEvent
                 possibleNodeForGolem.TrimExcess();
             }
 
-            GolemReviving gGolem = eventObjects[1].GetComponent<GolemReviving>();
-            if (gGolem != null)
+            GolemReviving golemReviving = eventObjects[1].GetComponent<GolemReviving>();
+            if (golemReviving != null)
             {
                 if (possibleNodeForGolem.Count > 0)
                 {
-                    gGolem.possibleNodes = possibleNodeForGolem;
+                    golemReviving.possibleNodes = possibleNodeForGolem;
                 }
 
-                gGolem.Revive();
+                golemReviving.Revive();
             }
             else
             {
