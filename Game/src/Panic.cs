@@ -48,25 +48,25 @@ public class Panic : ABehaviour
   {
     if (_aStarAI != null)
     {
-      BaseBuilding workAround = null;
+      BaseBuilding workBuilding = null;
 
       if (_character.CurrentState.Target != null)
       {
-        workAround = _character.CurrentState.Target.GetComponent<BaseBuilding>();
+        workBuilding = _character.CurrentState.Target.GetComponent<BaseBuilding>();
         if (typeof(Work) == _character.CurrentState.BehavioutType)
         {
-          if (workAround != null)
+          if (workBuilding != null)
           {
-            workAround.WorkedLeaved((BaseCharacter)_character);
+            workBuilding.WorkedLeaved((BaseCharacter)_character);
           }
         }
       }
-      var topoint = Vector3.zero;
-      var r = new System.Random();
-      var house = SystemVars.Instance.HouseList[r.Next(0, SystemVars.Instance.HouseList.Count)];
+      var destination = Vector3.zero;
+      var random = new System.Random();
+      var house = SystemVars.Instance.HouseList[random.Next(0, SystemVars.Instance.HouseList.Count)];
       if (house != null)
       {
-        topoint = house.transform.position;
+        destination = house.transform.position;
       }
 
       _aStarAI.speed *= 5.0f;
@@ -78,7 +78,7 @@ public class Panic : ABehaviour
       {
         _character.CrossfadeAnimation(CharacterVars.Animations.fear.ToString());
       }
-      _aStarAI.targetPosition = topoint;
+      _aStarAI.targetPosition = destination;
 
       _aStarAI.Start();
       GameObjectsDictionaryLinks.Links.UpdateEvent += Update;
