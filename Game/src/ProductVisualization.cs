@@ -15,9 +15,9 @@ public static class ProductVisualization
     private static Queue<KeyValuePair<Products.ProductItem, Vector3>> _visualizations = new Queue<KeyValuePair<Products.ProductItem, Vector3>>();
     private static MonoBehaviour _mono;
 
-    public static void Add(List<Products.ProductItem> product, Vector3 point)
+    public static void Add(List<Products.ProductItem> products, Vector3 point)
     {
-        foreach (var item in product)
+        foreach (var item in products)
         {
             Add(item, point);
         }
@@ -40,21 +40,21 @@ public static class ProductVisualization
                 _mono = GameObjectsDictionaryLinks.Links;
             }
 
-            _mono.StartCoroutine(InvokeMethod());
+            _mono.StartCoroutine(SpawnQueuedLabels());
         }
     }
 
-    private static IEnumerator InvokeMethod()
+    private static IEnumerator SpawnQueuedLabels()
     {
         while(_visualizations.Count > 0)
         {
-            var kv = _visualizations.Dequeue();
+            var queued = _visualizations.Dequeue();
             // The label spawns at the queued point with the prefab's own rotation and is filled in
             // right away through Init.
-            var go = (GameObject) Object.Instantiate(GameObjectsDictionaryLinks.Links.addProductPrefab, kv.Value, GameObjectsDictionaryLinks.Links.addProductPrefab.transform.rotation);
+            var go = (GameObject) Object.Instantiate(GameObjectsDictionaryLinks.Links.addProductPrefab, queued.Value, GameObjectsDictionaryLinks.Links.addProductPrefab.transform.rotation);
 
-            var sc = go.GetComponent<AddProductVisualization>();
-            sc.Init(kv.Key);
+            var label = go.GetComponent<AddProductVisualization>();
+            label.Init(queued.Key);
 
             yield return new WaitForSeconds(0.6f);
         }
