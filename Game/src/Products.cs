@@ -136,8 +136,8 @@ public class Products
 					 _productsAmountDic[product.Type] -= product.Amount;
 					 if (product.Type == ProductTypes.Mana)
 					 {
-						  GameObject p = (GameObject)UnityEngine.Object.Instantiate(Cursor.particleInst, Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition), Quaternion.Euler(45, 0f, 0f));
-						  p.transform.Translate(0f, 0f, 1000);
+						  GameObject particle = (GameObject)UnityEngine.Object.Instantiate(Cursor.particleInst, Camera.mainCamera.ScreenToWorldPoint(Input.mousePosition), Quaternion.Euler(45, 0f, 0f));
+						  particle.transform.Translate(0f, 0f, 1000);
 					 }
 					 GameVars.Instance.InvokeProductGetEvent(product.Type, -product.Amount);
 					 return true;
@@ -160,8 +160,8 @@ public class Products
 	 {
 		  if (RemoveProducts(products))
 		  {
-				List<ProductItem> p = products.Select(productItem => new ProductItem(productItem.Type, productItem.Amount * -1)).ToList();
-				ProductVisualization.Add(p, point);
+				List<ProductItem> removed = products.Select(productItem => new ProductItem(productItem.Type, productItem.Amount * -1)).ToList();
+				ProductVisualization.Add(removed, point);
 				return true;
 		  }
 		  else
@@ -202,24 +202,24 @@ public class Products
 				}
 				else
 				{
-					 int i = _productsAmountDic[product.Type];
+					 int available = _productsAmountDic[product.Type];
 					 _productsAmountDic[product.Type] = 0;
-					 GameVars.Instance.InvokeProductGetEvent(product.Type, -i);
-					 ProductVisualization.Add(new ProductItem(product.Type, i * -1), point);
-					 return i;
+					 GameVars.Instance.InvokeProductGetEvent(product.Type, -available);
+					 ProductVisualization.Add(new ProductItem(product.Type, available * -1), point);
+					 return available;
 				}
 		  }
 		  return 0;
 	 }
 	 public int TakeProducts(List<ProductItem> products, Vector3 point)
 	 {
-		  int i = 0;
+		  int taken = 0;
 
 		  foreach (Products.ProductItem item in products)
 		  {
-				i += TakeProduct(item, point);
+				taken += TakeProduct(item, point);
 		  }
-		  return i;
+		  return taken;
 	 }
 	 public void SetProducts(Dictionary<int, int> products)
 	 {
