@@ -54,14 +54,14 @@ public class OrderBuilding_Workshop : BaseBuilding
 		base.BuildingLevelUp();
 		_orders = new List<BuildingsGUI.OrderInputClass>();
 		_recipeOrders = new List<WorkshopProducts.WorkshopProductRecipt>();
-		foreach (WorkshopProducts.WorkshopProductRecipt i in GameObjectsDictionaryLinks.Links.workshopRecipts)
+		foreach (WorkshopProducts.WorkshopProductRecipt recipe in GameObjectsDictionaryLinks.Links.workshopRecipts)
 		{
-			if (!i.show)
+			if (!recipe.show)
 				continue;
-			if (i.neededLvl > BuildingLevel)
+			if (recipe.neededLvl > BuildingLevel)
 				continue;
-			_orders.Add(i.GetOrder());
-			_recipeOrders.Add(i);
+			_orders.Add(recipe.GetOrder());
+			_recipeOrders.Add(recipe);
 		}
 	}
 
@@ -81,9 +81,9 @@ public class OrderBuilding_Workshop : BaseBuilding
 		}
 		else
 		{
-			foreach (BaseCharacter workers in WorkersList)
+			foreach (BaseCharacter worker in WorkersList)
 			{
-				workers.CrossfadeAnimation(waitAnimation);
+				worker.CrossfadeAnimation(waitAnimation);
 			}
 		}
 
@@ -96,10 +96,10 @@ public class OrderBuilding_Workshop : BaseBuilding
 			{
 				_started = false;
 				List<BaseCharacter> tmpCharList = new List<BaseCharacter>(WorkersList);
-				foreach (BaseCharacter t in tmpCharList)
+				foreach (BaseCharacter worker in tmpCharList)
 				{
-					WorkedLeaved(t);
-					t.SetStateList(new List<ICharacter.BehaviourState>());
+					WorkedLeaved(worker);
+					worker.SetStateList(new List<ICharacter.BehaviourState>());
 				}
 			}
 		}
@@ -132,9 +132,9 @@ public class OrderBuilding_Workshop : BaseBuilding
 		else
 		{
 			List<Texture> orderTextures = new List<Texture>();
-			foreach (WorkshopProducts.WorkshopProductRecipt i in _recipeItems)
+			foreach (WorkshopProducts.WorkshopProductRecipt recipe in _recipeItems)
 			{
-				orderTextures.Add(i.GetTexture());
+				orderTextures.Add(recipe.GetTexture());
 			}
 			_orderTop[1].enabled = InGameGUI.activeObjects[8];
 			float percent = (workingTimeLapsed/WorkingTime);
@@ -214,10 +214,10 @@ public class OrderBuilding_Workshop : BaseBuilding
 		{
 			_started = false;
 			List<BaseCharacter> tmpCharList = new List<BaseCharacter>(WorkersList);
-			foreach (BaseCharacter t in tmpCharList)
+			foreach (BaseCharacter worker in tmpCharList)
 			{
-				WorkedLeaved(t);
-				t.SetStateList(new List<ICharacter.BehaviourState>());
+				WorkedLeaved(worker);
+				worker.SetStateList(new List<ICharacter.BehaviourState>());
 			}
 		}
 		if (_recipeItems.Count > 0)
