@@ -240,7 +240,7 @@ public class OrderBuilding_TradePost : BaseBuilding
 
         GUI.BeginGroup(rbr);
 
-        GUISkin temp = GUI.skin;
+        GUISkin savedSkin = GUI.skin;
         GUI.skin = skinScrollBar;
 
         Rect content = new Rect(0, 0,
@@ -253,7 +253,7 @@ public class OrderBuilding_TradePost : BaseBuilding
 
         content.height = sellButtonSize*2.0f;
 
-        bool tempbool = GUI.enabled;
+        bool wasEnabled = GUI.enabled;
 
         GUI.enabled = workingTimeLapsed <= 0f // Не в работе,
                       && _artifactItems.Count + (_crystals > 0 ? 1 : 0) < 5 &&
@@ -265,7 +265,7 @@ public class OrderBuilding_TradePost : BaseBuilding
             Economic.GhostPrice, false);
         if (GUI.Button(content, string.Empty, productBlockTextStyle))
             _ghosts++;
-        GUI.enabled = tempbool;
+        GUI.enabled = wasEnabled;
 
         content.y += content.height;
         GUI.enabled = workingTimeLapsed <= 0f // Не в работе,
@@ -279,29 +279,28 @@ public class OrderBuilding_TradePost : BaseBuilding
             false);
         if (GUI.Button(content, string.Empty, productBlockTextStyle))
             _crystals++;
-        GUI.enabled = tempbool;
+        GUI.enabled = wasEnabled;
 
         foreach (var item in artifactsToSale)
         {
             if (GameVars.Instance.artifacts.IsLearned(item)) continue;
 
             content.y += content.height;
-            Artifacts.ArtifactTypes temp1 = item;
-            tempbool = GUI.enabled;
+            wasEnabled = GUI.enabled;
 
             GUI.enabled = workingTimeLapsed <= 0f // Не в работе,
-                          && !_artifactItems.Contains(temp1) && _artifactItems.Count < 5 - (_ghosts > 0 ? 1 : 0) - (_crystals > 0 ? 1 : 0);
+                          && !_artifactItems.Contains(item) && _artifactItems.Count < 5 - (_ghosts > 0 ? 1 : 0) - (_crystals > 0 ? 1 : 0);
 
-            OnGUIProductBlock(content, item, (_artifactItems.Contains(temp1)) ? 0 : 1,
+            OnGUIProductBlock(content, item, (_artifactItems.Contains(item)) ? 0 : 1,
                 GameVars.Instance.artifacts.artifactItems[item].price, false);
             if (GUI.Button(content, string.Empty, productBlockTextStyle))
-                _artifactItems.Add(temp1);
-            GUI.enabled = tempbool;
+                _artifactItems.Add(item);
+            GUI.enabled = wasEnabled;
         }
 
         GUI.EndScrollView();
 
-        GUI.skin = temp;
+        GUI.skin = savedSkin;
 
         GUI.EndGroup();
     }
@@ -429,13 +428,13 @@ public class OrderBuilding_TradePost : BaseBuilding
 
         GUI.DrawTexture(cbr, backCenterTexture); // Задний фон
 
-        GUIContent temp = getItemGUIContent(Products.ProductTypes.Gold);
-        temp.text = Economic.CalcGold(_sellDic, _artifactItems, _ghosts, _crystals).ToString();
+        GUIContent goldContent = getItemGUIContent(Products.ProductTypes.Gold);
+        goldContent.text = Economic.CalcGold(_sellDic, _artifactItems, _ghosts, _crystals).ToString();
 
         // Теперь специально для числа золота за заказ
         centerGoldCountStyle.fixedHeight = (int)(Mathf.Min(h, w) / 15);
         centerGoldCountStyle.fontSize = (int)(Mathf.Min(h, w) / 18);
-        GUI.Label(new Rect(cbr.x, cbr.y + h / 30, cbr.width, Mathf.Min(h, w) / 14), temp, centerGoldCountStyle);
+        GUI.Label(new Rect(cbr.x, cbr.y + h / 30, cbr.width, Mathf.Min(h, w) / 14), goldContent, centerGoldCountStyle);
 
         if (workingTimeLapsed > 0)
         {
@@ -896,7 +895,7 @@ public class OrderBuilding_TradePost : BaseBuilding
         GUI.BeginGroup(lbr);
 
         // Для скроллбара временно подменяем скин
-        GUISkin temp = GUI.skin;
+        GUISkin savedSkin = GUI.skin;
         GUI.skin = skinScrollBar;
 
         var collection = _tradeItemButtons.Where(delegate(KeyValuePair<Enum, GUIContent> itemButton)
@@ -955,7 +954,7 @@ public class OrderBuilding_TradePost : BaseBuilding
 
         GUI.EndScrollView();
 
-        GUI.skin = temp;
+        GUI.skin = savedSkin;
 
         GUI.EndGroup();
     }
