@@ -8,7 +8,7 @@ public class QuestEventRep_Party : IQuestEvent
     private bool _party;
     private bool _init;
     private Theatre.PartyType _type;
-    private Theatre.PartyType _lastprod;
+    private Theatre.PartyType _lastType;
     private string _str;
     private GameEvent _eGameEvent;
     public List<object> ArgsEvent()
@@ -17,7 +17,7 @@ public class QuestEventRep_Party : IQuestEvent
         args.Add(_party);
         args.Add(_init);
         args.Add(_type);
-        args.Add(_lastprod);
+        args.Add(_lastType);
         args.Add(_str);
         return args;
     }
@@ -26,7 +26,7 @@ public class QuestEventRep_Party : IQuestEvent
         this._party = (bool)inputArgs[0];
         this._init = (bool)inputArgs[1];
         this._type = (Theatre.PartyType)(Int32)inputArgs[2];
-        this._lastprod = (Theatre.PartyType)(Int32)inputArgs[3];
+        this._lastType = (Theatre.PartyType)(Int32)inputArgs[3];
         this._str = (String)inputArgs[4];
         if (_init)
             GameVars.Instance.PartyEvent += HandleGameVarsInstancePartyEvent;
@@ -65,7 +65,7 @@ public class QuestEventRep_Party : IQuestEvent
                 GameVars.Instance.PartyEvent -= HandleGameVarsInstancePartyEvent;
                 HotelRepeat.isQuestOn = false;
                 _party = false;
-                _lastprod = _type;
+                _lastType = _type;
                 eGameEvent.activeHotelQuest = false;
                 _init = false;
                 return true;
@@ -78,7 +78,7 @@ public class QuestEventRep_Party : IQuestEvent
         if (Finished.PartyAvailable.Count > 1)
         {
             _type = Finished.PartyAvailable[UnityEngine.Random.Range(0, Finished.PartyAvailable.Count)];
-            while (_type == _lastprod)
+            while (_type == _lastType)
                 _type = Finished.PartyAvailable[UnityEngine.Random.Range(0, Finished.PartyAvailable.Count)];
             _eGameEvent.commentIds._typeParty = _type;
         }
