@@ -6,7 +6,7 @@ public class QuestEvent_HousesUpgrade3 : IQuestEvent
     const int UpgradeCount = 4;
     const int QuestNeedLvl = 2;
     
-    private Dictionary<BaseBuilding.BuildingId, int> _dic = new Dictionary<BaseBuilding.BuildingId, int>()
+    private Dictionary<BaseBuilding.BuildingId, int> _buildingLevels = new Dictionary<BaseBuilding.BuildingId, int>()
     {
         { BaseBuilding.BuildingId.house1, 0 },
         { BaseBuilding.BuildingId.house2, 0 },
@@ -38,16 +38,16 @@ public class QuestEvent_HousesUpgrade3 : IQuestEvent
 
             foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
             {
-                if (_dic.ContainsKey(sysBuild.buildingId))
+                if (_buildingLevels.ContainsKey(sysBuild.buildingId))
                 {
-                    _dic[sysBuild.buildingId] = sysBuild.BuildingLevel;
+                    _buildingLevels[sysBuild.buildingId] = sysBuild.BuildingLevel;
                 }
             }
             buildingMenu.buildOpen = 2;
             buildingMenu.positionOpen = 1;
         }
         int count = 0;
-        foreach (var value in _dic.Values)
+        foreach (var value in _buildingLevels.Values)
         {
             if (value >= QuestNeedLvl)
             {
@@ -71,9 +71,9 @@ public class QuestEvent_HousesUpgrade3 : IQuestEvent
     }
     private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
     {
-        if (_dic.ContainsKey(buildingId))
+        if (_buildingLevels.ContainsKey(buildingId))
         {
-            _dic[buildingId] = lvl;
+            _buildingLevels[buildingId] = lvl;
         }
     }
 }

@@ -8,7 +8,7 @@ public class QuestEvent_Upgrade1Farm1 : IQuestEvent
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
 	private bool _dialog;
-	private Dictionary<BaseBuilding.BuildingId, int> _dic = new Dictionary<BaseBuilding.BuildingId, int>() {{BaseBuilding.BuildingId.farm1, 0},
+	private Dictionary<BaseBuilding.BuildingId, int> _buildingLevels = new Dictionary<BaseBuilding.BuildingId, int>() {{BaseBuilding.BuildingId.farm1, 0},
 		{BaseBuilding.BuildingId.farm2, 0}
     };
 
@@ -30,8 +30,8 @@ public class QuestEvent_Upgrade1Farm1 : IQuestEvent
 
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
-				if (_dic.ContainsKey(building.buildingId))
-					_dic[building.buildingId] = building.BuildingLevel;
+				if (_buildingLevels.ContainsKey(building.buildingId))
+					_buildingLevels[building.buildingId] = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
@@ -40,9 +40,9 @@ public class QuestEvent_Upgrade1Farm1 : IQuestEvent
 
 		int lvlUpCounter = 0;
 
-		foreach (int counter in _dic.Values)
+		foreach (int level in _buildingLevels.Values)
 		{
-			if (counter >= QuestNeedLvl)
+			if (level >= QuestNeedLvl)
 				lvlUpCounter++;
 		}
 
@@ -63,7 +63,7 @@ public class QuestEvent_Upgrade1Farm1 : IQuestEvent
 
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
-		if (_dic.ContainsKey(buildingId))
-			_dic[buildingId] = lvl;
+		if (_buildingLevels.ContainsKey(buildingId))
+			_buildingLevels[buildingId] = lvl;
 	}
 }

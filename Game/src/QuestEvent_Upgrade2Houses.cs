@@ -8,7 +8,7 @@ public class QuestEvent_Upgrade2Houses : IQuestEvent
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
 	private bool _dialog;
-	private Dictionary<BaseBuilding.BuildingId, int> _dic = new Dictionary<BaseBuilding.BuildingId, int>() {
+	private Dictionary<BaseBuilding.BuildingId, int> _buildingLevels = new Dictionary<BaseBuilding.BuildingId, int>() {
 		{BaseBuilding.BuildingId.house1, 0},
 		{BaseBuilding.BuildingId.house2, 0},
 		{BaseBuilding.BuildingId.house3, 0},
@@ -33,8 +33,8 @@ public class QuestEvent_Upgrade2Houses : IQuestEvent
 
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
-				if (_dic.ContainsKey(building.buildingId))
-					_dic[building.buildingId] = building.BuildingLevel;
+				if (_buildingLevels.ContainsKey(building.buildingId))
+					_buildingLevels[building.buildingId] = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 2;
@@ -43,9 +43,9 @@ public class QuestEvent_Upgrade2Houses : IQuestEvent
 
 		int lvlUpCounter = 0;
 
-		foreach (int counter in _dic.Values)
+		foreach (int level in _buildingLevels.Values)
 		{
-			if (counter >= QuestNeedLvl)
+			if (level >= QuestNeedLvl)
 				lvlUpCounter++;
 		}
 
@@ -67,9 +67,9 @@ public class QuestEvent_Upgrade2Houses : IQuestEvent
 
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
-		if (_dic.ContainsKey(buildingId))
+		if (_buildingLevels.ContainsKey(buildingId))
 		{
-			_dic[buildingId] = lvl;
+			_buildingLevels[buildingId] = lvl;
 		}
 	}
 }
