@@ -53,15 +53,15 @@ public class QuestCharacterWalkAI : MonoBehaviour
         {
             controller = GetComponent<CharacterController>();
         }
-        AstarPath _aStarPath = AstarPath.active;
-        NNConstraint _constraint = new NNConstraint();
-        _constraint.constrainArea = false;
-        _constraint.constrainWalkability = true;
-        _constraint.walkable = true;
-        _constraint.constrainDistance = false;
-        _constraint.constrainTags = true;
-        _constraint.tags = 2;
-        Node node = _aStarPath.GetNearest(transform.position, _constraint).node;
+        AstarPath aStarPath = AstarPath.active;
+        NNConstraint constraint = new NNConstraint();
+        constraint.constrainArea = false;
+        constraint.constrainWalkability = true;
+        constraint.walkable = true;
+        constraint.constrainDistance = false;
+        constraint.constrainTags = true;
+        constraint.tags = 2;
+        Node node = aStarPath.GetNearest(transform.position, constraint).node;
         if (node != null)
         {
             transform.position = (Vector3)node.position;

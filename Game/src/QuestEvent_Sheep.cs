@@ -32,10 +32,10 @@ public class QuestEvent_Sheep : IQuestEvent
             _objects = eGameEvent.objectsForEvent;
             _sheep = _objects[0];
             _sheep.ChangeLayer(Layer.Default);
-            ClickableObject _sheepClickable = _sheep.GetComponent<ClickableObject>();
-            if (_sheepClickable != null)
+            ClickableObject sheepClickable = _sheep.GetComponent<ClickableObject>();
+            if (sheepClickable != null)
             {
-                _sheepClickable.OnClick += OnSheepClicked;
+                sheepClickable.OnClick += OnSheepClicked;
             }
             else
             {
