@@ -9,7 +9,7 @@ public class QuestEvent_GatherMossSoap : IQuestEvent
     private List<Object> args;
     private int _questProductAvailable;
     private bool _dialog;
-    private Artifacts.ArtifactTypes _art = Artifacts.ArtifactTypes.SolidSoap;
+    private Artifacts.ArtifactTypes _requiredArtifact = Artifacts.ArtifactTypes.SolidSoap;
 
     public List<Object> ArgsEvent()
     {
@@ -37,7 +37,7 @@ public class QuestEvent_GatherMossSoap : IQuestEvent
             eGameEvent.showArrow = false;
         }
         
-        if (_questProductAvailable >= _questProductCount && GameVars.Instance.artifacts.IsLearned(_art))
+        if (_questProductAvailable >= _questProductCount && GameVars.Instance.artifacts.IsLearned(_requiredArtifact))
         {
             GameVars.Instance.products.RemoveProduct(new Products.ProductItem(Products.ProductTypes.PurpleMoss, _questProductCount));
             GameVars.Instance.ProductGetEvent -= OnProductGetEvent;
