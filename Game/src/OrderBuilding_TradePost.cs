@@ -81,7 +81,7 @@ public class OrderBuilding_TradePost : BaseBuilding
     private Vector2 _scroll0; // То же, левый блок
     private Vector2 _scrollRightBlock; // То же, правый блок
 
-    private float clik = 0.1f;
+    private float clickCooldown = 0.1f;
 
     #endregion Private Fields
 
@@ -522,9 +522,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 {
 
                     texturePlus = sellButtonPlus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         texturePlus = sellButtonPlus.active.background;
                         if (!_sellDic.ContainsKey(item))
                             _sellDic.Add(item, 1);
@@ -559,9 +559,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 {
 
                     textureMinus = sellButtonMinus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         textureMinus = sellButtonMinus.active.background;
                         _sellDic[item]--;
                     }
@@ -636,9 +636,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 {
 
                     texturePlus = sellButtonPlus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         texturePlus = sellButtonPlus.active.background;
                         _ghosts++;
                     }
@@ -669,9 +669,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 {
 
                     textureMinus = sellButtonMinus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         textureMinus = sellButtonMinus.active.background;
                         _ghosts--;
                     }
@@ -722,9 +722,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 {
 
                     texturePlus = sellButtonPlus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         texturePlus = sellButtonPlus.active.background;
                         _crystals++;
                     }
@@ -755,9 +755,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 {
 
                     textureMinus = sellButtonMinus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         textureMinus = sellButtonMinus.active.background;
                         _crystals--;
                     }
@@ -816,9 +816,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 if (bigRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
                 {
                     texturePlus = sellButtonPlus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && _artifactItems.Contains(artifact) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && _artifactItems.Contains(artifact) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         texturePlus = sellButtonPlus.active.background;
                         _artifactItems.Add(artifact);
                     }
@@ -845,9 +845,9 @@ public class OrderBuilding_TradePost : BaseBuilding
                 if (bigRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
                 {
                     textureMinus = sellButtonMinus.hover.background;
-                    if (Input.GetMouseButtonDown(0) && _artifactItems.Contains(artifact) && clik <= 0)
+                    if (Input.GetMouseButtonDown(0) && _artifactItems.Contains(artifact) && clickCooldown <= 0)
                     {
-                        clik = 0.1f;
+                        clickCooldown = 0.1f;
                         textureMinus = sellButtonMinus.active.background;
                         _artifactItems.Remove(artifact);
                     }
@@ -978,7 +978,7 @@ public class OrderBuilding_TradePost : BaseBuilding
 
     protected override void Update()
     {
-        clik -= Time.fixedDeltaTime;
+        clickCooldown -= Time.fixedDeltaTime;
 
         if (Economic.trades.Count > 0)
         {
