@@ -126,15 +126,14 @@ public class GameEvent
 	public void instEvent () {
 		if (_questEvent == null) {
 			if (Script != null) {
-				System.Type T = System.Type.GetType(Script.name);
-				if (T != null) {
-					object iiboy = System.Activator.CreateInstance(T);
-					IQuestEvent i = iiboy as IQuestEvent;
-					if (i != null) {
+				System.Type questType = System.Type.GetType(Script.name);
+				if (questType != null) {
+					IQuestEvent questEvent = System.Activator.CreateInstance(questType) as IQuestEvent;
+					if (questEvent != null) {
 						if (args != null) {
-							i.startArgsEvent (args, this);
+							questEvent.startArgsEvent (args, this);
 						}					
-						_questEvent = i;
+						_questEvent = questEvent;
 					}
 				}
 			} else {
@@ -147,15 +146,14 @@ public class GameEvent
 	{
 		if (_questEvent == null) {
 			if (Script != null) {
-				System.Type T = System.Type.GetType (Script.name);
-				if (T != null) {
-					object iiboy = System.Activator.CreateInstance (T);
-					IQuestEvent i = iiboy as IQuestEvent;
-					if (i != null) {
+				System.Type questType = System.Type.GetType (Script.name);
+				if (questType != null) {
+					IQuestEvent questEvent = System.Activator.CreateInstance (questType) as IQuestEvent;
+					if (questEvent != null) {
 						if (args != null) {
-							i.startArgsEvent (args, this);
+							questEvent.startArgsEvent (args, this);
 						}					
-						_questEvent = i;
+						_questEvent = questEvent;
 					}
 				}
 			} else {
