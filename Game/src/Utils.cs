@@ -31,8 +31,8 @@ public class Utils {
         {
             if (character != null)
             {
-                AStarAI votor = character.GetComponent<AStarAI>();
-                if (votor != null)
+                AStarAI aStarAI = character.GetComponent<AStarAI>();
+                if (aStarAI != null)
                 {
                     AstarPath pathfinder = GameObjectsDictionaryLinks.Links.PathfindingSystem;
                     // The character's own node is found without constraints, so its area is that
@@ -79,8 +79,8 @@ public class Utils {
         // This loop walks the live list, so nothing in it may add or remove characters.
         foreach (BaseCharacter character in SystemVars.Instance.CharacterList)
         {
-            AStarAI votor = character.GetComponent<AStarAI>();
-            if (votor != null)
+            AStarAI aStarAI = character.GetComponent<AStarAI>();
+            if (aStarAI != null)
             {
                 AstarPath pathfinder = GameObjectsDictionaryLinks.Links.PathfindingSystem;
                 Node node =pathfinder.GetNearest(character.transform.position).node;
@@ -93,18 +93,18 @@ public class Utils {
                     character.transform.position = GetNearestNodePosition(character.transform.position,character);
                 }
 
-                if (votor.path != null && votor.isMoving) {
-                    if (votor.currentWaypoint >= votor.path.vectorPath.Count)//ошибка бывает когда автомат становится на (0,0,0), в этом случае сохраняем активность цели
+                if (aStarAI.path != null && aStarAI.isMoving) {
+                    if (aStarAI.currentWaypoint >= aStarAI.path.vectorPath.Count)//ошибка бывает когда автомат становится на (0,0,0), в этом случае сохраняем активность цели
                         continue;
                     
 
-                    votor.Start();
+                    aStarAI.Start();
                 }
             }
         }
     }
 
-    static Vector3 GetNearestNodePosition(Vector3 cPos, BaseCharacter bc)
+    static Vector3 GetNearestNodePosition(Vector3 position, BaseCharacter character)
     {
         NNConstraint nnc = new NNConstraint();
         nnc.walkable = true;
@@ -114,26 +114,26 @@ public class Utils {
         nnc.constrainArea = false;
 
         BaseBuilding building =null;
-        charsBuildings.TryGetValue(bc,out building);
+        charsBuildings.TryGetValue(character,out building);
 
         AstarPath pathfinder = GameObjectsDictionaryLinks.Links.PathfindingSystem;
         // When a building is recorded, the search is limited to that building's area, so the
         // character lands where it can still reach it; otherwise any walkable node will do.
         if (building != null)
         {
-            NNConstraint one = new NNConstraint();
-            one.constrainWalkability = true;
-            one.walkable = true;
-            one.constrainDistance = false;
-            one.constrainTags = false;
-            one.constrainArea = false;
+            NNConstraint buildingConstraint = new NNConstraint();
+            buildingConstraint.constrainWalkability = true;
+            buildingConstraint.walkable = true;
+            buildingConstraint.constrainDistance = false;
+            buildingConstraint.constrainTags = false;
+            buildingConstraint.constrainArea = false;
 
-            Node buildNode =pathfinder.GetNearest(building.transform.position,one).node;
+            Node buildNode =pathfinder.GetNearest(building.transform.position,buildingConstraint).node;
             nnc.area = buildNode.area;
             nnc.constrainArea = true;
         }
 
-        Node node =pathfinder.GetNearest(cPos, nnc).node;
+        Node node =pathfinder.GetNearest(position, nnc).node;
         
         if (node != null)
         {
@@ -141,7 +141,7 @@ public class Utils {
         }
 
         // Falls back to the original position when no node matches.
-        return cPos;
+        return position;
 
     }
 
@@ -151,9 +151,9 @@ public class Utils {
     /// </summary>
     public static List<Transform> GetChildrenRecursively(Transform obj)
     {
-        List<Transform> linst = new List<Transform>();
-        _GetChildren(obj, linst);
-        return linst;
+        List<Transform> children = new List<Transform>();
+        _GetChildren(obj, children);
+        return children;
     }
 
     private static void _GetChildren(Transform obj, List<Transform> list)
@@ -197,7 +197,7 @@ public class Utils {
 
         if (renderersList.Count > 0)
         {
-            Bounds getBounds = renderersList[0].bounds;
+            Bounds bounds = renderersList[0].bounds;
 
             foreach (Renderer renderer in renderersList)
             {
@@ -207,12 +207,12 @@ public class Utils {
                 if (!isFirstTimeThrough)
                 {
                     isFirstTimeThrough = true;
-                    getBounds = renderer.bounds;
+                    bounds = renderer.bounds;
                     continue;
                 }
-                getBounds.Encapsulate(renderer.bounds);
+                bounds.Encapsulate(renderer.bounds);
             }
-            return getBounds;
+            return bounds;
         }
         else
         {
@@ -224,9 +224,8 @@ public class Utils {
     public static Bounds GetUnitedBounds(GameObject root)
     {
         List<Renderer> renderersList = new List< Renderer>();
-        List<Renderer>  objColList = GetRenderersRecursively(root, renderersList);
 
-        return GetUnitedBounds(objColList);
+        return GetUnitedBounds(GetRenderersRecursively(root, renderersList));
     }
 
 
@@ -257,25 +256,25 @@ public class Utils {
     {
         AstarPath pathfinder = GameObjectsDictionaryLinks.Links.PathfindingSystem;
         NavGraph navGraph = pathfinder.graphs[0];
-        GridGraph myGraph = navGraph as GridGraph;
+        GridGraph gridGraph = navGraph as GridGraph;
 
-        if (myGraph != null)
+        if (gridGraph != null)
         {
-            float diameter = myGraph.collision.diameter;
-            float nodeSize = myGraph.nodeSize;
+            float diameter = gridGraph.collision.diameter;
+            float nodeSize = gridGraph.nodeSize;
 
             // The box is widened on x and z by diameter × nodeSize on each side, so nodes whose
             // collision check can reach the collider are rescanned too; for example, a 4×4
             // collider with diameter 1 and nodeSize 1 gives a 6×6 area.
             Bounds bounds = new Bounds(col.bounds.center, (new Vector3(col.bounds.size.x + diameter * nodeSize * 2, col.bounds.size.y, col.bounds.size.z + diameter * nodeSize * 2)));
             GraphUpdateObject guo = new GraphUpdateObject(bounds);
-            myGraph.UpdateArea(guo);
+            gridGraph.UpdateArea(guo);
 
             if (areaNumber != -1)
             {
                 // Every walkable node in the widened box gets the given area number, joining it to
                 // that region; unwalkable nodes keep their own.
-                List<Node> nodes = myGraph.GetNodesInArea(bounds);
+                List<Node> nodes = gridGraph.GetNodesInArea(bounds);
 
                 foreach (Node n in nodes)
                 {
