@@ -32,17 +32,17 @@ public class ZoneActivator : MonoBehaviour {
             zoneIsActive = true;
             foreach (var item in _childrenList) {
                 if (item != null) {
-                    BaseBuilding b = item.GetComponent<BaseBuilding>();
-                    if (b != null) {
-                        b.ActivateObject();
+                    BaseBuilding building = item.GetComponent<BaseBuilding>();
+                    if (building != null) {
+                        building.ActivateObject();
                     } else {
-                        ActivateDecorLight a = item.GetComponent<ActivateDecorLight>();
-                        if (a != null) {
-                            a.ActivateObject();
+                        ActivateDecorLight decorLight = item.GetComponent<ActivateDecorLight>();
+                        if (decorLight != null) {
+                            decorLight.ActivateObject();
                         } else {
-                            var hb = item.GetComponent<HiddenBonus>();
-                            if (hb != null) {
-                                hb.ActivateObject();
+                            var hiddenBonus = item.GetComponent<HiddenBonus>();
+                            if (hiddenBonus != null) {
+                                hiddenBonus.ActivateObject();
                             }
                         }
                     }
