@@ -28,7 +28,7 @@ public class RepairBuilding : BaseBuilding
 	public float _changeTexture;
 	public int _changetTextureIndex;
 	private string _artname;
-	private bool flag = true;
+	private bool _showCostMessage = true;
 	private bool _warningShow;
 
 	protected override void Start()
@@ -105,10 +105,10 @@ public class RepairBuilding : BaseBuilding
 			string buildingcostString = LocalizationVars.Instance.localizationStrings.GetString("ids_bldcost");
 			string needToPayString = LocalizationVars.Instance.localizationStrings.GetString("ids_bldneed");
 
-			string str = String.Join("\n", BuildingCost.Select(product => product.ToString()).ToArray());
-			buildingNameString += string.IsNullOrEmpty(str) || str == "\n" ? "" : "\n" + buildingcostString + "\n" + str;
-			str =  String.Join("\n", _needToPay.Select(product => product.ToString()).ToArray());
-			buildingNameString += string.IsNullOrEmpty(str) || str == "\n" ? "" : "\n" + needToPayString + "\n" + str;
+			string productLines = String.Join("\n", BuildingCost.Select(product => product.ToString()).ToArray());
+			buildingNameString += string.IsNullOrEmpty(productLines) || productLines == "\n" ? "" : "\n" + buildingcostString + "\n" + productLines;
+			productLines =  String.Join("\n", _needToPay.Select(product => product.ToString()).ToArray());
+			buildingNameString += string.IsNullOrEmpty(productLines) || productLines == "\n" ? "" : "\n" + needToPayString + "\n" + productLines;
 			TooltipGUI.tooltipString.buildings = buildingNameString;
 		}
 	}
@@ -148,11 +148,11 @@ public class RepairBuilding : BaseBuilding
 	public GameObject CompleteRepair()
 	{
 		Audio.Play(Audio.Type.strike);
-		List<BaseCharacter> tmpCharList = new List<BaseCharacter>(WorkersList);
-		foreach (BaseCharacter t in tmpCharList)
+		List<BaseCharacter> workers = new List<BaseCharacter>(WorkersList);
+		foreach (BaseCharacter worker in workers)
 		{
-			WorkedLeaved(t);
-			t.SetStateList(new List<ICharacter.BehaviourState>
+			WorkedLeaved(worker);
+			worker.SetStateList(new List<ICharacter.BehaviourState>
 			{
 				new ICharacter.BehaviourState(typeof (Idle), null)
 			});
@@ -169,8 +169,8 @@ public class RepairBuilding : BaseBuilding
 				ChangeLayerRecursive.ChangeLayer(newBuilding.transform, customLayer, false);
 			Utils.SaveBuildingsAssociationsForChars();
 
-			AstarPath ast = GameObjectsDictionaryLinks.Links.PathfindingSystem;
-			Node node = ast.GetNearest(workWaypoints[0].transform.position).node;
+			AstarPath pathfinder = GameObjectsDictionaryLinks.Links.PathfindingSystem;
+			Node node = pathfinder.GetNearest(workWaypoints[0].transform.position).node;
 			Utils.SwitchWalkable(newBuilding.collider, node.area);
 
 			Utils.CheckPositionsForChars();
@@ -178,9 +178,9 @@ public class RepairBuilding : BaseBuilding
 			{
 				BuildCompleteEvent(newBuilding);
 			}
-			BaseBuilding bldscr = newBuilding.GetComponent(typeof (BaseBuilding)) as BaseBuilding;
-			if (bldscr != null)
-				bldscr.CheckWorkWaypoints();
+			BaseBuilding newBuildingScript = newBuilding.GetComponent(typeof (BaseBuilding)) as BaseBuilding;
+			if (newBuildingScript != null)
+				newBuildingScript.CheckWorkWaypoints();
 		}
 		else
 		{
@@ -204,7 +204,7 @@ public class RepairBuilding : BaseBuilding
 	protected override void Update()
 	{
 		if (WorkersList.Count == 0)
-			flag = true;
+			_showCostMessage = true;
 		if (build)
 			workingTimeLapsed = WorkingTime + 1;
 		if (workingTimeLapsed > _buildingPayTimeNext && _needToPay.Count <= 0)
@@ -257,7 +257,7 @@ public class RepairBuilding : BaseBuilding
 		{
 			if (GameVars.Instance.products.RemoveProducts(_needToPay, transform.position))
 			{
-				flag = true;
+				_showCostMessage = true;
 				foreach (ProductItem productsInStore in
 					_needToPay)
 					foreach (ProductItem productsNeeded in BuildingCost)
@@ -278,9 +278,9 @@ public class RepairBuilding : BaseBuilding
 				_warningShow = false;
 				return true;
 			}
-			else if(flag)
+			else if(_showCostMessage)
 			{
-				flag = false;
+				_showCostMessage = false;
 				MessageSystem.AddMessage(Name, BuildingCost);
 			}
 		}
@@ -302,12 +302,12 @@ public class RepairBuilding : BaseBuilding
 
 		foreach (ProductItem product in BuildingCost)
 		{
-			ProductItem paydProduct = new ProductItem
+			ProductItem payment = new ProductItem
 			{
 				Type = product.Type,
 				Amount = product.Amount > 0 ? Mathf.Max(1, (int)Math.Ceiling((float)product.Amount/BuildingPayCount)) : product.Amount
 			};
-			_needToPay.Add(paydProduct);
+			_needToPay.Add(payment);
 		}
 		BuildingPayCount -= 1;
 	}
