@@ -30,7 +30,7 @@ public partial class QuestEvent_Xplode : IQuestEvent
             Comics.Play(1);
 
             //Трапеция взрывается
-            ChangeLayerRecursive.ChangeLayer(eventObjects[0], 11);
+            ChangeLayerRecursive.ChangeLayer(eventObjects[0], ChangeLayerRecursive.Layers.Dialog);
             Other.AddDestroy(eventObjects[0].transform);
             Object.Destroy(eventObjects[0]);
 

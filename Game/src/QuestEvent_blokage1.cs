@@ -18,7 +18,7 @@ public class QuestEvent_blokage1 : IQuestEvent {
         var objectsForEvent = eGameEvent.objectsForEvent;
 
         if (!_started) {
-            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], 9, false);
+            ChangeLayerRecursive.ChangeLayer(objectsForEvent[0], ChangeLayerRecursive.Layers.PopupCutscene, false);
             _started = true;
         } 
 

@@ -76,7 +76,7 @@ public class RepairBuilding : BaseBuilding
 			r.y -= r.height;
 			PopupGUI.DrawProgressBar(r, (int) (workingTimeLapsed/WorkingTime*100), 0, 100)();
 		}
-		else if (gameObject.layer == 9 && markOn)
+		else if (gameObject.layer == (int)GameVars.Layers.OverlayObjects && markOn)
 		{
 			Rect r = GameObjectToScreenPoint.GetRectangle(gameObject, 0);
 			Rect mark = GameObjectsDictionaryLinks.Links.buildingMark.sizeAndPadding;
@@ -98,7 +98,7 @@ public class RepairBuilding : BaseBuilding
 
 		base.MouseOver();
 
-		if (gameObject.layer == 9 || gameObject.layer == 16)
+		if (gameObject.layer == (int)GameVars.Layers.OverlayObjects || gameObject.layer == (int)GameVars.Layers.MutualObjects)
 		{
 			string tooltipString = "ids_building" + Name;
 			string buildingNameString = LocalizationVars.Instance.localizationStrings.GetString(tooltipString);
@@ -164,7 +164,7 @@ public class RepairBuilding : BaseBuilding
 			newBuilding = (GameObject) Instantiate(CompleteBuilding, transform.position, transform.rotation);
 			newBuilding.transform.parent = gameObject.transform.parent;
 			if (!useCustomLayer)
-				ChangeLayerRecursive.ChangeLayer(newBuilding.transform, 9, false);
+				ChangeLayerRecursive.ChangeLayer(newBuilding.transform, (int)GameVars.Layers.OverlayObjects, false);
 			else
 				ChangeLayerRecursive.ChangeLayer(newBuilding.transform, customLayer, false);
 			Utils.SaveBuildingsAssociationsForChars();
@@ -245,7 +245,7 @@ public class RepairBuilding : BaseBuilding
 
 	protected override void MouseClick()
 	{
-		if (WorkersList.Count == 0 && gameObject.layer == 9 && markOn)
+		if (WorkersList.Count == 0 && gameObject.layer == (int)GameVars.Layers.OverlayObjects && markOn)
 		{
 			InfoView.onMark = true;
 		}

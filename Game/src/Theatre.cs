@@ -91,7 +91,7 @@ public class Theatre : BaseBuilding {
     protected override void Start() {
         base.Start();
         InGameGUI.activeObjects[6] = true;
-        ChangeLayerRecursive.ChangeLayer(this.gameObject, 0);
+        ChangeLayerRecursive.ChangeLayer(this.gameObject, ChangeLayerRecursive.Layers.Default);
     }
 
     protected override void OnGUI() {
