@@ -216,7 +216,7 @@ public class SettingsGUI {
 			// Switches to the slider skin and restores the saved skin afterwards. thumbStyle and
 			// horizontalSliderThumb are the same object, so both lines make the thumb a square the
 			// height of the row.
-			GUISkin copySkin = GUI.skin;
+			GUISkin savedSkin = GUI.skin;
 			GUI.skin = drawSettingsData.skinSlider;
 			
 			GUIStyle thumbStyle = GUI.skin.horizontalSliderThumb;
@@ -230,19 +230,19 @@ public class SettingsGUI {
 			
 			// A change only raises a flag. The sound plays when the mouse button is released, so
 			// dragging does not replay it on every frame.
-			float sSoundsNew = DrawHorizontalSlider(GameSettings.Instance.sSounds, sliderIdent, ref sliderRect);
-			if(GameSettings.Instance.sSounds != sSoundsNew)
+			float soundsVolume = DrawHorizontalSlider(GameSettings.Instance.sSounds, sliderIdent, ref sliderRect);
+			if(GameSettings.Instance.sSounds != soundsVolume)
 			{
-				GameSettings.Instance.sSounds = sSoundsNew;
-				this.sSoundsNew = true;
+				GameSettings.Instance.sSounds = soundsVolume;
+				soundsChanged = true;
 			}
-			if(Input.GetMouseButtonUp(0) && this.sSoundsNew)
+			if(Input.GetMouseButtonUp(0) && soundsChanged)
 			{
 				Audio.Play(Audio.Type.Settings);
-				this.sSoundsNew = false;
+				soundsChanged = false;
 			}
 
-			GUI.skin = copySkin;
+			GUI.skin = savedSkin;
 			
 			Rect settingLabelRect = CalculateRect(drawSettingsData.rectSettingLabel, areaLocal);
 			
@@ -262,7 +262,7 @@ public class SettingsGUI {
 			
 			// The gamma slider goes on the row after the steppers, not after the earlier sliders.
 			sliderRect.y = settingLabelRect.y;
-			copySkin = GUI.skin;
+			savedSkin = GUI.skin;
 			GUI.skin = drawSettingsData.skinSlider;
 			
 			thumbStyle = GUI.skin.horizontalSliderThumb;
@@ -289,7 +289,7 @@ public class SettingsGUI {
 				GUI.DrawTexture(toggleRect, drawSettingsData.textureToggle, ScaleMode.StretchToFill);
 			}
 			
-			GUI.skin = copySkin;
+			GUI.skin = savedSkin;
 			
 			Rect buttonRect = CalculateRect(drawSettingsData.rectButton, areaLocal);
 			
@@ -322,5 +322,5 @@ public class SettingsGUI {
 	/// <summary>
 	/// Set while a sound change waits for the mouse release that plays the preview sound.
 	/// </summary>
-	bool sSoundsNew;
+	bool soundsChanged;
 }
