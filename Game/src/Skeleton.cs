@@ -81,8 +81,8 @@ public class Skeleton : BaseCharacter
         }
         else
         {
-            foreach (var obj in products.Values)
-                obj.renderer.enabled = false;
+            foreach (var model in products.Values)
+                model.renderer.enabled = false;
         }
 
         // обновление счастья и голода
@@ -108,14 +108,14 @@ public class Skeleton : BaseCharacter
                 // обновляем состояние, если он работает
                 hunger.hunger = 100;
                 happiness.Cast(happinessLifeTime);
-                var state = StateBehaviours;
-                foreach (var item in state)
+                var states = StateBehaviours;
+                foreach (var item in states)
             {
                 if (  item.Target != null)
                     {
-                        var Building = item.Target.GetComponent<BaseBuilding>();
-                        if (Building != null)
-                            Building.WorkedLeaved(this);
+                        var building = item.Target.GetComponent<BaseBuilding>();
+                        if (building != null)
+                            building.WorkedLeaved(this);
 
                     }
                 }
