@@ -17,15 +17,15 @@ public class QuestWalkAround : ABehaviour
     _aStarAI.speed = 10.0f;
     if (args is Vector3)
     {
-      var Vector3Arg = (Vector3)args;
-      Vector3Arg.x += UnityEngine.Random.Range(-_radius, _radius);
-      Vector3Arg.z += UnityEngine.Random.Range(-_radius, _radius);
+      var point = (Vector3)args;
+      point.x += UnityEngine.Random.Range(-_radius, _radius);
+      point.z += UnityEngine.Random.Range(-_radius, _radius);
 
-      var old = _character.StateBehaviours;
-      old.Insert(0, new ICharacter.BehaviourState(typeof(Walk), null, Vector3Arg));
+      var states = _character.StateBehaviours;
+      states.Insert(0, new ICharacter.BehaviourState(typeof(Walk), null, point));
       _character.SetStateList(new System.Collections.Generic.List<ICharacter.BehaviourState>
       {
-        new ICharacter.BehaviourState(typeof(Walk), null, Vector3Arg), 
+        new ICharacter.BehaviourState(typeof(Walk), null, point), 
         new ICharacter.BehaviourState(typeof(QuestWalkAround), null, args)
       });
     }

@@ -27,7 +27,7 @@ public class WaitTime : ABehaviour
         }
     }
 
-    public override bool DoAction(GameObject animation, object args)
+    public override bool DoAction(GameObject target, object args)
     {
         _timer = 0f;
         if (args is float)

@@ -16,7 +16,7 @@ public class Walk : ABehaviour
         _normalSpeed = _aStarAI.speed;
     }
 
-    Vector3 tar;
+    Vector3 _targetPoint;
     public override bool DoAction(GameObject target, object args)
     {
         Vector3 targetPos = Vector3.zero;
@@ -26,7 +26,7 @@ public class Walk : ABehaviour
         else if (args is Vector3)
         {
             targetPos = (Vector3)args;
-            tar = new Vector3(targetPos.x,targetPos.y,targetPos.z);
+            _targetPoint = new Vector3(targetPos.x,targetPos.y,targetPos.z);
         }
 
         if (_aStarAI != null)
@@ -36,21 +36,21 @@ public class Walk : ABehaviour
             CharacterVars.Animations walkAnim = CharacterVars.Animations.walk;
             if(_character is BaseCharacter && !_character.isQuest)
             {
-                BaseCharacter bc = (BaseCharacter)_character;
+                BaseCharacter character = (BaseCharacter)_character;
                 float speed = _normalSpeed;
 
-                if(bc.hunger.hunger <= 1f)
+                if(character.hunger.hunger <= 1f)
                 {
                     walkAnim = CharacterVars.Animations.walkhunger;
                     speed /= 2f;
                 }
 
-                if(bc.Product.Amount > 0)
+                if(character.Product.Amount > 0)
                 {
                     walkAnim = CharacterVars.Animations.carry;
                     speed -= 800f;
                 }
-                bc.UpdateSpeed(speed);
+                character.UpdateSpeed(speed);
             }
 
             if (_baseCharacter != null)

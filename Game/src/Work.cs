@@ -28,11 +28,11 @@ public class Work : ABehaviour
         Vector3 stayPoint = _building.GetAndAssignWorkPoint(_character);
 
         _character.transform.LookAt(new Vector3(_building.transform.position.x, _character.transform.position.y, _building.transform.position.z));
-        List<ICharacter.BehaviourState> stList = _character.StateBehaviours;
+        List<ICharacter.BehaviourState> states = _character.StateBehaviours;
         if (_walk.GetDistance(stayPoint) > _stopDistance)
         {
-            stList.Insert(0, new ICharacter.BehaviourState(typeof(Walk), null, stayPoint));
-            _character.SetStateList(stList);
+            states.Insert(0, new ICharacter.BehaviourState(typeof(Walk), null, stayPoint));
+            _character.SetStateList(states);
         }
         else
         {
@@ -40,9 +40,9 @@ public class Work : ABehaviour
             {
                 if(args is List<ICharacter.BehaviourState>)
                 {
-                    stList = (List<ICharacter.BehaviourState>)args;
-                    stList.Insert(0, new ICharacter.BehaviourState(typeof(Work), target));
-                    _character.StateBehaviours = stList;
+                    states = (List<ICharacter.BehaviourState>)args;
+                    states.Insert(0, new ICharacter.BehaviourState(typeof(Work), target));
+                    _character.StateBehaviours = states;
                 }
             }
             _building.WorkerArrived(_character as BaseCharacter);
