@@ -26,21 +26,19 @@ public class Souvenir
 		  {
 				if (this.neededProducts.Count > 0)
 				{
-					 var cost = this.neededProducts.Aggregate(string.Empty, (current, item) => current + (item + ", "));
-					 return cost;
+					 return this.neededProducts.Aggregate(string.Empty, (current, item) => current + (item + ", "));
 				}
 
 				return string.Empty;
 		  }
 		  public BuildingsGUI.OrderInputClass GetOrder()
 		  {
-				BuildingsGUI.OrderInputClass output = new BuildingsGUI.OrderInputClass()
+				return new BuildingsGUI.OrderInputClass()
 				{
 					 targetTexture = new GUIContent(this.GetTexture(), UI.LocalizationString("ids_souvenir" + (int)this.outProducts + this.outProducts) + "\n" + UI.LocalizationString("ids_souvenir" + (int)this.outProducts + this.outProducts + "tooltip")),
 					 firstProduct = new GUIContent(this.neededProducts[0].Amount.ToString(), GameVars.Instance.products.getTexture(this.neededProducts[0].Type), UI.LocalizationString("ids_product" + this.neededProducts[0].Type) + "\n" + UI.LocalizationString("ids_product" + this.neededProducts[0].Type + "tooltip")),
 					 secondProduct = this.neededProducts.Count > 1 ? new GUIContent(this.neededProducts[1].Amount.ToString(), GameVars.Instance.products.getTexture(this.neededProducts[1].Type), UI.LocalizationString("ids_product" + this.neededProducts[1].Type) + "\n" + UI.LocalizationString("ids_product" + this.neededProducts[1].Type + "tooltip")) : new GUIContent()
 				};
-				return output;
 		  }
 		  public Texture GetTexture()
 		  {

@@ -74,8 +74,7 @@ public class Technology
 		  {
 				if (this.price.Count > 0)
 				{
-					 var cost = this.price.Aggregate(string.Empty, (current, item) => current + (item + ", "));
-					 return cost;
+					 return this.price.Aggregate(string.Empty, (current, item) => current + (item + ", "));
 				}
 
 				return string.Empty;

@@ -33,8 +33,7 @@ public class TownCenterBuilding : IWorkable {
 
     public static Vector3 WorkPointPos {
         get {
-            Vector3 basePos = new Vector3(PosCenter.x + random(), PosCenter.y, PosCenter.z + random());
-            return basePos;
+            return new Vector3(PosCenter.x + random(), PosCenter.y, PosCenter.z + random());
         }
     }
 
