@@ -62,9 +62,9 @@ public partial class QuestEvent_House1upgrade2 : IQuestEvent
 
         int countOfBuildingsLevelup = 0;
 
-        foreach (int needLvlUp in this._dic.Values)
+        foreach (int level in this._dic.Values)
         {
-            if (needLvlUp >= QuestEvent_House1upgrade2.QuestNeedLvl)
+            if (level >= QuestEvent_House1upgrade2.QuestNeedLvl)
             {
                 countOfBuildingsLevelup++;
             }

@@ -35,11 +35,11 @@ public class QuestEvent_mine1upgrade2 : IQuestEvent
     
             GameVars.Instance.BuildLevelupEvent += BuildLevelupEvent;
 
-            foreach (BaseBuilding sysBuild in SystemVars.Instance.BuildingList)
+            foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
             {
-                if (_dic.ContainsKey(sysBuild.buildingId))
+                if (_dic.ContainsKey(building.buildingId))
                 {
-                    _dic[sysBuild.buildingId] = sysBuild.BuildingLevel;
+                    _dic[building.buildingId] = building.BuildingLevel;
                 }
             }
             buildingMenu.buildOpen = 1;

@@ -45,14 +45,14 @@ public class Souvenir
 				return GameVars.Instance.souvenirs.getTexture(this.outProducts);
 		  }
 	 }
-	 Dictionary<Souvenir.SouvenirItem, Texture> _workshopTexture = new Dictionary<Souvenir.SouvenirItem, Texture>();
+	 Dictionary<Souvenir.SouvenirItem, Texture> _souvenirTexture = new Dictionary<Souvenir.SouvenirItem, Texture>();
 
 	 public Souvenir()
 	 {
-		  _workshopTexture = new Dictionary<Souvenir.SouvenirItem, Texture>();
+		  _souvenirTexture = new Dictionary<Souvenir.SouvenirItem, Texture>();
 		  foreach (GameObjectsDictionary.cSouvenirTexture item in GameObjectsDictionaryLinks.Links.souvenirTexture)
 		  {
-				_workshopTexture.Add(item.type, item.texture);
+				_souvenirTexture.Add(item.type, item.texture);
 		  }
 	 }
 
@@ -121,9 +121,9 @@ public class Souvenir
 	 /// </summary>
 	 public Texture getTexture(Souvenir.SouvenirItem type)
 	 {
-		  if (this._workshopTexture.ContainsKey(type))
+		  if (this._souvenirTexture.ContainsKey(type))
 		  {
-				return this._workshopTexture[type];
+				return this._souvenirTexture[type];
 		  }
 		  else
 		  {

@@ -18,9 +18,9 @@ public class TownCenterBuilding : IWorkable {
         if (character.Product.Amount <= 0) {
             character.SetStateList(new System.Collections.Generic.List<ICharacter.BehaviourState>());
         } else {
-            GameObject home = CalcDistance.LeastPathToWareHouse(character);
+            GameObject warehouse = CalcDistance.LeastPathToWareHouse(character);
             character.SetStateList(new System.Collections.Generic.List<ICharacter.BehaviourState> {
-                new ICharacter.BehaviourState(typeof (Work), home)
+                new ICharacter.BehaviourState(typeof (Work), warehouse)
             });
         }
 

@@ -60,9 +60,9 @@ public static class UI
 		GUI.Label(rect, text, style);
 	}
 
-	public static void LocalizationLabel(Vector4 rect, string ids, GUIStyle style, float fontSize)
+	public static void LocalizationLabel(Vector4 rect, string ids, GUIStyle style, float fontRatio)
 	{
-		Label(rect.CalculateRect(), LocalizationString(ids), style, fontSize);
+		Label(rect.CalculateRect(), LocalizationString(ids), style, fontRatio);
 	}
 
 	public static bool LocalizationButton(Vector4 rect, string ids, GUIStyle style)

@@ -49,11 +49,11 @@ public class WarehouseBuilding : BaseBuilding {
         // Replaced with a new empty item so the same goods cannot be stored twice.
         character.Product = new Products.ProductItem();
         if (character.hunger.hunger <= 0.1f) {
-            var home = CalcDistance.LeastPathToFoodTable(character);
+            var foodTable = CalcDistance.LeastPathToFoodTable(character);
             var states = character.StateBehaviours;
             // Insert at index 1 puts the food trip right after the first entry, before NextState
             // runs; it needs at least one state in the list or Insert throws.
-            states.Insert(1, new ICharacter.BehaviourState(typeof (Work), home));
+            states.Insert(1, new ICharacter.BehaviourState(typeof (Work), foodTable));
         }
         character.NextState();
         return true;
