@@ -77,7 +77,7 @@ public class SkeletonQuest : BaseCharacter
             if (click != null)
             {
                 clickSphere.layer = 11;
-                click.OnClick += SOnOnClick; // подписывемся на событие
+                click.OnClick += OnClickSphereClick; // подписывемся на событие
             }
         }
         // _aStarAI.speed is read without a null check, so AfterSpawn expects an AStarAI component
@@ -92,7 +92,7 @@ public class SkeletonQuest : BaseCharacter
     /// событие, нажатия на клик-сферу
     /// </summary>
     /// <param name="sender">Object on which was done a click</param>
-    private void SOnOnClick(object sender)
+    private void OnClickSphereClick(object sender)
     {
         // Each click sends the skeleton to the nearest food table and keeps the sphere on layer
         // 11.

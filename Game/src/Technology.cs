@@ -84,7 +84,7 @@ public class Technology
 				return icon;
 		  }
 	 }
-	 readonly List<TechnologyType> _leardenTechByDefault = new List<TechnologyType>() {
+	 readonly List<TechnologyType> _learnedTechByDefault = new List<TechnologyType>() {
 		  TechnologyType.None,
 		  TechnologyType.Cooking1lvl,
 		  TechnologyType.Warehousing1lvl,
@@ -145,7 +145,7 @@ public class Technology
 
 	 public bool IsLearned(TechnologyType type)
 	 {
-		  if (this._leardenTechByDefault.Contains(type))
+		  if (this._learnedTechByDefault.Contains(type))
 		  {
 				return true;
 		  }
