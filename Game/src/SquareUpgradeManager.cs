@@ -34,7 +34,7 @@ public class SquareUpgradeManager : MonoBehaviour {
 
     public List<DecorObjectsList> ObjDecorations;
 
-    Dictionary<decoration_num, List<List<GameObject>>> _sqrDic;
+    Dictionary<decoration_num, List<List<GameObject>>> _decorationLevels;
 
     public Transform fountainPos;
 
@@ -53,16 +53,16 @@ public class SquareUpgradeManager : MonoBehaviour {
 
     void Start()
     {
-        _sqrDic = new Dictionary<decoration_num, List<List<GameObject>>>();
-        foreach (DecorObjectsList doo in ObjDecorations)
+        _decorationLevels = new Dictionary<decoration_num, List<List<GameObject>>>();
+        foreach (DecorObjectsList decoration in ObjDecorations)
         {
-            List<List<GameObject>> _lvlsOfDecoration = new List<List<GameObject>>();
+            List<List<GameObject>> levels = new List<List<GameObject>>();
 
-            foreach (DecorObjectsList.ObjTypes ot in doo.ObjLevels)
+            foreach (DecorObjectsList.ObjTypes level in decoration.ObjLevels)
             {
-                _lvlsOfDecoration.Add(ot.type);
+                levels.Add(level.type);
             }
-            _sqrDic.Add(doo.type, _lvlsOfDecoration);
+            _decorationLevels.Add(decoration.type, levels);
         }
        
     }
@@ -74,24 +74,24 @@ public class SquareUpgradeManager : MonoBehaviour {
         else
             data.Add(decor_enum, new Data(buildLvl, type));
 
-        List<List<GameObject>> lvls = _sqrDic[decor_enum];
+        List<List<GameObject>> lvls = _decorationLevels[decor_enum];
         GameObject selectedGO = lvls[buildLvl][type];
 
         if (selectedGO != null)
         {
             if (CurrentGO[(int)decor_enum] != null)
             {
-                GameObject tmpGO = CurrentGO[(int)decor_enum];
-				DecorObjectAppearance[] dScripts = tmpGO.GetComponentsInChildren<DecorObjectAppearance>();
-				if(dScripts.Length<=0)
-					dScripts = tmpGO.GetComponents<DecorObjectAppearance>();
-				if(dScripts.Length<=0)
-                 Destroy(tmpGO);
+                GameObject oldDecoration = CurrentGO[(int)decor_enum];
+				DecorObjectAppearance[] appearances = oldDecoration.GetComponentsInChildren<DecorObjectAppearance>();
+				if(appearances.Length<=0)
+					appearances = oldDecoration.GetComponents<DecorObjectAppearance>();
+				if(appearances.Length<=0)
+                 Destroy(oldDecoration);
 
-				foreach (DecorObjectAppearance doa in dScripts)
+				foreach (DecorObjectAppearance appearance in appearances)
                 {
-                    if (doa != null)
-                        doa.FadeDestroy();
+                    if (appearance != null)
+                        appearance.FadeDestroy();
                 }
             }
            
