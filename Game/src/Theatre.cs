@@ -128,7 +128,7 @@ public class Theatre : BaseBuilding {
         Rect innerTopRect = new Rect(0, height*perctInnerTopSize.x, width*perctInnerTopSize.y, height*perctInnerTopSize.z);
 
         for (int i = 0; i < parties.Count; i++) {
-            Party p = parties[i];
+            Party party = parties[i];
             // Every party block copies the same top rectangle and shifts only its x by that
             // party's perctInnerLeft entry.
             Rect innerRect = new Rect(innerTopRect);
@@ -142,23 +142,23 @@ public class Theatre : BaseBuilding {
             // Disabled unless the level is reached, the products are in stock and no cooldown
             // runs; this also greys the description drawn below until GUI.enabled is reset after
             // the label.
-            GUI.enabled = BuildingLevel >= p.needLvl && GameVars.Instance.products.ContainProducts(p.cost) && _cooldown <= 0;
-            string localizationString = LocalizationVars.Instance.localizationStrings.GetString("ids_party" + p.name);
-            if (GUI.Button(blockRect, new GUIContent(string.Empty, localizationString + "\n" + UI.LocalizationString("ids_party" + p.name + "tooltip")), p.blocklAndIconStyle)) {
+            GUI.enabled = BuildingLevel >= party.needLvl && GameVars.Instance.products.ContainProducts(party.cost) && _cooldown <= 0;
+            string localizationString = LocalizationVars.Instance.localizationStrings.GetString("ids_party" + party.name);
+            if (GUI.Button(blockRect, new GUIContent(string.Empty, localizationString + "\n" + UI.LocalizationString("ids_party" + party.name + "tooltip")), party.blocklAndIconStyle)) {
                 Audio.Play(Audio.Type.circus);
-                character.Play(p.lifeTime);
+                character.Play(party.lifeTime);
                 // Happiness, cooldown and the party event apply only when the cost is actually
                 // removed; otherwise a message lists the missing cost.
-                if (GameVars.Instance.products.RemoveProducts(p.cost)) {
-                    foreach (var h in SystemVars.Instance.CharacterList) {
-                        h.happiness.Cast(p.lifeTime);
+                if (GameVars.Instance.products.RemoveProducts(party.cost)) {
+                    foreach (var villager in SystemVars.Instance.CharacterList) {
+                        villager.happiness.Cast(party.lifeTime);
                     }
                     // Example: cooldown 30 and a party lifetime of 10 lock all parties for 40
                     // seconds.
-                    curentCooldown = _cooldown = cooldown + p.lifeTime;
-                    GameVars.Instance.InvokePartyEvent(p.type);
+                    curentCooldown = _cooldown = cooldown + party.lifeTime;
+                    GameVars.Instance.InvokePartyEvent(party.type);
                 } else {
-                    MessageSystem.AddMessage(Name, p.cost);
+                    MessageSystem.AddMessage(Name, party.cost);
                 }
             }
 
@@ -171,17 +171,17 @@ public class Theatre : BaseBuilding {
             // of the block width, centred.
             descriptionRect.y = blockRect.height + blockRect.y;
 
-            string raw = string.Empty;
-            if (p.cost.Count > 0) {
+            string costText = string.Empty;
+            if (party.cost.Count > 0) {
                 // Each cost item's string form followed by a blank line.
-                raw = p.cost.Aggregate(string.Empty, (current, item) => current + (item + "\n\n"));
+                costText = party.cost.Aggregate(string.Empty, (current, item) => current + (item + "\n\n"));
             }
 
             GUI.DrawTexture(descriptionRect, mainBackTexture3);
             // Font size is one ninth of the box's smaller side, so text scales with screen size.
             textStyle.fontSize = Mathf.RoundToInt(Mathf.Min(descriptionRect.width, descriptionRect.height)/9);
             // "|" in the localized description becomes a blank line.
-            GUI.Label(descriptionRect, string.Format("\n{0}\n\n{1}\n{2}", localizationString, LocalizationVars.Instance.localizationStrings.GetString("ids_partyD" + p.description).Replace("|", "\n\n"), raw), textStyle);
+            GUI.Label(descriptionRect, string.Format("\n{0}\n\n{1}\n{2}", localizationString, LocalizationVars.Instance.localizationStrings.GetString("ids_partyD" + party.description).Replace("|", "\n\n"), costText), textStyle);
 
             GUI.enabled = true;
             GUI.EndGroup();

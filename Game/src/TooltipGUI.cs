@@ -59,16 +59,16 @@ public class TooltipGUI : MonoBehaviour
 	{	
 			if (_showTooltip)
 			{
-				var testTooltipInScreen = (Vector2) Input.mousePosition;
-				var cond = testTooltipInScreen.x <= 0f || testTooltipInScreen.x >= Screen.width || testTooltipInScreen.y <= 0f || testTooltipInScreen.y >= Screen.height;
-				if(cond) return;
+				var mousePosition = (Vector2) Input.mousePosition;
+				var outsideScreen = mousePosition.x <= 0f || mousePosition.x >= Screen.width || mousePosition.y <= 0f || mousePosition.y >= Screen.height;
+				if(outsideScreen) return;
 
 				GUI.depth = 2;
-				string s = _prewTooltipString;
-				s = s.Replace("|", "\n");
-				var t = new GUIContent(s);
+				string text = _prewTooltipString;
+				text = text.Replace("|", "\n");
+				var content = new GUIContent(text);
 				
-				Vector2 tooltipContentCalcSize = tooltipStyle.CalcSize(t);	//текст занимает
+				Vector2 tooltipContentCalcSize = tooltipStyle.CalcSize(content);	//текст занимает
 				
 				if (tooltipString.product != null)
 				{
@@ -91,23 +91,23 @@ public class TooltipGUI : MonoBehaviour
 				tooltipRect.width -= padding;
 				tooltipRect.height -= padding;
 
-				GUI.Label(tooltipRect, s, tooltipStyle);
+				GUI.Label(tooltipRect, text, tooltipStyle);
 
 				//draw product icon with name under tooltip if exist
 				if (tooltipString.product != null)
 				{
-					tooltipRect.y += tooltipStyle.CalcSize(t).y;
-					t = new GUIContent(tooltipString.product);
+					tooltipRect.y += tooltipStyle.CalcSize(content).y;
+					content = new GUIContent(tooltipString.product);
 					tooltipStyle.fixedHeight = tooltipStyle.fixedWidth = 64;
 
-					if (!string.IsNullOrEmpty(t.text)) t.text = "\n" + tooltipString.product.text;
+					if (!string.IsNullOrEmpty(content.text)) content.text = "\n" + tooltipString.product.text;
 					else
 					{
 						tooltipStyle.fixedHeight = tooltipStyle.fixedWidth = 32 + padding;
 						tooltipStyle.contentOffset = new Vector2(tooltipRect.width / 2 - 32 / 2 - padding, 0);
 					}
 
-					GUI.Label(tooltipRect, t, tooltipStyle);
+					GUI.Label(tooltipRect, content, tooltipStyle);
 					tooltipStyle.contentOffset = Vector2.zero;
 					tooltipStyle.fixedHeight = tooltipStyle.fixedWidth = 0;
 				}
