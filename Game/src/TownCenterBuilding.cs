@@ -54,8 +54,8 @@ public class TownCenterBuilding : IWorkable {
     /// between -100 and 100 become 100, so offsets fall in [-200, -100] or [100, 199].
     /// </summary>
     private static float random() {
-        float i = UnityEngine.Random.Range(-200, 200);
-        if (i > -100 && i < 100) return 100;
-        return i;
+        float offset = UnityEngine.Random.Range(-200, 200);
+        if (offset > -100 && offset < 100) return 100;
+        return offset;
     }
 }

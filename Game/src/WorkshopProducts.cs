@@ -28,9 +28,9 @@ public class WorkshopProducts
 
 	    // Dictionary.Add throws if two texture entries share a type, so each item type may appear
 	    // only once in the links data.
-	    foreach (var obj in GameObjectsDictionaryLinks.Links.workshopTexture)
+	    foreach (var entry in GameObjectsDictionaryLinks.Links.workshopTexture)
         {
-            _workshopTexture.Add(obj.type, obj.texture);
+            _workshopTexture.Add(entry.type, entry.texture);
         }
 	}
 
