@@ -258,11 +258,11 @@ public class RepairBuilding : BaseBuilding
 			if (GameVars.Instance.products.RemoveProducts(_needToPay, transform.position))
 			{
 				_showCostMessage = true;
-				foreach (ProductItem productsInStore in
+				foreach (ProductItem paidProduct in
 					_needToPay)
-					foreach (ProductItem productsNeeded in BuildingCost)
-						if (productsNeeded.Type == productsInStore.Type)
-							productsNeeded.Amount -= productsInStore.Amount;
+					foreach (ProductItem costProduct in BuildingCost)
+						if (costProduct.Type == paidProduct.Type)
+							costProduct.Amount -= paidProduct.Amount;
 				foreach (BaseCharacter worker in WorkersList)
 				{
 					worker.CrossfadeAnimation(workAnimation);
