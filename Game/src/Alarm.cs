@@ -46,11 +46,11 @@ public class Alarm
         {
             // Speed is divided by five, so 10 becomes 2.
             SystemVars.Instance.CharacterList[i].GetComponent<AStarAI>().speed /= 5;
-            SystemVars.Instance.CharacterList[i].gameObject.layer = GameLevel.CharacterLayer;
+            SystemVars.Instance.CharacterList[i].gameObject.layer = (int)Layer.Char;
             // Only direct children get the layer; deeper descendants keep theirs.
             for (int j = 0; j < SystemVars.Instance.CharacterList[i].gameObject.transform.GetChildCount(); j++)
             {
-                SystemVars.Instance.CharacterList[i].gameObject.transform.GetChild(j).gameObject.layer = GameLevel.CharacterLayer;
+                SystemVars.Instance.CharacterList[i].gameObject.transform.GetChild(j).gameObject.layer = (int)Layer.Char;
             }
             SystemVars.Instance.CharacterList[i].NextState();
 

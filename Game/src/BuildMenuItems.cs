@@ -133,7 +133,7 @@ public class BuildMenuItems
             }
             if (objectToBuild != null)
             {
-                if (objectToBuild.gameObject.layer == GameLevel.BuildingLayer)
+                if (objectToBuild.gameObject.layer == (int)GameVars.Layers.OverlayObjects)
                 {
                     buildLvl++;
                 }
@@ -165,7 +165,7 @@ public class BuildMenuItems
 
             if (!isBuildHidden && buildLvl < 1 && objectToBuild != null)
             {
-                ChangeLayerRecursive.ChangeLayer(objectToBuild.gameObject, GameLevel.BuildingLayer);
+                ChangeLayerRecursive.ChangeLayer(objectToBuild.gameObject, (int)GameVars.Layers.OverlayObjects);
             }
             else if (baseBuilding != null)
             {

@@ -59,7 +59,7 @@ public class CharacterLepreQuest : MonoBehaviour
     {
         if (CallWaveFlag && EnemiesList.Count == 0 && _spawnedCount >= _enemieCount)
         {
-            ChangeLayerRecursive.ChangeLayer(transform, GameLevel.CharacterLayer);
+            ChangeLayerRecursive.ChangeLayer(transform, (int)Layer.Char);
             if (_currentTime > 0)
             {
                 _currentTime -= Time.deltaTime;
