@@ -6,19 +6,19 @@ public class QuestEvent_WorkshopUpgrade2 : IQuestEvent
 {
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
-	private int _questQuestLvl;
+	private int _buildingLvl;
 	private bool _dialog;
 
 	public List<object> ArgsEvent()
 	{
 		args = new List<object>();
-		args.Add(_questQuestLvl);
+		args.Add(_buildingLvl);
 		return (null);
 	}
 
 	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
 	{
-		_questQuestLvl = (int) inputArgs[0];
+		_buildingLvl = (int) inputArgs[0];
 	}
 
 	public bool StartEvent(GameEvent eGameEvent)
@@ -31,14 +31,14 @@ public class QuestEvent_WorkshopUpgrade2 : IQuestEvent
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
 				if (building.buildingId == BaseBuilding.BuildingId.workshop)
-					_questQuestLvl = building.BuildingLevel;
+					_buildingLvl = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
 			buildingMenu.positionOpen = 1;
 		}
 
-		if (_questQuestLvl >= QuestNeedLvl)
+		if (_buildingLvl >= QuestNeedLvl)
 		{
 			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
 			return (true);
@@ -55,6 +55,6 @@ public class QuestEvent_WorkshopUpgrade2 : IQuestEvent
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
 		if (buildingId == BaseBuilding.BuildingId.workshop)
-			_questQuestLvl = lvl;
+			_buildingLvl = lvl;
 	}
 }

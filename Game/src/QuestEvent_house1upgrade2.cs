@@ -17,7 +17,7 @@ public partial class QuestEvent_House1upgrade2 : IQuestEvent
 
     private bool _dialog = false;
 
-    private Dictionary<BuildingId, int> _dic = new Dictionary<BuildingId, int>
+    private Dictionary<BuildingId, int> _buildingLevels = new Dictionary<BuildingId, int>
              {
                  { BuildingId.house1, 0 }, { BuildingId.house2, 0 }
              };
@@ -41,9 +41,9 @@ public partial class QuestEvent_House1upgrade2 : IQuestEvent
 
             foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
             {
-                if (this._dic.ContainsKey(building.buildingId))
+                if (this._buildingLevels.ContainsKey(building.buildingId))
                 {
-                    this._dic[building.buildingId] = building.BuildingLevel;
+                    this._buildingLevels[building.buildingId] = building.BuildingLevel;
                 }
             }
 
@@ -62,7 +62,7 @@ public partial class QuestEvent_House1upgrade2 : IQuestEvent
 
         int countOfBuildingsLevelup = 0;
 
-        foreach (int level in this._dic.Values)
+        foreach (int level in this._buildingLevels.Values)
         {
             if (level >= QuestEvent_House1upgrade2.QuestNeedLvl)
             {
@@ -81,9 +81,9 @@ public partial class QuestEvent_House1upgrade2 : IQuestEvent
 
     private void BuildLevelupEvent(BuildingId buildingId, int lvl)
     {
-        if (this._dic.ContainsKey(buildingId))
+        if (this._buildingLevels.ContainsKey(buildingId))
         {
-            this._dic[buildingId] = lvl;
+            this._buildingLevels[buildingId] = lvl;
         }
     }
 }

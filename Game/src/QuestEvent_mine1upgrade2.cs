@@ -6,7 +6,7 @@ public class QuestEvent_mine1upgrade2 : IQuestEvent
     const int UpgradeCount = 1;
     const int QuestNeedLvl = 1;
 
-    private Dictionary<BaseBuilding.BuildingId, int> _dic = new Dictionary<BaseBuilding.BuildingId, int>()
+    private Dictionary<BaseBuilding.BuildingId, int> _buildingLevels = new Dictionary<BaseBuilding.BuildingId, int>()
     {
         { BaseBuilding.BuildingId.mine1, 0 },
         { BaseBuilding.BuildingId.mine2, 0 },
@@ -37,16 +37,16 @@ public class QuestEvent_mine1upgrade2 : IQuestEvent
 
             foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
             {
-                if (_dic.ContainsKey(building.buildingId))
+                if (_buildingLevels.ContainsKey(building.buildingId))
                 {
-                    _dic[building.buildingId] = building.BuildingLevel;
+                    _buildingLevels[building.buildingId] = building.BuildingLevel;
                 }
             }
             buildingMenu.buildOpen = 1;
             buildingMenu.positionOpen = 13;
         }
         int count = 0;
-        foreach (var value in _dic.Values)
+        foreach (var value in _buildingLevels.Values)
         {
             if (value >= QuestNeedLvl)
             {
@@ -70,9 +70,9 @@ public class QuestEvent_mine1upgrade2 : IQuestEvent
     }
     private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
     {
-        if (_dic.ContainsKey(buildingId))
+        if (_buildingLevels.ContainsKey(buildingId))
         {
-            _dic[buildingId] = lvl;
+            _buildingLevels[buildingId] = lvl;
         }
     }
 }

@@ -164,19 +164,19 @@ public class QuestEvent_CircusUpgrade2 : IQuestEvent
 {
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
-	private int _questQuestLvl;
+	private int _buildingLvl;
 	private bool _dialog;
 
 	public List<object> ArgsEvent()
 	{
 		args = new List<object>();
-		args.Add(_questQuestLvl);
+		args.Add(_buildingLvl);
 		return (args);
 	}
 
 	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
 	{
-		_questQuestLvl = (int) inputArgs[0];
+		_buildingLvl = (int) inputArgs[0];
 	}
 
 	public bool StartEvent(GameEvent eGameEvent)
@@ -189,14 +189,14 @@ public class QuestEvent_CircusUpgrade2 : IQuestEvent
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
 				if (building.buildingId == BaseBuilding.BuildingId.circus)
-					_questQuestLvl = building.BuildingLevel;
+					_buildingLvl = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
 			buildingMenu.positionOpen = 6;
 		}
 
-		if (_questQuestLvl >= QuestNeedLvl)
+		if (_buildingLvl >= QuestNeedLvl)
 		{
 			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
 		    Finished.PartyAvailable.Add(Theatre.PartyType.Party2);
@@ -214,7 +214,7 @@ public class QuestEvent_CircusUpgrade2 : IQuestEvent
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
 		if (buildingId == BaseBuilding.BuildingId.circus)
-			_questQuestLvl = lvl;
+			_buildingLvl = lvl;
 	}
 }
 
@@ -265,19 +265,19 @@ public class QuestEvent_HotelUpgrade2 : IQuestEvent
 {
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
-	private int _questQuestLvl;
+	private int _buildingLvl;
 	private bool _dialog;
 
 	public List<object> ArgsEvent()
 	{
 		args = new List<object>();
-		args.Add(_questQuestLvl);
+		args.Add(_buildingLvl);
 		return (null);
 	}
 
 	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
 	{
-		_questQuestLvl = (int) inputArgs[0];
+		_buildingLvl = (int) inputArgs[0];
 	}
 
 	public bool StartEvent(GameEvent eGameEvent)
@@ -290,14 +290,14 @@ public class QuestEvent_HotelUpgrade2 : IQuestEvent
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
 				if (building.buildingId == BaseBuilding.BuildingId.hotel)
-					_questQuestLvl = building.BuildingLevel;
+					_buildingLvl = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
 			buildingMenu.positionOpen = 4;
 		}
 
-		if (_questQuestLvl >= QuestNeedLvl)
+		if (_buildingLvl >= QuestNeedLvl)
 		{
 			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
 			return (true);
@@ -314,7 +314,7 @@ public class QuestEvent_HotelUpgrade2 : IQuestEvent
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
 		if (buildingId == BaseBuilding.BuildingId.hotel)
-			_questQuestLvl = lvl;
+			_buildingLvl = lvl;
 	}
 }
 
@@ -322,19 +322,19 @@ public class QuestEvent_KitchenUpgrade3 : IQuestEvent
 {
 	private const int QuestNeedLvl = 2;
 	private List<object> args;
-	private int _questQuestLvl;
+	private int _buildingLvl;
 	private bool _dialog;
 
 	public List<object> ArgsEvent()
 	{
 		args = new List<object>();
-		args.Add(_questQuestLvl);
+		args.Add(_buildingLvl);
 		return (args);
 	}
 
 	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
 	{
-		_questQuestLvl = (int) inputArgs[0];
+		_buildingLvl = (int) inputArgs[0];
 	}
 
 	public bool StartEvent(GameEvent eGameEvent)
@@ -347,14 +347,14 @@ public class QuestEvent_KitchenUpgrade3 : IQuestEvent
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
 				if (building.buildingId == BaseBuilding.BuildingId.kitchen)
-					_questQuestLvl = building.BuildingLevel;
+					_buildingLvl = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
 			buildingMenu.positionOpen = 11;
 		}
 		
-		if (_questQuestLvl >= QuestNeedLvl)
+		if (_buildingLvl >= QuestNeedLvl)
 		{
 			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
 			Finished.RecipesAvailable.Add(Products.ProductTypes.SpicyBacon);
@@ -372,7 +372,7 @@ public class QuestEvent_KitchenUpgrade3 : IQuestEvent
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
 		if (buildingId == BaseBuilding.BuildingId.kitchen)
-			_questQuestLvl = lvl;
+			_buildingLvl = lvl;
 	}
 }
 
@@ -434,19 +434,19 @@ public class QuestEvent_ManageneratorUpgrade2 : IQuestEvent
 {
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
-	private int _questQuestLvl;
+	private int _buildingLvl;
 	private bool _dialog;
 
 	public List<object> ArgsEvent()
 	{
 		args = new List<object>();
-		args.Add(_questQuestLvl);
+		args.Add(_buildingLvl);
 		return(args);
 	}
 
 	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
 	{
-		_questQuestLvl = (int) inputArgs[0];
+		_buildingLvl = (int) inputArgs[0];
 	}
 
 	public bool StartEvent(GameEvent eGameEvent)
@@ -459,14 +459,14 @@ public class QuestEvent_ManageneratorUpgrade2 : IQuestEvent
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
 				if (building.buildingId == BaseBuilding.BuildingId.managenerator)
-					_questQuestLvl = building.BuildingLevel;
+					_buildingLvl = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
 			buildingMenu.positionOpen = 3;
 		}
 
-		if (_questQuestLvl >= QuestNeedLvl)
+		if (_buildingLvl >= QuestNeedLvl)
 		{
 			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
 			return (true);
@@ -483,7 +483,7 @@ public class QuestEvent_ManageneratorUpgrade2 : IQuestEvent
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
 		if (buildingId == BaseBuilding.BuildingId.managenerator)
-			_questQuestLvl = lvl;
+			_buildingLvl = lvl;
 	}
 }
 
@@ -491,19 +491,19 @@ public class QuestEvent_SouvenirUpgrade2 : IQuestEvent
 {
 	private const int QuestNeedLvl = 1;
 	private List<object> args;
-	private int _questQuestLvl;
+	private int _buildingLvl;
 	private bool _dialog;
 
 	public List<object> ArgsEvent()
 	{
 		args = new List<object>();
-		args.Add(_questQuestLvl);
+		args.Add(_buildingLvl);
 		return (args);
 	}
 
 	public void startArgsEvent(List<object> inputArgs, GameEvent eGameEvent)
 	{
-		_questQuestLvl = (int) inputArgs[0];
+		_buildingLvl = (int) inputArgs[0];
 	}
 
 	public bool StartEvent(GameEvent eGameEvent)
@@ -516,14 +516,14 @@ public class QuestEvent_SouvenirUpgrade2 : IQuestEvent
 			foreach (BaseBuilding building in SystemVars.Instance.BuildingList)
 			{
 				if (building.buildingId == BaseBuilding.BuildingId.souvenirshop)
-					_questQuestLvl = building.BuildingLevel;
+					_buildingLvl = building.BuildingLevel;
 			}
 
 			buildingMenu.buildOpen = 1;
 			buildingMenu.positionOpen = 5;
 		}
 
-		if (_questQuestLvl >= QuestNeedLvl)
+		if (_buildingLvl >= QuestNeedLvl)
 		{
 			GameVars.Instance.BuildLevelupEvent -= new GameVars.BuildLevelupEventHandler(BuildLevelupEvent);
 			return (true);
@@ -540,7 +540,7 @@ public class QuestEvent_SouvenirUpgrade2 : IQuestEvent
 	private void BuildLevelupEvent(BaseBuilding.BuildingId buildingId, int lvl)
 	{
 		if (buildingId == BaseBuilding.BuildingId.souvenirshop)
-			_questQuestLvl = lvl;
+			_buildingLvl = lvl;
 	}
 }
 
