@@ -615,7 +615,7 @@ public abstract class BaseBuilding : IWorkable, IActivate, IBuilding
 
     public void MouseDown()
     {
-        if (DragCharacter.flagMouse)
+        if (DragCharacter.isHoldingCharacter)
         {
             _mouseDown = Vector3.zero;
         }

@@ -102,7 +102,7 @@ public class Cursor : MonoBehaviour
 					return rect.Contains (new Vector2 (Input.mousePosition.x, Screen.height - Input.mousePosition.y));
 				}));
 				
-				if (mermaid != null && Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+				if (mermaid != null && Input.GetMouseButtonDown (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 					mermaid.MouseDown ();
 				}
 				
@@ -120,7 +120,7 @@ public class Cursor : MonoBehaviour
 					this.brightnesChangeCurent = null;
 				}
 				
-				if (lepreQuest != null && Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+				if (lepreQuest != null && Input.GetMouseButtonUp (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 					lepreQuest.MouseUp ();
 				}
 				if (lepreQuest != null) {
@@ -161,7 +161,7 @@ public class Cursor : MonoBehaviour
 					randomAnimation.MouseOver ();
 				}
 				
-				if (stoneObjectClick != null && Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+				if (stoneObjectClick != null && Input.GetMouseButtonUp (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 					stoneObjectClick.OnMouseUp ();
 				}
 				
@@ -173,7 +173,7 @@ public class Cursor : MonoBehaviour
 						this.EnemyCurent = enemy;
 					}
 					enemy.MouseOver ();
-					if (Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+					if (Input.GetMouseButtonDown (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 						enemy.MouseDown ();
 					}
 				} else if (this.EnemyCurent != null) {
@@ -218,7 +218,7 @@ public class Cursor : MonoBehaviour
 						this.BonusCurent = hiddenBonus;
 					}
 					hiddenBonus.Over ();
-					if (Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+					if (Input.GetMouseButtonUp (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 						hiddenBonus.Click ();
 					}
 				} else if (this.BonusCurent != null) {
@@ -226,7 +226,7 @@ public class Cursor : MonoBehaviour
 					this.BonusCurent = null;
 				}
 				
-				if (clickableObject != null && Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+				if (clickableObject != null && Input.GetMouseButtonDown (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 					clickableObject.Click ();
 				}
 				
@@ -238,10 +238,10 @@ public class Cursor : MonoBehaviour
 						this.BuildingCurent = building;
 					}
 					building.Over ();
-					if (Input.GetMouseButtonUp (0) && !DragCharacter.flagMouse && outsideGui) {
+					if (Input.GetMouseButtonUp (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 						building.MouseUp ();
 					}
-					if (Input.GetMouseButtonDown (0) && !DragCharacter.flagMouse && outsideGui) {
+					if (Input.GetMouseButtonDown (0) && !DragCharacter.isHoldingCharacter && outsideGui) {
 						building.MouseDown ();
 					}
 				} else if (this.BuildingCurent != null) {

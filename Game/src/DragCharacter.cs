@@ -24,8 +24,8 @@ public class DragCharacter : MonoBehaviour
     RaycastHit _hitToFloor;
 
     public bool isDraggingCharacter;
-    public static bool flag = false;
-    public static bool flagMouse = false;
+    public static bool skipNextUpdate = false;
+    public static bool isHoldingCharacter = false;
     public float posYCorrection = 30f;
     private float _origPosY = 3125.985f;
 
@@ -39,9 +39,9 @@ public class DragCharacter : MonoBehaviour
         if (InGameGUI.NoActive.Any(rect => rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))))
             return;
 
-        if (flag)
+        if (skipNextUpdate)
         {
-            flag = false;
+            skipNextUpdate = false;
             return;
         }
 
@@ -49,9 +49,9 @@ public class DragCharacter : MonoBehaviour
             if (isMenuOpen)
                 return;
 
-        if (!GameVars.Instance.isGodHand && Input.GetMouseButtonDown(0) && !flagMouse)
+        if (!GameVars.Instance.isGodHand && Input.GetMouseButtonDown(0) && !isHoldingCharacter)
         {
-            flagMouse = true;
+            isHoldingCharacter = true;
             CatchCharacter();
             if (baseCharacter != null)
             {
@@ -63,10 +63,10 @@ public class DragCharacter : MonoBehaviour
             }
             else
             {
-                flagMouse = false;
+                isHoldingCharacter = false;
             }
         }            
-        else if (Input.GetMouseButtonDown(0) && flagMouse)
+        else if (Input.GetMouseButtonDown(0) && isHoldingCharacter)
         {
             if (baseCharacter != null)
             {
@@ -77,7 +77,7 @@ public class DragCharacter : MonoBehaviour
                 }
             }
             SystemVars.Instance.cursorType = Cursor.CursorType.Normal;
-            flagMouse = false;
+            isHoldingCharacter = false;
         }
     }
 
@@ -210,7 +210,7 @@ public class DragCharacter : MonoBehaviour
     {
         Camera mainCamera = Camera.main;
         
-        while (flagMouse && _anchor != null)
+        while (isHoldingCharacter && _anchor != null)
         {
             Ray camRay = mainCamera.ScreenPointToRay(Input.mousePosition);
 

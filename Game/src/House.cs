@@ -62,7 +62,7 @@ public class House : BaseBuilding
 
     protected override void MouseOver()
     {
-        if(!DragCharacter.flagMouse)
+        if(!DragCharacter.isHoldingCharacter)
         {
             base.MouseOver();
             TooltipGUI.tooltipString.buildings += "\n" + LocalizationVars.Instance.localizationStrings.GetString("ids_population") + population;

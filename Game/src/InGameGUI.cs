@@ -298,11 +298,11 @@ public class InGameGUI : MonoBehaviour
 		if (screenCharRect.Contains(guiMousePosition) && Input.GetMouseButtonUp(0) && GameVars.Instance.selectedBaseCharacter != null && !GamePause.isStop && !GamePause.isPause)
 		{
 			if (_dragCharacter == null) _dragCharacter = Camera.main.transform.parent.GetComponent<DragCharacter>();
-			if (GameVars.Instance.selectedBaseCharacter != null && !_dragCharacter.isDraggingCharacter && !DragCharacter.flagMouse)
+			if (GameVars.Instance.selectedBaseCharacter != null && !_dragCharacter.isDraggingCharacter && !DragCharacter.isHoldingCharacter)
 			{
 				GameVars.Instance.selectedBaseCharacter.collider.enabled = false;
-				DragCharacter.flagMouse = true;
-				DragCharacter.flag = true;
+				DragCharacter.isHoldingCharacter = true;
+				DragCharacter.skipNextUpdate = true;
 				if (GameVars.Instance.selectedBaseCharacter.shadow != null)
 				{
 					GameVars.Instance.selectedBaseCharacter.shadow.enabled = false;

@@ -25,10 +25,10 @@ public class SystemVars
     public bool cursorActive;
 
     /// <summary>
-    /// A character is being dragged: DragCharacter's own flag.
+    /// A character is being dragged: DragCharacter.isHoldingCharacter.
     /// </summary>
     public bool isCharacterDrag
     {
-        get { return DragCharacter.flagMouse; }
+        get { return DragCharacter.isHoldingCharacter; }
     }
 }

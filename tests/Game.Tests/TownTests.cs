@@ -24,7 +24,7 @@ public class TownTests
 		for (int i = 0; i < 300 && ghost.CurrentState.BehavioutType != typeof(Idle); i++)
 			EngineHost.RunFrame();
 		ClickObject(ghost.gameObject);
-		Assert.True(DragCharacter.flagMouse, ghost.Name + " not caught");
+		Assert.True(DragCharacter.isHoldingCharacter, ghost.Name + " not caught");
 		EngineHost.RunFrames(2);
 		ClickObject(building);
 	}

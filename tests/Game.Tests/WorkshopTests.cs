@@ -29,7 +29,7 @@ public class WorkshopTests
 	{
 		LookAt(ghost.gameObject);
 		ClickObject(ghost.gameObject);
-		Assert.True(DragCharacter.flagMouse, ghost.Name + " was not picked up");
+		Assert.True(DragCharacter.isHoldingCharacter, ghost.Name + " was not picked up");
 		LookAt(building);
 		Rect r = building.GetRectangle();
 		EngineHost.SetMouse(r.center.x, r.center.y);
