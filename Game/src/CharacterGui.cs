@@ -5,7 +5,7 @@ using UnityEngine;
 /// <summary>
 /// The introduction card of a character that comes into the story: its picture, name and a few
 /// words, shown until the player closes it. Cards asked for while one shows wait their turn;
-/// flag stays true while any is on screen (dialogs wait for it).
+/// isShowing stays true while any is on screen (dialogs wait for it).
 /// </summary>
 public class CharacterGui : MonoBehaviour
 {
@@ -16,7 +16,7 @@ public class CharacterGui : MonoBehaviour
 		public Texture texture;
 	}
 
-	public static bool flag;
+	public static bool isShowing;
 	private static readonly List<Characters> _queue = new List<Characters>();
 
 	public List<CharacterCard> cards;
@@ -38,14 +38,14 @@ public class CharacterGui : MonoBehaviour
 	{
 		if (!_queue.Contains(character))
 			_queue.Add(character);
-		flag = true;
+		isShowing = true;
 	}
 
 	private void Awake()
 	{
 		// A new level starts with no card left over from the last one.
 		_queue.Clear();
-		flag = false;
+		isShowing = false;
 	}
 
 	private void OnGUI()
@@ -72,7 +72,7 @@ public class CharacterGui : MonoBehaviour
 		if (GUI.Button(close, UI.LocalizationString("ids_close"), closeStyle))
 		{
 			_queue.RemoveAt(0);
-			flag = _queue.Count > 0;
+			isShowing = _queue.Count > 0;
 		}
 		GUI.EndGroup();
 	}

@@ -47,7 +47,7 @@ public class DialogGUI : MonoBehaviour
 		{
 			return;
 		}
-		if (timer > 0 && DialogStructure.dialogList.Count > 0 && !(CharacterGui.flag) && WinAPI.isFocus)
+		if (timer > 0 && DialogStructure.dialogList.Count > 0 && !(CharacterGui.isShowing) && WinAPI.isFocus)
 			timer -= Time.deltaTime;
 	}
 
@@ -57,7 +57,7 @@ public class DialogGUI : MonoBehaviour
 			return;
 		
 		GUI.enabled = (!GamePause._withMenu || !GamePause.isPause);
-		if (DialogStructure.dialogList.Count > 0 && !CharacterGui.flag)
+		if (DialogStructure.dialogList.Count > 0 && !CharacterGui.isShowing)
 		{
 			if (this._interlocutors.Key == null || this._interlocutors.Value == null)
 			{

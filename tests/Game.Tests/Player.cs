@@ -114,7 +114,7 @@ static class Player
 	public static void CloseDialogs()
 	{
 		EngineHost.RunFrame();
-		for (int i = 0; i < 20 && (DialogStructure.dialogList.Count > 0 || CharacterGui.flag || Comics.isPlay || Find("Button", Close).HasValue); i++)
+		for (int i = 0; i < 20 && (DialogStructure.dialogList.Count > 0 || CharacterGui.isShowing || Comics.isPlay || Find("Button", Close).HasValue); i++)
 		{
 			Rect? close = Find("Button", Close);
 			EngineHost.Click(close.HasValue ? close.Value.center.x : 512f, close.HasValue ? close.Value.center.y : 384f);

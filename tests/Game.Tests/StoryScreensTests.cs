@@ -43,12 +43,12 @@ public class StoryScreensTests
 		using (GameLevelFixture.Game())
 		{
 			new TutorialWork().StartEvent(null);
-			Assert.True(CharacterGui.flag);
+			Assert.True(CharacterGui.isShowing);
 			EngineHost.RunFrame();
 			Assert.NotNull(Find("Label", UI.LocalizationString("ids_characterGolem")));
 
 			ClickButton(Close);
-			Assert.False(CharacterGui.flag);
+			Assert.False(CharacterGui.isShowing);
 			EngineHost.RunFrame();
 			Assert.Null(Find("Label", UI.LocalizationString("ids_characterGolem")));
 		}
