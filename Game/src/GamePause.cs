@@ -158,9 +158,9 @@ public class GamePause : MonoBehaviour
                     SettingsGUI.Instance.DrawMenu(settingsLabelStyle, new Rect(0, 0, Screen.width, Screen.height), false);
                 }
             }
-            if (!flagQuit && NotificationGUI.StartDraw(UI.LocalizationString("ids_warningexit"), 1).dell)
+            if (!flagQuit && NotificationGUI.StartDraw(UI.LocalizationString("ids_warningexit"), 1).answered)
             {
-                if (NotificationGUI.StartDraw(UI.LocalizationString("ids_warningexit"), 1).flag)
+                if (NotificationGUI.StartDraw(UI.LocalizationString("ids_warningexit"), 1).accepted)
                 {
                     try { GameSerialization.SaveAll(); }
                     catch { Debug.LogError("Error GameSerialization SaveAll Pause"); }

@@ -10,10 +10,8 @@ public class NotificationGUI : MonoBehaviour
 {
 	public class Result
 	{
-		// The player has answered.
-		public bool dell;
-		// The answer was yes (or OK).
-		public bool flag;
+		public bool answered;
+		public bool accepted;
 	}
 
 	private class Notice
@@ -52,7 +50,7 @@ public class NotificationGUI : MonoBehaviour
 
 	private void OnGUI()
 	{
-		Notice notice = _notices.Find(n => !n.result.dell);
+		Notice notice = _notices.Find(n => !n.result.answered);
 		if (notice == null)
 			return;
 
@@ -71,8 +69,8 @@ public class NotificationGUI : MonoBehaviour
 		{
 			if (GUI.Button(buttonRect, UI.LocalizationString("ids_ok"), buttonStyle))
 			{
-				notice.result.flag = true;
-				notice.result.dell = true;
+				notice.result.accepted = true;
+				notice.result.answered = true;
 				// Nobody asks again for an answered notice, so it goes at once.
 				_notices.Remove(notice);
 			}
@@ -82,14 +80,14 @@ public class NotificationGUI : MonoBehaviour
 			buttonRect.x -= buttonRect.width * (0.5f + identButton);
 			if (GUI.Button(buttonRect, UI.LocalizationString("ids_yes"), buttonStyle))
 			{
-				notice.result.flag = true;
-				notice.result.dell = true;
+				notice.result.accepted = true;
+				notice.result.answered = true;
 			}
 			buttonRect.x += buttonRect.width * (1f + 2 * identButton);
 			if (GUI.Button(buttonRect, UI.LocalizationString("ids_no"), buttonStyle))
 			{
-				notice.result.flag = false;
-				notice.result.dell = true;
+				notice.result.accepted = false;
+				notice.result.answered = true;
 			}
 		}
 		GUI.EndGroup();
