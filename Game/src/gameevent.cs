@@ -53,7 +53,7 @@ public class GameEvent
 		string strType;
 		public int count;
 
-		public string _string{
+		public string Text{
 			get{
 				switch (numType) {
 				case 0:

@@ -193,7 +193,7 @@ public class GameEventController : MonoBehaviour
 		messageLabel += "\n\n" + LocalizationVars.Instance.localizationStory.GetString(selectedEvent.isPreComplete ? selectedEvent.endQuestDialog : selectedEvent.beginQuestDialog).Replace("|", "\n");
 
 		if (selectedEvent.hotelQuest) {
-			messageLabel += selectedEvent.commentIds._string.Replace("|", "\n");
+			messageLabel += selectedEvent.commentIds.Text.Replace("|", "\n");
 		}
 		else
 			messageLabel += "\n\n" + selectedEvent.comment.Replace("|", "\n");
